@@ -1,0 +1,100 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Spawns larvae next to the owner and adds them to the enemy list as aggressive units.
+/// </summary>
+public class EnemyLarvaCreate : EnemyAbility {
+    public int spawnAmount = 1;
+    public int spawnAmountKoef = 1;
+    public GameObject spawnEffect;
+    public GameObject larvaPrefab;
+    public GameObject spawnPoint;
+    public AudioClip vomitEffect;
+
+    void Start() {
+        // Count is difficulty clamped to 1..4 plus spawnAmountKoef; difficulty 3 with koef 1 gives
+        // 4 larvae.
+        spawnAmount = (int)Mathf.Clamp(GameManager.instance.currentDifficulty, 1, 4) + spawnAmountKoef;
+    }
+
+    public override bool CanBeUsed() {
+        if (BattleManager.instance.currentTurn < lastUse) {
+            return false;
+        }
+        List<Cell> availableCells = new List<Cell>();
+        // The search box runs from -1 to +4 on each axis, so it leans toward higher x and y.
+        for (int i = -1; i <= 4; i++) {
+            for (int a = -1; a <= 4; a++) {
+                int x = owner.currentCell.x + i;
+                int y = owner.currentCell.y + a;
+                if (x >= 0 && x < BattleManager.instance.cells.GetLength(0) && y >= 0 && y < BattleManager.instance.cells.GetLength(1)) {
+                    if (BattleManager.instance.cells[x, y].content == CellContent.Walkable) {
+                        availableCells.Add(BattleManager.instance.cells[x, y]);
+                    }
+                }
+            }
+        }
+        // Only one free cell is required, though several larvae may need one each.
+        if (availableCells.Count <= 0) {
+            return false;
+        }
+        return true;
+    }
+
+    public override void UseAbility() {
+        lastUse = BattleManager.instance.currentTurn + cooldown;
+        StartCoroutine(Spawn());
+    }
+
+    IEnumerator Spawn() {
+        for (int i = 0; i < spawnAmount; i++) {
+            owner.GetComponent<AudioSource>().PlayOneShot(vomitEffect);
+            owner.anim.SetTrigger("Spawn");
+            yield return new WaitForSeconds(0.2f);
+            Instantiate(spawnEffect, spawnPoint.transform.position, Quaternion.Euler(new Vector3(-90, 0, 0)));
+            yield return new WaitForSeconds(0.1f);
+            GameObject newL = Instantiate(larvaPrefab, new Vector3(spawnPoint.transform.position.x, owner.tr.position.y, spawnPoint.transform.position.z), owner.tr.rotation);
+
+            yield return new WaitForSeconds(1.1f);
+
+            // Cells are gathered again for each larva because the previous one has just taken a
+            // cell.
+            List<Cell> availableCells = new List<Cell>();
+            for (int a = -1; a <= 4; a++) {
+                for (int b = -1; b <= 4; b++) {
+                    int x = owner.currentCell.x + a;
+                    int y = owner.currentCell.y + b;
+                    if (x >= 0 && x < BattleManager.instance.cells.GetLength(0) && y >= 0 && y < BattleManager.instance.cells.GetLength(1)) {
+                        if (BattleManager.instance.cells[x, y].content == CellContent.Walkable) {
+                            availableCells.Add(BattleManager.instance.cells[x, y]);
+                        }
+                    }
+                }
+            }
+            // Random.Range with ints excludes the upper bound, so every listed cell can be picked;
+            // an empty list throws here.
+            Cell dest = availableCells[Random.Range(0, availableCells.Count)];
+            EnemyAi eai = newL.GetComponent<EnemyAi>();
+            eai.anim.SetBool("isRunning", true);
+            while (Vector3.Distance(eai.tr.position, dest.worldPosition) > 0.1f) {
+                eai.tr.position = Vector3.MoveTowards(eai.tr.position, dest.worldPosition, 6 * Time.deltaTime);
+                yield return new WaitForEndOfFrame();
+            }
+            eai.anim.SetBool("isRunning", false);
+            // The cell is claimed only after the larva arrives, so the cell list must be rebuilt
+            // after this point.
+            dest.content = CellContent.Enemy;
+            dest.unit = eai;
+            eai.currentTurns = 0;
+            eai.currentCell = dest;
+            BattleManager.instance.stageEnemies.Add(eai);
+            eai.state = EnemyAi.EnemyState.Aggressive;
+            newL.transform.parent = owner.transform.parent;
+            yield return new WaitForSeconds(0.3f);
+        }
+        owner.currentTurns = 0;
+        owner.gameObject.SendMessage("Finish", SendMessageOptions.DontRequireReceiver);
+    }
+}
