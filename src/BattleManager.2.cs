@@ -248,7 +248,7 @@ public partial class BattleManager : MonoBehaviour {
             }
         }
         areaEffects.Clear();
-        if(GameManager.instance.gameMode == GameMode.Story)
+        if(GameManager.instance.gameMode == GameManager.GameMode.Campaign)
         {
             GameManager.instance.followerShip.gameObject.SetActive(true);
         }

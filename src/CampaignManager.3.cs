@@ -3,25 +3,6 @@ using UnityEngine;
 
 public partial class CampaignManager : MonoBehaviour
 {
-	public static CampaignManager instance;
-	public NodeButton exitNod;
-	public LineRenderer campaignPath;
-	public LineRenderer campaignPathGone;
-	public int currentOpenedMission;
-	public string[] cutscenesNames;
-	public string[] cutscenesNamesRus;
-	public BaseEvent noCampaignEvent;
-	private int openedNumber;
-	public TweenPosition StartMissionEventWindow;
-	public UITexture preview;
-	public Texture2D[] missionPreviews;
-	public UILabel levelRequirementsLabel;
-	public UILabel yourLevel;
-	public UILabel startMissionName;
-	public int[] levelRequirements;
-	public List<NodeButton> campaignNods;
-	private int openedId;
-	public int[] choices;
 	/// <summary>
 	/// Test entry point. It adds three random characters, builds the map, sets the first two
 	/// choices to 2, then opens the briefing for the given mission index.

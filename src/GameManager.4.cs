@@ -836,12 +836,12 @@ public partial class GameManager : MonoBehaviour
             }
         }
         energyLabel.text = currentEnergy+"/"+GetMaxEnergy();
-        if (gameMode == GameMode.Tours){
+        if (gameMode == GameMode.Campaign){
             if (!unkownRadarActivated)
             {
                 // The pursuer moves toward (100,0,0) by 4*pursuitersSpeed per turn, or by
                 // 1*pursuitersSpeed while a radar or faction 2 interference is active. This only
-                // happens in Tours mode.
+                // happens in Campaign mode.
                 followerShip.position = Vector3.MoveTowards(followerShip.position, new Vector3(100,0,0), 4*pursuitersSpeed);
             }
             else

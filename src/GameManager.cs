@@ -25,7 +25,6 @@ public partial class GameManager : MonoBehaviour {
 
 
 	// game mode
-	public enum GameMode { Tutorial, Campaign, Survival, RandomEncounter};
 	public GameMode gameMode;
 
 	bool factions;

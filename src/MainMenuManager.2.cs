@@ -3,28 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-public class MainMenuManager : MonoBehaviour
+public partial class MainMenuManager : MonoBehaviour
 {
-    /// <summary>
-    /// The class unlocks are checked here when building the list of classes the player can choose.
-    /// </summary>
-    public List<Unlock> currentUnlocks;
-
-    /// <summary>
-    /// The equipment label arrays are one per language and are indexed by the PlayerClass value.
-    /// </summary>
-    private string[] startEquipNames;
-
-    private string[] startEquipNamesSP;
-
-    private string[] startEquipNamesRus;
-
-    private string[] startEquipNamesCN;
-
-    private string[] startEquipNamesFr;
-
-    private string[] startEquipNamesGer;
-
     /// <summary>
     /// classSprites, models and equipLabels are indexed by crew slot and need at least three
     /// entries each.

@@ -1,38 +1,8 @@
 using System;
 using UnityEngine;
 
-public class MainMenuManager : MonoBehaviour
+public partial class MainMenuManager : MonoBehaviour
 {
-    public CharacterModelRandomization modelPreview;
-
-    private Character[] startCrew;
-
-    public UILabel nameLabel;
-
-    public UILabel descriptionLabel;
-
-    public UILabel[] statsLabel;
-
-    public int chosenSoldier;
-
-    public UISprite classSpriteSurv;
-
-    public UILabel classLabelSurv;
-
-    public UISprite[] talentsBackgrounds;
-
-    public GameObject[] classTalentsSubpanels;
-
-    public UILabel pointsLeft;
-
-    public UISprite weaponMainSprite;
-
-    public UISprite weaponSecondarySprite;
-
-    public UISprite armorSprite;
-
-    public UISprite[] secondaryEquipmentSprites;
-
     private void RefreshCharacterWindow()
     {
         // Clamping first keeps every later startCrew[chosenSoldier] access in range. An empty

@@ -77,19 +77,15 @@ public partial class MainMenuManager : MonoBehaviour
         "Ingenieur",
         "Bastler" };
 
-    public UISprite[] classSprites;
     public CharacterModelRandomization modelPreview;
     public AudioClip[] voicePreviewSounds;
     public AudioClip[] voicePreviewFemale;
     public AudioClip[] voicePreviewAlien;
     public AudioSource voicePrev;
 
-    public CharacterModelRandomization[] models;
 
-    Character[] startCrew;
 
     public UILabel[] statsLabels;
-    public UILabel[] equipLabels;
 
     public UISprite[] systemBackgroundSprites;
     public UISprite[] systemIconSprites;

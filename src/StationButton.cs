@@ -104,9 +104,9 @@ public class StationButton : MonoBehaviour {
                     GameManager.instance.cameraScript.centerVector = GameManager.instance.nodsButtons[GameManager.instance.currentPosition].transform;
                     GameManager.instance.cameraScript.maxX = 120;
                     GameManager.instance.cameraScript.minX = -120;
-                    // Classic mode gets a narrower vertical camera range (-45 to 30) than other
+                    // Campaign mode gets a narrower vertical camera range (-45 to 30) than other
                     // modes (-135 to 120).
-                    if (GameManager.instance.gameMode == GameMode.Classic) {
+                    if (GameManager.instance.gameMode == GameManager.GameMode.Campaign) {
                         GameManager.instance.cameraScript.maxY = 30;
                         GameManager.instance.cameraScript.minY = -45;
                     } else {
