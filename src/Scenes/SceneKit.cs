@@ -1,0 +1,97 @@
+// Helpers for the scene builders. A Unity scene gives every serialized field a value: arrays,
+// lists and strings are empty rather than null, [Serializable] classes are instances, and the
+// inspector wires the interface parts. Fill stands in for that: it gives every empty field of a
+// component its empty value, and every empty reference to an interface part (labels, sprites,
+// panels, tweens, tooltips, audio, art) a blank object of the field's type named after the field.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class SceneKit
+{
+	/// <summary>A new GameObject under parent (or at the root) with the given components.</summary>
+	public static GameObject Make(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>A prefab: an object outside the scene, for Instantiate.</summary>
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		GameObject go = Engine.NewPrefab(name);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>
+	/// Fills the empty fields of c as described at the top. Arrays of parts get the length named in
+	/// sizes ("field", length), else defaultLength; blank parts are made for the stand-ins' types,
+	/// Tooltip and the types in parts.
+	/// </summary>
+	public static T Fill<T>(T c, int defaultLength, params object[] sizes) where T : Component
+	{
+		Dictionary<string, int> lengths = new Dictionary<string, int>();
+		for (int i = 0; i + 1 < sizes.Length; i += 2) lengths[(string)sizes[i]] = (int)sizes[i + 1];
+		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+				int length;
+				if (!lengths.TryGetValue(f.Name, out length)) length = defaultLength;
+				object v = f.GetValue(c);
+				object filled = Value(f.FieldType, v, f.Name, c.transform, length);
+				if (!ReferenceEquals(filled, v)) f.SetValue(c, filled);
+			}
+		return c;
+	}
+
+	static bool IsPart(Type t)
+	{
+		return typeof(UnityEngine.Object).IsAssignableFrom(t) && (t.Assembly == typeof(GameObject).Assembly || t == typeof(Tooltip));
+	}
+
+	static object Value(Type type, object v, string name, Transform parent, int length)
+	{
+		if (type == typeof(string)) return v ?? "";
+		if (type.IsArray)
+		{
+			Type et = type.GetElementType();
+			Array arr = v as Array;
+			if (arr == null || (arr.Length == 0 && IsPart(et) && length > 0))
+			{
+				int n = IsPart(et) ? length : 0;
+				arr = Array.CreateInstance(et, n);
+				for (int i = 0; i < n; i++) arr.SetValue(Blank(et, name + i, parent), i);
+			}
+			return arr;
+		}
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			return v ?? Activator.CreateInstance(type);
+		if (v != null && !(v is UnityEngine.Object o && o == null)) return v;
+		if (IsPart(type)) return Blank(type, name, parent);
+		if (!type.IsValueType && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type)
+			&& (type.Namespace == null || !type.Namespace.StartsWith("System")) && type.GetConstructor(Type.EmptyTypes) != null)
+			return Activator.CreateInstance(type);
+		return v;
+	}
+
+	static object Blank(Type type, string name, Transform parent)
+	{
+		if (type == typeof(GameObject)) return Make(name, parent);
+		if (type == typeof(Transform)) return Make(name, parent).transform;
+		if (typeof(Component).IsAssignableFrom(type))
+		{
+			Component part = Make(name, parent, type).GetComponent(type);
+			if (type.Assembly != typeof(GameObject).Assembly) Fill(part, 1);
+			return part;
+		}
+		UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
+		asset.name = name;
+		return asset;
+	}
+}

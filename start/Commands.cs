@@ -1,0 +1,100 @@
+// The player's input for the start program and the tests: each typed line becomes a button
+// press, a mouse action, a key, waiting, or a look at the screen (see README).
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Commands
+{
+	/// <summary>Loads the scene list and the first scene, as the start does.</summary>
+	public static void Boot(int scene)
+	{
+		Engine.SetScenes(SceneList.BuildOrder);
+		Engine.LoadScene(scene);
+		Engine.RunFrame();
+	}
+
+	/// <summary>Carries out one typed line; returns false on quit.</summary>
+	public static bool Execute(string line, TextWriter output)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		switch (words[0])
+		{
+			case "quit": return false;
+			case "wait":
+				Engine.Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+				return true;
+			case "show":
+				output.Write(Show());
+				return true;
+			case "key":
+				if (words.Length < 2) break;
+				Engine.Press(words[1]);
+				Engine.RunFrame();
+				return true;
+			case "click":
+			case "hover":
+			case "leave":
+				if (words.Length < 2) break;
+				GameObject target = GameObject.Find(words[1]);
+				if (target == null) { output.WriteLine("no object " + words[1]); return true; }
+				Engine.SendMouse(target, words[0] == "click" ? "OnMouseDown" : words[0] == "hover" ? "OnMouseEnter" : "OnMouseExit");
+				Engine.RunFrame();
+				return true;
+			case "call":
+				if (words.Length < 3) break;
+				output.Write(Call(words[1], words[2], words.Length > 3 ? words[3] : null));
+				Engine.RunFrame();
+				return true;
+		}
+		output.WriteLine("unknown: " + line.Trim());
+		return true;
+	}
+
+	/// <summary>Presses a button wired to METHOD on the object NAME, passing ARG as the button the handler reads.</summary>
+	static string Call(string name, string method, string arg)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) return "no object " + name + "\n";
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (m == null) continue;
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = new object[ps.Length];
+			if (ps.Length == 1)
+			{
+				Type t = ps[0].ParameterType;
+				if (t == typeof(GameObject)) args[0] = GameObject.Find(arg ?? "") ?? new GameObject(arg ?? "");
+				else if (typeof(Component).IsAssignableFrom(t)) args[0] = GameObject.Find(arg ?? "")?.GetComponent(t);
+				else args[0] = Convert.ChangeType(arg, t, System.Globalization.CultureInfo.InvariantCulture);
+			}
+			try { m.Invoke(c, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			return "";
+		}
+		return "no method " + method + " on " + name + "\n";
+	}
+
+	/// <summary>The text of every label on screen (active in the hierarchy), with its object path.</summary>
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+		{
+			if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
+			sb.Append(PathOf(label.transform)).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
+		}
+		return sb.ToString();
+	}
+
+	public static string PathOf(Transform t)
+	{
+		string path = t.name;
+		for (Transform p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+		return path;
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the start program does, on a fresh engine and its own GAME_DATA_DIR, and
+/// drives it with the start's typed lines. The game keeps static singletons, so tests run one at a time.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataDir;
+	protected readonly StringWriter output = new StringWriter();
+	protected readonly List<string> errors = new List<string>();
+
+	protected GameTest()
+	{
+		dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dataDir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Engine.Reset();
+		Localization.language = "English";
+		Application.logMessageReceived += (text, stack, type) =>
+		{
+			if (type == LogType.Error || type == LogType.Exception) errors.Add(type + ": " + text + "\n" + stack);
+		};
+	}
+
+	protected void Boot(int scene = 0) { Commands.Boot(scene); }
+
+	protected void Do(params string[] lines)
+	{
+		foreach (string line in lines) Commands.Execute(line, output);
+	}
+
+	protected string ScreenText { get { return Commands.Show(); } }
+
+	protected void NoErrors() { Assert.True(errors.Count == 0, string.Join("\n", errors)); }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		try { Directory.Delete(dataDir, true); } catch (IOException) { }
+	}
+}
