@@ -130,4 +130,60 @@ public partial class GameManager : MonoBehaviour
 			hoveredAction = 0;
 		}
 	}
+
+	/// <summary>
+	/// Applies one result of an event, a battle or a dialogue line and appends its line, such as
+	/// "+20 credits" or "-10 hull", to target in the current language. Money, fuel and hull stop
+	/// at 0, energy at 0 and GetMaxEnergy(), hull at shipMaxHealth; the line shows the amount as
+	/// given.
+	/// </summary>
+	public void AddResult(Result r, UILabel target)
+	{
+		switch (r.type) 
+		{
+			case Result.ResultType.Credits:
+				currentMoney = Mathf.Max (0, currentMoney + r.amount);
+				creditsLabel.text = currentMoney.ToString ();
+				break;
+			case Result.ResultType.Fuel:
+				currentFuel = Mathf.Max (0, currentFuel + r.amount);
+				fuelLabel.text = currentFuel.ToString ();
+				break;
+			case Result.ResultType.Energy:
+				currentEnergy = Mathf.Clamp (currentEnergy + r.amount, 0, GetMaxEnergy ());
+				energyLabel.text = currentEnergy + "/" + GetMaxEnergy ();
+				break;
+			case Result.ResultType.Hull:
+				shipHealth = Mathf.Clamp (shipHealth + r.amount, 0, shipMaxHealth);
+				RefreshShipSystems ();
+				break;
+		}
+		// The words follow the order of Result.ResultType; an unlisted language gets English.
+		string[] words;
+		switch (Localization.language) 
+		{
+			case "Russian":
+				words = new string[] {"кредитов", "топлива", "энергии корабля", "прочности корпуса"};
+				break;
+			case "Chinese":
+				words = new string[] {"个金币", "燃料", "船舶能源", "船体"};
+				break;
+			case "French":
+				words = new string[] {"credits", "carburant", "énergie de vaisseau spatial", "coque"};
+				break;
+			case "German":
+				words = new string[] {"credits", "Treibstoff", "Raumschiffenergie", "Rumpf"};
+				break;
+			case "Spanish":
+				words = new string[] {"créditos", "combustible", "nave de energía", "casco"};
+				break;
+			default:
+				words = new string[] {"credits", "fuel", "ship energy", "hull"};
+				break;
+		}
+		// An empty label, such as the fresh status line a dialogue adds, gets no leading line break.
+		if (!string.IsNullOrEmpty (target.text))
+			target.text += "\n";
+		target.text += (r.amount > 0 ? "+" : string.Empty) + r.amount + " " + words [(int)r.type];
+	}
 }

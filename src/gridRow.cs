@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// One row of a menu panel's buttons for gamepad navigation: MainMenuManager's gridY picks the
+/// row, gridX the button in it.
+/// </summary>
+[System.Serializable]
+public class gridRow
+{
+	public GameObject[] buttons;
+}
