@@ -133,9 +133,9 @@ public partial class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// Applies one result of an event, a battle or a dialogue line and appends its line, such as
-	/// "+20 credits" or "-10 hull", to target in the current language. Money, fuel and hull stop
-	/// at 0, energy at 0 and GetMaxEnergy(), hull at shipMaxHealth; the line shows the amount as
-	/// given.
+	/// "+20 credits" or "-10 hull", to target in the current language. Money and fuel stop at 0,
+	/// energy stays within 0..GetMaxEnergy() and hull within 0..shipMaxHealth; the line shows the
+	/// amount as given.
 	/// </summary>
 	public void AddResult(Result r, UILabel target)
 	{
