@@ -7,12 +7,13 @@ public partial class BattleCharacter : BattleUnit {
 	/// <summary>
 	/// Coroutine for one attack on cellToAttack. It rolls each projectile, applies the damage once
 	/// every projectile has reported, runs the weapon, trait and mod effects, spends action points,
-	/// and only then calls EndAction.
+	/// and only then calls EndAction. The special shots (FuriousAttack, CalculatedShot) pass their
+	/// accuracy, crit and damage bonuses.
 	/// </summary>
-	IEnumerator Shoot () {
+	IEnumerator Shoot (float accuracyBonus = 0f, float critBonus = 0f, float damageKoef = 1f) {
 		// Accuracy is read once, before any animation or wait, so every projectile in the volley
 		// uses the same value.
-		float accuracy = GetAccuracy (cellToAttack);
+		float accuracy = GetAccuracy (cellToAttack) + accuracyBonus;
 		
 		anim.SetTrigger ("attack");
 		anim.SetBool ("AttackPrepare", false);
@@ -272,9 +273,9 @@ public partial class BattleCharacter : BattleUnit {
 		}
 		// Damage is computed once per volley. The crit roll and every multiplier below apply to
 		// each landed projectile alike.
-		int damageAdd = currentWeapon.basicDamage + damageBonus;
+		int damageAdd = (int)((currentWeapon.basicDamage + damageBonus) * damageKoef);
 
-		if (UnityEngine.Random.Range (0, 100f) < critChance && anyoneHit > 0) {
+		if (UnityEngine.Random.Range (0, 100f) < critChance + critBonus && anyoneHit > 0) {
 			if (Random.Range (0f, 100f) < tripleDamageChance) {
 				// On a crit, tripleDamageChance picks ×2.5 and otherwise ×1.5, truncated to an
 				// int. Base 10 gives 25 or 15.

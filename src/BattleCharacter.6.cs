@@ -542,6 +542,40 @@ public partial class BattleCharacter : BattleUnit
 		yield return new WaitForSeconds(1f / GameManager.instance.gameSpeed);
 		yield break;
 	}
+
+	/// <summary>
+	/// A normal shot at cellToAttack with its damage raised to 150%. It costs 50 rage scaled by
+	/// focusRequirementsKoef, the amount ChooseAction asks for.
+	/// </summary>
+	private IEnumerator FuriousAttack()
+	{
+		this.currentResource -= (int)(50f * this.focusRequirementsKoef);
+		yield return StartCoroutine(this.Shoot(0f, 0f, 1.5f));
+	}
+
+	/// <summary>
+	/// A shot at cellToAttack with the accuracy bonus of the cyborg's aimed-shot improvement (20, 30
+	/// or 40 for levels 1 to 3, as the action panel shows it) and +15 crit chance. It costs a fixed
+	/// 25 energy.
+	/// </summary>
+	private IEnumerator CalculatedShot()
+	{
+		float accuracyBonus = 0f;
+		switch (CyborgCreatorManager.instance.aimed)
+		{
+		case 1:
+			accuracyBonus = 20f;
+			break;
+		case 2:
+			accuracyBonus = 30f;
+			break;
+		case 3:
+			accuracyBonus = 40f;
+			break;
+		}
+		this.currentResource -= 25;
+		yield return StartCoroutine(this.Shoot(accuracyBonus, 15f, 1f));
+	}
 	
 	// Token: 0x0600025A RID: 602 RVA: 0x0000C476 File Offset: 0x0000A676
 	public IEnumerator BouncingShot(Cell cell)
@@ -639,5 +673,44 @@ public partial class BattleCharacter : BattleUnit
 			}
 		}
 		yield break;
+	}
+
+	/// <summary>
+	/// Explosion of a weapon, grenade or rocket, as in BlackHoleExplosion: every enemy and neutral
+	/// target whose cell is within radius world units of the centre cell takes the damage from
+	/// this unit, and destructible cover strictly inside the radius is destroyed. Allies are not hit.
+	/// </summary>
+	public void AddExplosionDamage(Cell center, int damage, float radius)
+	{
+		List<BattleUnit> battleUnits = new List<BattleUnit>();
+		for (int i = 0; i < BattleManager.instance.stageEnemies.Count; i++)
+		{
+			if (Vector3.Distance(BattleManager.instance.stageEnemies[i].currentCell.worldPosition, center.worldPosition) <= radius)
+			{
+				battleUnits.Add(BattleManager.instance.stageEnemies[i]);
+			}
+		}
+		for (int j = 0; j < BattleManager.instance.neutralTargets.Count; j++)
+		{
+			if (Vector3.Distance(BattleManager.instance.neutralTargets[j].currentCell.worldPosition, center.worldPosition) <= radius)
+			{
+				battleUnits.Add(BattleManager.instance.neutralTargets[j]);
+			}
+		}
+		// Units are collected first, since Damage may remove them from the lists above.
+		for (int k = 0; k < battleUnits.Count; k++)
+		{
+			battleUnits[k].Damage(damage, this);
+		}
+		for (int x = 0; x < BattleManager.instance.cellsGos.GetLength(0); x++)
+		{
+			for (int y = 0; y < BattleManager.instance.cellsGos.GetLength(1); y++)
+			{
+				if (Vector3.Distance(center.worldPosition, BattleManager.instance.cellsGos[x, y].transform.position) < radius && BattleManager.instance.cellsGos[x, y].coverToDestroy != null)
+				{
+					BattleManager.instance.cellsGos[x, y].coverToDestroy.Death();
+				}
+			}
+		}
 	}
 }

@@ -25,7 +25,7 @@ public partial class BattleCharacter : BattleUnit
 			{
 				if (BattleManager.instance.cells[i, j].content != CellContent.Unwalkable)
 				{
-					BattleManager.instance.cellsGos[i, j].ActivateFloorEffect(active: false);
+					BattleManager.instance.cellsGos[i, j].ActivateFloorEffect(isOn: false);
 				}
 			}
 		}
@@ -596,7 +596,7 @@ public partial class BattleCharacter : BattleUnit
 			{
 				if (BattleManager.instance.cells[i, j].content != CellContent.Unwalkable)
 				{
-					BattleManager.instance.cellsGos[i, j].ActivateFloorEffect(active: false);
+					BattleManager.instance.cellsGos[i, j].ActivateFloorEffect(isOn: false);
 				}
 			}
 		}
@@ -650,7 +650,7 @@ public partial class BattleCharacter : BattleUnit
 			{
 				if (BattleManager.instance.cells[i, j].content != CellContent.Unwalkable)
 				{
-					BattleManager.instance.cellsGos[i, j].ActivateFloorEffect(active: false);
+					BattleManager.instance.cellsGos[i, j].ActivateFloorEffect(isOn: false);
 				}
 			}
 		}

@@ -383,7 +383,7 @@ public partial class BattleCharacter : BattleUnit
 			{
 				if (BattleManager.instance.cells[x, y].content != CellContent.Unwalkable)
 				{
-					BattleManager.instance.cellsGos[x, y].ActivateFloorEffect(activate: false);
+					BattleManager.instance.cellsGos[x, y].ActivateFloorEffect(isOn: false);
 				}
 			}
 		}

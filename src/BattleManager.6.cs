@@ -391,7 +391,7 @@ public partial class BattleManager : MonoBehaviour
     /// Selects a living unit, updates the portrait and panels, outlines its reach and optionally
     /// centres the camera on it. Dead units are ignored.
     /// </summary>
-    public void PickCharacter(BattleCharacter character, bool centerCamera)
+    public void PickCharacter(BattleCharacter character, bool centerCamera = false)
     {
         if (!character.isDead)
         {

@@ -547,7 +547,7 @@ public partial class BattleManager : MonoBehaviour
         }
     }
 
-    public void AddAreaEffect(AreaEffect effect, Cell centerCell, int radius)
+    public void AddAreaEffect(AreaEffect effect, Cell centerCell, int radius = 0)
     {
         // Any earlier area or unit list on the effect object is replaced, so reusing an AreaEffect
         // instance resets it.

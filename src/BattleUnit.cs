@@ -130,7 +130,7 @@ public class BattleUnit : MonoBehaviour {
     /// Base damage only plays blood and strips effects marked removedWithDamage; health loss is
     /// left to overrides.
     /// </summary>
-    public virtual void Damage(int amount, BattleUnit attacker) {
+    public virtual void Damage(int amount, BattleUnit attacker = null) {
         if (bloodEffect)
             Instantiate(bloodEffect, transform.position + new Vector3(UnityEngine.Random.Range(-0.3f, 0.3f), UnityEngine.Random.Range(1.4f, 1.6f), UnityEngine.Random.Range(-0.3f, 0.3f)), Quaternion.identity);
         for (int i = 0; i < effects.Count; i++) {

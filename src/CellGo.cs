@@ -44,7 +44,7 @@ public class CellGo : MonoBehaviour {
     /// Types 0..3 select one of the four floor highlights; turning any off also hides types 0 and
     /// 1.
     /// </summary>
-    public void ActivateFloorEffect(bool isOn, int type)
+    public void ActivateFloorEffect(bool isOn, int type = 0)
     {
         switch (type)
         {
@@ -80,7 +80,7 @@ public class CellGo : MonoBehaviour {
     /// The type index must be valid for both border arrays; turning off clears every border of both
     /// colours.
     /// </summary>
-    public void ActivateBorder(bool isOn, int type, bool isYellow)
+    public void ActivateBorder(bool isOn, int type, bool isYellow = false)
     {
         if (isOn)
         {

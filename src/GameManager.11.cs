@@ -9,7 +9,7 @@ public partial class GameManager : MonoBehaviour
     /// language block repeats the same three item kinds, so a stat or effect added in one block has
     /// to be added in every block to keep the tooltips in step.
     /// </summary>
-    public string GetTooltip(InvItemType type, int dataId, bool isHelmet, string mods, int armorArchetype)
+    public string GetTooltip(InvItemType type, int dataId, bool isHelmet, string mods, int armorArchetype = 0)
     {
         // Starts empty so that an unknown language or an item type with no case still returns ""
         // rather than null.

@@ -7,7 +7,7 @@ public partial class GameManager : MonoBehaviour {
 	/// A negative type rolls the category: 40% equipment, 30% armor, 30% weapon. Types 0, 1 and 2
 	/// force a category. Any other value returns a blank item.
 	/// </summary>
-	public InventoryItem GetRandomItem(int type){
+	public InventoryItem GetRandomItem(int type = -1){
 		int dif=0;
 		// Difficulty is bucketed into four tiers: below 1.5 is tier 0, below 2.7 is tier 1, below
 		// 4 is tier 2, and anything higher is tier 3. For example, 3.1 falls in tier 2.
