@@ -961,7 +961,7 @@ public class SteamWorkshopManager : MonoBehaviour
 		if (go.GetComponent<UIToggle>().value)
 		{
 			this.addeffectTo = 0;
-			this.currentEffect = default(Effect);
+			this.currentEffect = new Effect();
 			this.ActivatePanel(5);
 			this.RefreshEffectWindow();
 		}
@@ -1493,7 +1493,7 @@ public class SteamWorkshopManager : MonoBehaviour
 		if (go.GetComponent<UIToggle>().value)
 		{
 			this.addeffectTo = 1;
-			this.currentEffect = default(Effect);
+			this.currentEffect = new Effect();
 			this.ActivatePanel(5);
 			this.RefreshEffectWindow();
 		}

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One row of a menu panel's buttons for gamepad navigation: MainMenuManager's gridY picks the
 /// row, gridX the button in it.
@@ -7,5 +5,4 @@ using UnityEngine;
 [System.Serializable]
 public class gridRow
 {
-	public GameObject[] buttons;
 }

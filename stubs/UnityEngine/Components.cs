@@ -75,6 +75,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public float volume = 1f;
         public AudioClip lastPlayed { get; private set; }
         public void Play() { lastPlayed = clip; }
         public void PlayOneShot(AudioClip clip) { lastPlayed = clip; }
