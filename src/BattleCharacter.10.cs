@@ -259,7 +259,7 @@ public partial class BattleCharacter: BattleUnit
 					Cell cover = BattleManager.instance.CoverFrom(damaged[i].currentCell, currentCell);
 					// A missed shot has a 50% chance to hand destructible cover between target and
 					// shooter to the projectile.
-					if (cover.cover != CoverType.None && UnityEngine.Random.Range(0f, 100f) < 50f)
+					if (cover.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
 					{
 						CellGo cellgo = BattleManager.instance.cellsGos[cover.x, cover.y];
 						if (cellgo.coverToDestroy != null)
@@ -440,7 +440,7 @@ public partial class BattleCharacter: BattleUnit
 		{
 			return;
 		}
-		if (charact.playerClass == PlayerClass.Colonial)
+		if (charact.playerClass == PlayerClass.Assault)
 		{
 			currentResource = Mathf.Min(maxResource, (int) (currentResource+amount*0.3f*resourceRestoreKoef));
 		}
@@ -468,7 +468,7 @@ public partial class BattleCharacter: BattleUnit
 			switch (playerClass.resourceType)
 			{
 				// Only resource type 2 gains resource from damage taken, at the same 30% rate as
-				// Colonial.
+				// Assault.
 				case 2:
 					currentResource = Mathf.Min(maxResource, (int) (currentResource+amount*0.3f*resourceRestoreKoef));
 					break;

@@ -490,7 +490,7 @@ public partial class BattleCharacter : BattleUnit
 		{
 			anims.SetTrigger("Damage");
 
-			if (charact.playerClass == PlayerClass.Templar)
+			if (charact.playerClass == PlayerClass.Assault)
 			{
 				// The gain is scaled by resourceRestoreKoef, truncated to int, and capped at
 				// maxResource.
@@ -524,7 +524,7 @@ public partial class BattleCharacter : BattleUnit
 				ModData.PlayerClassData extractedClass = ModImplementationManager.instance.mods[classMod].playerClasses[classClassNum];
 				switch (extractedClass.resourceType)
 				{
-					case 2: //templar
+					case 2: //assault
 						currentResource = Mathf.Min(maxResource, (int)(currentResource + 20 * resourceRestoreKoef));
 						break;
 				}

@@ -218,9 +218,9 @@ public partial class BattleCharacter : BattleUnit
 		if (anyoneHit > 0)
 		{
 			animator.SetTrigger("Damage");
-			if (this.charact.playerClass == PlayerClass.Fighter)
+			if (this.charact.playerClass == PlayerClass.Assault)
 			{
-				// Fighters regain 25 resource scaled by resourceRestoreKoef, truncated and capped
+				// Assaults regain 25 resource scaled by resourceRestoreKoef, truncated and capped
 				// at maxResource. For example, 40 + 25 * 1.2 = 70.
 				this.currentResource = Mathf.Min(this.maxResource, (int)((float)this.currentResource + 25f * this.resourceRestoreKoef));
 			}
@@ -249,7 +249,7 @@ public partial class BattleCharacter : BattleUnit
 				}
 				ModData.PlayerClassData playerClassData = ModImplementationManager.instance.mods[num2].playerClasses[num3];
 				int resourceType = playerClassData.resourceType;
-				// Only custom classes with resourceType 2 get the Fighter-style refill on hit.
+				// Only custom classes with resourceType 2 get the Assault-style refill on hit.
 				if (resourceType == 2)
 				{
 					this.currentResource = Mathf.Min(this.maxResource, (int)((float)this.currentResource + 25f * this.resourceRestoreKoef));

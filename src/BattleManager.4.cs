@@ -68,7 +68,7 @@ public partial class BattleManager : MonoBehaviour
             && cell.x + positionsAround[i].x < cells.GetLength(0)
             && cell.y + positionsAround[i].y > 0
             && cell.y + positionsAround[i].y < cells.GetLength(1)
-            && cells[cell.x + (int)positionsAround[i].x, cell.y + (int)positionsAround[i].y].content == CellContent.Empty) {
+            && cells[cell.x + (int)positionsAround[i].x, cell.y + (int)positionsAround[i].y].content == CellContent.Walkable) {
                 Cover[] coversAround = GetCoversForTheCell(cells[cell.x + (int)positionsAround[i].x, cell.y + (int)positionsAround[i].y]);
                 for (int j = 0; j < 4; j++) {
                     smallCoversAround[j].SetActive(coversAround[j] == Cover.Small);

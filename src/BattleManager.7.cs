@@ -481,7 +481,7 @@ public partial class BattleManager : MonoBehaviour
 			{
 				stageEnemies[i].ChangeState(EnemyAi.EnemyState.Aggressive);
 			}
-			if (!stageEnemies[i].isDead && stageEnemies[i].currentTurns > 0 && stageEnemies[i].state != EnemyAi.EnemyState.Non)
+			if (!stageEnemies[i].isDead && stageEnemies[i].currentTurns > 0 && stageEnemies[i].state != EnemyAi.EnemyState.Idle)
 			{
 				stageEnemies[i].StartTurn();
 				yield break;
@@ -584,7 +584,7 @@ public partial class BattleManager : MonoBehaviour
 		for (int i = 0; i < stageEnemies.Count; i++)
 		{
 			EnemyAi opp = stageEnemies[i];
-			if (opp.state == EnemyAi.EnemyState.Non)
+			if (opp.state == EnemyAi.EnemyState.Idle)
 				opp.CheckSenses();
 		}
 	}

@@ -722,7 +722,7 @@ public partial class BattleManager : MonoBehaviour
                 for (int j = 0; j < 5; j++)
                 {
                     if (this.currentCharacters[i].charact.secondaryEquipment.Count > j 
-                        && this.currentCharacters[i].charact.secondaryEquipment[j] != SecondaryEquipment.Nothing)
+                        && this.currentCharacters[i].charact.secondaryEquipment[j] != Equipment.Empty)
                     {
                         this.loot.Add(new GameManager.InventoryItem
                         {

@@ -334,13 +334,13 @@ public partial class BattleManager : MonoBehaviour
 		}
 
 		// Confirm is ignored until a unit has an action chosen.
-		if (Input.GetButtonDown ("Confirm") && haveControl && chosenCharacter != null && chosenCharacter.chosenAction != ActionType.None) {
+		if (Input.GetButtonDown ("Confirm") && haveControl && chosenCharacter != null && chosenCharacter.chosenAction != ChosenAction.None) {
 			ConfirmAction ();
 		}
 		
 		if (Input.GetButtonDown ("NextSoldier") && haveControl) {
 			if (chosenCharacter != null) {
-				if (chosenCharacter.chosenAction == ActionType.None) {
+				if (chosenCharacter.chosenAction == ChosenAction.None) {
 					List <BattleCharacter> currentCharTurn = new List <BattleCharacter> ();
 					for (int a = 0; a < currentCharacters.Count; a++) {
 						if (currentCharacters [a].currentTurns > 0) {
@@ -397,7 +397,7 @@ public partial class BattleManager : MonoBehaviour
 							}
 						}
 					}
-				} else if (chosenCharacter != null && chosenCharacter.chosenAction != ActionType.None) {
+				} else if (chosenCharacter != null && chosenCharacter.chosenAction != ChosenAction.None) {
 					chosenCharacter.ClearChosenAction ();
 					for (int a = 0; a < cells.GetLength (0); a++) {
 						for (int b = 0; b < cells.GetLength (1); b++) {
@@ -443,7 +443,7 @@ public partial class BattleManager : MonoBehaviour
 			}
 			if (xAdd != 0 || yAdd != 0) {
 				Cell myTargetCell = GetCell (meleeCenterPreview.worldPosition + new Vector3 (xAdd, 0, yAdd)); 
-				if (myTargetCell != null && myTargetCell.content == CellContent.None) {
+				if (myTargetCell != null && myTargetCell.content == CellContent.Walkable) {
 					// The path is only recomputed when the hovered neighbour cell changes, not on
 					// every frame.
 					if (meleeAttackPreview == null || meleeAttackPreview.x != myTargetCell.x || meleeAttackPreview.y != myTargetCell.y) {

@@ -724,7 +724,7 @@ public class CustomModAbility : MonoBehaviour {
                     Cell coverCell = BattleManager.instance.CoverFrom(owner.cellToAttack, owner.currentCell);
                     // A missed projectile has a 50% chance to be sent toward destructible cover
                     // between target and shooter.
-                    if (coverCell.cover != CellCover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
+                    if (coverCell.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
                     {
                         CellGo go = BattleManager.instance.cellsGos[coverCell.x, coverCell.y];
                         if (go.coverToDestroy != null)

@@ -220,7 +220,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
             StartCoroutine(RareEffectDelayed());
         }
 
-        if (Random.Range(0, 100F) < 0 && BattleManager.instance.savedType <= 10 && movementSpeed > 0 && maxHealth<300 && BattleManager.instance.currentMission == Mission.Mission.Normal) {
+        if (Random.Range(0, 100F) < 0 && BattleManager.instance.savedType <= 10 && movementSpeed > 0 && maxHealth<300 && BattleManager.instance.currentMission == MissionType.KillEveryone) {
             state = EnemyState.Patrolling;
             List<Cell> cellstList = new List<Cell>();
             // Builds candidate patrol cells from the centre of each generated dungeon tile, offset

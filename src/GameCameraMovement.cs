@@ -136,7 +136,7 @@ public class GameCameraMovement : MonoBehaviour {
                 {
                     isAdjusting = false;
                 }
-                else if (BattleManager.instance.chosenCharacter && BattleManager.instance.chosenCharacter.chosenAction != CharacterAction.ActionType.None)
+                else if (BattleManager.instance.chosenCharacter && BattleManager.instance.chosenCharacter.chosenAction != ChosenAction.None)
                 {
                     isAdjusting = false;
                 }

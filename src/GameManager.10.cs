@@ -845,10 +845,10 @@ public partial class GameManager : MonoBehaviour
 		
 		
 		// Exactly four secondary slots are drawn, so secondaryEquipment must hold at least four
-		// entries. Empty ones are stored as Equipment.Nothing.
+		// entries. Empty ones are stored as Equipment.Empty.
 		for (int i=0;i<4;i++)
 		{
-			if ( squadOrReserve[chosenSoldier].secondaryEquipment[i] == Equipment.Nothing)
+			if ( squadOrReserve[chosenSoldier].secondaryEquipment[i] == Equipment.Empty)
 			{
 				
 				secondaryEquipmentSprites[i].spriteName = "microchip";

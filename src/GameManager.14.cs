@@ -41,37 +41,37 @@ public partial class GameManager : MonoBehaviour {
 			//EQUIPMENT
 			{
 				// Every tier below replaces this list, because dif is always 0 to 3.
-				List<int> pool = new List<int>(){Equipment.Boots_1.GetHashCode(),Equipment.Boots_2.GetHashCode(),Equipment.Boots_3.GetHashCode(),Equipment.Boots_4.GetHashCode(),Equipment.Cloaking_1.GetHashCode(),Equipment.Cloaking_2.GetHashCode()};
+				List<int> pool = new List<int>(){Equipment.SmallHealthImplant.GetHashCode(),Equipment.SmallAccuracyImplant.GetHashCode(),Equipment.SmallDodgeImplant.GetHashCode(),Equipment.SmallCritImplant.GetHashCode(),Equipment.SmallArmorImplant.GetHashCode(),Equipment.SmallResourceImplant.GetHashCode()};
 				switch(dif){
 				case 0:
-					pool=new List<int>(){Equipment.Boots_1.GetHashCode(),Equipment.Boots_2.GetHashCode(),Equipment.Boots_3.GetHashCode(),Equipment.Boots_4.GetHashCode(),Equipment.Cloaking_2.GetHashCode()};
+					pool=new List<int>(){Equipment.SmallHealthImplant.GetHashCode(),Equipment.SmallAccuracyImplant.GetHashCode(),Equipment.SmallDodgeImplant.GetHashCode(),Equipment.SmallCritImplant.GetHashCode(),Equipment.SmallResourceImplant.GetHashCode()};
 					if(currentUnlocks.Contains(Unlock.ArmorImplant)){
-						pool.Add(Equipment.Cloaking_1.GetHashCode());
+						pool.Add(Equipment.SmallArmorImplant.GetHashCode());
 					}
 					break;
 				case 1:
-					pool=new List<int>(){Equipment.Battery_1.GetHashCode(),Equipment.Battery_2.GetHashCode(),Equipment.Battery_3.GetHashCode(),Equipment.Battery_4.GetHashCode(),Equipment.Experiment_1.GetHashCode()};
+					pool=new List<int>(){Equipment.MediumHealthImplant.GetHashCode(),Equipment.MediumAccuracyImplant.GetHashCode(),Equipment.MediumDodgeImplant.GetHashCode(),Equipment.MediumCritImplant.GetHashCode(),Equipment.MediumResourceImplant.GetHashCode()};
 					if(currentUnlocks.Contains(Unlock.ArmorImplant)){
-						pool.Add(Equipment.Experiment_2.GetHashCode());
+						pool.Add(Equipment.MediumArmorImplant.GetHashCode());
 					}
 					break;
 				case 2:
-					pool=new List<int>(){Equipment.Battery_1.GetHashCode(),Equipment.Battery_2.GetHashCode(),Equipment.Battery_3.GetHashCode(),Equipment.Battery_4.GetHashCode(),Equipment.Experiment_1.GetHashCode(),Equipment.Calibrated_Generator.GetHashCode(),Equipment.Equip_Calibrate.GetHashCode(),Equipment.Jammer.GetHashCode(),Equipment.Overheat_Capacitor.GetHashCode(),Equipment.Red_Mine_Kit.GetHashCode()};
+					pool=new List<int>(){Equipment.MediumHealthImplant.GetHashCode(),Equipment.MediumAccuracyImplant.GetHashCode(),Equipment.MediumDodgeImplant.GetHashCode(),Equipment.MediumCritImplant.GetHashCode(),Equipment.MediumResourceImplant.GetHashCode(),Equipment.BigHealthImplant.GetHashCode(),Equipment.BigAccuracyImplant.GetHashCode(),Equipment.BigDodgeImplant.GetHashCode(),Equipment.BigCritImplant.GetHashCode(),Equipment.BigResourceImplant.GetHashCode()};
 					if (currentUnlocks.Contains (Unlock.SpeedImplant)) {
-						pool.Add (Equipment.EMP_Mine.GetHashCode ());
+						pool.Add (Equipment.BigSpeedImplant.GetHashCode ());
 					}
 					if(currentUnlocks.Contains(Unlock.ArmorImplant)){
-						pool.Add(Equipment.Experiment_2.GetHashCode());
-						pool.Add(Equipment.Mods_Implementation.GetHashCode());
+						pool.Add(Equipment.MediumArmorImplant.GetHashCode());
+						pool.Add(Equipment.BigArmorImplant.GetHashCode());
 					}
 					break;
 				case 3:
-					pool=new List<int>(){Equipment.Calibrated_Generator.GetHashCode(),Equipment.Equip_Calibrate.GetHashCode(),Equipment.Jammer.GetHashCode(),Equipment.Overheat_Capacitor.GetHashCode(),Equipment.Red_Mine_Kit.GetHashCode()};
+					pool=new List<int>(){Equipment.BigHealthImplant.GetHashCode(),Equipment.BigAccuracyImplant.GetHashCode(),Equipment.BigDodgeImplant.GetHashCode(),Equipment.BigCritImplant.GetHashCode(),Equipment.BigResourceImplant.GetHashCode()};
 					if (currentUnlocks.Contains (Unlock.SpeedImplant)) {
-						pool.Add (Equipment.EMP_Mine.GetHashCode ());
+						pool.Add (Equipment.BigSpeedImplant.GetHashCode ());
 					}
 					if(currentUnlocks.Contains(Unlock.ArmorImplant)){
-						pool.Add(Equipment.Mods_Implementation.GetHashCode());
+						pool.Add(Equipment.BigArmorImplant.GetHashCode());
 					}
 					break;
 				}

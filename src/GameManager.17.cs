@@ -49,7 +49,7 @@ public partial class GameManager : MonoBehaviour {
 		public int modNumber; //сколько раз модифицирован предмет
 		} 
 
-	public enum InvItemType {secondaryEquip, armor, weapon}
+	public enum InvItemType {secondaryEquip, armor, weapon, theoreticly}
 
 	public struct StationData {
 		public List<InventoryItem> weaponMerchantassortiment;
@@ -375,7 +375,7 @@ public partial class GameManager : MonoBehaviour {
 
 			// Only ordinary, unvisited nodes within range of the ship's current node are
 			// candidates; distance is in world units between map buttons.
-			if ((currentNods[j].type == NodType.Usual) && (currentNods[j].WasHere == false) && (Vector3.Distance(nodsButtons[j].transform.position, nodsButtons[currentPosition].transform.position) < detectionRange)) {
+			if ((currentNods[j].type == NodType.Normal) && (currentNods[j].WasHere == false) && (Vector3.Distance(nodsButtons[j].transform.position, nodsButtons[currentPosition].transform.position) < detectionRange)) {
 				bool isNodTargetedByQuest = false;
 
 				// Nodes that are quest targets are never revealed, so the scan does not spoil

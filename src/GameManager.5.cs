@@ -94,7 +94,7 @@ public partial class GameManager : MonoBehaviour
 				// Clamps the variation index so actions with fewer text variants fall back to
 				// their last one.
 				actionsLabels [i].text = currentActions [i].baseTexts [Mathf.Min (ev.currentVariation, currentActions [i].baseTexts.Length - 1)];
-				if (currentActions [i].requiredSystem == SpaceshipSystem.Empty) 
+				if (currentActions [i].requiredSystem == ShipSystemType.None) 
 				{
 					minusEnergyGos [i].SetActive (false);
 					typeIcons [i].enabled = false;
@@ -103,7 +103,7 @@ public partial class GameManager : MonoBehaviour
 				{
 					minusEnergyGos [i].SetActive (true);
 					// eventSourcePrices and shipSystemsIconsNames are indexed by the
-					// SpaceshipSystem value, so their order must follow the enum.
+					// ShipSystemType value, so their order must follow the enum.
 					minusEnergyLabels [i].text = eventSourcePrices [(int)currentActions [i].requiredSystem].ToString();
 					typeIcons [i].enabled = true;
 					typeIcons [i].spriteName = shipSystemsIconsNames [(int)currentActions [i].requiredSystem];

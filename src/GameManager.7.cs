@@ -1104,7 +1104,7 @@ public partial class GameManager : MonoBehaviour
 
 					for (int n = 0; n < currentNods.Count; n++)
 					{
-						if (Vector3.Distance(coordsTarget, currentNods[n].coords) < nearestDistance && currentNods[n].type == NodType.Undiscovered)
+						if (Vector3.Distance(coordsTarget, currentNods[n].coords) < nearestDistance && currentNods[n].type == NodType.Normal)
 						{
 							nearestDistance = Vector3.Distance(coordsTarget, currentNods[n].coords);
 							nearestNumber = n;

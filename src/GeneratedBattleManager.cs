@@ -716,7 +716,7 @@ public class GeneratedBattleManager : MonoBehaviour
                                         // Scores are 0 for no cover, 5 for small cover and 10 for
                                         // big cover.
                                         int coverValue = 0;
-                                        CellCoverResult cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
+                                        Cell cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
 
                                         switch (cellCover3.cover)
                                         {
@@ -810,7 +810,7 @@ public class GeneratedBattleManager : MonoBehaviour
 
 
                                     int coverValue = 0;
-                                    CellCoverResult cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
+                                    Cell cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
 
                                     switch (cellCover3.cover)
                                     {
@@ -895,7 +895,7 @@ public class GeneratedBattleManager : MonoBehaviour
                                 {
                                     accesableCells.Add(BattleManager.instance.cells[x, y]);
                                     int coverValue = 0;
-                                    CellCoverResult cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
+                                    Cell cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
 
                                     switch (cellCover3.cover)
                                     {

@@ -157,7 +157,7 @@ public partial class InterfaceManager : MonoBehaviour {
         // Everything is checked again after the wait, because the battle, the chosen character or
         // its enemy list may have changed during the delay.
         if (stillOnEn && !BattleManager.instance.ended && BattleManager.instance.chosenCharacter != null &&
-               BattleManager.instance.chosenCharacter.chosenAction == ChosenAction.Nothing && BattleManager.instance.chosenCharacter.enemiesInSight != null &&
+               BattleManager.instance.chosenCharacter.chosenAction == ChosenAction.None && BattleManager.instance.chosenCharacter.enemiesInSight != null &&
                BattleManager.instance.chosenCharacter.enemiesInSight.Count > n && BattleManager.instance.chosenCharacter.enemiesInSight[n] != null)
         {
             BattleManager.instance.cameraScript.centerVector = BattleManager.instance.chosenCharacter.enemiesInSight[n].transform;
@@ -179,7 +179,7 @@ public partial class InterfaceManager : MonoBehaviour {
             createdEnemiesInSight[i].GetComponentInChildren<UILabel>().text = string.Empty;
         // A highlight is only undone while no action is chosen. Once an action is chosen, the
         // camera stays on the target.
-        if (currentEnHighlighted >= 0 && BattleManager.instance.chosenCharacter.chosenAction == ChosenAction.Nothing)
+        if (currentEnHighlighted >= 0 && BattleManager.instance.chosenCharacter.chosenAction == ChosenAction.None)
         {
             if (currentEnHighlighted < BattleManager.instance.chosenCharacter.enemiesInSight.Count && currentEnHighlighted >= 0)
             {

@@ -585,10 +585,10 @@ public partial class MainMenuManager : MonoBehaviour
             armorSprite.color = Color.grey;
         }
         // Exactly four equipment slots are read, so secondaryEquipment must hold at least four
-        // entries. Empty slots are marked with Equipment.NULL rather than being removed.
+        // entries. Empty slots are marked with Equipment.Empty rather than being removed.
         for (int j = 0; j < 4; j++)
         {
-            if (startCrew[chosenSoldier].secondaryEquipment[j] == Equipment.NULL)
+            if (startCrew[chosenSoldier].secondaryEquipment[j] == Equipment.Empty)
             {
                 secondaryEquipmentSprites[j].spriteName = "microchip";
                 secondaryEquipmentSprites[j].color = Color.grey;

@@ -34,4 +34,12 @@ public class Weapon
 
     public string mods;
     public List<PlayerClass> supportedClasses;
+
+    /// <summary>
+    /// Ids into Character.weaponsData that GameManager.GetRandomItem draws from.
+    /// </summary>
+    public const int Standard_Pistol = 0, Revolver = 1, AutoPistol = 2, Standard_Rifle = 3, AssaultRifle = 4, EmissionPistol = 5,
+        Plazma_Buckler = 6, Plazma_Pistol = 6, SniperRifle = 10, ColMezh_ShockGun = 12, PlazmaSword = 13, AdvancedPistol = 14,
+        Standard_Shotgun = 15, Railgun = 16, RotarPistol = 17, BlackHoleGenerator = 18, TriaDoomer = 19, LightningCannon = 20,
+        RocketLauncher = 21, Machine_Gun = 22, RocketMinigun = 22, DoubleMinigun = 22, SkorpionAutomat = 23;
 }
