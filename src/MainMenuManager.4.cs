@@ -181,7 +181,7 @@ public partial class MainMenuManager : MonoBehaviour
 
         // Stores the value read back from Screen.fullScreen, which may not yet reflect the change
         // made on the line above in the same frame.
-        PlayerPrefs.SetInt("fullscreen", (Screen.fullScreen) ? 1 : 0);
+        PlayerPrefs.SetInt("fullScreen", (Screen.fullScreen) ? 1 : 0);
     }
 
     public void OnResolutionPlus ()

@@ -480,9 +480,8 @@ public partial class MainMenuManager : MonoBehaviour
     private void Start()
     {
         ActivatePanel(1);
-        QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("Quality", 5));
-        // The label reads currentQuality, which keeps its field default of 5 here rather than the
-        // level just loaded from PlayerPrefs, so QualitySettings.names needs at least six entries.
+        currentQuality = PlayerPrefs.GetInt("Quality", 5);
+        QualitySettings.SetQualityLevel(currentQuality);
         currentQualityLabel.text = QualitySettings.names[currentQuality];
         // Resolution is applied only in built players; in the editor currentResolution stays at
         // its default of 0 and only the label below reads it.
