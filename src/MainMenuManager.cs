@@ -574,6 +574,10 @@ public partial class MainMenuManager : MonoBehaviour
         advEqTooltips[19].text = advEqTooltips[19].russianText = GetTooltip(GameManager.InvItemType.secondaryEquip, 18, false, "-1/-1/-1/-1", 0);
         advEqTooltips[23].text = advEqTooltips[23].russianText = GetTooltip(GameManager.InvItemType.secondaryEquip, 20, false, "-1/-1/-1/-1", 0);
 
+        // Any log that is neither a plain message nor a warning opens the error window from here
+        // on.
+        Application.logMessageReceived += HandleLog;
+
         // Save-dependent state is read in a coroutine after a short delay instead of directly in
         // Start.
         StartCoroutine(WaitBeforeLoad());

@@ -333,6 +333,12 @@ public class MainMenuTests : GameTest
 			"call Code ClosePressWindow", "call Code CloseErrorWindow");
 		Assert.Same(MM.postProfiles[0], Camera.main.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>().profile);
 		Assert.False(MM.pressWindow.activeSelf);
+		Debug.LogError("Test error");
+		Assert.True(MM.errorWindow.activeSelf);
+		Assert.Contains("Test error", MM.errorLog.text);
+		Do("call Code CloseErrorWindow");
+		Assert.False(MM.errorWindow.activeSelf);
+		errors.Clear();
 		Do("call Code OnReturnToMainMenu");
 		Assert.Equal(1, MM.currentPanel);
 		Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
