@@ -141,7 +141,7 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	private bool weapAddEff;
 
-	private Effect weapEffect;
+	private Effect weapEffect = new Effect();
 
 	public string[] weaponIconsNames;
 
@@ -457,6 +457,8 @@ public class SteamWorkshopManager : MonoBehaviour
 			this.expRadius = this.currentMod.weapExpRadiuses[num];
 			this.isExplosive = this.currentMod.weapsIsExp[num];
 			this.weaponSkin = this.currentMod.weapSkins[num];
+			this.weapAddEff = this.currentMod.weapIsAddEff[num];
+			this.currentWeapProfile = this.currentMod.weapProfiles[num];
 			// The editor holds copies of the parallel values, so all eight lists are trimmed
 			// together. The Return method re-inserts all eight at savedSpot.
 			this.currentMod.customWeapons.RemoveAt(num);
@@ -680,6 +682,7 @@ public class SteamWorkshopManager : MonoBehaviour
 			type = ModData.AbilityType.Attack,
 			name = "Unnamed" + UnityEngine.Random.Range(0, 999),
 			abilitySpecData = new int[8],
+			addedEffect = new Effect(),
 			resourceCost = 0
 		};
 		this.RefreshAbilityInfo();
@@ -2075,8 +2078,8 @@ public class SteamWorkshopManager : MonoBehaviour
 			str = str + mod.customWeapons[i].turnsNeed + "/";
 			str = str + (int)mod.weapProfiles[i] + "/";
 			// Stored as a percent to match the divide by 100 in LoadMod, so 0.85 is written as
-			// "85".
-			str = str + mod.customWeapons[i].basicAccuracyKoefficent * 100f + "/";
+			// "85" (7 digits at most, so 0.3 * 100 gives "30", not "30.000002").
+			str = str + (mod.customWeapons[i].basicAccuracyKoefficent * 100f).ToString("G7") + "/";
 			str = str + mod.customWeapons[i].maxAmmo + "/";
 			str = str + mod.weapExpRadiuses[i] + "/";
 			str = str + (mod.weapsIsExp[i] ? "1" : "0") + "/";

@@ -3,6 +3,7 @@
 // ("Workshop"), the crew's model previews and the main camera with its post-processing. Each
 // interface part sits under the panel that shows it, so the screen lists only the open panel.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 
@@ -101,7 +102,34 @@ public static class MainMenuScene
 		BuildWorkshop();
 	}
 
-	/// <summary>The mod editor: its eight panels (0 start, 1 mod list, ... 7 armour) and the mod list's button.</summary>
+	// What each of the mod editor's panels holds (by panel index, see its ActivatePanel), and what
+	// each of the ability panel's sub-panels holds (by AbilityType; Self and Ally share one).
+	static readonly string[][] workshopParts =
+	{
+		new string[0],
+		new[] { "modsParent" },
+		new[] { "modNameInput", "modContentParent" },
+		new[] { "pClassICon", "pclassColorSprite", "pCLassNameInput", "classweaponLabel", "classResourceLabel", "classabilitiesLabels" },
+		new[] { "abilityNameInput", "resourceCost", "abilityIconSprite", "abilityApCostLabel", "abilityTypeLabel", "abOneTimeUse" },
+		new[] { "effectInputs", "effectStun", "effectInv", "effectone", "effectRemDam" },
+		new[] { "weapInputs", "weapToggles", "weapLabels", "weaponIcon", "weaponModels" },
+		new[] { "armorInputs", "isAHelmetToggle", "armorModelLabel", "armorAbilitylabel", "armorIcon", "armorModels", "helmetModels" },
+	};
+	static readonly string[][] abilityTypeParts =
+	{
+		new[] { "abAttackAmount", "abAttackAddEffect", "abAccBonus", "abDamagebonus", "abCritChance" },
+		new[] { "abBuffHeal", "abBuffResrest", "abABuffAddEffect", "abBuffSpecEffectLabel", "specEffectsBuff" },
+		null, // Ally: the same sub-panel as Self; the loop that shows a type's sub-panel hides it again for Self, and the code then shows it
+		new[] { "abDirectDamage", "abDirectPsi", "abDirectAddEffect", "abDirectSpecEffectLabel", "SpecEffectsDirect" },
+		new[] { "abGrenadeDamage", "abGrenadeRadius", "abGrenadeThrowRange", "abGreanadeAddEffect", "abGrenadeAreaEffect", "abGrenadeSpecEffectLabel", "SpecEffectsGrenade" },
+		new[] { "abPassiveStats" },
+	};
+
+	/// <summary>
+	/// The mod editor: its eight panels (0 start, 1 mod list, 2 mod content, 3 class, 4 ability, 5
+	/// effect, 6 weapon, 7 armour) with their inputs, the mod and content buttons, the weapon, armour
+	/// and helmet previews (as many as the game's models), and the icon and effect names it offers.
+	/// </summary>
 	static void BuildWorkshop()
 	{
 		SteamWorkshopManager swm = SceneKit.Make("Workshop", null, typeof(SteamWorkshopManager)).GetComponent<SteamWorkshopManager>();
@@ -110,9 +138,38 @@ public static class MainMenuScene
 		SceneKit.Make("active", swm.modsPrefab.transform, typeof(UIToggle));
 		swm.modContentPrefab = SceneKit.Prefab("ModContentButton");
 		SceneKit.Make("name", swm.modContentPrefab.transform, typeof(UILabel));
-		SceneKit.Fill(swm, 1, "panels", 8);
-		Under(swm, swm.panels[1].transform, "modsParent");
-		Under(swm, swm.panels[2].transform, "modNameInput", "modContentParent");
+		swm.buffSPecEffectsNames = SteamWorkshopManager.BuffSpecEffectsNames;
+		swm.directSpecEffectNames = SteamWorkshopManager.DirectSpecEffectsNames;
+		swm.grenadeSpecEffectNames = SteamWorkshopManager.GrenadeEffectsResourceNames;
+		SceneKit.Fill(swm, 1, "panels", 8, "classabilitiesLabels", 7, "abPassiveStats", 8, "effectInputs", 9, "weapInputs", 7, "weapToggles", 3, "weapLabels", 5,
+			"weaponModels", 24, "armorInputs", 8, "armorModels", 9, "helmetModels", 4, "abTypesSubPanels", 0, "specEffectsBuff", swm.buffSPecEffectsNames.Length,
+			"SpecEffectsDirect", swm.directSpecEffectNames.Length, "SpecEffectsGrenade", swm.grenadeSpecEffectNames.Length);
+		for (int i = 0; i < workshopParts.Length; i++)
+			Under(swm, swm.panels[i].transform, workshopParts[i]);
+		swm.abTypesSubPanels = new GameObject[abilityTypeParts.Length];
+		for (int i = 0; i < abilityTypeParts.Length; i++)
+		{
+			if (abilityTypeParts[i] == null) { swm.abTypesSubPanels[i] = swm.abTypesSubPanels[i - 1]; continue; }
+			swm.abTypesSubPanels[i] = SceneKit.Make(i == 1 ? "Buff" : ((ModData.AbilityType)i).ToString(), swm.panels[4].transform);
+			Under(swm, swm.abTypesSubPanels[i].transform, abilityTypeParts[i]);
+		}
+		for (int i = 0; i < swm.weaponModels.Length; i++)
+		{
+			SceneKit.Fill(swm.weaponModels[i].AddComponent<WeaponSkin>(), 1, "materials", 24);
+			swm.possibleModels.Add(i);
+		}
+		swm.weaponIconsNames = Icons(Array.ConvertAll(Character.weaponsData, w => w.icon));
+		swm.armorIconsNames = Icons(Array.ConvertAll(Character.armorData, a => a.icon), Array.ConvertAll(Character.helmetsData, a => a.icon));
+	}
+
+	/// <summary>The icon names of the game's items, each once.</summary>
+	static string[] Icons(params string[][] lists)
+	{
+		List<string> icons = new List<string>();
+		foreach (string[] list in lists)
+			foreach (string icon in list)
+				if (!string.IsNullOrEmpty(icon) && !icons.Contains(icon)) icons.Add(icon);
+		return icons.ToArray();
 	}
 
 	static GameObject Button(Transform parent, string name, string text)
