@@ -1,7 +1,14 @@
-// Builds the scene in code (see SceneList).
-public static class GameScene
+// Builds scene 1, the game: galaxy map, stations, ship and battles (see SceneList). Core makes the
+// managers, each area part then sets what its jobs read, and Finish gives every field still empty
+// its blank value, as the scene file would.
+public static partial class GameScene
 {
 	public static void Build()
 	{
+		Core();
+		Hud();
+		Map();
+		EventPools();
+		Finish();
 	}
 }

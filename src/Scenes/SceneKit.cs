@@ -58,7 +58,8 @@ public static class SceneKit
 	static object Value(Type type, object v, string name, Transform parent, int length)
 	{
 		if (type == typeof(string)) return v ?? "";
-		if (type.IsArray)
+		// Unity does not serialize arrays of more than one dimension: they stay null.
+		if (type.IsArray && type.GetArrayRank() == 1)
 		{
 			Type et = type.GetElementType();
 			Array arr = v as Array;

@@ -1,0 +1,71 @@
+// Scene 1: the managers the scripts reach by instance, "Code" (GameManager, found by name by
+// GameStartData) and the main camera (tag MainCamera).
+using FoW;
+using UnityEngine;
+using UnityEngine.PostProcessing;
+
+public static partial class GameScene
+{
+	static GameManager gm;
+	static InterfaceManager im;
+	static CampaignManager cm;
+	static FixedBattleManager bm;
+	static GameCameraMovement cam;
+	static MonoBehaviour[] managers;
+
+	static void Core()
+	{
+		gm = Manager<GameManager>("Code");
+		im = Manager<InterfaceManager>();
+		cm = Manager<CampaignManager>();
+		// One battle manager serves as BattleManager.instance and as the fixed-map battles.
+		bm = Manager<FixedBattleManager>("BattleManager");
+		GameObject camera = SceneKit.Make("Main Camera", null, typeof(Camera), typeof(PostProcessingBehaviour), typeof(AudioSource), typeof(GameCameraMovement));
+		camera.tag = "MainCamera";
+		cam = camera.GetComponent<GameCameraMovement>();
+		SceneKit.Make("MusicPlayer", null, typeof(AudioSource));
+		managers = new MonoBehaviour[] { gm, im, cm, bm, cam, Manager<ConquestManager>(), Manager<ResearchManager>(),
+			Manager<ImplantCraftManager>(), Manager<CyborgCreatorManager>(), Manager<WeaponsModManager>(),
+			Manager<TraitsControlManager>(), Manager<GeneratedBattleManager>(), Manager<ModImplementationManager>(),
+			GameObject.Find("MusicPlayer").AddComponent<MusicPlayer>(), Manager<Pathfinding>() };
+		gm.cameraScript = bm.cameraScript = cam;
+		gm.fixedBattle = cm.fbm = bm;
+		bm.fowScript = Manager<FogOfWar>();
+		cm.dialogWindowModel = CharacterModel("dialogWindowModel", cm.transform);
+		gm.modelPreview = CharacterModel("modelPreview", gm.transform);
+		gm.squadPortraitsMan = new CharacterModelRandomization[6];
+		gm.reservePortraitsMan = new CharacterModelRandomization[3];
+		for (int i = 0; i < 6; i++) gm.squadPortraitsMan[i] = CharacterModel("squadPortrait" + i, gm.transform);
+		for (int i = 0; i < 3; i++) gm.reservePortraitsMan[i] = CharacterModel("reservePortrait" + i, gm.transform);
+		im.portrait = CharacterModel("portrait", im.transform);
+		managers[8].GetComponent<CyborgCreatorManager>().modelPreview = CharacterModel("modelPreview", managers[8].transform);
+	}
+
+	static T Manager<T>(string name = null) where T : Component
+	{
+		return SceneKit.Make(name ?? typeof(T).Name, null, typeof(T)).GetComponent<T>();
+	}
+
+	/// <summary>
+	/// A soldier's model: ActivateSkin indexes heads by headVariation (0..6), skinsMaterials by
+	/// skinColor (0..5) and wraps the other looks; the looks' renderers take the skin.
+	/// </summary>
+	static CharacterModelRandomization CharacterModel(string name, Transform parent)
+	{
+		CharacterModelRandomization m = SceneKit.Make(name, parent, typeof(CharacterModelRandomization)).GetComponent<CharacterModelRandomization>();
+		SceneKit.Fill(m, 1, "heads", 7, "clothes", 5, "womanHeads", 7, "womanClothes", 5, "alienHeads", 7, "alienClothes", 5,
+			"skinsMaterials", 6, "headWear", 4, "helmetsGos", 4, "armorsGos", 6, "weaponsGos", 24);
+		foreach (GameObject[] looks in new[] { m.heads, m.clothes, m.womanHeads, m.womanClothes, m.alienHeads, m.alienClothes, new[] { m.exoSuitMale, m.exoSuitFemale } })
+			foreach (GameObject look in looks) look.AddComponent<MeshRenderer>();
+		return m;
+	}
+
+	static void Finish()
+	{
+		SceneKit.Fill(cam, 2);
+		SceneKit.Fill(gm, 10, "panels", 10);
+		foreach (MonoBehaviour m in managers) SceneKit.Fill(m, 10);
+		// Windows come and go by their tweens: none plays at load.
+		foreach (UITweener t in Object.FindObjectsOfType<UITweener>()) t.enabled = false;
+	}
+}
