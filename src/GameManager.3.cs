@@ -164,6 +164,7 @@ public partial class GameManager : MonoBehaviour {
 		// Explorer fuel is added after the bonuses, so it also adds onto code 3's 60, giving 70.
 		if (shipType == ShipType.Explorer) {
 			currentFuel += 10;
+			fuelLabel.text = currentFuel.ToString ();
 		}
 		
 		RefreshShipSystems ();

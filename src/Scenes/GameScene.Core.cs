@@ -23,22 +23,23 @@ public static partial class GameScene
 		GameObject camera = SceneKit.Make("Main Camera", null, typeof(Camera), typeof(PostProcessingBehaviour), typeof(AudioSource), typeof(GameCameraMovement));
 		camera.tag = "MainCamera";
 		cam = camera.GetComponent<GameCameraMovement>();
-		SceneKit.Make("MusicPlayer", null, typeof(AudioSource));
-		managers = new MonoBehaviour[] { gm, im, cm, bm, cam, Manager<ConquestManager>(), Manager<ResearchManager>(),
-			Manager<ImplantCraftManager>(), Manager<CyborgCreatorManager>(), Manager<WeaponsModManager>(),
-			Manager<TraitsControlManager>(), Manager<GeneratedBattleManager>(), Manager<ModImplementationManager>(),
-			GameObject.Find("MusicPlayer").AddComponent<MusicPlayer>(), Manager<Pathfinding>() };
+		CyborgCreatorManager cyborg = Manager<CyborgCreatorManager>();
+		MusicPlayer music = Manager<MusicPlayer>();
+		music.gameObject.AddComponent<AudioSource>();
+		managers = new MonoBehaviour[] { gm, im, cm, bm, cam, cyborg, music, Manager<ConquestManager>(), Manager<ResearchManager>(),
+			Manager<ImplantCraftManager>(), Manager<WeaponsModManager>(), Manager<TraitsControlManager>(),
+			Manager<GeneratedBattleManager>(), Manager<ModImplementationManager>(), Manager<Pathfinding>() };
 		gm.cameraScript = bm.cameraScript = cam;
+		bm.gameCamera = camera.GetComponent<Camera>();
 		gm.fixedBattle = cm.fbm = bm;
 		bm.fowScript = Manager<FogOfWar>();
-		cm.dialogWindowModel = CharacterModel("dialogWindowModel", cm.transform);
 		gm.modelPreview = CharacterModel("modelPreview", gm.transform);
 		gm.squadPortraitsMan = new CharacterModelRandomization[6];
 		gm.reservePortraitsMan = new CharacterModelRandomization[3];
 		for (int i = 0; i < 6; i++) gm.squadPortraitsMan[i] = CharacterModel("squadPortrait" + i, gm.transform);
 		for (int i = 0; i < 3; i++) gm.reservePortraitsMan[i] = CharacterModel("reservePortrait" + i, gm.transform);
 		im.portrait = CharacterModel("portrait", im.transform);
-		managers[8].GetComponent<CyborgCreatorManager>().modelPreview = CharacterModel("modelPreview", managers[8].transform);
+		cyborg.modelPreview = CharacterModel("modelPreview", cyborg.transform);
 	}
 
 	static T Manager<T>(string name = null) where T : Component
@@ -62,9 +63,13 @@ public static partial class GameScene
 
 	static void Finish()
 	{
+		// Camera post profiles: 0 simple, 1 complex.
 		SceneKit.Fill(cam, 2);
-		SceneKit.Fill(gm, 10, "panels", 10);
-		foreach (MonoBehaviour m in managers) SceneKit.Fill(m, 10);
+		// Arrays the code indexes past 9, by field name.
+		foreach (MonoBehaviour m in managers)
+			SceneKit.Fill(m, 10, "interfaceSounds", 18, "statsLabel", 11, "missionPreviews", 22, "interfaceEffects", 25, "flowsList", 24, "flowsObjectives", 16);
+		// Any error log opens the error window (GameManager.HandleLog).
+		gm.errorWindow.SetActive(false);
 		// Windows come and go by their tweens: none plays at load.
 		foreach (UITweener t in Object.FindObjectsOfType<UITweener>()) t.enabled = false;
 	}

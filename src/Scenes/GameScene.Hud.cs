@@ -33,8 +33,29 @@ public static partial class GameScene
 		bm.pauseTween = pause;
 		im.optionsSubPanels = new GameObject[3];
 		for (int i = 0; i < 3; i++) im.optionsSubPanels[i] = SceneKit.Make("options" + i, pause.transform);
+		// The campaign's dialogue window (a first campaign run's tutorial opens it), and the
+		// tutorial's panels 0..3.
+		Transform dialog = (cm.dialogWindow = SceneKit.Make("DialogWindow", cm.transform)).transform;
+		cm.dialogLabel = Label("dialogLabel", dialog, "");
+		cm.dialogName = Label("dialogName", dialog, "");
+		cm.dialogWindowModel = CharacterModel("dialogWindowModel", dialog);
+		cm.fixedDialogModels = Hidden("fixedDialogModel", 8, dialog);
+		cm.dialogWindow.SetActive(false);
+		im.tutorialPanels = Hidden("tutorialPanel", 4, im.transform);
 		im.charVoicesToggle = SceneKit.Make("charVoicesToggle", im.transform, typeof(UIToggle));
 		im.cameraModes = new string[] { "Mouse", "Mouse, Keyboard" };
+	}
+
+	/// <summary>count objects named name0, name1... that start hidden.</summary>
+	static GameObject[] Hidden(string name, int count, Transform parent, params System.Type[] components)
+	{
+		GameObject[] all = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			all[i] = SceneKit.Make(name + i, parent, components);
+			all[i].SetActive(false);
+		}
+		return all;
 	}
 
 	static UILabel Label(string name, Transform parent, string text)

@@ -28,13 +28,8 @@ public static partial class GameScene
 		gm.gameSpaceship.SetActive(false);
 		gm.randomNebulas = new Material[3];
 		for (int i = 0; i < 3; i++) gm.randomNebulas[i] = new Material { name = "Nebula" + i };
-		// Station landings show models 1, 6, 14, 15, 23, 28, 32, 39; model 0 is the shuttle.
-		gm.premadeModels = new GameObject[40];
-		for (int i = 0; i < 40; i++)
-		{
-			gm.premadeModels[i] = SceneKit.Make("Model" + i, null, typeof(Animation));
-			gm.premadeModels[i].SetActive(false);
-		}
+		// Models 0..40: the shuttle (0), station landings (1, 6, 14, 15, 23, 28, 32, 39), battle intros...
+		gm.premadeModels = Hidden("Model", 41, null, typeof(Animation));
 	}
 
 	/// <summary>A map node: its NodeButton's meshes, icons and markers start hidden.</summary>
