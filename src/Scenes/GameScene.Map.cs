@@ -22,7 +22,7 @@ public static partial class GameScene
 			gm.stationRandomizationPrefabs[i] = station;
 		}
 		// The pursuer starts more than 100 units left of the map, out of reach of every node.
-		gm.followerShip = SceneKit.Make("FollowerShip", gm.nodsParent.transform).transform;
+		gm.followerShip = SceneKit.Make("FollowerShip", null).transform;
 		gm.followerShip.position = new Vector3(-210f, 0f, 0f);
 		gm.gameSpaceship = SceneKit.Make("Spaceship", null);
 		gm.gameSpaceship.SetActive(false);
