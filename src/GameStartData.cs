@@ -31,6 +31,7 @@ public class GameStartData : MonoBehaviour {
 		
 			if (loading == false) {
 				g.AssignStartGameStats(startSquad,startSystem,isHardcore,mode,savedShiptype,galaxyMapWidth, permadeath, factionTerritories, blackHoles, pursuitSpeed);
+				g.lootAmount = lootAmount;
 			} else {
 				// On load the mode comes from the save, not from this object, because Conquest is
 				// loaded by a different manager.

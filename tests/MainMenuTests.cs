@@ -224,7 +224,7 @@ public class MainMenuTests : GameTest
 		Menu("20/");
 		Do("call Code OpenModeChoose", "call Code ChooseFreeMode", "call Code OnNextOpenShipSystems", "call Code OnChooseShipType 1",
 			"call Code OnChooseShipSystem 2", "call Code OnReturnToCrewScreen", "call Code OpenGameSettings", "call Code NextGameSetting 1",
-			"call Code NextGameSetting 2");
+			"call Code NextGameSetting 2", "call Code NextGameSetting 6");
 		Character[] crew = Crew;
 		string[] saved = new string[3];
 		for (int i = 0; i < 3; i++)
@@ -240,7 +240,11 @@ public class MainMenuTests : GameTest
 		Assert.Equal(30, data.galaxyMapWidth);
 		Assert.True(data.permadeath);
 		for (int i = 0; i < 3; i++) Assert.Equal(saved[i], FileBasedPrefs.GetString("PrefPlayer" + i, ""));
-		NoErrorsBeforeGameScene();
+		Assert.Equal(1.5f, data.lootAmount);
+		Do("wait 1");
+		Assert.Same(crew[0], GameManager.instance.squad[0]);
+		Assert.Equal(1.5f, GameManager.instance.lootAmount);
+		NoErrors();
 	}
 
 	[Fact]
@@ -259,9 +263,10 @@ public class MainMenuTests : GameTest
 		Assert.False(intro.models.player4Models[0].gameObject.activeSelf);
 		Do("wait 1");
 		Assert.Equal(2, Engine.activeScene);
-		Do("key Cancel");
+		Do("key Cancel", "wait 1");
 		Assert.Equal(1, Engine.activeScene);
-		NoErrorsBeforeGameScene();
+		Assert.Same(crew[0], GameManager.instance.squad[0]);
+		NoErrors();
 	}
 
 	[Fact]

@@ -4,31 +4,6 @@ using Xunit;
 
 public class MapTests : GameTest
 {
-	/// <summary>
-	/// Starts a run as MainMenuManager.StartGame hands it to scene 1 (a campaign passes the intro,
-	/// scene 2, first): a kept "Data" object with GameStartData, then scene 1.
-	/// </summary>
-	void StartRun(GameManager.GameMode mode, int bonus = 0, GameManager.ShipType ship = GameManager.ShipType.Bandit, bool factions = true, bool blackHoles = true)
-	{
-		GameObject data = new GameObject("Data");
-		Object.DontDestroyOnLoad(data);
-		GameStartData starterData = data.AddComponent<GameStartData>();
-		starterData.startSquad = new Character[] { Character.GenerateRandomCharacter(), Character.GenerateRandomCharacter(), Character.GenerateRandomCharacter() };
-		starterData.loading = false;
-		starterData.startSystem = new List<int> { bonus };
-		starterData.isHardcore = 0;
-		starterData.mode = mode;
-		starterData.savedShiptype = ship;
-		starterData.permadeath = false;
-		starterData.galaxyMapWidth = 25;
-		starterData.pursuitSpeed = 1f;
-		starterData.factionTerritories = factions;
-		starterData.blackHoles = blackHoles;
-		starterData.lootAmount = 1f;
-		Boot(1);
-		Do("wait 1");
-	}
-
 	[Theory]
 	[InlineData(GameManager.GameMode.FreeMode)]
 	[InlineData(GameManager.GameMode.Campaign)]

@@ -233,10 +233,14 @@ namespace UnityEngine
         /// <summary>Presses an input button, axis, key (a KeyCode name) or mouse button (Mouse0..2) for the next frame.</summary>
         public static void Press(string name) { Input.Queue(name); }
 
-        /// <summary>What the mouse does to an object: OnMouseDown, OnMouseEnter, OnMouseExit, OnMouseOver, OnMouseUp.</summary>
+        /// <summary>The mouse over an object (on its screen point, else the screen's centre) sends it OnMouseDown, OnMouseEnter or OnMouseExit.</summary>
         public static void SendMouse(GameObject go, string message)
         {
             if (go == null || !go.activeInHierarchy) return;
+            Camera cam = Camera.main;
+            Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+            bool onScreen = p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
+            Input.mousePosition = onScreen ? new Vector3(p.x, p.y, 0f) : new Vector3(Screen.width / 2, Screen.height / 2, 0f);
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb && mb.isActiveAndEnabled) CallMessage(mb, message, null);
         }
