@@ -38,7 +38,7 @@ public abstract class GameTest : IDisposable
 	protected void StartRun(GameManager.GameMode mode, int bonus = 0, GameManager.ShipType ship = GameManager.ShipType.Bandit, bool factions = true, bool blackHoles = true)
 	{
 		GameObject data = new GameObject("Data");
-		Object.DontDestroyOnLoad(data);
+		UnityEngine.Object.DontDestroyOnLoad(data);
 		GameStartData starterData = data.AddComponent<GameStartData>();
 		starterData.startSquad = new Character[] { Character.GenerateRandomCharacter(), Character.GenerateRandomCharacter(), Character.GenerateRandomCharacter() };
 		starterData.loading = false;
