@@ -64,6 +64,19 @@ public class CrewTests : GameTest, IDisposable
 
 	GameManager.ShipSystem SystemAt(int slot) { return GM.systems.Find(s => s.constructedPlace == slot); }
 
+	/// <summary>
+	/// Quits to the main menu (which saves the run), adds the given records to the saved inventory
+	/// and continues the run, as the player does.
+	/// </summary>
+	void Continue(string inventory = "")
+	{
+		Do("call Code ReturnToMenu", "wait 0.3");
+		FileBasedPrefs.SetString("Inventory", FileBasedPrefs.GetString("Inventory", "") + inventory);
+		Do("call Code LoadGame", "wait 1");
+	}
+
+	int InventoryIndex(Predicate<GameManager.InventoryItem> match) { return GM.inventory.FindIndex(match); }
+
 	[Fact]
 	public void D1_ShipSystems()
 	{
@@ -164,6 +177,192 @@ public class CrewTests : GameTest, IDisposable
 		Do("call Code ShipButton", "call Code OnAddon1 0", "call Code OnAddon1 0");
 		Assert.True(SystemAt(0).addon1);
 		Assert.Equal(0, gm.currentEnergy);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D2_CharactersAndEquipment()
+	{
+		// Start bonus 1 stocks the inventory with three implants and a light armour; a light helmet
+		// is put in the saved inventory the way SaveGame writes one, and the run continued.
+		Start(1);
+		Continue("1|2|1|0/");
+		GameManager gm = GM;
+		Assert.Equal(5, gm.inventory.Count);
+		Character first = gm.squad[0];
+		Do("call Code OpenCharactersWindow");
+		Assert.True(gm.panels[1].activeSelf);
+		Assert.Contains("panel1/nameLabel: " + first.name, ScreenText);
+		Do("call Code NextSoldier");
+		Assert.Contains("panel1/nameLabel: " + gm.squad[1].name, ScreenText);
+		Do("call Code PreviousSoldier", "call Code PreviousSoldier");
+		Assert.Contains("panel1/nameLabel: " + gm.squad[2].name, ScreenText);
+		Do("call Code NextSoldier", "call Code OpenTalents");
+		Assert.True(gm.charactersSubPanels[7].activeSelf);
+		Assert.False(gm.charactersSubPanels[5].activeSelf);
+		Do("call Code OpenInventory");
+		Assert.True(gm.charactersSubPanels[5].activeSelf);
+		Assert.Equal(gm.inventory[0].Icon, gm.inventoryIcons[0].spriteName);
+		Assert.False(gm.inventoryIcons[5].enabled);
+		// An implant: picked up in the inventory, dropped on the first implant slot (+10 health).
+		Assert.Equal("100", gm.statsLabel[2].text);
+		Do("call Code OnInventoryItemClick 0", "call Code OnEquipButtonClick 0");
+		Assert.Equal(Equipment.SmallHealthImplant, first.secondaryEquipment[0]);
+		Assert.Equal("110", gm.statsLabel[2].text);
+		// Armour and helmet: 3 and 2 armour.
+		Do("call Code OnInventoryItemClick " + InventoryIndex(i => i.type == GameManager.InvItemType.armor && !i.isHelmet), "call Code OnArmorClick");
+		Do("call Code OnInventoryItemClick " + InventoryIndex(i => i.isHelmet), "call Code OnHelmetClick");
+		Assert.Equal(0, first.armorItem.id);
+		Assert.Equal(2, first.helmetItem.id);
+		Assert.Equal("5", gm.statsLabel[4].text);
+		Assert.Equal(2, gm.inventory.Count);
+		// The main weapon goes to the secondary slot (a secondary weapon there goes to the
+		// inventory), from there to the inventory, and back to the main slot.
+		int weapon = first.weaponMain.id, items = first.weaponSecondary.id >= 0 ? 3 : 2;
+		Do("call Code OnMainWeaponClick", "call Code OnSecondaryWeaponClick");
+		Assert.Equal(-1, first.weaponMain.id);
+		Assert.Equal(weapon, first.weaponSecondary.id);
+		Do("call Code OnSecondaryWeaponClick", "call Code OnInventoryItemClick 17");
+		Assert.Equal(-1, first.weaponSecondary.id);
+		Assert.Equal(weapon, gm.inventory[items].dataId);
+		Assert.Equal(GameManager.InvItemType.weapon, gm.inventory[items].type);
+		Do("call Code OnInventoryItemClick " + items, "call Code OnMainWeaponClick");
+		Assert.Equal(weapon, first.weaponMain.id);
+		Assert.Equal(items, gm.inventory.Count);
+		// A right click drops a carried item back where it was.
+		Do("call Code OnInventoryItemClick 0");
+		Assert.True(gm.isDragging);
+		Do("key Mouse1");
+		Assert.False(gm.isDragging);
+		Assert.Equal(new Vector3(1000f, 1000f, 1000f), gm.draggedTransform.localPosition);
+		Do("call Code OnEquipButtonClick 1");
+		Assert.Equal(Equipment.Empty, first.secondaryEquipment[1]);
+		Do("call Code CloseCharacterWindow");
+		Assert.False(gm.panels[1].activeSelf);
+		Assert.False(gm.inMenu);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D3_PerksLooksNameExperience()
+	{
+		Start();
+		GameManager gm = GM;
+		Character first = gm.squad[0];
+		Do("call Code OpenCharactersWindow");
+		// A level 1 soldier has one perk to pick; passive perk 7 gives 20% more health.
+		Assert.Contains("panel1/pointsLeft: 1", ScreenText);
+		Do("call Code AddPerk 7", "call Code AddPerk 8");
+		Assert.Equal(new List<int> { 7 }, first.currentSkills);
+		Assert.Equal("120", gm.statsLabel[2].text);
+		Assert.Equal("0", gm.pointsLeft.text);
+		// 150 experience make level 2 and a new perk point.
+		first.AddExperience(100);
+		Assert.Equal(1, first.level);
+		first.AddExperience(60);
+		Assert.Equal(2, first.level);
+		Assert.Equal(10, first.experience);
+		Do("call Code OnPickSquadMember 0");
+		Assert.Equal("2", gm.statsLabel[0].text);
+		Assert.Equal("10/350", gm.statsLabel[1].text);
+		Assert.Contains("panel1/pointsLeft: 1", ScreenText);
+		Assert.True(gm.plusAbSquad[0].activeSelf);
+		Do("call Code AddPerk 8");
+		Assert.Equal(new List<int> { 7, 8 }, first.currentSkills);
+		Assert.False(gm.plusAbSquad[0].activeSelf);
+		// Clearing the perks costs 5 credits.
+		Do("call Code ClearPerks");
+		Assert.Empty(first.currentSkills);
+		Assert.Equal(175, gm.currentMoney);
+		Assert.Equal("2", gm.pointsLeft.text);
+		// Looks: only the personalisation sub-panel shows; the preview follows each change.
+		Do("call Code OnCustomization");
+		Assert.True(gm.charactersSubPanels[4].activeSelf);
+		Assert.False(gm.charactersSubPanels[5].activeSelf);
+		while (first.bodyType != 0) Do("call Code NextCustomization 5");
+		int head = first.headVariation;
+		Do("call Code NextCustomization 0");
+		Assert.Equal((head + 1) % 7, first.headVariation);
+		Assert.True(gm.modelPreview.heads[(head + 1) % 7].activeSelf);
+		Do("call Code PrevCustomization 0", "call Code PrevCustomization 2");
+		Assert.Equal(head, first.headVariation);
+		Assert.True(gm.modelPreview.heads[head].activeSelf);
+		// A new name typed in the name field.
+		gm.nameInput.value = "Vasquez";
+		Do("call Code OnChangeName nameInput", "call Code OnReturnToMainCharPanel");
+		Assert.Equal("Vasquez", first.name);
+		Assert.False(gm.charactersSubPanels[4].activeSelf);
+		Assert.Contains("panel1/nameLabel: Vasquez", ScreenText);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D3_ClearPerksNeedsCredits()
+	{
+		Start(3);
+		GameManager gm = GM;
+		Do("call Code OpenCharactersWindow");
+		for (int i = 0; i < 20; i++) Do("call Code ClearPerks");
+		Assert.Equal(0, gm.currentMoney);
+		Assert.Equal("0", gm.creditsLabel.text);
+		Do("call Code AddPerk 3", "call Code ClearPerks");
+		Assert.Equal(new List<int> { 3 }, gm.squad[0].currentSkills);
+		Assert.Equal(0, gm.currentMoney);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D4_DismissSoldier()
+	{
+		Start();
+		GameManager gm = GM;
+		Character second = gm.squad[1];
+		Do("call Code OpenCharactersWindow", "call Code NextSoldier", "call Code OnDeleteSoldierRequest");
+		Assert.True(gm.confirmDialog.activeSelf);
+		Do("call Code CancelDeletion");
+		Assert.False(gm.confirmDialog.activeSelf);
+		Assert.Equal(3, gm.squad.Count);
+		Do("call Code OnDeleteSoldierRequest", "call Code ConfirmDeletion");
+		Assert.False(gm.confirmDialog.activeSelf);
+		Assert.DoesNotContain(second, gm.squad);
+		Assert.Equal(2, gm.squad.Count);
+		Assert.Contains("panel1/nameLabel: " + gm.squad[0].name, ScreenText);
+		// The run is saved at once.
+		Assert.False(FileBasedPrefs.HasKey("Player2"));
+		Assert.StartsWith(gm.squad[1].name + "/", FileBasedPrefs.GetString("Player1", ""));
+		// The last soldier stays.
+		Do("call Code OnDeleteSoldierRequest", "call Code ConfirmDeletion", "call Code OnDeleteSoldierRequest", "call Code ConfirmDeletion");
+		Assert.Single(gm.squad);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D5_SquadAndReserve()
+	{
+		Start();
+		GameManager gm = GM;
+		Character second = gm.squad[1];
+		Do("call Code OpenCharactersWindow", "call Code OnPickSquadMember 1", "call Code ToReserve");
+		Assert.Equal(new[] { second }, gm.reserve.ToArray());
+		Assert.Equal(2, gm.squad.Count);
+		Assert.True(gm.reservePortraitsMan[0].gameObject.activeSelf);
+		Assert.False(gm.squadPortraitsMan[2].gameObject.activeSelf);
+		// A second move within a quarter of a second is ignored.
+		Do("call Code ToReserve");
+		Assert.Equal(2, gm.squad.Count);
+		Do("wait 0.3", "call Code OnPickReservedMember 0");
+		Assert.Contains("panel1/nameLabel: " + second.name, ScreenText);
+		Assert.True(gm.reserveManagerHighlights[0].enabled);
+		Do("call Code ToSquad");
+		Assert.Empty(gm.reserve);
+		Assert.Same(second, gm.squad[2]);
+		// The squad keeps at least one soldier.
+		Do("wait 0.3", "call Code OnPickSquadMember 0", "call Code ToReserve", "wait 0.3", "call Code ToReserve", "wait 0.3", "call Code ToReserve");
+		Assert.Single(gm.squad);
+		Assert.Equal(2, gm.reserve.Count);
+		// Without a living room the sixth squad place stays locked.
+		Assert.True(gm.locksixthSquadMemeber.activeSelf);
+		Assert.Equal(5, gm.squadCapacity());
 		NoErrors();
 	}
 }
