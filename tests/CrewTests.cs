@@ -34,6 +34,20 @@ public class CrewTests : GameTest, IDisposable
 	}
 
 	/// <summary>
+	/// A run on a ship type that needs an unlock: the unlock is stored as the main menu stores a
+	/// bought one, and the run started from the main menu.
+	/// </summary>
+	void StartShip(GameManager.ShipType ship, Unlock unlock)
+	{
+		FileBasedPrefs.SetString("Unlocks", (int)Unlock.FreeMode + "/" + (int)unlock + "/");
+		Boot();
+		// Without faction zones, whose effects would blur the energy counts.
+		Do("wait 0.3", "call Code OpenModeChoose", "call Code ChooseFreeMode", "call Code OnNextOpenShipSystems", "call Code OnChooseShipType " + (int)ship,
+			"call Code OnReturnToCrewScreen", "call Code OpenGameSettings", "call Code NextGameSetting 4", "call Code StartGame", "wait 1");
+		Assert.Equal(ship, GM.shipType);
+	}
+
+	/// <summary>
 	/// One turn passes per jump: the ship flies between its start node and a neighbouring normal
 	/// node, leaving the event met there on the first visit.
 	/// </summary>
@@ -363,6 +377,341 @@ public class CrewTests : GameTest, IDisposable
 		// Without a living room the sixth squad place stays locked.
 		Assert.True(gm.locksixthSquadMemeber.activeSelf);
 		Assert.Equal(5, gm.squadCapacity());
+		NoErrors();
+	}
+
+	[Fact]
+	public void D6_Research()
+	{
+		StartShip(GameManager.ShipType.Research, Unlock.ResearchShip);
+		GameManager gm = GM;
+		ResearchManager rm = ResearchManager.instance;
+		Assert.False(gm.researchButton.activeSelf);
+		Build(0, 15);
+		Do("call Code ShipButton");
+		Assert.True(gm.researchButton.activeSelf);
+		Do("call ResearchManager OpenResWindow");
+		Assert.True(rm.resWindow.activeInHierarchy);
+		Assert.Contains("resWindow/curResType: none", ScreenText);
+		// Genetics takes 9 turns, 2 less with a research system.
+		Do("call ResearchManager PickResearch 1");
+		Assert.True(rm.startButton.activeSelf);
+		Assert.Contains("resWindow/chosenTimeTo: Time to research 7", ScreenText);
+		Assert.Contains("resWindow/chosenDesc: Genetics / Soldiers get bonus health", ScreenText);
+		Do("call ResearchManager StartResearch");
+		Assert.False(rm.startButton.activeSelf);
+		Assert.Contains("resWindow/curResType: Genetics", ScreenText);
+		Assert.Contains("resWindow/curREsProgress: 0/7", ScreenText);
+		Do("call ResearchManager CloseResWindow", "call Code CloseShipButton");
+		Turns(6);
+		Assert.Equal(6, rm.currentResProgress);
+		Assert.False(rm.researched[1]);
+		Turns(1);
+		Assert.True(rm.researched[1]);
+		Assert.Equal(-1, rm.currentReseacrhed);
+		Assert.Contains("Genetics research completed.", hud);
+		// Genetics: 5 more health per level.
+		Do("call Code OpenCharactersWindow");
+		Assert.Equal((100 + 5 * gm.squad[0].level).ToString(), gm.statsLabel[2].text);
+		Do("call Code CloseCharacterWindow", "call Code ShipButton", "call ResearchManager OpenResWindow", "call ResearchManager PickResearch 1");
+		Assert.False(rm.startButton.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D7_ImplantCrafting()
+	{
+		Start(0, GameManager.ShipType.Crafting);
+		GameManager gm = GM;
+		ImplantCraftManager ic = ImplantCraftManager.instance;
+		// An implant crafting station (6 turns) starts switched on.
+		Build(0, 10);
+		Do("call Code ShipButton");
+		Assert.True(gm.implantsCraftButton.activeSelf);
+		Do("call ImplantCraftManager OpenCraftWindow");
+		Assert.True(ic.craftwindow.activeInHierarchy);
+		Assert.Contains("craftWindow/currentOrdersLabel: 0/1", ScreenText);
+		Assert.False(ic.mediumInplants.activeSelf);
+		// Armour implants stay locked without their unlock.
+		Do("call ImplantCraftManager OnChooseImplant 5");
+		Assert.False(ic.startCraftButton.activeSelf);
+		Do("call ImplantCraftManager OnChooseImplant 1");
+		Assert.True(ic.startCraftButton.activeSelf);
+		Assert.True(ic.highlights[0].activeSelf);
+		Assert.Contains("craftWindow/chosenReqTime: 4 turns to craft", ScreenText);
+		Do("call ImplantCraftManager StartCrafting");
+		Assert.Equal(new List<int> { 1 }, ic.orders);
+		Assert.Contains("craftWindow/currentOrdersLabel: 1/1", ScreenText);
+		// One station crafts one order at a time.
+		Do("call ImplantCraftManager OnChooseImplant 2");
+		Assert.False(ic.startCraftButton.activeSelf);
+		Do("call ImplantCraftManager CloseCraftWindow", "call Code CloseShipButton");
+		int energy = gm.currentEnergy;
+		Turns(3);
+		// Crafting costs 2 energy a turn.
+		Assert.Equal(energy - 3, gm.currentEnergy);
+		Assert.Equal(new List<int> { 3 }, ic.progresses);
+		Assert.Empty(gm.inventory);
+		Turns(1);
+		Assert.Empty(ic.orders);
+		Assert.Equal(GameManager.InvItemType.secondaryEquip, gm.inventory[0].type);
+		Assert.Equal((int)Equipment.SmallHealthImplant, gm.inventory[0].dataId);
+		Assert.Contains("Small health implant is crafted", hud);
+		Assert.True(gm.abFlashing1.activeSelf);
+		// The first add-on offers medium implants; a station switched off crafts nothing.
+		Do("call Code ShipButton", "call Code OnAddon1 0", "call ImplantCraftManager OpenCraftWindow");
+		Assert.True(ic.mediumInplants.activeSelf);
+		Assert.False(ic.bigImplants.activeSelf);
+		Do("call Code OnActivateSystem 0", "call ImplantCraftManager OnChooseImplant 7");
+		Assert.False(ic.startCraftButton.activeSelf);
+		Assert.Contains("craftWindow/currentOrdersLabel: 0/0", ScreenText);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D8_CyborgConstruction()
+	{
+		StartShip(GameManager.ShipType.Drone, Unlock.CyborgShip);
+		GameManager gm = GM;
+		CyborgCreatorManager cc = CyborgCreatorManager.instance;
+		Build(0, 11);
+		Do("call Code ShipButton");
+		Assert.True(gm.cyborgCraftButton.activeSelf);
+		Do("call CyborgCreatorManager OpenCyborgPanel");
+		Assert.True(gm.panels[9].activeSelf);
+		Assert.True(gm.inMenu);
+		Assert.True(cc.cyborgPanels[4].activeSelf);
+		Assert.Contains("cyborgPanel4/robotBuildingTypeLabel: Start cyborg /  construction", ScreenText);
+		// Construction takes four steps, one started here and one a turn.
+		Do("call CyborgCreatorManager StartRobotBuilding");
+		Assert.True(cc.cyborgPanels[5].activeSelf);
+		Assert.Contains("cyborgPanel5/robotProgressLabel: 1/4", ScreenText);
+		Do("call CyborgCreatorManager CloseCyborgPanel");
+		Assert.False(gm.inMenu);
+		Turns(2);
+		Assert.False(cc.haveRobot);
+		Turns(1);
+		Assert.True(cc.haveRobot);
+		Assert.Contains("Finished cyborg construction.", hud);
+		// The cyborg is what BattleManager adds to the squad at the start of a battle.
+		Assert.Equal(PlayerClass.Cyborg, cc.robotData.playerClass);
+		Assert.Equal(0, cc.robotData.weaponMain.id);
+		Assert.StartsWith("1/4/", FileBasedPrefs.GetString("CyborgData", ""));
+		Do("call Code ShipButton", "call CyborgCreatorManager OpenCyborgPanel");
+		Assert.True(cc.cyborgPanels[0].activeSelf);
+		Assert.True(cc.cyborgPanels[1].activeSelf);
+		Assert.False(cc.cyborgPanels[4].activeSelf);
+		Assert.Contains("cyborgPanel0/statsLabel2: 120", ScreenText);
+		// A carcass improvement takes four turns and raises the cyborg's health.
+		Do("call CyborgCreatorManager OpenImprovementsPanel", "call CyborgCreatorManager StartCarcassCreation 0");
+		Assert.True(cc.cyborgPanels[3].activeSelf);
+		Assert.Contains("cyborgPanel3/carcassProgress0: 0/4", ScreenText);
+		// One improvement at a time.
+		Do("call CyborgCreatorManager StartRocketCreation 0");
+		Assert.Equal(0, cc.currentImprovementType);
+		Do("call CyborgCreatorManager CloseCyborgPanel");
+		Turns(4);
+		Assert.Equal(1, cc.currentcarcass);
+		Assert.Equal(-1, cc.currentImprovementType);
+		Do("call Code ShipButton", "call CyborgCreatorManager OpenCyborgPanel", "call CyborgCreatorManager OpenInventoryPanel");
+		Assert.Contains("cyborgPanel0/statsLabel2: 180", ScreenText);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D9_WeaponMods()
+	{
+		Start(0, GameManager.ShipType.Crafting);
+		GameManager gm = GM;
+		WeaponsModManager wm = WeaponsModManager.instance;
+		Build(0, 7);
+		Do("call Code ShipButton");
+		Assert.True(gm.weaponModButton.activeSelf);
+		Do("call WeaponsModManager OpenModStation");
+		Assert.True(gm.panels[6].activeSelf);
+		// The strip lists the crew's weapons; the second soldier's main weapon is picked.
+		Character second = gm.squad[1];
+		int button = wm.weapons.FindIndex(w => !w.isInv && w.isMain && w.id == 1);
+		Do("call WeaponsModManager OnChooseInventoryWeapon Code/mainInterfacePanel/panel6/invWeapons/" + button);
+		Weapon weapon = second.weaponMain;
+		Assert.Equal(weapon.name + " (" + second.name + ")", wm.weaponName.text);
+		Assert.Equal(weapon.basicDamage.ToString(), wm.damageLabel.text);
+		// The improved barrel (slot 0): +2 damage, +5 accuracy for 5 energy and 10 credits.
+		Do("call WeaponsModManager OnCurrentModClick 0");
+		Assert.True(wm.availableModsPanel.activeSelf);
+		Assert.Contains("availableMods/avParent/0/name: Improved barrel", ScreenText);
+		Do("call WeaponsModManager OnInstallMod 0");
+		Assert.False(wm.availableModsPanel.activeSelf);
+		Assert.Equal(0, gm.ModsFromString(second.weaponMain.mods)[0]);
+		Assert.Equal(new[] { 2, 5, 0, 0, 0, 0, 0, 0 }, wm.GetModsBonuses(gm.ModsFromString(second.weaponMain.mods)));
+		Assert.Equal((weapon.basicDamage + 2).ToString(), wm.damageLabel.text);
+		Assert.Equal(weapon.basicAccuracyKoefficent * 100f + 5 + "%", wm.accuracyLabel.text);
+		Assert.Equal(27, gm.currentEnergy);
+		Assert.Equal(170, gm.currentMoney);
+		Assert.Equal("27", wm.currentEnergyLabel.text);
+		Assert.Equal("170", gm.creditsLabel.text);
+		Do("call WeaponsModManager CloseModStation");
+		Assert.False(gm.inMenu);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D9_ModNeedsEnergyAndCredits()
+	{
+		Start(3, GameManager.ShipType.Crafting);
+		GameManager gm = GM;
+		WeaponsModManager wm = WeaponsModManager.instance;
+		Build(0, 7);
+		Do("call Code ShipButton", "call WeaponsModManager OpenModStation", "call WeaponsModManager OnCurrentModClick 0");
+		// 32 energy pay for six barrels at 5 energy and 10 credits.
+		for (int i = 0; i < 6; i++) Do("call WeaponsModManager OnInstallMod 0");
+		Assert.Equal(2, gm.currentEnergy);
+		Assert.Equal(40, gm.currentMoney);
+		Do("call WeaponsModManager OnInstallMod 0");
+		Assert.Equal(2, gm.currentEnergy);
+		Assert.Equal(40, gm.currentMoney);
+		Assert.Equal(0, gm.ModsFromString(gm.squad[0].weaponMain.mods)[0]);
+		// Credits spent on clearing perks leave none for a magazine (2 energy, 2 credits).
+		Do("call WeaponsModManager CloseModStation", "call Code OpenCharactersWindow");
+		for (int i = 0; i < 8; i++) Do("call Code ClearPerks");
+		Do("call Code CloseCharacterWindow", "call Code ShipButton", "call WeaponsModManager OpenModStation", "call WeaponsModManager OnCurrentModClick 1");
+		Assert.Contains("availableMods/avParent/1/crRequire: 2", ScreenText);
+		Do("call WeaponsModManager OnInstallMod 1");
+		Assert.Equal(2, gm.currentEnergy);
+		Assert.Equal(0, gm.currentMoney);
+		Assert.True(wm.availableModsPanel.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D10_Traits()
+	{
+		StartShip(GameManager.ShipType.Transport, Unlock.TransportShip);
+		GameManager gm = GM;
+		TraitsControlManager tc = UnityEngine.Object.FindObjectOfType<TraitsControlManager>();
+		Build(0, 13);
+		Assert.Equal(32, gm.currentEnergy);
+		Do("call Code ShipButton");
+		Assert.True(gm.traitsAddButton.activeSelf);
+		Do("call TraitsControlManager OnTraitsWindow");
+		Assert.True(tc.traitsWindow.activeInHierarchy);
+		Assert.Contains("traitsWindow/chosenSoldierName: " + gm.squad[0].name, ScreenText);
+		Do("call TraitsControlManager PrevSoldierTraits");
+		Assert.Contains("traitsWindow/chosenSoldierName: " + gm.squad[2].name, ScreenText);
+		Do("call TraitsControlManager NextSoldierTraits");
+		Character first = gm.squad[0];
+		// The first trait costs 5 energy and 10 credits, each further one 5 and 10 more.
+		Do("call TraitsControlManager PickTrait 6");
+		Assert.True(tc.chosenTWindow.activeSelf);
+		Assert.Contains("chosenTWindow/chosenTraitName: Sharp sight", ScreenText);
+		Assert.Contains("chosenTWindow/creditsToAcquire: 10", ScreenText);
+		Do("call TraitsControlManager AcquireTrait", "call TraitsControlManager PickTrait 10");
+		Assert.Contains("chosenTWindow/energyToAcquire: 10", ScreenText);
+		Do("call TraitsControlManager AcquireTrait");
+		Assert.Equal(new List<Trait> { Trait.SharpSight, Trait.Quick }, first.traits);
+		Assert.Equal(17, gm.currentEnergy);
+		Assert.Equal(150, gm.currentMoney);
+		Assert.Contains("traitsWindow/currentTraits1: Quick", ScreenText);
+		Assert.False(tc.chosenTWindow.activeSelf);
+		// Removing all of them costs 10 energy.
+		Do("call TraitsControlManager RemoveAllTraits");
+		Assert.Empty(first.traits);
+		Assert.Equal(7, gm.currentEnergy);
+		Assert.Equal("7/40", gm.energyLabel.text);
+		Do("call TraitsControlManager RemoveAllTraits");
+		Assert.Equal(7, gm.currentEnergy);
+		Assert.Contains("Not enough energy!", hud);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D10_TraitLimits()
+	{
+		StartShip(GameManager.ShipType.Transport, Unlock.TransportShip);
+		GameManager gm = GM;
+		Build(0, 13);
+		Do("call Code ShipButton", "call TraitsControlManager OnTraitsWindow");
+		// Three traits cost 30 of the 32 energy; the fourth needs 20.
+		foreach (Trait t in new[] { Trait.SharpSight, Trait.Agile, Trait.Quick })
+			Do("call TraitsControlManager PickTrait " + (int)t, "call TraitsControlManager AcquireTrait");
+		Assert.Equal(2, gm.currentEnergy);
+		Do("call TraitsControlManager PickTrait 8", "call TraitsControlManager AcquireTrait");
+		Assert.Equal(3, gm.squad[0].traits.Count);
+		Assert.Contains("Not enough energy!", hud);
+		Do("call Code CloseShipButton");
+		Turns(18);
+		Do("call Code ShipButton", "call TraitsControlManager OnTraitsWindow", "call TraitsControlManager PickTrait 8", "call TraitsControlManager AcquireTrait");
+		Assert.Equal(4, gm.squad[0].traits.Count);
+		Assert.Equal(0, gm.currentEnergy);
+		Assert.Equal(80, gm.currentMoney);
+		// No fifth trait.
+		Do("call TraitsControlManager PickTrait 9", "call TraitsControlManager AcquireTrait");
+		Assert.Equal(4, gm.squad[0].traits.Count);
+		Assert.Contains("Can't aquire more than 4 traits!", hud);
+		// Credits spent on clearing perks leave too few for the next soldier's first trait.
+		Do("call Code CloseShipButton", "call Code OpenCharactersWindow");
+		for (int i = 0; i < 15; i++) Do("call Code ClearPerks");
+		Do("call Code CloseCharacterWindow");
+		Turns(5);
+		Do("call Code ShipButton", "call TraitsControlManager OnTraitsWindow", "call TraitsControlManager NextSoldierTraits", "call TraitsControlManager PickTrait 6", "call TraitsControlManager AcquireTrait");
+		Assert.Empty(gm.squad[1].traits);
+		Assert.Equal(5, gm.currentEnergy);
+		Assert.Contains("Not enough money!", hud);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D11_Bank()
+	{
+		Start();
+		GameManager gm = GM;
+		// A bank (6 turns) starts switched on.
+		Build(0, 3);
+		Assert.True(SystemAt(0).isActivated);
+		Assert.Equal(28, gm.currentEnergy);
+		Do("call Code OpenCharactersWindow", "call Code OnPickSquadMember 2", "call Code ToReserve", "call Code CloseCharacterWindow");
+		Character reserved = gm.reserve[0];
+		// Each turn it turns 2 energy into 5 credits and 20 experience for every soldier.
+		Turns(1);
+		Assert.Equal(27, gm.currentEnergy);
+		Assert.Equal(185, gm.currentMoney);
+		Assert.Equal("185", gm.creditsLabel.text);
+		Assert.Equal(20, gm.squad[0].experience);
+		Assert.Equal(20, reserved.experience);
+		Turns(7);
+		Assert.Equal(220, gm.currentMoney);
+		Assert.Equal(20, gm.currentEnergy);
+		Assert.Equal(2, gm.squad[1].level);
+		Assert.Equal(10, gm.squad[1].experience);
+		Assert.Equal(2, reserved.level);
+		// Switched off, it makes nothing.
+		Do("call Code ShipButton", "call Code OnActivateSystem 0", "call Code CloseShipButton");
+		Turns(1);
+		Assert.Equal(220, gm.currentMoney);
+		Assert.Equal(21, gm.currentEnergy);
+		Assert.Equal(10, gm.squad[1].experience);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D11_BankNeedsEnergy()
+	{
+		Start();
+		GameManager gm = GM;
+		Build(0, 3);
+		// A radar built meanwhile drains 3 more energy a turn.
+		Build(1, 5);
+		Assert.Equal(4, gm.currentEnergy);
+		Assert.Equal(210, gm.currentMoney);
+		Turns(3);
+		Assert.Equal(1, gm.currentEnergy);
+		Assert.Equal(225, gm.currentMoney);
+		int experience = gm.squad[0].experience;
+		// Below 2 energy the bank waits.
+		Turns(1);
+		Assert.Equal(2, gm.currentEnergy);
+		Assert.Equal(225, gm.currentMoney);
+		Assert.Equal(experience, gm.squad[0].experience);
 		NoErrors();
 	}
 }
