@@ -2,19 +2,16 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>Ship systems, crew and the consoles built on board (jobs D1 to D11).</summary>
 public class CrewTests : GameTest, IDisposable
 {
-	readonly ITestOutputHelper log;
 	readonly List<string> hud = new List<string>();
 	readonly Action<HUDText, string> onHud;
 	int home = -1, away = -1;
 
-	public CrewTests(ITestOutputHelper log)
+	public CrewTests()
 	{
-		this.log = log;
 		onHud = (h, text) => hud.Add(text);
 		HUDText.Added += onHud;
 	}
@@ -37,13 +34,13 @@ public class CrewTests : GameTest, IDisposable
 	/// A run on a ship type that needs an unlock: the unlock is stored as the main menu stores a
 	/// bought one, and the run started from the main menu.
 	/// </summary>
-	void StartShip(GameManager.ShipType ship, Unlock unlock)
+	void StartShip(GameManager.ShipType ship, Unlock unlock, int bonus = 0)
 	{
 		FileBasedPrefs.SetString("Unlocks", (int)Unlock.FreeMode + "/" + (int)unlock + "/");
 		Boot();
 		// Without faction zones, whose effects would blur the energy counts.
 		Do("wait 0.3", "call Code OpenModeChoose", "call Code ChooseFreeMode", "call Code OnNextOpenShipSystems", "call Code OnChooseShipType " + (int)ship,
-			"call Code OnReturnToCrewScreen", "call Code OpenGameSettings", "call Code NextGameSetting 4", "call Code StartGame", "wait 1");
+			"call Code OnChooseShipSystem " + bonus, "call Code OnReturnToCrewScreen", "call Code OpenGameSettings", "call Code NextGameSetting 4", "call Code StartGame", "wait 1");
 		Assert.Equal(ship, GM.shipType);
 	}
 
@@ -64,7 +61,6 @@ public class CrewTests : GameTest, IDisposable
 			Do("call Code OnNodeButtonClick " + (gm.currentPosition == home ? away : home), "wait 1.2");
 			if (gm.inAction)
 				Do("call Code Action " + Array.FindIndex(gm.currentNods[gm.currentPosition].eventHere.GetActions(gm.currentEnergy), a => a.returnAction && a.battle < 0));
-			if (gm.inAction) log.WriteLine(gm.currentNods[gm.currentPosition].eventHere.name + " " + gm.currentNods[gm.currentPosition].type + " " + output + string.Join("\n", errors));
 			Assert.False(gm.inAction);
 		}
 	}
@@ -471,7 +467,7 @@ public class CrewTests : GameTest, IDisposable
 	[Fact]
 	public void D8_CyborgConstruction()
 	{
-		StartShip(GameManager.ShipType.Drone, Unlock.CyborgShip);
+		StartShip(GameManager.ShipType.Drone, Unlock.CyborgShip, 1);
 		GameManager gm = GM;
 		CyborgCreatorManager cc = CyborgCreatorManager.instance;
 		Build(0, 11);
@@ -515,6 +511,13 @@ public class CrewTests : GameTest, IDisposable
 		Assert.Equal(-1, cc.currentImprovementType);
 		Do("call Code ShipButton", "call CyborgCreatorManager OpenCyborgPanel", "call CyborgCreatorManager OpenInventoryPanel");
 		Assert.Contains("cyborgPanel0/statsLabel2: 180", ScreenText);
+		// It wears armour from the ship's inventory (start bonus 1: three implants and a light armour).
+		Assert.True(cc.cyborgPanels[1].activeSelf);
+		Assert.Equal("0", cc.statsLabel[4].text);
+		Do("call CyborgCreatorManager OnInventoryItemClick 3", "call CyborgCreatorManager OnArmorClick");
+		Assert.Equal(0, cc.robotData.armorItem.id);
+		Assert.Equal("3", cc.statsLabel[4].text);
+		Assert.Equal(3, gm.inventory.Count);
 		NoErrors();
 	}
 
