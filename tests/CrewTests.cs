@@ -171,7 +171,7 @@ public class CrewTests : GameTest, IDisposable
 	{
 		Start();
 		GameManager gm = GM;
-		// A radar (6 turns) starts switched off; switched on it drains 10 energy a turn.
+		// A radar (6 turns) is switched off when finished; switched on it drains 10 energy a turn.
 		Build(0, 5);
 		Assert.False(SystemAt(0).isActivated);
 		Assert.Equal(28, gm.currentEnergy);
