@@ -727,16 +727,16 @@ public partial class GameManager : MonoBehaviour
 						}
 						newItem.mods = ModsToString(mods);
 					}
-					// Armor keeps its archetype at index 4, and body armor keeps its mods text at
-					// index 3, which is read in the switch below.
+					// Body armor keeps its archetype at index 4, after its mods text at index 3, which
+					// is read in the switch below. A helmet has no mods, so its archetype is at index 3.
 					if (itemInf.Length > 4 && newItem.type == InvItemType.armor && !newItem.isHelmet)
 					{
 						newItem.armorArchetype = System.Convert.ToInt32(itemInf[4]);
 					}
-					if (itemInf.Length > 4 && newItem.type == InvItemType.armor && newItem.isHelmet)
+					if (itemInf.Length > 3 && newItem.type == InvItemType.armor && newItem.isHelmet)
 					{
-						Debug.Log(itemInf[4]);
-						newItem.armorArchetype = System.Convert.ToInt32(itemInf[4]);
+						Debug.Log(itemInf[3]);
+						newItem.armorArchetype = System.Convert.ToInt32(itemInf[3]);
 					}
 
 					switch (newItem.type)

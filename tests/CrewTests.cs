@@ -196,9 +196,10 @@ public class CrewTests : GameTest, IDisposable
 		// Start bonus 1 stocks the inventory with three implants and a light armour; a light helmet
 		// is put in the saved inventory the way SaveGame writes one, and the run continued.
 		Start(1);
-		Continue("1|2|1|0/");
+		Continue("1|2|1|1/");
 		GameManager gm = GM;
 		Assert.Equal(5, gm.inventory.Count);
+		Assert.Equal(1, gm.inventory.Find(item => item.isHelmet).armorArchetype);
 		Character first = gm.squad[0];
 		Do("call Code OpenCharactersWindow");
 		Assert.True(gm.panels[1].activeSelf);
