@@ -18,7 +18,6 @@ public static partial class GameScene
 		for (int i = 0; i < 8; i++)
 		{
 			GameObject station = SceneKit.Prefab("Station" + i, typeof(StationContentRandomization));
-			SceneKit.Fill(station.GetComponent<StationContentRandomization>(), 4);
 			gm.stationRandomizationPrefabs[i] = station;
 		}
 		// The pursuer starts more than 100 units left of the map, out of reach of every node.
