@@ -221,7 +221,7 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Places quest n on a random TradePost that has no quest icon yet, searching outward from the
+    /// Places quest n on a random Normal node that has no quest icon yet, searching outward from the
     /// current node.
     /// </summary>
     public void TakeQuest(int n)
@@ -240,7 +240,7 @@ public partial class GameManager : MonoBehaviour
                 // Nodes 10 units away or closer are skipped, along with the current node.
                 if (Vector3.Distance(nodsButtons[currentPosition].transform.position, nodsButtons[i].transform.position) < lineRange
                     && Vector3.Distance(nodsButtons[currentPosition].transform.position, nodsButtons[i].transform.position) > 10
-                    && currentPosition != i && currentNods[i].type == NodType.TradePost
+                    && currentPosition != i && currentNods[i].type == NodType.Normal
                     && !nodsButtons[i].questIcon.activeSelf)
                 {
                     closeNodes.Add(i);

@@ -7,19 +7,34 @@ public class StationTests : GameTest
 {
 	GameManager gm { get { return GameManager.instance; } }
 
-	/// <summary>
-	/// Starts a free run and flies, hop by hop within range, to the nearest trade post that
-	/// wanted accepts (by node), leaving each event on the way by a choice that ends it; docks.
-	/// </summary>
-	void GoToStation(Func<int, bool> wanted = null, GameManager.ShipType ship = GameManager.ShipType.Bandit)
+	void StartFreeRun(GameManager.ShipType ship = GameManager.ShipType.Bandit)
 	{
 		StartRun(GameManager.GameMode.FreeMode, ship: ship, factions: false, blackHoles: false);
-		List<int> path = PathTo(n => gm.currentNods[n].type == NodType.TradePost && (wanted == null || wanted(n)));
-		foreach (int n in path) Hop(n);
-		Do("wait 8");
 	}
 
-	/// <summary>The nodes to fly through to the nearest node found, by the fewest hops over normal nodes.</summary>
+	/// <summary>Flies to the nearest trade post that wanted accepts (by node) and docks.</summary>
+	void FlyToStation(Func<int, bool> wanted = null)
+	{
+		List<int> path = PathTo(n => gm.currentNods[n].type == NodType.TradePost && (wanted == null || wanted(n)));
+		FlyTo(path[path.Count - 1]);
+	}
+
+	/// <summary>
+	/// Flies hop by hop within range to node, back to the ship first when docked, leaving each
+	/// event met by a choice that ends it (but node's own when kept); a trade post docks.
+	/// </summary>
+	void FlyTo(int node, bool keepEvent = false)
+	{
+		foreach (int n in PathTo(n => n == node))
+		{
+			if (gm.stationQuickMenuGo.activeSelf) Do("call Code ClickStationQuickButton 3", "wait 1.5");
+			Do("call Code OnNodeButtonClick " + n, "wait 1.5");
+			if (gm.currentNods[n].type == NodType.TradePost) Do("wait 7");
+			if (!(keepEvent && n == node) && gm.currentNods[n].type == NodType.Normal && gm.inAction) LeaveEvent();
+		}
+	}
+
+	/// <summary>The nodes to fly through to the nearest node found, by the fewest hops over normal nodes and trade posts.</summary>
 	List<int> PathTo(Func<int, bool> found)
 	{
 		int count = gm.currentNods.Count;
@@ -37,7 +52,7 @@ public class StationTests : GameTest
 				for (int k = n; k != gm.currentPosition; k = from[k]) path.Insert(0, k);
 				return path;
 			}
-			if (n != gm.currentPosition && gm.currentNods[n].type != NodType.Normal) continue;
+			if (n != gm.currentPosition && gm.currentNods[n].type != NodType.Normal && gm.currentNods[n].type != NodType.TradePost) continue;
 			for (int j = 0; j < count; j++)
 				if (from[j] < 0 && Vector3.Distance(gm.currentNods[n].coords, gm.currentNods[j].coords) <= gm.travelDist)
 				{
@@ -48,14 +63,11 @@ public class StationTests : GameTest
 		throw new Exception("no such node in reach");
 	}
 
-	/// <summary>One jump; an event met on a normal node is left by its first choice that ends it without a fight.</summary>
-	void Hop(int n)
+	/// <summary>Ends the event shown by its first choice that ends it without a fight.</summary>
+	void LeaveEvent()
 	{
-		Do("call Code OnNodeButtonClick " + n, "wait 1.5");
-		if (gm.currentNods[n].type != NodType.Normal || !gm.inAction) return;
-		eventAction[] choices = gm.currentNods[n].eventHere.GetActions(gm.currentEnergy);
-		int leave = Array.FindIndex(choices, a => a.returnAction && a.battle < 0);
-		Do("call Code Action " + leave, "wait 1");
+		eventAction[] choices = gm.currentNods[gm.currentPosition].eventHere.GetActions(gm.currentEnergy);
+		Do("call Code Action " + Array.FindIndex(choices, a => a.returnAction && a.battle < 0), "wait 1");
 	}
 
 	/// <summary>
@@ -67,8 +79,8 @@ public class StationTests : GameTest
 		Do("call Code ShipButton", "call Code OnShipAssignClick 0", "call Code OnInstallSystem " + n, "call Code CloseShipButton");
 		int home = gm.currentPosition;
 		int away = PathTo(j => gm.currentNods[j].type == NodType.Normal)[0];
-		while (!gm.ContainsShipSystem(gm.systemsDatabase[n].type))
-			Hop(gm.currentPosition == home ? away : home);
+		for (int turn = 0; turn < 10 && !gm.ContainsShipSystem(gm.systemsDatabase[n].type); turn++)
+			FlyTo(gm.currentPosition == home ? away : home);
 	}
 
 	/// <summary>A trade post whose type has a bar, and whose seed shows the bar NPC named (or any).</summary>
@@ -96,10 +108,22 @@ public class StationTests : GameTest
 
 	void Say(int line) { Do("call InterfaceManager OnDialogueButton " + line, "wait 1.5"); }
 
+	/// <summary>The status messages shown while the lines are carried out.</summary>
+	List<string> Messages(params string[] lines)
+	{
+		List<string> shown = new List<string>();
+		Action<HUDText, string> onHud = (h, text) => shown.Add(text);
+		HUDText.Added += onHud;
+		Do(lines);
+		HUDText.Added -= onHud;
+		return shown;
+	}
+
 	[Fact]
 	public void C1_DockAndWalk()
 	{
-		GoToStation(n => HasBar(n));
+		StartFreeRun();
+		FlyToStation(n => HasBar(n));
 		int station = gm.currentPosition;
 		GameObject closeup = gm.premadeModels[Place(gm.returnShipSButtons).deactiovationModel];
 		GameObject shop = gm.premadeModels[Place(gm.weaponShopSButtons).activationModel];
@@ -151,7 +175,8 @@ public class StationTests : GameTest
 	[Fact]
 	public void C2_WeaponShop()
 	{
-		GoToStation();
+		StartFreeRun();
+		FlyToStation();
 		Do("call Code ClickStationQuickButton 0", "wait 2.5");
 		List<GameManager.InventoryItem> stock = gm.station.weaponMerchantassortiment;
 		Assert.InRange(stock.Count, 12, 15);
@@ -159,7 +184,7 @@ public class StationTests : GameTest
 		// Buying a piece of equipment or a weapon (armour is charged otherwise than shown).
 		int pick = stock.FindIndex(it => it.type != GameManager.InvItemType.armor);
 		GameManager.InventoryItem item = stock[pick];
-		int owned = gm.inventory.Count;
+		int owned = gm.inventory.Count, offered = stock.Count;
 		Do("call Code OnWeaponItemButton " + pick);
 		Assert.True(gm.wChosenItemWindow.activeSelf);
 		Assert.Contains("itemName: " + item.name, ScreenText);
@@ -168,7 +193,7 @@ public class StationTests : GameTest
 		Assert.Equal(180 - price, gm.currentMoney);
 		Assert.Equal(owned + 1, gm.inventory.Count);
 		Assert.Equal(item, gm.inventory[owned]);
-		Assert.DoesNotContain(item, stock);
+		Assert.Equal(offered - 1, stock.Count);
 		Assert.Contains("yourCredits: " + (180 - price), ScreenText);
 		Assert.Contains("creditsLabel: " + (180 - price), ScreenText);
 		// Selling it back: the rows list the inventory.
@@ -188,7 +213,8 @@ public class StationTests : GameTest
 	[Fact]
 	public void ShopRefusesWithoutCreditsOrRoom()
 	{
-		GoToStation();
+		StartFreeRun();
+		FlyToStation();
 		Do("call Code ClickStationQuickButton 0", "wait 2.5");
 		List<GameManager.InventoryItem> stock = gm.station.weaponMerchantassortiment;
 		int count = stock.Count;
@@ -201,20 +227,18 @@ public class StationTests : GameTest
 		// Eighteen items fill the inventory: the item stays and costs nothing.
 		gm.currentMoney = 1000;
 		while (gm.inventory.Count < 18) gm.inventory.Add(stock[1]);
-		List<string> hud = new List<string>();
-		HUDText.Added += (h, text) => hud.Add(text);
-		Do("call Code OnBuyItem");
+		Assert.Contains("Inventory is full", Messages("call Code OnBuyItem"));
 		Assert.Equal(1000, gm.currentMoney);
 		Assert.Equal(18, gm.inventory.Count);
 		Assert.Equal(count, stock.Count);
-		Assert.Contains("Inventory is full", hud);
 		NoErrors();
 	}
 
 	[Fact]
 	public void C3_ShipService()
 	{
-		GoToStation();
+		StartFreeRun();
+		FlyToStation();
 		Do("call Code ClickStationQuickButton 1", "wait 2.5");
 		Assert.True(gm.panels[4].activeSelf);
 		// Repair: a credit a hull point.
@@ -249,7 +273,8 @@ public class StationTests : GameTest
 	[Fact]
 	public void ServiceRefusesWithoutCredits()
 	{
-		GoToStation();
+		StartFreeRun();
+		FlyToStation();
 		Do("call Code ClickStationQuickButton 1", "wait 2.5");
 		gm.shipHealth = 70;
 		gm.currentEnergy = 12;
@@ -271,7 +296,8 @@ public class StationTests : GameTest
 	[Fact]
 	public void C4_BarAndHiring()
 	{
-		GoToStation(n => HasBar(n, "Mercenary"));
+		StartFreeRun();
+		FlyToStation(n => HasBar(n, "Mercenary"));
 		GameObject merc = Talk("Mercenary");
 		NPCMercenary npc = merc.GetComponent<NPCMercenary>();
 		Assert.True(gm.panels[5].activeSelf);
@@ -298,26 +324,147 @@ public class StationTests : GameTest
 	[Fact]
 	public void HiringNeedsCreditsAndAFreeSpot()
 	{
-		GoToStation(n => HasBar(n, "Mercenary"));
+		StartFreeRun();
+		FlyToStation(n => HasBar(n, "Mercenary"));
 		NPCMercenary npc = Talk("Mercenary").GetComponent<NPCMercenary>();
-		List<string> hud = new List<string>();
-		HUDText.Added += (h, text) => hud.Add(text);
 		gm.currentMoney = npc.priceToHire - 1;
-		Say(1);
+		Assert.Contains("Not enough money!", Messages("call InterfaceManager OnDialogueButton 1"));
 		Assert.Equal(3, gm.squad.Count);
-		Assert.Contains("Not enough money!", hud);
 		Assert.DoesNotContain("answer: Glad to join your crew.", ScreenText);
 		// With a full squad the mercenary joins the reserve; with the reserve full too, nobody joins.
 		gm.currentMoney = 500;
 		while (gm.squad.Count < 5) gm.squad.Add(Character.GenerateRandomCharacter());
 		Say(1);
 		Assert.Same(npc.thisCharacter, gm.reserve[0]);
-		npc.isHired = false;
 		while (gm.reserve.Count < 3) gm.reserve.Add(Character.GenerateRandomCharacter());
 		int money = gm.currentMoney;
-		Say(1);
+		Assert.Contains("No free spots in the squad!", Messages("call InterfaceManager OnDialogueButton 1"));
 		Assert.Equal(money, gm.currentMoney);
-		Assert.Contains("No free spots in the squad!", hud);
+		NoErrors();
+	}
+
+	[Fact]
+	public void C5_Quests()
+	{
+		StartFreeRun();
+		// The radar finds the quests offered around.
+		BuildSystem(5);
+		FlyToStation(n => HasBar(n, "QuestGiver"));
+		int station = gm.currentPosition;
+		NPC giver = Talk("QuestGiver").GetComponent<NPC>();
+		int quest = giver.allDialogue[0].quest;
+		Quest q = gm.questsDatabase[quest];
+		Assert.Contains("0/text: Got any work for me?", ScreenText);
+		Say(2);
+		Assert.Equal(170, gm.currentMoney);
+		Assert.Contains("line: -10 credits", ScreenText);
+		// Taken in the bar: its target is a normal node nearby.
+		Say(0);
+		Assert.Single(gm.currentQuests);
+		int target = gm.currentQuests[0].nodNumber;
+		Assert.Equal(NodType.Normal, gm.currentNods[target].type);
+		Assert.False(gm.currentNods[target].WasHere);
+		Assert.True(gm.nodsButtons[target].questIcon.activeSelf);
+		Assert.Same(gm.questEvents.eventsPool[quest], gm.currentNods[target].eventHere);
+		Assert.Contains("Quests/0/header: " + q.name, ScreenText);
+		Assert.DoesNotContain("0/text: Got any work for me?", ScreenText);
+		// Cancelled from the quest list: offered again, and saved.
+		Do("call InterfaceManager CancelQuest 0");
+		Assert.Empty(gm.currentQuests);
+		Assert.False(gm.nodsButtons[target].questIcon.activeSelf);
+		Assert.True(giver.allDialogue[0].availableYet);
+		Assert.Equal("", FileBasedPrefs.GetString("Quests", "x"));
+		Say(3);
+		// Taken by radar from the ship screen: 5 energy.
+		int energy = gm.currentEnergy;
+		Do("call Code ShipButton", "call Code OnOpenRadarQuests");
+		Assert.True(gm.panels[7].activeSelf);
+		Assert.Contains("RadarQuests/" + quest + "/name: " + q.name, ScreenText);
+		Assert.Contains("RadarQuests/" + quest + "/type: !", ScreenText);
+		Do("call Code DownListQuests");
+		Assert.Equal(new Vector3(0, -133, 0), gm.radarQuestsParent.transform.localPosition);
+		Do("call Code UpListQuests");
+		Assert.Equal(Vector3.zero, gm.radarQuestsParent.transform.localPosition);
+		Do("call Code OnContactQuest " + quest);
+		Assert.Single(gm.currentQuests);
+		target = gm.currentQuests[0].nodNumber;
+		Assert.Equal(energy - 5, gm.currentEnergy);
+		Assert.DoesNotContain("RadarQuests/" + quest + "/name", ScreenText);
+		Do("call Code OnCloseRadarQuests");
+		Assert.True(gm.panels[2].activeSelf);
+		Do("call Code CloseShipButton");
+		// At the target its event plays; it is completed there (nothing in the code calls
+		// CompleteQuest: the button wired to it is pressed) and handed in where its giver is.
+		FlyTo(target, true);
+		Assert.True(gm.inAction);
+		Assert.Equal(gm.questEvents.eventsPool[quest].mainTexts[0], gm.mainTextLabel.text);
+		Do("call Code CompleteQuest " + quest);
+		LeaveEvent();
+		Assert.True(gm.currentQuests[0].isFinished);
+		Assert.False(gm.nodsButtons[target].questIcon.activeSelf);
+		Assert.True(gm.nodsButtons[station].questAnswerIcon.activeSelf);
+		Assert.Contains("(Completed)", ScreenText);
+		FlyTo(station);
+		Talk("QuestGiver");
+		Assert.Contains("4/text: The cargo is found.", ScreenText);
+		int money = gm.currentMoney;
+		Say(4);
+		Assert.Equal(money + q.moneyRewards, gm.currentMoney);
+		Assert.Empty(gm.currentQuests);
+		Assert.Contains(q.id, gm.completedQuestsSaved);
+		Assert.False(gm.nodsButtons[station].questAnswerIcon.activeSelf);
+		Assert.Contains("answer: Well done. Here is your pay.", ScreenText);
+		NoErrors();
+	}
+
+	[Fact]
+	public void RadarContactNeedsEnergy()
+	{
+		StartFreeRun();
+		BuildSystem(5);
+		FlyToStation(n => HasBar(n, "QuestGiver"));
+		int quest = Array.Find(gm.questsDatabase, q => q.stationType == gm.currentNods[gm.currentPosition].stationType + 1).id;
+		gm.currentEnergy = 4;
+		Assert.Contains("Not enough energy", Messages("call Code ShipButton", "call Code OnOpenRadarQuests", "call Code OnContactQuest " + quest));
+		Assert.Empty(gm.currentQuests);
+		Assert.Equal(4, gm.currentEnergy);
+		NoErrors();
+	}
+
+	[Fact]
+	public void C6_RemoteMercenaries()
+	{
+		StartFreeRun(GameManager.ShipType.Research);
+		// The interstellar bridge (research ships only) reaches mercenaries from afar.
+		BuildSystem(14);
+		Do("call Code ShipButton");
+		Assert.True(gm.mercContactsButton.activeSelf);
+		Do("call Code OpenMercenariesList");
+		Assert.True(gm.mercWindow.activeSelf);
+		Transform rows = gm.mercenariesParent.transform;
+		Assert.Equal(4, rows.childCount);
+		string screen = ScreenText;
+		Assert.Contains("Mercenaries/0/description: Level ", screen);
+		int price = int.Parse(rows.Find("0/reward").GetComponent<UILabel>().text);
+		string name = rows.Find("0/name").GetComponent<UILabel>().text;
+		Do("call Code HireMercTech 0");
+		Assert.Equal(4, gm.squad.Count);
+		Assert.Equal(name, gm.squad[3].name);
+		Assert.Equal(180 - price, gm.currentMoney);
+		Assert.False(rows.Find("0").gameObject.activeSelf);
+		// Too few credits: nobody joins, and the offer is gone all the same.
+		gm.currentMoney = 20;
+		Do("call Code HireMercTech 1");
+		Assert.Equal(4, gm.squad.Count);
+		Assert.Equal(20, gm.currentMoney);
+		Assert.False(rows.Find("1").gameObject.activeSelf);
+		// The list stays the same when opened again.
+		Do("call Code CloseMercsWindow", "call Code OpenMercenariesList");
+		Assert.Equal(4, rows.childCount);
+		Assert.False(rows.Find("0").gameObject.activeSelf);
+		Assert.True(rows.Find("2").gameObject.activeSelf);
+		Do("call Code CloseMercsWindow");
+		Assert.False(gm.mercWindow.activeSelf);
 		NoErrors();
 	}
 }

@@ -134,6 +134,7 @@ public static partial class GameScene
 		npc.isMercenary = true;
 		npc.hiringDialogue = 1;
 		npc.model = CharacterModel("model", npc.transform);
+		npc.questEffect.SetActive(false);
 		return npc;
 	}
 
