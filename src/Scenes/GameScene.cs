@@ -10,6 +10,7 @@ public static partial class GameScene
 		Map();
 		EventPools();
 		Crew();
+		Stations();
 		Finish();
 	}
 }
