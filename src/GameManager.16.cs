@@ -437,8 +437,8 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void CancelQuest(int n)
     {
-        currentQuests[n].npc.allDialogue[questsDatabase[n].lockedDialogue].availableYet = true;
-        currentQuests[n].npc.allDialogue[questsDatabase[n].unlockedDialogue].availableYet = false;
+        currentQuests[n].npc.allDialogue[currentQuests[n].lockedDialogue].availableYet = true;
+        currentQuests[n].npc.allDialogue[currentQuests[n].unlockedDialogue].availableYet = false;
         currentQuests[n].npc.questEffect.SetActive(true);
         currentQuests[n].npc.questEffectDone.SetActive(false);
         nodsButtons[currentQuests[n].nodNumber].questIcon.SetActive(false);

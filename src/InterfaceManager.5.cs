@@ -9,7 +9,7 @@ public partial class InterfaceManager : MonoBehaviour
     /// </summary>
     public enum ShipAbility { None, OrbitalStrike, Evacuation, EnergyShield, DroneScouting, AidStation, Turret, ShockStrike, RemoteDefibrilator };
     /// <summary>
-    /// The button's GameObject name carries the quest id; a name that is not a whole number makes
+    /// The button's GameObject name carries the quest's place in the current quests; a name that is not a whole number makes
     /// Convert.ToInt32 throw a FormatException.
     /// </summary>
     public void CancelQuest(GameObject go)
