@@ -54,7 +54,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        [SerializeField] List<Vector3> positions = new List<Vector3>();
+        // A new line has two points, as in Unity.
+        [SerializeField] List<Vector3> positions = new List<Vector3> { Vector3.zero, new Vector3(0f, 0f, 1f) };
         public Color startColor = Color.white, endColor = Color.white;
         public bool loop;
         public int positionCount

@@ -25,6 +25,7 @@ namespace UnityEngine
         static Action[] scenes = new Action[0];
         static int pendingScene = -1;
         static AsyncOperation pendingOperation;
+        static GameObject hovered;
 
         public static int activeScene { get; private set; } = -1;
         public static bool quitRequested { get; internal set; }
@@ -38,7 +39,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); resources.Clear(); deferred.Clear();
-            deferDepth = 0; pendingScene = -1; pendingOperation = null; activeScene = -1; quitRequested = false;
+            deferDepth = 0; pendingScene = -1; pendingOperation = null; activeScene = -1; quitRequested = false; hovered = null;
             Time.ResetClock(); Input.Clear(); Random.InitState(Environment.TickCount);
             Application.ResetLog();
         }
@@ -233,10 +234,16 @@ namespace UnityEngine
         /// <summary>Presses an input button, axis, key (a KeyCode name) or mouse button (Mouse0..2) for the next frame.</summary>
         public static void Press(string name) { Input.Queue(name); }
 
-        /// <summary>The mouse over an object (on its screen point, else the screen's centre) sends it OnMouseDown, OnMouseEnter or OnMouseExit.</summary>
+        /// <summary>
+        /// The mouse over an object (on its screen point, else the screen's centre) sends it
+        /// OnMouseDown, OnMouseEnter or OnMouseExit. From OnMouseEnter to OnMouseExit the object is
+        /// under the mouse and gets OnMouseOver every frame.
+        /// </summary>
         public static void SendMouse(GameObject go, string message)
         {
             if (go == null || !go.activeInHierarchy) return;
+            if (message == "OnMouseEnter") hovered = go;
+            else if (message == "OnMouseExit" && hovered == go) hovered = null;
             Camera cam = Camera.main;
             Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
             bool onScreen = p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
@@ -327,6 +334,9 @@ namespace UnityEngine
             Input.BeginFrame();
             foreach (Behaviour b in behaviours.ToArray())
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+            if (hovered != null && !hovered.destroyed && hovered.activeInHierarchy)
+                foreach (Component c in hovered.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.isActiveAndEnabled) CallMessage(mb, "OnMouseOver", null);
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.started && b.isActiveAndEnabled) Call(b, "Update");
             StepCoroutines(false);
