@@ -113,4 +113,92 @@ public class BattleTests : GameTest
 		Assert.Contains("Enemies remaining: 2", ScreenText);
 		NoErrors();
 	}
+
+	[Fact]
+	public void E2_SelectUnits()
+	{
+		StartGeneratedBattle();
+		List<BattleCharacter> squad = bm.currentCharacters;
+		Do("key NextSoldier");
+		Assert.Same(squad[1], bm.chosenCharacter);
+		Assert.True(squad[1].selectionEffect.activeSelf);
+		Assert.False(squad[0].selectionEffect.activeSelf);
+		Assert.Contains("soldierName: " + squad[1].charact.name, ScreenText);
+		Do("call InterfaceManager OnNextSoldier", "call InterfaceManager OnNextSoldier");
+		Assert.Same(squad[0], bm.chosenCharacter);
+		Do("call InterfaceManager OnPreviousSoldier");
+		Assert.Same(squad[2], bm.chosenCharacter);
+		// A click on a soldier picks it; the portrait button centres the camera on it.
+		Click(squad[1].currentCell);
+		Assert.Same(squad[1], bm.chosenCharacter);
+		Do("call InterfaceManager OnPortraitButton");
+		Assert.Same(squad[1].transform, bm.cameraScript.centerVector);
+		Assert.Contains("health: " + squad[1].currentHealth + "/" + squad[1].maxHealth, ScreenText);
+		// Defense spends the soldier's turn; the next soldier with turns is picked, and
+		// NextSoldier skips the one without.
+		Do("call InterfaceManager OnActionButton " + squad[1].availableActions.IndexOf(ChosenAction.Defense), "key Confirm", "wait 0.1");
+		Assert.Equal(0, squad[1].currentTurns);
+		Assert.Same(squad[0], bm.chosenCharacter);
+		Do("key NextSoldier");
+		Assert.Same(squad[2], bm.chosenCharacter);
+		Do("key NextSoldier");
+		Assert.Same(squad[0], bm.chosenCharacter);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E3_MoveAndUseObject()
+	{
+		StartGeneratedBattle();
+		BattleCharacter soldier = bm.chosenCharacter;
+		Cell start = soldier.currentCell;
+		Cell target = CellAt(-3f, -3f);
+		int speed = soldier.movementSpeed;
+		// The crate has registered itself on its cell.
+		Assert.True(bm.cellsGos[target.x, target.y].haveMessage);
+		// Hovering shows the path (green up to one move) and its end.
+		Engine.SendMouse(bm.cellsGos[target.x, target.y].gameObject, "OnMouseEnter");
+		Engine.RunFrame();
+		Cell[] path = Pathfinding.instance.PathFinding(start.x, start.y, target.x, target.y, bm.GetLimitedCells(start.x, start.y, speed * 2));
+		Assert.Equal(path.Length, bm.pathEffect.positionCount);
+		Assert.Equal(target.worldPosition, bm.pathTransform.position);
+		int credits = GameManager.instance.currentMoney;
+		RightClick(target);
+		Assert.Equal(CellContent.Walkable, start.content);
+		Do("wait 3");
+		Assert.Same(target, soldier.currentCell);
+		Assert.Equal(CellContent.Character, target.content);
+		Assert.Equal(1, soldier.currentTurns);
+		// The crate paid out and is gone.
+		Assert.InRange(GameManager.instance.currentMoney - credits, 25, 50);
+		Assert.Equal(GameManager.instance.currentMoney.ToString(), GameManager.instance.creditsLabel.text);
+		Do("wait 2");
+		Assert.Null(bm.levelObjects[0]);
+		NoErrors();
+	}
+
+	[Fact]
+	public void MoveRefusals()
+	{
+		StartGeneratedBattle();
+		BattleCharacter soldier = bm.chosenCharacter;
+		Cell start = soldier.currentCell;
+		// A wall (the yard's low cover), a soldier's cell and a cell out of reach stay refused.
+		Cell[] refused = { CellAt(-3f, 1f), bm.currentCharacters[1].currentCell, CellAt(1f + 2f * (2 * soldier.movementSpeed + 1), 1f) };
+		Assert.Equal(CellContent.Unwalkable, refused[0].content);
+		foreach (Cell c in refused)
+		{
+			RightClick(c);
+			Do("wait 0.5");
+			Assert.Same(start, soldier.currentCell);
+			Assert.Equal(2, soldier.currentTurns);
+		}
+		// A move of more than one move's length takes both actions.
+		Cell far = CellAt(-1f + 2f * (soldier.movementSpeed + 1), 3f);
+		RightClick(far);
+		Do("wait 4");
+		Assert.Same(far, soldier.currentCell);
+		Assert.Equal(0, soldier.currentTurns);
+		NoErrors();
+	}
 }

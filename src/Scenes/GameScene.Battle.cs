@@ -52,7 +52,7 @@ public static partial class GameScene
 		im.resourceTypeTooltip = Tip(SceneKit.Make("resourceType", chosen)).GetComponent<Tooltip>();
 		im.actionParent = SceneKit.Make("Actions", chosen);
 		im.actionPrefab = ActionButtonPrefab();
-		im.enemiesInSightGo = SceneKit.Make("EnemiesInSight", chosen);
+		im.enemiesInSightGo = SceneKit.Make("EnemiesInSight", panel);
 		im.enISPrefab = SceneKit.Prefab("EnemyInSight", typeof(BoxCollider));
 		SceneKit.Make("icon", im.enISPrefab.transform, typeof(UISprite));
 		SceneKit.Make("accuracy", im.enISPrefab.transform, typeof(UILabel));
@@ -184,7 +184,7 @@ public static partial class GameScene
 		bm.highShields = Hidden("highShield", 4, root);
 		bm.victoryWindow = SceneKit.Make("VictoryWindow", bm.transform, typeof(TweenPosition), typeof(AudioSource)).GetComponent<TweenPosition>();
 		bm.victoryActivationObjects = new GameObject[7];
-		for (int i = 0; i < 7; i++) bm.victoryActivationObjects[i] = SceneKit.Make("victory" + i, bm.victoryWindow.transform, typeof(AudioSource));
+		for (int i = 0; i < 7; i++) bm.victoryActivationObjects[i] = SceneKit.Make("victory" + i, bm.victoryWindow.transform, typeof(AudioSource), typeof(TweenScale), typeof(TweenRotation));
 		bm.enemiesRoot = SceneKit.Make("Enemies", null).transform;
 	}
 

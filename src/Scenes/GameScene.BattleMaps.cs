@@ -66,14 +66,14 @@ public static partial class GameScene
 
 	/// <summary>
 	/// The landing yard (no walls): a low cover left of the first soldier's spot (-1, 1), a high
-	/// one left of the third's (-1, -1), and a credit crate at (-3, -5).
+	/// one left of the third's (-1, -1), and a credit crate at (-3, -3).
 	/// </summary>
 	static GameObject Yard()
 	{
 		Transform t = Tile("Yard", false, true, false);
 		Mark(t, "lowCover", "Obstacle", -3f, 1f);
 		Mark(t, "highCover", "ObstacleBig", -3f, -1f);
-		GameObject crate = Mark(t, "crate", "Untagged", -3f, -5f, typeof(MoneyCrate), typeof(Animation), typeof(AudioSource));
+		GameObject crate = Mark(t, "crate", "Untagged", -3f, -3f, typeof(MoneyCrate), typeof(Animation), typeof(AudioSource));
 		MoneyCrate mc = crate.GetComponent<MoneyCrate>();
 		mc.objectName = mc.nameRus = mc.nameCN = mc.objectNameFr = mc.objectNameGer = "Supply crate";
 		mc.icon = "crate";

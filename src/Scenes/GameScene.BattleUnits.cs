@@ -26,6 +26,8 @@ public static partial class GameScene
 		bc.selectionEffect = SceneKit.Make("selection", s.transform, typeof(TweenScale));
 		bc.selectionEffect.GetComponent<TweenScale>().enabled = false;
 		bc.selectionEffect.SetActive(false);
+		bc.radiusPreview = SceneKit.Make("radius", s.transform, typeof(LineRenderer));
+		bc.radiusPreview.SetActive(false);
 		bc.bullets = new GameObject[15];
 		for (int i = 0; i < bc.bullets.Length; i++) bc.bullets[i] = bolt;
 		bc.voices = Voices(10);
