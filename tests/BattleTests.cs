@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests : GameTest
+public class BattleTests : GameTest, System.IDisposable
 {
 	BattleManager bm { get { return BattleManager.instance; } }
 
@@ -10,13 +10,35 @@ public class BattleTests : GameTest
 	/// A free run, then the battle an outpost's Attack choice starts: type 1 (generated) against
 	/// bandits, killing everyone; waits until the squad has control.
 	/// </summary>
-	void StartGeneratedBattle(int seed = 1)
+	void StartGeneratedBattle(params System.Action<Character>[] setup)
 	{
 		StartRun(GameManager.GameMode.FreeMode);
-		Random.InitState(seed);
+		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
+		Random.InitState(1);
 		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, EnemiesType.Bandits, MissionType.KillEveryone);
 		Do("wait 8");
 	}
+
+	/// <summary>Gives a soldier of the squad a class, a main weapon (and sidearm), skills, traits.</summary>
+	static System.Action<Character> Arm(PlayerClass cls, int weapon, int sidearm = -1, int[] skills = null, params Trait[] traits)
+	{
+		return c =>
+		{
+			c.playerClass = cls;
+			c.weaponMain = Character.GetNewWeapon(weapon);
+			c.weaponSecondary = sidearm >= 0 ? Character.GetNewWeapon(sidearm) : new Weapon { id = -1 };
+			c.currentSkills = new List<int>(skills ?? new int[0]);
+			c.traits = new List<Trait>(traits);
+		};
+	}
+
+	List<string> hud = new List<string>();
+
+	public BattleTests() { HUDText.Added += OnHud; }
+
+	void OnHud(HUDText h, string text) { hud.Add(text); }
+
+	public new void Dispose() { HUDText.Added -= OnHud; base.Dispose(); }
 
 	Cell CellAt(float x, float z) { return bm.GetCell(new Vector3(x, 0f, z)); }
 
@@ -199,6 +221,60 @@ public class BattleTests : GameTest
 		Do("wait 4");
 		Assert.Same(far, soldier.currentCell);
 		Assert.Equal(0, soldier.currentTurns);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E4_ShootAndReload()
+	{
+		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0));
+		BattleCharacter soldier = bm.chosenCharacter;
+		// A click on an enemy in sight aims at it.
+		EnemyAi target = bm.stageEnemies[1];
+		Click(target.currentCell);
+		Assert.Equal(ChosenAction.Attack, soldier.chosenAction);
+		Assert.Same(target.currentCell, soldier.cellToAttack);
+		string screen = ScreenText;
+		Assert.Contains("actionName: Attack", screen);
+		Assert.Contains("apCost: -1AP", screen);
+		Assert.Contains("accuracy: " + Mathf.Clamp(Mathf.RoundToInt(soldier.GetAccuracy(soldier.cellToAttack)), 0, 100) + "%", screen);
+		int health = target.currentHealth;
+		hud.Clear();
+		Do("key Confirm", "wait 4");
+		// One shot of the pistol: one action, one round; a hit takes 10 (15 on a critical),
+		// a miss says so.
+		Assert.Equal(1, soldier.currentTurns);
+		Assert.Equal(5, soldier.currentAmmos[0]);
+		if (health == target.currentHealth) Assert.True(hud.Contains("Missed!") || hud.Contains("Dodged!"));
+		else Assert.Contains(health - target.currentHealth, new[] { 10, 15 });
+		Assert.True(bm.haveControl);
+		Assert.Same(soldier, bm.chosenCharacter);
+		// Reloading fills the magazine and takes the rest of the turn.
+		Do("call InterfaceManager OnActionButton " + soldier.availableActions.IndexOf(ChosenAction.Reload), "call InterfaceManager OnConfirmButton", "wait 0.2");
+		Assert.Equal(6, soldier.currentAmmos[0]);
+		Assert.Equal(0, soldier.currentTurns);
+		Assert.NotSame(soldier, bm.chosenCharacter);
+		NoErrors();
+	}
+
+	[Fact]
+	public void PointBlankShotHitsThroughCover()
+	{
+		// Quick adds a cell of movement; Sharp sight and skill 10 add 20 to the hit chance.
+		StartGeneratedBattle(Arm(PlayerClass.Soldier, 1, -1, new[] { 10 }, Trait.Quick, Trait.SharpSight));
+		BattleCharacter soldier = bm.chosenCharacter;
+		Assert.Equal(6, soldier.movementSpeed);
+		RightClick(CellAt(11f, 3f));
+		Do("wait 3");
+		Assert.Equal(1, soldier.currentTurns);
+		// Next to the covered enemy, cover no longer counts: 100 * 1.25 * 0.7 * 1 + 20.
+		EnemyAi target = bm.stageEnemies[1];
+		Assert.Equal(107.5f, soldier.GetAccuracy(target.currentCell), 3);
+		Click(target.currentCell);
+		Do("key Confirm", "wait 4");
+		Assert.Contains(40 - target.currentHealth, new[] { 24, 36 });
+		Assert.Equal(0, soldier.currentTurns);
+		Assert.Equal(2, soldier.currentAmmos[0]);
 		NoErrors();
 	}
 }
