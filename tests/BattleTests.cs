@@ -40,6 +40,21 @@ public class BattleTests : GameTest, System.IDisposable
 
 	public new void Dispose() { HUDText.Added -= OnHud; base.Dispose(); }
 
+	/// <summary>A free run, then a story battle on its fixed map, started as the campaign does.</summary>
+	void StartFixedBattle(int slot, params System.Action<Character>[] setup)
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
+		Random.InitState(1);
+		FixedBattleManager fbm = CampaignManager.instance.fbm;
+		fbm.fBattlePrefabs[slot].model = (GameObject)Object.Instantiate(Resources.Load("StoryMissions/1MysteriousStorm"), Vector3.zero, Quaternion.identity);
+		fbm.fBattlePrefabs[slot].fixedCellsParent = fbm.fBattlePrefabs[slot].model.transform.Find("Cells").gameObject;
+		GameManager.instance.StartBattle(slot, new Result[0], EnemiesType.PsiAnomaly, MissionType.KillEveryone);
+		Do("wait 6");
+	}
+
+	void Act(ChosenAction action) { Do("call InterfaceManager OnActionButton " + bm.chosenCharacter.availableActions.IndexOf(action)); }
+
 	Cell CellAt(float x, float z) { return bm.GetCell(new Vector3(x, 0f, z)); }
 
 	/// <summary>A left click on a cell, as the start's click does.</summary>
@@ -97,7 +112,7 @@ public class BattleTests : GameTest, System.IDisposable
 		// A fresh clone of the resource, its cells under "Cells".
 		Assert.Equal("SurvivalMap(Clone)", fbm.fBattlePrefabs[0].model.name);
 		Assert.Same(fbm.fBattlePrefabs[0].model.transform.Find("Cells").gameObject, fbm.fBattlePrefabs[0].fixedCellsParent);
-		Assert.Equal(10, bm.cells.GetLength(0));
+		Assert.Equal(18, bm.cells.GetLength(0));
 		Assert.Equal(8, bm.cells.GetLength(1));
 		Assert.Equal(MissionType.Survival, bm.currentMission);
 		for (int i = 0; i < 3; i++) Assert.Same(CellAt(2f + 2f * (i / 3), 4f + 2f * (i % 3)), bm.currentCharacters[i].currentCell);
@@ -113,24 +128,20 @@ public class BattleTests : GameTest, System.IDisposable
 	[Fact]
 	public void E1_FixedMap()
 	{
-		StartRun(GameManager.GameMode.FreeMode);
 		// As the campaign starts its first story battle: the mission's map into slot 12.
+		StartFixedBattle(12);
 		FixedBattleManager fbm = CampaignManager.instance.fbm;
-		fbm.fBattlePrefabs[12].model = (GameObject)Object.Instantiate(Resources.Load("StoryMissions/1MysteriousStorm"), Vector3.zero, Quaternion.identity);
-		fbm.fBattlePrefabs[12].fixedCellsParent = fbm.fBattlePrefabs[12].model.transform.Find("Cells").gameObject;
-		GameManager.instance.StartBattle(12, new Result[0], EnemiesType.PsiAnomaly, MissionType.KillEveryone);
-		Do("wait 6");
-		Assert.Equal(10, bm.cells.GetLength(0));
+		Assert.Equal(18, bm.cells.GetLength(0));
 		Assert.Equal(12, bm.savedType);
 		// The cells come from the map in grid order, with their walls and covers.
-		Assert.Same(fbm.fBattlePrefabs[12].fixedCellsParent.transform.Find("4,6").GetComponent<CellGo>(), bm.cellsGos[4, 6]);
-		Assert.Equal(Cover.Big, bm.cells[4, 6].cover);
+		Assert.Same(fbm.fBattlePrefabs[12].fixedCellsParent.transform.Find("6,6").GetComponent<CellGo>(), bm.cellsGos[6, 6]);
+		Assert.Equal(Cover.Big, bm.cells[6, 6].cover);
 		Assert.Equal(CellContent.Unwalkable, bm.cells[6, 2].content);
-		Assert.Equal(new Vector3(8f, 0f, 12f), bm.cells[4, 6].worldPosition);
+		Assert.Equal(new Vector3(12f, 0f, 12f), bm.cells[6, 6].worldPosition);
 		Assert.Same(CellAt(2f, 4f), bm.currentCharacters[0].currentCell);
 		Assert.Equal(2, bm.stageEnemies.Count);
 		Assert.Equal("Psi wraith", bm.stageEnemies[1].enemyName);
-		Assert.Same(CellAt(16f, 10f), bm.stageEnemies[1].currentCell);
+		Assert.Same(CellAt(32f, 8f), bm.stageEnemies[1].currentCell);
 		Assert.True(bm.haveControl);
 		Assert.Contains("Enemies remaining: 2", ScreenText);
 		NoErrors();
@@ -275,6 +286,52 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Contains(40 - target.currentHealth, new[] { 24, 36 });
 		Assert.Equal(0, soldier.currentTurns);
 		Assert.Equal(2, soldier.currentAmmos[0]);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E5_CoverAndOverwatch()
+	{
+		StartFixedBattle(12, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi near = bm.stageEnemies[0], far = bm.stageEnemies[1];
+		// The first soldier watches; the third stirs the far enemy up with a shot.
+		Act(ChosenAction.Overwatch);
+		Assert.Contains("actionName: Overwatch", ScreenText);
+		Do("key Confirm");
+		Assert.True(squad[0].onOverwatch);
+		Assert.Equal(0, squad[0].currentTurns);
+		Do("key NextSoldier");
+		Assert.Same(squad[2], bm.chosenCharacter);
+		Click(far.currentCell);
+		Do("key Confirm", "wait 4");
+		Assert.Equal(EnemyAi.EnemyState.Aggressive, far.state);
+		// In its turn the far enemy, out of range, walks in, and the watcher fires once.
+		int farHealth = far.currentHealth;
+		Cell farStart = far.currentCell;
+		hud.Clear();
+		Do("call InterfaceManager OnSkipTurn", "wait 12");
+		Assert.True(far.currentCell.x < farStart.x);
+		Assert.False(squad[0].onOverwatch);
+		Assert.True(far.currentHealth < farHealth || hud.Contains("Missed!") || hud.Contains("Dodged!"));
+		Assert.Equal(1, bm.currentTurn);
+		Assert.True(bm.haveControl);
+		Assert.Equal(2, squad[1].currentTurns);
+		// The near enemy watches the open ground (as its AI's overwatch does): the second soldier
+		// runs under its fire into the low cover east of it.
+		near.onOverwatch = true;
+		while (bm.chosenCharacter != squad[1]) Do("key NextSoldier");
+		int health = squad[1].currentHealth;
+		hud.Clear();
+		RightClick(CellAt(10f, 4f));
+		Do("wait 6");
+		Assert.False(near.onOverwatch);
+		Assert.True(squad[1].currentHealth < health || hud.Contains("Miss!"));
+		Assert.Same(CellAt(10f, 4f), squad[1].currentCell);
+		Assert.Equal(new[] { Cover.None, Cover.Small, Cover.None, Cover.None }, squad[1].currentCovers);
+		Assert.True(squad[1].anim.GetBool("CoverSmall"));
+		// Seen from the soldier, the enemy's cover is the cell between them.
+		Assert.Same(CellAt(12f, 4f), bm.CoverFrom(near.currentCell, squad[1].currentCell));
 		NoErrors();
 	}
 }

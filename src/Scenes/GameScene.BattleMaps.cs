@@ -107,10 +107,12 @@ public static partial class GameScene
 
 	/// <summary>
 	/// The fixed maps: slot 0 the survival map (Resources "SurvivalMap", which GameManager clones
-	/// into slot 0), slots 11..31 the story battles, whose maps the campaign loads from
-	/// "StoryMissions/..." into the slot it starts. Every map is 10 by 8 cells from the origin,
-	/// with the squad's six places on the left and two enemy places on the right; story slots
-	/// 12..15 and 19 fight psionic anomalies, the others bandits, survival the federation.
+	/// into slot 0), slots 12..31 the story battles, whose maps the campaign loads from
+	/// "StoryMissions/..." into the slot it starts (slot 11 is only ever restarted, never started).
+	/// Every map is 18 by 8 cells from the origin, with the squad's six places on the left, an
+	/// enemy at (14, 4) and one at (32, 8), 15 cells out: beyond an enemy's range of fire (14) but
+	/// in sight of the third place (30 units). Story slots 12..15 and 19 fight psionic anomalies,
+	/// the others bandits, survival the federation.
 	/// </summary>
 	static void FixedMaps()
 	{
@@ -126,33 +128,28 @@ public static partial class GameScene
 			EnemiesType enemies = i == 0 ? EnemiesType.Police : (i >= 12 && i <= 15) || i == 19 ? EnemiesType.PsiAnomaly : EnemiesType.Bandits;
 			bm.fBattlePrefabs[i] = new FixedBattleManager.FixedBattlePrefab
 			{
-				name = i == 0 ? "Survival" : "Story" + i, width = 10, length = 8, fixedStartPosition = Vector3.zero,
+				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = Vector3.zero,
 				playerStartPositions = new[] { new Vector3(2f, 0f, 4f), new Vector3(2f, 0f, 6f), new Vector3(2f, 0f, 8f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 8f) },
-				enemyPacksPoints = new[] { new Vector3(14f, 0f, 4f), new Vector3(16f, 0f, 10f) },
+				enemyPacksPoints = new[] { new Vector3(14f, 0f, 4f), new Vector3(32f, 0f, 8f) },
 				enemiesPrefabs = new[] { enemyPrefabs[(int)enemies], enemyPrefabs[(int)enemies] },
 			};
 		}
-		// Slot 11 has no loader: its map stays in the scene, hidden until it is fought.
-		GameObject map11 = Object.Instantiate(story);
-		map11.name = "Story11";
-		map11.SetActive(false);
-		bm.fBattlePrefabs[11].model = map11;
-		bm.fBattlePrefabs[11].fixedCellsParent = map11.transform.Find("Cells").gameObject;
 	}
 
 	/// <summary>
-	/// A fixed map's model: under "Cells", one cell object per cell, each carrying its cell: a
-	/// wall (high cover) at x 8 for z 10..14, a low cover west of the first enemy place (12, 4).
-	/// The survival map adds two EnemySpawn points for its waves.
+	/// A fixed map's model: under "Cells", one cell object per cell (named "x,z" by grid place),
+	/// each carrying its cell: a wall (high cover) at x 6 for z 5..7, a low cover west of the first
+	/// enemy place, at (6, 2). The survival map's low cover is destructible, and it adds two
+	/// EnemySpawn points for its waves.
 	/// </summary>
 	static GameObject FixedMap(string name, bool survival)
 	{
 		GameObject map = SceneKit.Prefab(name);
 		Transform cells = SceneKit.Make("Cells", map.transform).transform;
-		for (int x = 0; x < 10; x++)
+		for (int x = 0; x < 18; x++)
 			for (int z = 0; z < 8; z++)
 			{
-				bool wall = x == 4 && z >= 5;
+				bool wall = x == 6 && z >= 5;
 				bool low = x == 6 && z == 2;
 				GameObject c = Object.Instantiate(wall || low ? bm.unwalkablePrefab : bm.walkablePrefab, cells);
 				c.name = x + "," + z;
@@ -161,8 +158,11 @@ public static partial class GameScene
 			}
 		if (survival)
 		{
-			Mark(map.transform, "spawnNorth", "EnemySpawn", 16f, 12f);
-			Mark(map.transform, "spawnSouth", "EnemySpawn", 16f, 2f);
+			// The survival map is cloned as its battle starts, so its cover finds the grid.
+			GameObject barricade = Mark(map.transform, "barricade", "Untagged", 12f, 4f, typeof(DestructibleCover));
+			SceneKit.Fill(barricade.GetComponent<DestructibleCover>(), 1, "deltas", 0);
+			Mark(map.transform, "spawnNorth", "EnemySpawn", 30f, 12f);
+			Mark(map.transform, "spawnSouth", "EnemySpawn", 30f, 2f);
 		}
 		return map;
 	}

@@ -1,5 +1,6 @@
 // Scene 1, battle units: the squad's soldier prefab and one enemy of each EnemiesType (plus a boss
-// each), with an Apex AI that lets them idle.
+// each), with an Apex AI that lets them idle: it only stands guard (Defend: overwatch at times,
+// else the turn passes).
 using Apex.AI;
 using Apex.AI.Components;
 using UnityEngine;
@@ -68,7 +69,7 @@ public static partial class GameScene
 	/// </summary>
 	static void Enemies()
 	{
-		UtilityAI idle = new UtilityAI { name = "Idle" };
+		UtilityAI idle = new UtilityAI { name = "Idle", defaultAction = new Defend() };
 		enemyPrefabs = new[]
 		{
 			Enemy("Bandit", M.Standart, 40, 10, 5, 0, 0, 70, false, idle),
