@@ -13,6 +13,11 @@ public class BattleTests : GameTest, System.IDisposable
 	void StartGeneratedBattle(params System.Action<Character>[] setup)
 	{
 		StartRun(GameManager.GameMode.FreeMode);
+		Setup(setup);
+	}
+
+	void Setup(params System.Action<Character>[] setup)
+	{
 		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
 		Random.InitState(1);
 		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, EnemiesType.Bandits, MissionType.KillEveryone);
@@ -332,6 +337,93 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.True(squad[1].anim.GetBool("CoverSmall"));
 		// Seen from the soldier, the enemy's cover is the cell between them.
 		Assert.Same(CellAt(12f, 4f), bm.CoverFrom(near.currentCell, squad[1].currentCell));
+		NoErrors();
+	}
+
+	/// <summary>Presses the ship ability button n and clicks a cell.</summary>
+	void ShipAbility(int n, Cell target)
+	{
+		Do("call InterfaceManager OnChooseShipAbility InterfaceManager/BattlePanel/ShipAbilities/" + n);
+		if (target == null) return;
+		Engine.SendMouse(bm.cellsGos[target.x, target.y].gameObject, "OnMouseEnter");
+		Click(target);
+	}
+
+	static GameManager.ShipSystem Built(GameManager.ShipSystemType type, bool addon1 = false)
+	{
+		return new GameManager.ShipSystem { type = type, turnsToBuild = 1, currentBuildTurn = 1, addon1 = addon1 };
+	}
+
+	[Fact]
+	public void E6_ShipSupport()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.systems.AddRange(new[] { Built(GameManager.ShipSystemType.PhotonCannon), Built(GameManager.ShipSystemType.ShockCannon),
+			Built(GameManager.ShipSystemType.EnergyShield), Built(GameManager.ShipSystemType.DroneConstructionStation, true) });
+		Setup();
+		List<BattleCharacter> squad = bm.currentCharacters;
+		InterfaceManager im = InterfaceManager.instance;
+		Assert.Equal(new[] { InterfaceManager.ShipAbility.OrbitalStrike, InterfaceManager.ShipAbility.ShockStrike, InterfaceManager.ShipAbility.EnergyShield,
+			InterfaceManager.ShipAbility.Evacuation, InterfaceManager.ShipAbility.RemoteDefibrilator, InterfaceManager.ShipAbility.DroneScouting,
+			InterfaceManager.ShipAbility.AidStation, InterfaceManager.ShipAbility.Turret }, im.shipAbilities);
+		Assert.Equal(new[] { 1, 2, 1, 1, 1, 1, 1, 1 }, bm.shipAbilitiesCharges);
+		Assert.Contains("ShipAbilities/1/price: 2", ScreenText);
+		// Orbital strike: both enemies next to the target take 15 + 5 per difficulty, the
+		// barricade within 3.5 units breaks.
+		EnemyAi first = bm.stageEnemies[0], second = bm.stageEnemies[1];
+		Cell barricade = CellAt(11f, -1f);
+		Assert.Equal(Cover.Small, barricade.cover);
+		ShipAbility(0, first.currentCell);
+		int strike = (int)(15f + gm.currentDifficulty * 5f);
+		Assert.Equal(40 - strike, first.currentHealth);
+		Assert.Equal(40 - strike, second.currentHealth);
+		Assert.Equal(Cover.None, barricade.cover);
+		Assert.Equal(CellContent.Walkable, barricade.content);
+		Assert.Equal(0, bm.shipAbilitiesCharges[0]);
+		Assert.Contains("ShipAbilities/0/price: 0", ScreenText);
+		// Without charges the ability is not chosen.
+		ShipAbility(0, null);
+		Assert.Equal(InterfaceManager.ShipAbility.None, bm.chosenShipAbility);
+		// Shock strike stuns an enemy for 2 turns.
+		ShipAbility(1, second.currentCell);
+		Assert.True(second.isStunned);
+		Assert.Equal(1, bm.shipAbilitiesCharges[1]);
+		// Energy shield: 20 armor for the units within two cells.
+		int armor = squad[1].armor;
+		ShipAbility(2, squad[0].currentCell);
+		Assert.Equal(armor + 20, squad[1].armor);
+		// Aid station: a small cover that heals and protects the cells around it.
+		Cell station = CellAt(1f, 3f);
+		ShipAbility(6, station);
+		Assert.Equal(CellContent.Unwalkable, station.content);
+		Assert.Equal(Cover.Small, station.cover);
+		Assert.Contains(squad[1].effects, e => e.name == "AidStation");
+		// The turret lands on a free cell and joins the neutral units.
+		ShipAbility(7, CellAt(3f, 3f));
+		Do("wait 1");
+		Assert.Contains(bm.neutralTargets, n => n is FriendlyTurret && n.currentCell == CellAt(3f, 3f));
+		// Scouting drones fly over the map at once.
+		ShipAbility(5, null);
+		Assert.NotNull(Object.FindObjectOfType<DroneScout>());
+		Assert.Equal(0, bm.shipAbilitiesCharges[5]);
+		// The remote defibrilator brings a fallen soldier back with full health and one action.
+		squad[2].Damage(1000, first);
+		Assert.True(squad[2].isDead);
+		ShipAbility(4, squad[2].currentCell);
+		Assert.False(squad[2].isDead);
+		Assert.Equal(squad[2].maxHealth, squad[2].currentHealth);
+		Assert.Equal(1, squad[2].currentTurns);
+		Assert.Equal(CellContent.Character, squad[2].currentCell.content);
+		// Evacuation ends the battle with nothing gained, back on the map.
+		int exp = squad[0].charact.experience;
+		ShipAbility(3, null);
+		Do("wait 1");
+		Assert.True(bm.ended);
+		Assert.Null(bm.cells);
+		Assert.True(gm.mainInterfacePanel.activeSelf);
+		Assert.False(gm.battleInterfacePanel.activeSelf);
+		Assert.Equal(exp, gm.squad[0].experience);
 		NoErrors();
 	}
 }

@@ -11,8 +11,8 @@ public static partial class GameScene
 	{
 		gen = UnityEngine.Object.FindObjectOfType<GeneratedBattleManager>();
 		BattleInterface();
-		BattleMarkers();
 		bm.playerPrefab = SoldierPrefab();
+		BattleMarkers();
 		bm.walkablePrefab = CellPrefab("Floor");
 		bm.unwalkablePrefab = CellPrefab("Wall");
 		Enemies();
@@ -152,8 +152,10 @@ public static partial class GameScene
 	}
 
 	/// <summary>
-	/// The battle manager's markers: interface effects 0..24 (3 and 5 are lines; the others are
-	/// markers and the effects the battle clones), the cursor with its eight neighbour cover
+	/// The battle manager's markers: interface effects 0..24 (3 and 5 are lines, the others markers;
+	/// those the battle clones stay hidden: 8 orbital strike, 9 drop, 10 aggro, 13 energy shield,
+	/// 16 psionic shock, 17 aid station, 18 the ship's turret, 19 rare, 20 shock strike, 23 stun,
+	/// 24 enemy overwatch), the cursor with its eight neighbour cover
 	/// previews of eight markers each, the path's end marker (child 0 green, 1 yellow), the
 	/// sight line, the reach outlines, the windows.
 	/// </summary>
@@ -162,7 +164,14 @@ public static partial class GameScene
 		Transform root = SceneKit.Make("BattleMarkers", bm.transform).transform;
 		bm.interfaceEffects = new GameObject[25];
 		for (int i = 0; i < bm.interfaceEffects.Length; i++)
+		{
 			bm.interfaceEffects[i] = SceneKit.Make("effect" + i, root, i == 3 || i == 5 ? new[] { typeof(LineRenderer) } : new Type[0]);
+			if (Array.IndexOf(new[] { 8, 9, 10, 13, 16, 17, 18, 19, 20, 23, 24 }, i) >= 0) bm.interfaceEffects[i].SetActive(false);
+		}
+		FriendlyTurret turret = bm.interfaceEffects[18].AddComponent<FriendlyTurret>();
+		turret.objectName = turret.nameRus = turret.nameChinese = turret.objectNameFr = turret.objectNameGer = "Ship turret";
+		turret.projectile = bolt;
+		SceneKit.Fill(turret, 1);
 		bm.cursor = SceneKit.Make("Cursor", root).transform;
 		Transform future = SceneKit.Make("futureCell", bm.cursor).transform;
 		for (int i = 0; i < 8; i++)
