@@ -58,6 +58,13 @@ public class BattleTests : GameTest, System.IDisposable
 		Do("wait 6");
 	}
 
+	/// <summary>Picks a soldier by clicking it.</summary>
+	void Pick(BattleCharacter c)
+	{
+		if (bm.chosenCharacter != c) Click(c.currentCell);
+		Assert.Same(c, bm.chosenCharacter);
+	}
+
 	void Act(ChosenAction action) { Do("call InterfaceManager OnActionButton " + bm.chosenCharacter.availableActions.IndexOf(action)); }
 
 	Cell CellAt(float x, float z) { return bm.GetCell(new Vector3(x, 0f, z)); }
@@ -288,7 +295,7 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(107.5f, soldier.GetAccuracy(target.currentCell), 3);
 		Click(target.currentCell);
 		Do("key Confirm", "wait 4");
-		Assert.Contains(40 - target.currentHealth, new[] { 24, 36 });
+		Assert.Contains(target.maxHealth - target.currentHealth, new[] { 24, 36 });
 		Assert.Equal(0, soldier.currentTurns);
 		Assert.Equal(2, soldier.currentAmmos[0]);
 		NoErrors();
@@ -376,8 +383,8 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(Cover.Small, barricade.cover);
 		ShipAbility(0, first.currentCell);
 		int strike = (int)(15f + gm.currentDifficulty * 5f);
-		Assert.Equal(40 - strike, first.currentHealth);
-		Assert.Equal(40 - strike, second.currentHealth);
+		Assert.Equal(first.maxHealth - strike, first.currentHealth);
+		Assert.Equal(second.maxHealth - strike, second.currentHealth);
 		Assert.Equal(Cover.None, barricade.cover);
 		Assert.Equal(CellContent.Walkable, barricade.content);
 		Assert.Equal(0, bm.shipAbilitiesCharges[0]);
@@ -424,6 +431,71 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.True(gm.mainInterfacePanel.activeSelf);
 		Assert.False(gm.battleInterfacePanel.activeSelf);
 		Assert.Equal(exp, gm.squad[0].experience);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E4_SoldierAbilities()
+	{
+		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0, -1, new[] { 0, 1, 2 }), Arm(PlayerClass.Soldier, 0, -1, new[] { 3, 4, 6 }), Arm(PlayerClass.Soldier, 0, -1, new[] { 5 }));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi first = bm.stageEnemies[0], second = bm.stageEnemies[1];
+		int hp1 = first.currentHealth, hp2 = second.currentHealth;
+		Assert.True(squad[0].ArmorPiercingBullets);
+		// Grenade (75 focus, the whole turn): 20 + 5 per level to all within 3.5, and the
+		// barricade beside the first enemy breaks.
+		Pick(squad[0]);
+		Act(ChosenAction.ThrowGrenade);
+		Click(first.currentCell);
+		Do("wait 4");
+		int blast = 20 + 5 * squad[0].charact.level;
+		Assert.Equal(hp1 - blast, first.currentHealth);
+		Assert.Equal(hp2 - blast, second.currentHealth);
+		Assert.Equal(Cover.None, CellAt(11f, -1f).cover);
+		Assert.Equal(25, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		// Charged bullets (once a battle): +30 damage for 3 turns, focus costs halved.
+		Pick(squad[1]);
+		Act(ChosenAction.ChargedBullets);
+		Do("key Confirm");
+		Assert.Contains(squad[1].effects, e => e.name == "ChargedBullets");
+		Assert.DoesNotContain(ChosenAction.ChargedBullets, squad[1].availableActions);
+		Assert.Equal(0.5f, squad[1].focusRequirementsKoef);
+		Assert.Equal(2, squad[1].currentTurns);
+		// Mobile cover (20 focus, halved; one action): a high cover where it lands.
+		Act(ChosenAction.MobileCover);
+		Click(CellAt(3f, 3f));
+		Do("wait 3");
+		Assert.Equal(Cover.Big, CellAt(3f, 3f).cover);
+		Assert.Equal(CellContent.Unwalkable, CellAt(3f, 3f).content);
+		Assert.Equal(90, squad[1].currentResource);
+		Assert.Equal(1, squad[1].currentTurns);
+		// Crippling attack (90 focus): 5 damage and a crippling effect on all within 6 units.
+		hp1 = first.currentHealth;
+		Act(ChosenAction.CripplingAttack);
+		Click(second.currentCell);
+		Do("wait 4");
+		Assert.Equal(hp1 - 5, first.currentHealth);
+		Assert.Contains(first.effects, e => e.name == "Cripple");
+		Assert.Equal(0, squad[1].currentResource);
+		Assert.Equal(0, squad[1].currentTurns);
+		// Barrage (100 focus, the whole turn): the whole magazine at one target. With no soldier
+		// left to act, the turn passes; the next gives 25 focus back.
+		Pick(squad[2]);
+		Act(ChosenAction.Barrage);
+		Assert.Equal(ChosenAction.Barrage, squad[2].chosenAction);
+		Do("key Confirm", "wait 8");
+		Assert.Equal(0, squad[2].currentAmmos[0]);
+		Assert.Equal(1, bm.currentTurn);
+		Assert.Equal(25, squad[2].currentResource);
+		Assert.Equal(50, squad[0].currentResource);
+		// An aimed shot (50 focus) adds 30 to the hit chance.
+		Pick(squad[0]);
+		Act(ChosenAction.AimedShot);
+		Assert.Equal(ChosenAction.AimedShot, squad[0].chosenAction);
+		Do("key Confirm", "wait 5");
+		Assert.Equal(0, squad[0].currentResource);
+		Assert.Equal(5, squad[0].currentAmmos[0]);
 		NoErrors();
 	}
 }

@@ -57,7 +57,9 @@ public static partial class GameScene
 		SceneKit.Make("icon", im.enISPrefab.transform, typeof(UISprite));
 		SceneKit.Make("accuracy", im.enISPrefab.transform, typeof(UILabel));
 		im.effectsParent = SceneKit.Make("Effects", chosen);
+		// An effect's icon with the turns it has left.
 		im.effectsPrefab = Tip(SceneKit.Prefab("Effect", typeof(UISprite)));
+		SceneKit.Make("turns", im.effectsPrefab.transform, typeof(UILabel));
 
 		Transform action = (im.chosenActionGo = SceneKit.Make("ChosenAction", panel)).transform;
 		im.actionNameLabel = Label("actionName", action, "");

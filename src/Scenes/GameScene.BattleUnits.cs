@@ -72,11 +72,11 @@ public static partial class GameScene
 		UtilityAI idle = new UtilityAI { name = "Idle", defaultAction = new Defend() };
 		enemyPrefabs = new[]
 		{
-			Enemy("Bandit", M.Standart, 40, 10, 5, 0, 0, 70, false, idle),
-			Enemy("Federation trooper", M.Standart, 50, 12, 5, 2, 0, 75, false, idle),
-			Enemy("Swarm crawler", M.Swarm, 30, 12, 7, 0, 10, 90, true, idle),
-			Enemy("Psi wraith", M.PsiAnomaly, 45, 12, 5, 0, 10, 75, false, idle),
-			Enemy("Combat drone", M.Robot, 60, 12, 4, 5, 0, 75, false, idle),
+			Enemy("Bandit", M.Standart, 60, 10, 5, 0, 0, 70, false, idle),
+			Enemy("Federation trooper", M.Standart, 70, 12, 5, 2, 0, 75, false, idle),
+			Enemy("Swarm crawler", M.Swarm, 40, 12, 7, 0, 10, 90, true, idle),
+			Enemy("Psi wraith", M.PsiAnomaly, 60, 12, 5, 0, 10, 75, false, idle),
+			Enemy("Combat drone", M.Robot, 80, 12, 4, 5, 0, 75, false, idle),
 		};
 		bm.enemiesDatabase = new BattleManager.EnemyPrefabData[enemyPrefabs.Length];
 		gen.bossesForRandom = new GameObject[enemyPrefabs.Length];
