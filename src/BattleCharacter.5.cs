@@ -203,9 +203,9 @@ public partial class BattleCharacter : BattleUnit {
 		}
 		if (anyoneHit > 0) {
 			anims.SetTrigger ("Damage");
-			if (charact.playerClass == PlayerClass.Soldier) {
-				// Soldiers regain 25 × resourceRestoreKoef, truncated and capped at maxResource.
-				// With a factor of 1.2 that is +30.
+			if (charact.playerClass == PlayerClass.Assault) {
+				// Assaults regain 25 rage × resourceRestoreKoef, truncated and capped at
+				// maxResource. With a factor of 1.2 that is +30.
 				currentResource = Mathf.Min (maxResource, (int)(currentResource + (25) * resourceRestoreKoef));
 			}
 			if (charact.playerClass == PlayerClass.Custom) {
@@ -229,8 +229,8 @@ public partial class BattleCharacter : BattleUnit {
 
 				ModData.PlayerClassData pd = ModImplementationManager.instance.mods [classID].playerClasses [classID2];
 
-				// Of the resource types, only type 2 restores the resource on a hit, by the same
-				// amount as Soldiers.
+				// Of the resource types, only type 2 (rage) restores the resource on a hit, by the
+				// same amount as Assaults.
 				switch (pd.resourceType) {
 				case 0:
 					break;

@@ -16,11 +16,14 @@ public class BattleTests : GameTest, System.IDisposable
 		Setup(setup);
 	}
 
+	EnemiesType foes = EnemiesType.Bandits;
+
 	void Setup(params System.Action<Character>[] setup)
 	{
+		while (GameManager.instance.squad.Count < setup.Length) GameManager.instance.squad.Add(Character.GenerateRandomCharacter());
 		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
 		Random.InitState(1);
-		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, EnemiesType.Bandits, MissionType.KillEveryone);
+		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, foes, MissionType.KillEveryone);
 		Do("wait 8");
 	}
 
@@ -35,6 +38,12 @@ public class BattleTests : GameTest, System.IDisposable
 			c.currentSkills = new List<int>(skills ?? new int[0]);
 			c.traits = new List<Trait>(traits);
 		};
+	}
+
+	/// <summary>The same, wearing the helmet of that id.</summary>
+	static System.Action<Character> Helmet(System.Action<Character> arm, int id)
+	{
+		return c => { arm(c); c.helmetItem = Character.GetArmor(id, true, 0); };
 	}
 
 	List<string> hud = new List<string>();
@@ -496,6 +505,106 @@ public class BattleTests : GameTest, System.IDisposable
 		Do("key Confirm", "wait 5");
 		Assert.Equal(0, squad[0].currentResource);
 		Assert.Equal(5, squad[0].currentAmmos[0]);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E4_AssaultAbilities()
+	{
+		// Each assault wears the stimulating vizor: 40 + 20 rage. The fourth, next to an enemy,
+		// hits for sure (revolver, Sharp sight and skill 10; skill 11 adds a cell of movement).
+		const int Vizor = 4;
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = EnemiesType.Robots;
+		Setup(Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 1, 0 }), Vizor), Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 3 }), Vizor),
+			Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 2, 5 }), Vizor), Helmet(Arm(PlayerClass.Assault, 1, -1, new[] { 4, 6, 10, 11 }, Trait.SharpSight), Vizor));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		Assert.Equal(4, squad.Count);
+		Assert.Equal(60, squad[0].currentResource);
+		// Improved reflexes (60 rage): one more action.
+		Pick(squad[0]);
+		Act(ChosenAction.ImprovedReflexes);
+		Do("key Confirm");
+		Assert.Equal(3, squad[0].currentTurns);
+		Assert.Equal(0, squad[0].currentResource);
+		// Taking fire (one action): draws fire, +5 armor and healing for 3 turns; not twice.
+		int armor = squad[0].armor;
+		Act(ChosenAction.TakingFire);
+		Do("key Confirm");
+		Assert.True(squad[0].priorityTarget);
+		Assert.Equal(armor + 5, squad[0].armor);
+		Assert.Equal(2, squad[0].currentTurns);
+		Act(ChosenAction.TakingFire);
+		Assert.Equal(ChosenAction.None, squad[0].chosenAction);
+		// Melee master (30 rage, the whole turn): +60 dodge, counter-attacks in melee.
+		Pick(squad[1]);
+		int dodge = squad[1].dodgeChance;
+		Act(ChosenAction.MeleeMaster);
+		Do("key Confirm");
+		Assert.True(squad[1].meleeDefending);
+		Assert.Equal(dodge + 60, squad[1].dodgeChance);
+		Assert.Equal(30, squad[1].currentResource);
+		Assert.Equal(0, squad[1].currentTurns);
+		// Furious attack (50 rage): a shot dealing 150%; a hit gives 25 rage back.
+		Pick(squad[2]);
+		Do("call InterfaceManager OnNextSoldier", "call InterfaceManager OnPreviousSoldier");
+		Act(ChosenAction.FuriousAttack);
+		Assert.Equal(ChosenAction.FuriousAttack, squad[2].chosenAction);
+		BattleUnit target = squad[2].cellToAttack.unit;
+		int hp = target.currentHealth;
+		Do("key Confirm", "wait 4");
+		Assert.Equal(hp == target.currentHealth ? 10 : 35, squad[2].currentResource);
+		Assert.Equal(1, squad[2].currentTurns);
+		// Survival reflexes (at least 10 rage): all rage turns into healing at 80%.
+		int rage = squad[2].currentResource;
+		hud.Clear();
+		Act(ChosenAction.SurvivalReflexes);
+		Do("key Confirm");
+		Assert.Equal(0, squad[2].currentResource);
+		Assert.Contains(((int)(rage * 0.8f)).ToString(), hud);
+		// Without rage nothing more is chosen.
+		Act(ChosenAction.FuriousAttack);
+		Assert.Equal(ChosenAction.None, squad[2].chosenAction);
+		Assert.Contains("Not enough resource!", hud);
+		// The fourth closes in and hits: 60 + 25 rage.
+		EnemyAi robot = bm.stageEnemies[1];
+		Pick(squad[3]);
+		RightClick(CellAt(11f, 3f));
+		Do("wait 3");
+		Click(robot.currentCell);
+		Do("key Confirm", "wait 4");
+		Assert.Equal(85, squad[3].currentResource);
+		// The others are done: the turn passes.
+		foreach (BattleCharacter a in squad) if (a.currentTurns > 0) { Pick(a); Act(ChosenAction.Defense); Do("key Confirm"); }
+		Do("wait 8");
+		Assert.Equal(1, bm.currentTurn);
+		// Lasso (50 rage, the whole turn): the other enemy is pulled next to the assault and shot.
+		Pick(squad[3]);
+		EnemyAi pulled = bm.stageEnemies[0];
+		Act(ChosenAction.Lasso);
+		Assert.Same(pulled.currentCell, squad[3].cellToAttack);
+		Do("key Confirm", "wait 6");
+		Assert.Equal(1, bm.GetDistance(squad[3].currentCell, pulled.currentCell));
+		Assert.Equal(CellContent.Enemy, pulled.currentCell.content);
+		Assert.Equal(0, squad[3].currentTurns);
+		Assert.Equal(60, squad[3].currentResource);
+		// Two more turns, two more hits: 110 of 120 rage. Invincibility (100 rage, the whole turn,
+		// once).
+		for (int turn = 2; turn <= 3; turn++)
+		{
+			Do("call InterfaceManager OnSkipTurn", "wait 8");
+			Assert.Equal(turn, bm.currentTurn);
+			Pick(squad[3]);
+			Click(robot.currentCell);
+			Do("key Confirm", "wait 4");
+		}
+		Assert.Equal(110, squad[3].currentResource);
+		Act(ChosenAction.Invincibility);
+		Do("key Confirm");
+		Assert.True(squad[3].invincible);
+		Assert.Equal(10, squad[3].currentResource);
+		Assert.Equal(0, squad[3].currentTurns);
+		Assert.DoesNotContain(ChosenAction.Invincibility, squad[3].availableActions);
 		NoErrors();
 	}
 }

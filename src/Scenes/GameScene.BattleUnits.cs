@@ -36,8 +36,30 @@ public static partial class GameScene
 		bc.voicesAlien = Voices(2);
 		bc.robotVoice = Voices(1)[0];
 		bc.runSpeed = 8f;
-		SceneKit.Fill(bc, 1, "effectsGos", 53, "muzzles", 20, "weaponSounds", Character.weaponsData.Length, "abilitiesSounds", 2);
+		bc.effectsGos = AbilityEffects();
+		SceneKit.Fill(bc, 1, "muzzles", 20, "weaponSounds", Character.weaponsData.Length, "abilitiesSounds", 2);
 		return s;
+	}
+
+	/// <summary>
+	/// What the soldier's abilities place on the map (effectsGos 0..52): mostly marks, but 5 is the
+	/// lasso's beam, 41 the protection drone, 42 the assault drone, 43 the suppressing drone, 44
+	/// the charging drone, 45 the heavy assault drone and 51 the nuclear bomb.
+	/// </summary>
+	static GameObject[] AbilityEffects()
+	{
+		GameObject[] fx = new GameObject[53];
+		for (int i = 0; i < fx.Length; i++) fx[i] = SceneKit.Prefab("effect" + i);
+		fx[5].AddComponent<LineRenderer>();
+		SceneKit.Fill(fx[41].AddComponent<DroneDefender>(), 1);
+		SceneKit.Fill(fx[42].AddComponent<DroneShooter>(), 1).bullet = bolt;
+		SceneKit.Fill(fx[43].AddComponent<DroneShocker>(), 1);
+		fx[43].AddComponent<AudioSource>();
+		SceneKit.Fill(fx[44].AddComponent<DroneCharger>(), 1);
+		SceneKit.Fill(fx[45].AddComponent<DroneShooter>(), 1).bullet = bolt;
+		NuclearBomb bomb = SceneKit.Fill(fx[51].AddComponent<NuclearBomb>(), 1);
+		bomb.objectName = bomb.nameRus = bomb.nameChinese = bomb.objectNameFr = bomb.objectNameGer = "Nuclear bomb";
+		return fx;
 	}
 
 	static BattleCharacter.CharacterVoice[] Voices(int count)
