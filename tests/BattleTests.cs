@@ -607,4 +607,88 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.DoesNotContain(ChosenAction.Invincibility, squad[3].availableActions);
 		NoErrors();
 	}
+
+	[Fact]
+	public void E4_SupportAbilities()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		Setup(Arm(PlayerClass.Support, 14, 0, new[] { 0, 5 }), Arm(PlayerClass.Support, 14, 0, new[] { 1, 2, 6 }), Arm(PlayerClass.Support, 14, 0, new[] { 3, 4 }), Arm(PlayerClass.Support, 14, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi first = bm.stageEnemies[0];
+		// Enemy fire has hurt the second soldier and felled the fourth.
+		squad[1].Damage(50, first);
+		squad[3].Damage(1000, first);
+		Assert.True(squad[3].isDead);
+		// Medkit (40 energy, the whole turn): the first hurt ally in 12 units heals 60% of its health.
+		Pick(squad[0]);
+		Act(ChosenAction.Medkit);
+		Do("key Confirm", "wait 2");
+		Assert.Equal(100, squad[1].currentHealth);
+		Assert.Equal(60, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		// Scanner (10 energy, one action) clears the fog where it lands.
+		Pick(squad[1]);
+		Act(ChosenAction.ThrowScanner);
+		Click(CellAt(21f, 3f));
+		Do("wait 4");
+		Assert.Equal(90, squad[1].currentResource);
+		Assert.Equal(1, squad[1].currentTurns);
+		Assert.False(bm.fowScript.IsInFog(CellAt(21f, 3f).worldPosition, 0f));
+		// Stun grenade (50 energy, the rest of the turn): each enemy within 3.7 units is stunned for
+		// a turn, 4 times in 5.
+		hud.Clear();
+		Act(ChosenAction.StunGrenade);
+		Click(first.currentCell);
+		Do("wait 4");
+		Assert.Equal(40, squad[1].currentResource);
+		Assert.Equal(0, squad[1].currentTurns);
+		Assert.Equal(bm.stageEnemies.FindAll(e => e.isStunned).Count, hud.FindAll(t => t == "Stunned!").Count);
+		// Defibrilator (50 energy, the whole turn): a bleeding ally in 15 units gets up with 30 health
+		// and one action.
+		Pick(squad[2]);
+		Act(ChosenAction.Defibrilator);
+		Do("key Confirm", "wait 2");
+		Assert.False(squad[3].isDead);
+		Assert.Equal(30, squad[3].currentHealth);
+		Assert.Equal(50, squad[2].currentResource);
+		Assert.Equal(0, squad[2].currentTurns);
+		// The revived soldier switches to the pistol, then spends the action.
+		Assert.Same(squad[3], bm.chosenCharacter);
+		Assert.Equal(14, squad[3].currentWeapon.id);
+		Do("call InterfaceManager OnSwitchWeaponButton");
+		Assert.Equal(0, squad[3].currentWeapon.id);
+		Assert.Equal(new[] { 6, Character.weaponsData[14].maxAmmo }, squad[3].currentAmmos);
+		Assert.Contains("weapon: Pistol", ScreenText);
+		Act(ChosenAction.Defense);
+		Do("key Confirm", "wait 8");
+		// Next turn (2 energy a turn). Charge ally (30 energy, one action): the second press moves
+		// from the caster to the next ally, which gets +20 damage.
+		Assert.Equal(1, bm.currentTurn);
+		Pick(squad[0]);
+		int bonus = squad[1].damageBonus;
+		Act(ChosenAction.ChargeAlly);
+		Act(ChosenAction.ChargeAlly);
+		Do("key Confirm", "wait 1");
+		Assert.Equal(bonus + 20, squad[1].damageBonus);
+		Assert.Equal(32, squad[0].currentResource);
+		Assert.Equal(1, squad[0].currentTurns);
+		// Spare battery (once): full energy, the whole turn.
+		Pick(squad[1]);
+		Act(ChosenAction.SpareBattery);
+		Do("key Confirm");
+		Assert.Equal(squad[1].maxResource, squad[1].currentResource);
+		Assert.Equal(0, squad[1].currentTurns);
+		Assert.DoesNotContain(ChosenAction.SpareBattery, squad[1].availableActions);
+		// Protective field (40 energy, the whole turn): +10 armor and 20 healing a turn within two
+		// cells of where it is placed.
+		Pick(squad[2]);
+		int armor = squad[0].armor;
+		Act(ChosenAction.ProtectiveField);
+		Click(CellAt(-1f, 3f));
+		Assert.Equal(armor + 10, squad[0].armor);
+		Assert.Contains(squad[0].effects, e => e.name == "ProtectiveShield");
+		Assert.Equal(12, squad[2].currentResource);
+		Assert.Equal(0, squad[2].currentTurns);
+		NoErrors();
+	}
 }

@@ -43,7 +43,7 @@ public static partial class GameScene
 
 	/// <summary>
 	/// What the soldier's abilities place on the map (effectsGos 0..52): mostly marks, but 5 is the
-	/// lasso's beam, 41 the protection drone, 42 the assault drone, 43 the suppressing drone, 44
+	/// lasso's beam, 14 the scanner (it clears the fog around it), 41 the protection drone, 42 the assault drone, 43 the suppressing drone, 44
 	/// the charging drone, 45 the heavy assault drone and 51 the nuclear bomb.
 	/// </summary>
 	static GameObject[] AbilityEffects()
@@ -51,6 +51,7 @@ public static partial class GameScene
 		GameObject[] fx = new GameObject[53];
 		for (int i = 0; i < fx.Length; i++) fx[i] = SceneKit.Prefab("effect" + i);
 		fx[5].AddComponent<LineRenderer>();
+		fx[14].AddComponent<FoW.FogOfWarUnit>().radius = 12f;
 		SceneKit.Fill(fx[41].AddComponent<DroneDefender>(), 1);
 		SceneKit.Fill(fx[42].AddComponent<DroneShooter>(), 1).bullet = bolt;
 		SceneKit.Fill(fx[43].AddComponent<DroneShocker>(), 1);
