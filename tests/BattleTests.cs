@@ -691,4 +691,84 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(0, squad[2].currentTurns);
 		NoErrors();
 	}
+
+	[Fact]
+	public void E4_PsionicAbilities()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = EnemiesType.Police;
+		Setup(Arm(PlayerClass.Psionic, 1, 0, new[] { 0, 2 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 1, 3 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 5 }),
+			Arm(PlayerClass.Psionic, 1, 0, new[] { 6 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 4 }));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Psionic charge (60 energy, the whole turn): the second press moves from the caster to the
+		// next ally, who gets +5 damage and +10 accuracy.
+		Pick(squad[0]);
+		Act(ChosenAction.PsionicCharge);
+		Act(ChosenAction.PsionicCharge);
+		int bonus = squad[1].damageBonus;
+		Do("key Confirm", "wait 2");
+		Assert.Contains(squad[1].effects, e => e.name == "Psionic Charge");
+		Assert.Equal(bonus + 5, squad[1].damageBonus);
+		Assert.Equal(40, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		// Mental attack (20 energy, one action): 15 + 4 per level, and psionic pressure.
+		Pick(squad[1]);
+		int hp = b.currentHealth;
+		Act(ChosenAction.MentalAttack);
+		Click(b.currentCell);
+		Do("wait 3");
+		Assert.True(b.currentHealth < hp);
+		Assert.Equal(80, squad[1].currentResource);
+		Assert.Equal(1, squad[1].currentTurns);
+		// Drain energy (free, the rest of the turn): 25 damage (23 through the trooper's armor), 60
+		// energy back.
+		hp = a.currentHealth;
+		Act(ChosenAction.DrainEnergy);
+		Click(a.currentCell);
+		Do("wait 1");
+		Assert.Equal(hp - 23, a.currentHealth);
+		Assert.Equal(100, squad[1].currentResource);
+		Assert.Equal(0, squad[1].currentTurns);
+		// Psi storm (80 energy, the whole turn): 25 and half the psionic pressure to each enemy
+		// within 5.5 units of where it lands.
+		Pick(squad[2]);
+		hp = a.currentHealth;
+		int hpB = b.currentHealth;
+		int storm = 25 + (int)(a.psiSumm / 2f);
+		Act(ChosenAction.PsiStorm);
+		Click(CellAt(9f, -3f));
+		Do("wait 1");
+		Assert.Equal(hp - (int)Mathf.Max(1f, storm - (storm * 2 * 0.02f + 0.1f)), a.currentHealth);
+		Assert.Equal(hpB, b.currentHealth);
+		Assert.Equal(20, squad[2].currentResource);
+		Assert.Equal(0, squad[2].currentTurns);
+		// Mind control (80 energy needed, 40 spent, the whole turn): the enemy turns on its own.
+		Pick(squad[3]);
+		Act(ChosenAction.MindControl);
+		Click(b.currentCell);
+		Do("wait 1");
+		Assert.True(b.mindControlled);
+		Assert.Equal(60, squad[3].currentResource);
+		// Knockout (40 energy, the whole turn): stunned until hurt.
+		Pick(squad[4]);
+		Act(ChosenAction.Knockout);
+		Click(a.currentCell);
+		Do("wait 1");
+		Assert.True(a.isStunned);
+		Assert.Equal(60, squad[4].currentResource);
+		// The turn passes: the stunned enemy does nothing, the controlled one takes aim at its ally.
+		Do("wait 8");
+		Assert.Equal(1, bm.currentTurn);
+		Assert.Same(a, b.currentAttackTarget);
+		// Psionic regeneration (30 energy, the whole turn): the whole squad heals 5% a turn for
+		// 5 turns. Psionics get no energy back.
+		Assert.Equal(40, squad[0].currentResource);
+		Pick(squad[0]);
+		Act(ChosenAction.PsionicRegeneration);
+		Do("key Confirm");
+		foreach (BattleCharacter p in squad) Assert.Contains(p.effects, e => e.name == "Regeneration");
+		Assert.Equal(10, squad[0].currentResource);
+		NoErrors();
+	}
 }
