@@ -771,4 +771,66 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(10, squad[0].currentResource);
 		NoErrors();
 	}
+
+	[Fact]
+	public void E4_EngineerAbilities()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		Setup(Arm(PlayerClass.Engineer, 11, 0, new[] { 0, 1, 4 }), Arm(PlayerClass.Engineer, 11, 0, new[] { 2, 5 }), Arm(PlayerClass.Engineer, 11, 0, new[] { 6 }));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0];
+		// Drones cost energy, not actions. A protection drone (30) and an assault drone (25) on the
+		// engineer himself, the first ally in reach.
+		Pick(squad[0]);
+		Act(ChosenAction.DroneProtector);
+		Do("key Confirm", "wait 2");
+		Act(ChosenAction.DroneShooter);
+		Do("key Confirm", "wait 2");
+		Assert.Single(squad[0].assignedDefender);
+		Assert.Single(squad[0].assignedShooters);
+		Assert.True(squad[0].assignedShooters[0].enabled);
+		Assert.Equal(45, squad[0].currentResource);
+		Assert.Equal(2, squad[0].currentTurns);
+		// Two drones at most on one soldier.
+		hud.Clear();
+		Act(ChosenAction.DroneProtector);
+		Do("key Confirm", "wait 2");
+		Assert.Contains("Too many drones assigned!", hud);
+		Assert.Equal(45, squad[0].currentResource);
+		// A charging drone (40) on the next ally (the second press), a suppressing drone (25) on
+		// an enemy.
+		Pick(squad[1]);
+		Act(ChosenAction.DroneCharger);
+		Act(ChosenAction.DroneCharger);
+		Do("key Confirm", "wait 2");
+		Assert.Single(squad[1].assignedChargers);
+		Act(ChosenAction.DroneShocker);
+		Click(a.currentCell);
+		Do("wait 3");
+		Assert.Single(a.AssignedShockers);
+		Assert.Equal(35, squad[1].currentResource);
+		// The heavy assault drone (40, once) goes to the second soldier too.
+		Pick(squad[2]);
+		Act(ChosenAction.HeavyDrone);
+		Act(ChosenAction.HeavyDrone);
+		Do("key Confirm", "wait 2");
+		Assert.Single(squad[1].assignedShooters);
+		Assert.DoesNotContain(ChosenAction.HeavyDrone, squad[2].availableActions);
+		Assert.Equal(60, squad[2].currentResource);
+		// Drone suicide (40 energy, the whole turn): every drone bursts. Protection gives armor and
+		// dodge, assault drones damage, chargers energy and health, suppressors stun their enemy.
+		Pick(squad[0]);
+		int armor = squad[0].armor, bonus = squad[1].damageBonus, energy = squad[1].currentResource;
+		Act(ChosenAction.DroneSuicide);
+		Do("key Confirm", "wait 1");
+		Assert.Equal(armor + 4, squad[0].armor);
+		Assert.Equal(bonus + 1, squad[1].damageBonus);
+		Assert.Equal(energy + 5, squad[1].currentResource);
+		Assert.True(a.isStunned);
+		Assert.Empty(squad[0].assignedDefender);
+		Assert.Empty(a.AssignedShockers);
+		Assert.Equal(5, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		NoErrors();
+	}
 }

@@ -52,12 +52,21 @@ public static partial class GameScene
 		for (int i = 0; i < fx.Length; i++) fx[i] = SceneKit.Prefab("effect" + i);
 		fx[5].AddComponent<LineRenderer>();
 		fx[14].AddComponent<FoW.FogOfWarUnit>().radius = 12f;
-		SceneKit.Fill(fx[41].AddComponent<DroneDefender>(), 1);
-		SceneKit.Fill(fx[42].AddComponent<DroneShooter>(), 1).bullet = bolt;
-		SceneKit.Fill(fx[43].AddComponent<DroneShocker>(), 1);
+		// A drone starts switched off: it is switched on once it reaches its owner.
+		SceneKit.Fill(fx[41].AddComponent<DroneDefender>(), 1).enabled = false;
+		DroneShooter shooter = SceneKit.Fill(fx[42].AddComponent<DroneShooter>(), 1);
+		shooter.bullet = bolt;
+		shooter.minDamage = 5;
+		shooter.maxDamage = 10;
+		shooter.enabled = false;
+		SceneKit.Fill(fx[43].AddComponent<DroneShocker>(), 1).enabled = false;
 		fx[43].AddComponent<AudioSource>();
-		SceneKit.Fill(fx[44].AddComponent<DroneCharger>(), 1);
-		SceneKit.Fill(fx[45].AddComponent<DroneShooter>(), 1).bullet = bolt;
+		SceneKit.Fill(fx[44].AddComponent<DroneCharger>(), 1).enabled = false;
+		DroneShooter heavy = SceneKit.Fill(fx[45].AddComponent<DroneShooter>(), 1);
+		heavy.bullet = bolt;
+		heavy.minDamage = 10;
+		heavy.maxDamage = 20;
+		heavy.enabled = false;
 		NuclearBomb bomb = SceneKit.Fill(fx[51].AddComponent<NuclearBomb>(), 1);
 		bomb.objectName = bomb.nameRus = bomb.nameChinese = bomb.objectNameFr = bomb.objectNameGer = "Nuclear bomb";
 		return fx;
