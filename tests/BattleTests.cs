@@ -833,4 +833,79 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(0, squad[0].currentTurns);
 		NoErrors();
 	}
+
+	[Fact]
+	public void E4_TinkererAbilities()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = EnemiesType.Robots;
+		Setup(Arm(PlayerClass.Tinkerer, 14, 0, new[] { 0, 1 }), Arm(PlayerClass.Tinkerer, 14, 0, new[] { 2, 3 }), Arm(PlayerClass.Tinkerer, 14, 0, new[] { 4, 5 }),
+			Arm(PlayerClass.Tinkerer, 14, 0, new[] { 6 }));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Trap zone (50 focus, the whole turn): the ring two cells around where it lands is blocked.
+		Pick(squad[0]);
+		Act(ChosenAction.TrapZone);
+		Click(CellAt(7f, 3f));
+		Do("wait 4");
+		Assert.Equal(CellContent.Unwalkable, CellAt(11f, 3f).content);
+		Assert.Equal(CellContent.Unwalkable, CellAt(7f, 7f).content);
+		Assert.Equal(CellContent.Walkable, CellAt(9f, 3f).content);
+		Assert.Equal(50, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		// Flak grenade (70 focus, the whole turn): heavy damage to all within 5.7 units.
+		Pick(squad[1]);
+		int hpA = a.currentHealth, hpB = b.currentHealth;
+		Act(ChosenAction.FlakGrenade);
+		Click(a.currentCell);
+		Do("wait 4");
+		Assert.True(a.currentHealth < hpA && b.currentHealth < hpB);
+		Assert.Equal(30, squad[1].currentResource);
+		// Molotov cocktail (50 focus, the whole turn): a burning square of 3 by 3 cells.
+		Pick(squad[2]);
+		Act(ChosenAction.MolotovCocktail);
+		Click(CellAt(13f, 3f));
+		Do("wait 3");
+		Assert.Contains(b.effects, e => e.name == "Fire");
+		Assert.DoesNotContain(a.effects, e => e.name == "Fire");
+		Assert.Equal(50, squad[2].currentResource);
+		// Nuclear bomb (100 focus, once): it goes off in the next enemy turn, 150 damage within
+		// 5.7 units.
+		Pick(squad[3]);
+		Act(ChosenAction.NuclearBomb);
+		Click(CellAt(9f, 5f));
+		Do("wait 4");
+		NuclearBomb bomb = Object.FindObjectOfType<NuclearBomb>();
+		Assert.Contains(bomb, bm.neutralTargets);
+		Assert.DoesNotContain(ChosenAction.NuclearBomb, squad[3].availableActions);
+		Assert.Equal(0, squad[3].currentResource);
+		Do("call InterfaceManager OnSkipTurn", "wait 8");
+		Assert.True(b.isDead);
+		Assert.False(a.isDead);
+		Assert.True(bomb == null);
+		Assert.Equal(1, bm.currentTurn);
+		// Next turn, 25 focus more. Flashbang (30 focus, the whole turn): -50 accuracy around.
+		Pick(squad[0]);
+		Act(ChosenAction.Flashbang);
+		Click(a.currentCell);
+		Do("wait 3");
+		Assert.Contains(a.effects, e => e.name == "Desorientation");
+		Assert.Equal(45, squad[0].currentResource);
+		// Smoke grenade (30 focus, the whole turn): +33 dodge within two cells.
+		Pick(squad[1]);
+		int dodge = squad[1].dodgeChance;
+		Act(ChosenAction.SmokeGrenade);
+		Click(CellAt(1f, 3f));
+		Do("wait 3");
+		Assert.Equal(dodge + 33, squad[1].dodgeChance);
+		Assert.Equal(25, squad[1].currentResource);
+		// Gravitational stabilizer (50 focus, the whole turn).
+		Pick(squad[2]);
+		Act(ChosenAction.GravitationalPull);
+		Click(a.currentCell);
+		Do("wait 3");
+		Assert.Equal(25, squad[2].currentResource);
+		Assert.Equal(0, squad[2].currentTurns);
+		NoErrors();
+	}
 }
