@@ -908,4 +908,41 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(0, squad[2].currentTurns);
 		NoErrors();
 	}
+
+	[Fact]
+	public void E4_CyborgAbilities()
+	{
+		StartGeneratedBattle(Arm(PlayerClass.Cyborg, 0, -1, new[] { 0, 2 }), Arm(PlayerClass.Cyborg, 0, -1, new[] { 1 }));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Rocket shot (50 energy, the whole turn): 20 damage within 2.2 units of where it lands.
+		Pick(squad[0]);
+		int hpA = a.currentHealth, hpB = b.currentHealth;
+		Act(ChosenAction.RocketShot);
+		Click(CellAt(15f, 1f));
+		Do("wait 4");
+		Assert.Equal(hpB - 20, b.currentHealth);
+		Assert.Equal(hpA, a.currentHealth);
+		Assert.Equal(50, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		// Calculated shot (25 energy): a shot with +15 critical chance.
+		Pick(squad[1]);
+		Act(ChosenAction.CalculatedShot);
+		Assert.Equal(ChosenAction.CalculatedShot, squad[1].chosenAction);
+		Do("key Confirm", "wait 4");
+		Assert.Equal(75, squad[1].currentResource);
+		Assert.Equal(5, squad[1].currentAmmos[0]);
+		Assert.Equal(1, squad[1].currentTurns);
+		// Mobile repair (50 energy, the whole turn), next turn: 40% of health now and for 2 turns.
+		Do("call InterfaceManager OnSkipTurn", "wait 8");
+		Pick(squad[0]);
+		hud.Clear();
+		Act(ChosenAction.MobileRepair);
+		Do("key Confirm");
+		Assert.Contains(squad[0].effects, e => e.name == "Repair" && e.healOnTurn == (int)(squad[0].maxHealth * 0.4f));
+		Assert.Contains(((int)(squad[0].maxHealth * 0.4f)).ToString(), hud);
+		Assert.Equal(0, squad[0].currentResource);
+		Assert.Equal(0, squad[0].currentTurns);
+		NoErrors();
+	}
 }
