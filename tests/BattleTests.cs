@@ -46,6 +46,12 @@ public class BattleTests : GameTest, System.IDisposable
 		return c => { arm(c); c.helmetItem = Character.GetArmor(id, true, 0); };
 	}
 
+	/// <summary>The same, wearing the body armor of that id.</summary>
+	static System.Action<Character> Armor(System.Action<Character> arm, int id)
+	{
+		return c => { arm(c); c.armorItem = Character.GetArmor(id, false, 0); };
+	}
+
 	List<string> hud = new List<string>();
 
 	public BattleTests() { HUDText.Added += OnHud; }
@@ -943,6 +949,74 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Contains(((int)(squad[0].maxHealth * 0.4f)).ToString(), hud);
 		Assert.Equal(0, squad[0].currentResource);
 		Assert.Equal(0, squad[0].currentTurns);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E4_WeaponAndArmorActions()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = EnemiesType.Robots;
+		Setup(Arm(PlayerClass.Soldier, 23), Arm(PlayerClass.Soldier, 22), Arm(PlayerClass.Soldier, 24), Arm(PlayerClass.Assault, 26),
+			Armor(Arm(PlayerClass.Soldier, 0), 6), Armor(Arm(PlayerClass.Soldier, 0), 8));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// The XMXG rifle's grenade launcher (once, the whole turn): 5 damage within 6.5 units,
+		// disorientation within 3.7.
+		Pick(squad[0]);
+		int hpA = a.currentHealth, hpB = b.currentHealth;
+		Act(ChosenAction.GrenadeSub);
+		Click(a.currentCell);
+		Do("wait 4");
+		Assert.Equal(hpA - 4, a.currentHealth);
+		Assert.Equal(hpB - 4, b.currentHealth);
+		Assert.Contains(b.effects, e => e.name == "Desorientation");
+		Assert.DoesNotContain(ChosenAction.GrenadeSub, squad[0].availableActions);
+		Assert.Equal(0, squad[0].currentTurns);
+		// The minigun's suppressing fire (a round, the whole turn) sweeps a 15 degree cone.
+		Pick(squad[1]);
+		hud.Clear();
+		Act(ChosenAction.SupressingFire);
+		Click(b.currentCell);
+		Do("wait 4");
+		Assert.Equal(Character.weaponsData[22].maxAmmo - 1, squad[1].currentAmmos[0]);
+		Assert.Equal(0, squad[1].currentTurns);
+		// The flamethrower (no plain attack; a round, the whole turn): 20 damage and fire in a 25
+		// degree cone.
+		Pick(squad[2]);
+		Assert.Equal(ChosenAction.FlamethrowerAttack, squad[2].availableActions[0]);
+		hpA = a.currentHealth;
+		Act(ChosenAction.FlamethrowerAttack);
+		Click(a.currentCell);
+		Do("wait 4");
+		Assert.Equal(hpA - 17, a.currentHealth);
+		Assert.Contains(a.effects, e => e.name == "Fire");
+		Assert.Equal(1, squad[2].currentAmmos[0]);
+		// A knife (the whole turn): next to the enemy, a click and a confirm strike it, for 80% to
+		// 120% of 20 (less the robot's armor), 150% on a critical.
+		Pick(squad[3]);
+		RightClick(CellAt(11f, 3f));
+		Do("wait 3");
+		hpB = b.currentHealth;
+		Click(b.currentCell);
+		Assert.Equal(ChosenAction.Attack, squad[3].chosenAction);
+		Do("key Confirm", "wait 4");
+		Assert.InRange(hpB - b.currentHealth, 0, 32);
+		Assert.Equal(0, squad[3].currentTurns);
+		// Transporting armor: a teleport (once, the whole turn) to any free cell.
+		Pick(squad[4]);
+		Act(ChosenAction.Teleportation);
+		Click(CellAt(5f, 5f));
+		Assert.Same(CellAt(5f, 5f), squad[4].currentCell);
+		Assert.Equal(CellContent.Character, CellAt(5f, 5f).content);
+		Assert.DoesNotContain(ChosenAction.Teleportation, squad[4].availableActions);
+		// Accelerating armor: +2 movement for 2 turns (once).
+		Pick(squad[5]);
+		int speed = squad[5].movementSpeed;
+		Act(ChosenAction.Accelerate);
+		Do("key Confirm");
+		Assert.Equal(speed + 2, squad[5].movementSpeed);
+		Assert.DoesNotContain(ChosenAction.Accelerate, squad[5].availableActions);
 		NoErrors();
 	}
 }
