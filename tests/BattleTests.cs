@@ -233,7 +233,7 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.InRange(GameManager.instance.currentMoney - credits, 25, 50);
 		Assert.Equal(GameManager.instance.currentMoney.ToString(), GameManager.instance.creditsLabel.text);
 		Do("wait 2");
-		Assert.Null(bm.levelObjects[0]);
+		Assert.DoesNotContain(bm.levelObjects, o => o is MoneyCrate);
 		NoErrors();
 	}
 
@@ -1017,6 +1017,47 @@ public class BattleTests : GameTest, System.IDisposable
 		Do("key Confirm");
 		Assert.Equal(speed + 2, squad[5].movementSpeed);
 		Assert.DoesNotContain(ChosenAction.Accelerate, squad[5].availableActions);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E4_OneShotWeapons()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = EnemiesType.Robots;
+		Setup(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Each soldier walks onto a weapon cache and takes what it holds: here a rocket, then a
+		// minigun burst.
+		Pick(squad[1]);
+		RightClick(CellAt(3f, -3f));
+		Do("wait 3");
+		Assert.Contains(ChosenAction.OneRocket, squad[1].availableActions);
+		Pick(squad[0]);
+		RightClick(CellAt(5f, -3f));
+		Do("wait 3");
+		Assert.Contains(ChosenAction.OneMinigun, squad[0].availableActions);
+		Assert.Null(bm.levelObjects.Find(o => o != null && o is OneTimeWeapon));
+		// The minigun burst (the rest of the turn): 8 rounds at 90%, 10 damage a hit.
+		int hpA = a.currentHealth, hpB = b.currentHealth;
+		Act(ChosenAction.OneMinigun);
+		Assert.Equal(ChosenAction.OneMinigun, squad[0].chosenAction);
+		BattleUnit target = squad[0].cellToAttack.unit;
+		Do("key Confirm", "wait 5");
+		Assert.True(target.currentHealth < (target == a ? hpA : hpB));
+		Assert.DoesNotContain(ChosenAction.OneMinigun, squad[0].availableActions);
+		Assert.Equal(0, squad[0].currentTurns);
+		// The rocket (the rest of the turn): 40 damage (35 through armor) within 7.5 units.
+		hpA = a.currentHealth;
+		hpB = b.currentHealth;
+		Pick(squad[1]);
+		Act(ChosenAction.OneRocket);
+		Click(CellAt(15f, 1f));
+		Do("wait 4");
+		Assert.Equal(Mathf.Max(0, hpA - 35), a.currentHealth);
+		Assert.Equal(Mathf.Max(0, hpB - 35), b.currentHealth);
+		Assert.DoesNotContain(ChosenAction.OneRocket, squad[1].availableActions);
 		NoErrors();
 	}
 }

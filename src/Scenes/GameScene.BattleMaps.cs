@@ -66,7 +66,8 @@ public static partial class GameScene
 
 	/// <summary>
 	/// The landing yard (no walls): a low cover left of the first soldier's spot (-1, 1), a high
-	/// one left of the third's (-1, -1), and a credit crate at (-3, -3).
+	/// one left of the third's (-1, -1), a credit crate at (-3, -3) and two weapon caches at (3, -3)
+	/// and (5, -3).
 	/// </summary>
 	static GameObject Yard()
 	{
@@ -78,6 +79,14 @@ public static partial class GameScene
 		mc.objectName = mc.nameRus = mc.nameCN = mc.objectNameFr = mc.objectNameGer = "Supply crate";
 		mc.icon = "crate";
 		SceneKit.Fill(mc, 1);
+		// Two one-shot weapons (a rocket or a minigun burst) to pick up.
+		for (int i = 0; i < 2; i++)
+		{
+			OneTimeWeapon w = Mark(t, "weapon" + i, "Untagged", 3f + 2f * i, -3f, typeof(OneTimeWeapon)).GetComponent<OneTimeWeapon>();
+			w.objectName = w.nameRus = w.nameCN = w.objectNameFr = w.objectNameGer = "Weapon cache";
+			w.icon = "rocket";
+			SceneKit.Fill(w, 1);
+		}
 		return t.gameObject;
 	}
 
