@@ -203,6 +203,13 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Same(squad[2], bm.chosenCharacter);
 		Do("key NextSoldier");
 		Assert.Same(squad[0], bm.chosenCharacter);
+		// A soldier without actions can be picked, but chooses nothing.
+		Click(squad[1].currentCell);
+		Assert.Same(squad[1], bm.chosenCharacter);
+		hud.Clear();
+		Do("key Action1");
+		Assert.Equal(ChosenAction.None, squad[1].chosenAction);
+		Assert.Contains("No action points!", hud);
 		NoErrors();
 	}
 
@@ -267,8 +274,16 @@ public class BattleTests : GameTest, System.IDisposable
 	{
 		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0));
 		BattleCharacter soldier = bm.chosenCharacter;
-		// A click on an enemy in sight aims at it.
+		// A click on an enemy in sight aims at it; the cancel button and the right button drop the
+		// aim.
 		EnemyAi target = bm.stageEnemies[1];
+		Click(target.currentCell);
+		Assert.Equal(ChosenAction.Attack, soldier.chosenAction);
+		Do("call InterfaceManager OnCancelAction");
+		Assert.Equal(ChosenAction.None, soldier.chosenAction);
+		Click(target.currentCell);
+		Do("key Mouse1");
+		Assert.Equal(ChosenAction.None, soldier.chosenAction);
 		Click(target.currentCell);
 		Assert.Equal(ChosenAction.Attack, soldier.chosenAction);
 		Assert.Same(target.currentCell, soldier.cellToAttack);
@@ -504,6 +519,12 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(1, bm.currentTurn);
 		Assert.Equal(25, squad[2].currentResource);
 		Assert.Equal(50, squad[0].currentResource);
+		// An empty magazine refuses the attack.
+		Pick(squad[2]);
+		hud.Clear();
+		Act(ChosenAction.Attack);
+		Assert.Equal(ChosenAction.None, squad[2].chosenAction);
+		Assert.Contains("No ammo, please reload", hud);
 		// An aimed shot (50 focus) adds 30 to the hit chance.
 		Pick(squad[0]);
 		Act(ChosenAction.AimedShot);
@@ -1058,6 +1079,53 @@ public class BattleTests : GameTest, System.IDisposable
 		Assert.Equal(Mathf.Max(0, hpA - 35), a.currentHealth);
 		Assert.Equal(Mathf.Max(0, hpB - 35), b.currentHealth);
 		Assert.DoesNotContain(ChosenAction.OneRocket, squad[1].availableActions);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AccuracyByRangeCoverAndTraits()
+	{
+		// The pistol (0.7) suits the support class (+5); the soldiers see sharper or worse.
+		StartGeneratedBattle(Arm(PlayerClass.Support, 0), Arm(PlayerClass.Soldier, 0, -1, null, Trait.SharpSight), Arm(PlayerClass.Soldier, 0, -1, null, Trait.InjuredEye));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		// Without a target: 100 * 0.7 (soldier) * 0.7 (pistol) + bonus.
+		Assert.Equal(54f, squad[0].GetAccuracy(), 3);
+		Assert.Equal(59f, squad[1].GetAccuracy(), 3);
+		Assert.Equal(39f, squad[2].GetAccuracy(), 3);
+		// From (-1, 1), by range (StandartAccuracy) and the target's cover beyond 2 cells:
+		// low cover -40, none +25, high cover -80 (not below 0); within 2 cells cover is ignored.
+		BattleCharacter s = squad[0];
+		Assert.Equal(100f * 0.85f * 0.49f + 5f - 40f, s.GetAccuracy(CellAt(13f, 1f)), 3);
+		Assert.Equal(100f * 0.83f * 0.49f + 5f + 25f, s.GetAccuracy(CellAt(15f, 5f)), 3);
+		Assert.Equal(0f, s.GetAccuracy(CellAt(21f, 3f)), 3);
+		Assert.Equal(100f * 1.25f * 0.49f + 5f, s.GetAccuracy(CellAt(1f, 3f)), 3);
+		// The aim shows the rounded chance.
+		Click(bm.stageEnemies[1].currentCell);
+		Assert.Contains("accuracy: 7%", ScreenText);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AttackRefusals()
+	{
+		// A sniper rifle needs both actions; a wall blocks the line of sight.
+		StartFixedBattle(12, Arm(PlayerClass.Soldier, 9), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi near = bm.stageEnemies[0], far = bm.stageEnemies[1];
+		RightClick(CellAt(4f, 2f));
+		Do("wait 2");
+		Assert.Equal(1, squad[0].currentTurns);
+		hud.Clear();
+		Click(near.currentCell);
+		Assert.Equal(ChosenAction.None, squad[0].chosenAction);
+		Assert.Contains("This weapon requires 2 full actions to use", hud);
+		Pick(squad[2]);
+		RightClick(CellAt(10f, 12f));
+		Do("wait 3");
+		hud.Clear();
+		Click(far.currentCell);
+		Assert.Equal(ChosenAction.None, squad[2].chosenAction);
+		Assert.Contains("No line of sight!", hud);
 		NoErrors();
 	}
 }
