@@ -116,7 +116,8 @@ public static partial class GameScene
 		im.bleedOutTimer = SceneKit.Prefab("BleedBar", typeof(UIFollowTarget));
 		SceneKit.Make("timer", im.bleedOutTimer.transform, typeof(UILabel));
 
-		// The battle's interface tooltip slot, if no other part has made it.
+		// BattleManager.StartBattle hides the first inventory tooltip and ConfirmAction the first
+		// equipment tooltip: the battle's tooltip panel serves if no other part has made them.
 		if (gm.inventoryTooltips == null) gm.inventoryTooltips = new[] { battleTip };
 		if (gm.equipTooltips == null) gm.equipTooltips = new[] { battleTip };
 	}
@@ -154,12 +155,12 @@ public static partial class GameScene
 	}
 
 	/// <summary>
-	/// The battle manager's markers: interface effects 0..24 (3 and 5 are lines, the others markers;
+	/// The battle manager's markers: interface effects 0..24 (3 and 5 are lines, the others marks;
 	/// those the battle clones stay hidden: 8 orbital strike, 9 drop, 10 aggro, 13 energy shield,
 	/// 16 psionic shock, 17 aid station, 18 the ship's turret, 19 rare, 20 shock strike, 23 stun,
-	/// 24 enemy overwatch), the cursor with its eight neighbour cover
-	/// previews of eight markers each, the path's end marker (child 0 green, 1 yellow), the
-	/// sight line, the reach outlines, the windows.
+	/// 24 enemy overwatch), the cursor with its eight neighbour cover previews of eight marks each,
+	/// the path's end (child 0 green, 1 yellow), the sight line, the reach outlines, the victory
+	/// window.
 	/// </summary>
 	static void BattleMarkers()
 	{

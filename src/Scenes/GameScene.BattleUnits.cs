@@ -14,9 +14,9 @@ public static partial class GameScene
 
 	/// <summary>
 	/// The soldier: the model the looks go on (CharacterModelRandomization), the fog unit that
-	/// clears the fog around it, the selection marker (its tween plays on each pick), muzzles by
-	/// weapon (muzzleNumber 0..19), bolts (bulletNumber 0..14), weapon sounds by weapon id, voices
-	/// (10 male, 4 female, 2 alien, robot), the ability effects it clones (effectsGos 0..52).
+	/// clears the fog around it, the selection marker (its tween plays on each pick), the radius
+	/// preview line, muzzles by weapon (muzzleNumber 0..19), bolts (bulletNumber 0..14), weapon
+	/// sounds by weapon id, voices (10 male, 4 female, 2 alien, robot), the ability effects.
 	/// </summary>
 	static GameObject SoldierPrefab()
 	{
@@ -43,8 +43,9 @@ public static partial class GameScene
 
 	/// <summary>
 	/// What the soldier's abilities place on the map (effectsGos 0..52): mostly marks, but 5 is the
-	/// lasso's beam, 14 the scanner (it clears the fog around it), 41 the protection drone, 42 the assault drone, 43 the suppressing drone, 44
-	/// the charging drone, 45 the heavy assault drone and 51 the nuclear bomb.
+	/// lasso's beam, 14 the scanner (it clears the fog around it), 41 the protection drone, 42 the
+	/// assault drone, 43 the suppressing drone, 44 the charging drone, 45 the heavy assault drone
+	/// and 51 the nuclear bomb.
 	/// </summary>
 	static GameObject[] AbilityEffects()
 	{
