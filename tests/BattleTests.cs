@@ -6,25 +6,54 @@ public class BattleTests : GameTest, System.IDisposable
 {
 	BattleManager bm { get { return BattleManager.instance; } }
 
-	/// <summary>
-	/// A free run, then the battle an outpost's Attack choice starts: type 1 (generated) against
-	/// bandits, killing everyone; waits until the squad has control.
-	/// </summary>
+	/// <summary>Who the generated battles are fought against.</summary>
+	EnemiesType foes = EnemiesType.Bandits;
+
+	/// <summary>The texts floating over units and the popups, as they appear.</summary>
+	List<string> hud = new List<string>();
+
+	public BattleTests() { HUDText.Added += OnHud; }
+
+	void OnHud(HUDText h, string text) { hud.Add(text); }
+
+	public new void Dispose() { HUDText.Added -= OnHud; base.Dispose(); }
+
+	/// <summary>A free run, then Fight.</summary>
 	void StartGeneratedBattle(params System.Action<Character>[] setup)
 	{
 		StartRun(GameManager.GameMode.FreeMode);
-		Setup(setup);
+		Fight(setup);
 	}
 
-	EnemiesType foes = EnemiesType.Bandits;
+	/// <summary>
+	/// The battle an outpost's Attack choice starts: type 1 (generated) against the foes, killing
+	/// everyone; waits until the squad has control. The squad is first fitted out (and hired up
+	/// to the number of setups).
+	/// </summary>
+	void Fight(params System.Action<Character>[] setup)
+	{
+		Recruit(setup);
+		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, foes, MissionType.KillEveryone);
+		Do("wait 8");
+	}
 
-	void Setup(params System.Action<Character>[] setup)
+	/// <summary>A free run, then a story battle on its fixed map, started as the campaign does.</summary>
+	void StartFixedBattle(int slot, params System.Action<Character>[] setup)
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		Recruit(setup);
+		FixedBattleManager fbm = CampaignManager.instance.fbm;
+		fbm.fBattlePrefabs[slot].model = (GameObject)Object.Instantiate(Resources.Load("StoryMissions/1MysteriousStorm"), Vector3.zero, Quaternion.identity);
+		fbm.fBattlePrefabs[slot].fixedCellsParent = fbm.fBattlePrefabs[slot].model.transform.Find("Cells").gameObject;
+		GameManager.instance.StartBattle(slot, new Result[0], EnemiesType.PsiAnomaly, MissionType.KillEveryone);
+		Do("wait 6");
+	}
+
+	void Recruit(System.Action<Character>[] setup)
 	{
 		while (GameManager.instance.squad.Count < setup.Length) GameManager.instance.squad.Add(Character.GenerateRandomCharacter());
 		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
 		Random.InitState(1);
-		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, foes, MissionType.KillEveryone);
-		Do("wait 8");
 	}
 
 	/// <summary>Gives a soldier of the squad a class, a main weapon (and sidearm), skills, traits.</summary>
@@ -50,27 +79,6 @@ public class BattleTests : GameTest, System.IDisposable
 	static System.Action<Character> Armor(System.Action<Character> arm, int id)
 	{
 		return c => { arm(c); c.armorItem = Character.GetArmor(id, false, 0); };
-	}
-
-	List<string> hud = new List<string>();
-
-	public BattleTests() { HUDText.Added += OnHud; }
-
-	void OnHud(HUDText h, string text) { hud.Add(text); }
-
-	public new void Dispose() { HUDText.Added -= OnHud; base.Dispose(); }
-
-	/// <summary>A free run, then a story battle on its fixed map, started as the campaign does.</summary>
-	void StartFixedBattle(int slot, params System.Action<Character>[] setup)
-	{
-		StartRun(GameManager.GameMode.FreeMode);
-		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
-		Random.InitState(1);
-		FixedBattleManager fbm = CampaignManager.instance.fbm;
-		fbm.fBattlePrefabs[slot].model = (GameObject)Object.Instantiate(Resources.Load("StoryMissions/1MysteriousStorm"), Vector3.zero, Quaternion.identity);
-		fbm.fBattlePrefabs[slot].fixedCellsParent = fbm.fBattlePrefabs[slot].model.transform.Find("Cells").gameObject;
-		GameManager.instance.StartBattle(slot, new Result[0], EnemiesType.PsiAnomaly, MissionType.KillEveryone);
-		Do("wait 6");
 	}
 
 	/// <summary>Picks a soldier by clicking it.</summary>
@@ -302,6 +310,11 @@ public class BattleTests : GameTest, System.IDisposable
 		else Assert.Contains(health - target.currentHealth, new[] { 10, 15 });
 		Assert.True(bm.haveControl);
 		Assert.Same(soldier, bm.chosenCharacter);
+		// The first action key aims the attack at the likeliest hit in sight.
+		Do("key Action1");
+		Assert.Equal(ChosenAction.Attack, soldier.chosenAction);
+		Assert.Contains(soldier.cellToAttack.unit, soldier.enemiesInSight);
+		Do("key Mouse1");
 		// Reloading fills the magazine and takes the rest of the turn.
 		Do("call InterfaceManager OnActionButton " + soldier.availableActions.IndexOf(ChosenAction.Reload), "call InterfaceManager OnConfirmButton", "wait 0.2");
 		Assert.Equal(6, soldier.currentAmmos[0]);
@@ -398,7 +411,7 @@ public class BattleTests : GameTest, System.IDisposable
 		GameManager gm = GameManager.instance;
 		gm.systems.AddRange(new[] { Built(GameManager.ShipSystemType.PhotonCannon), Built(GameManager.ShipSystemType.ShockCannon),
 			Built(GameManager.ShipSystemType.EnergyShield), Built(GameManager.ShipSystemType.DroneConstructionStation, true) });
-		Setup();
+		Fight();
 		List<BattleCharacter> squad = bm.currentCharacters;
 		InterfaceManager im = InterfaceManager.instance;
 		Assert.Equal(new[] { InterfaceManager.ShipAbility.OrbitalStrike, InterfaceManager.ShipAbility.ShockStrike, InterfaceManager.ShipAbility.EnergyShield,
@@ -543,7 +556,7 @@ public class BattleTests : GameTest, System.IDisposable
 		const int Vizor = 4;
 		StartRun(GameManager.GameMode.FreeMode);
 		foes = EnemiesType.Robots;
-		Setup(Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 1, 0 }), Vizor), Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 3 }), Vizor),
+		Fight(Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 1, 0 }), Vizor), Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 3 }), Vizor),
 			Helmet(Arm(PlayerClass.Assault, 0, -1, new[] { 2, 5 }), Vizor), Helmet(Arm(PlayerClass.Assault, 1, -1, new[] { 4, 6, 10, 11 }, Trait.SharpSight), Vizor));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		Assert.Equal(4, squad.Count);
@@ -639,7 +652,7 @@ public class BattleTests : GameTest, System.IDisposable
 	public void E4_SupportAbilities()
 	{
 		StartRun(GameManager.GameMode.FreeMode);
-		Setup(Arm(PlayerClass.Support, 14, 0, new[] { 0, 5 }), Arm(PlayerClass.Support, 14, 0, new[] { 1, 2, 6 }), Arm(PlayerClass.Support, 14, 0, new[] { 3, 4 }), Arm(PlayerClass.Support, 14, 0));
+		Fight(Arm(PlayerClass.Support, 14, 0, new[] { 0, 5 }), Arm(PlayerClass.Support, 14, 0, new[] { 1, 2, 6 }), Arm(PlayerClass.Support, 14, 0, new[] { 3, 4 }), Arm(PlayerClass.Support, 14, 0));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi first = bm.stageEnemies[0];
 		// Enemy fire has hurt the second soldier and felled the fourth.
@@ -724,7 +737,7 @@ public class BattleTests : GameTest, System.IDisposable
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		foes = EnemiesType.Police;
-		Setup(Arm(PlayerClass.Psionic, 1, 0, new[] { 0, 2 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 1, 3 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 5 }),
+		Fight(Arm(PlayerClass.Psionic, 1, 0, new[] { 0, 2 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 1, 3 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 5 }),
 			Arm(PlayerClass.Psionic, 1, 0, new[] { 6 }), Arm(PlayerClass.Psionic, 1, 0, new[] { 4 }));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
@@ -803,7 +816,7 @@ public class BattleTests : GameTest, System.IDisposable
 	public void E4_EngineerAbilities()
 	{
 		StartRun(GameManager.GameMode.FreeMode);
-		Setup(Arm(PlayerClass.Engineer, 11, 0, new[] { 0, 1, 4 }), Arm(PlayerClass.Engineer, 11, 0, new[] { 2, 5 }), Arm(PlayerClass.Engineer, 11, 0, new[] { 6 }));
+		Fight(Arm(PlayerClass.Engineer, 11, 0, new[] { 0, 1, 4 }), Arm(PlayerClass.Engineer, 11, 0, new[] { 2, 5 }), Arm(PlayerClass.Engineer, 11, 0, new[] { 6 }));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0];
 		// Drones cost energy, not actions. A protection drone (30) and an assault drone (25) on the
@@ -866,7 +879,7 @@ public class BattleTests : GameTest, System.IDisposable
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		foes = EnemiesType.Robots;
-		Setup(Arm(PlayerClass.Tinkerer, 14, 0, new[] { 0, 1 }), Arm(PlayerClass.Tinkerer, 14, 0, new[] { 2, 3 }), Arm(PlayerClass.Tinkerer, 14, 0, new[] { 4, 5 }),
+		Fight(Arm(PlayerClass.Tinkerer, 14, 0, new[] { 0, 1 }), Arm(PlayerClass.Tinkerer, 14, 0, new[] { 2, 3 }), Arm(PlayerClass.Tinkerer, 14, 0, new[] { 4, 5 }),
 			Arm(PlayerClass.Tinkerer, 14, 0, new[] { 6 }));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
@@ -978,7 +991,7 @@ public class BattleTests : GameTest, System.IDisposable
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		foes = EnemiesType.Robots;
-		Setup(Arm(PlayerClass.Soldier, 23), Arm(PlayerClass.Soldier, 22), Arm(PlayerClass.Soldier, 24), Arm(PlayerClass.Assault, 26),
+		Fight(Arm(PlayerClass.Soldier, 23), Arm(PlayerClass.Soldier, 22), Arm(PlayerClass.Soldier, 24), Arm(PlayerClass.Assault, 26),
 			Armor(Arm(PlayerClass.Soldier, 0), 6), Armor(Arm(PlayerClass.Soldier, 0), 8));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
@@ -1046,7 +1059,7 @@ public class BattleTests : GameTest, System.IDisposable
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		foes = EnemiesType.Robots;
-		Setup(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
 		// Each soldier walks onto a weapon cache and takes what it holds: here a rocket, then a
