@@ -11,6 +11,7 @@ public static partial class GameScene
 		EventPools();
 		Crew();
 		Stations();
+		Battle();
 		Finish();
 	}
 }
