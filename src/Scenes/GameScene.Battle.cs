@@ -116,12 +116,6 @@ public static partial class GameScene
 		im.bleedOutTimer = SceneKit.Prefab("BleedBar", typeof(UIFollowTarget));
 		SceneKit.Make("timer", im.bleedOutTimer.transform, typeof(UILabel));
 
-		// BattleManager.StartBattle hides the first inventory tooltip's panel (UIPanel on its body)
-		// and ConfirmAction the first equipment tooltip: the battle's tooltip panel serves if no
-		// other part has made them.
-		if (gm.inventoryTooltips == null) gm.inventoryTooltips = new[] { battleTip };
-		if (gm.equipTooltips == null) gm.equipTooltips = new[] { battleTip };
-		if (gm.inventoryTooltips[0].body.GetComponent<UIPanel>() == null) gm.inventoryTooltips[0].body.gameObject.AddComponent<UIPanel>();
 	}
 
 	/// <summary>

@@ -16,6 +16,7 @@ public static partial class GameScene
 	static void Core()
 	{
 		gm = Manager<GameManager>("Code");
+		SceneKit.sharedTooltip = SceneKit.TooltipWindow(gm.transform);
 		im = Manager<InterfaceManager>();
 		cm = Manager<CampaignManager>();
 		// One battle manager serves as BattleManager.instance and as the fixed-map battles.

@@ -28,6 +28,18 @@ public static class SceneKit
 		return go;
 	}
 
+	/// <summary>The scene's tooltip window: the Tooltips that Fill fills show their text in it.</summary>
+	public static Tooltip sharedTooltip;
+
+	/// <summary>A tooltip window (a body with its panel, and a label) to set as sharedTooltip.</summary>
+	public static Tooltip TooltipWindow(Transform parent)
+	{
+		Tooltip t = Make("TooltipWindow", parent, typeof(Tooltip)).GetComponent<Tooltip>();
+		t.body = Make("body", t.transform, typeof(UIPanel)).transform;
+		t.tooltipLabel = Make("label", t.body, typeof(UILabel)).GetComponent<UILabel>();
+		return t;
+	}
+
 	/// <summary>
 	/// Fills the empty fields of c as described at the top. Arrays of parts get the length named in
 	/// sizes ("field", length), else defaultLength; blank parts are made for the stand-ins' types,
@@ -35,6 +47,12 @@ public static class SceneKit
 	/// </summary>
 	public static T Fill<T>(T c, int defaultLength, params object[] sizes) where T : Component
 	{
+		Tooltip tip = c as Tooltip;
+		if (tip != null && sharedTooltip != null)
+		{
+			if (tip.body == null) tip.body = sharedTooltip.body;
+			if (tip.tooltipLabel == null) tip.tooltipLabel = sharedTooltip.tooltipLabel;
+		}
 		Dictionary<string, int> lengths = new Dictionary<string, int>();
 		for (int i = 0; i + 1 < sizes.Length; i += 2) lengths[(string)sizes[i]] = (int)sizes[i + 1];
 		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
