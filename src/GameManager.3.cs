@@ -466,9 +466,8 @@ public partial class GameManager : MonoBehaviour {
 			bool isIsolated = true;
 			for (int k = 0; k < freeLocations.Count; k++) {
 				// A point counts as isolated when no other point lies within 12.96 units (16 *
-				// 0.81) in the XY plane. The cast to Vector2 drops z, which is where the random
-				// spread lives, so this compares mostly x positions.
-				if (Vector2.Distance ((Vector2)freeLocations [j], (Vector2)freeLocations [k]) < travelDist * 0.81f && j != k) {
+				// 0.81) on the map's plane.
+				if (Vector3.Distance (freeLocations [j], freeLocations [k]) < travelDist * 0.81f && j != k) {
 					isIsolated = false;
 					break;
 				}

@@ -537,12 +537,12 @@ public partial class GameManager : MonoBehaviour
                     CampaignManager.instance.StartEndMission();
                 break;
             }
-            CheckForShipStatus();
             // This runs before WasHere is set below. A first visit to a Normal node therefore does
             // not save, but a revisit to any node already marked does.
             if(currentNods[currentPosition].WasHere){
                 SaveGame();
             }
+            CheckForShipStatus();
             if(currentNods[currentPosition].type == NodType.Normal){
                 // Only Normal nodes are marked as visited here.
                 currentNods[currentPosition].WasHere = true;

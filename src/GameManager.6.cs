@@ -188,10 +188,9 @@ public partial class GameManager : MonoBehaviour {
         }
         else if (currentAction.returnAction)
         {
-            // The status check runs before saving, so a destroyed ship clears its saves first and
-            // SaveGame then writes the current state again.
-            CheckForShipStatus();
+            // The status check runs after saving, so a destroyed ship's saves stay cleared.
             SaveGame();
+            CheckForShipStatus();
         }
     }
     #endregion
@@ -409,8 +408,8 @@ public partial class GameManager : MonoBehaviour {
         }
         else if (targetAction.returnAction)
         {
-            CheckForShipStatus();
             SaveGame();
+            CheckForShipStatus();
         }
     }
 

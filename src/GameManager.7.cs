@@ -727,16 +727,17 @@ public partial class GameManager : MonoBehaviour
 						}
 						newItem.mods = ModsToString(mods);
 					}
-					// Armor keeps its archetype at index 4, and body armor keeps its mods text at
-					// index 3, which is read in the switch below.
+					// Body armor keeps its archetype at index 4, after its mods text at index 3,
+					// which is read in the switch below; a helmet, saved without mods, keeps it at
+					// index 3.
 					if (itemInf.Length > 4 && newItem.type == InvItemType.armor && !newItem.isHelmet)
 					{
 						newItem.armorArchetype = System.Convert.ToInt32(itemInf[4]);
 					}
-					if (itemInf.Length > 4 && newItem.type == InvItemType.armor && newItem.isHelmet)
+					if (itemInf.Length > 3 && newItem.type == InvItemType.armor && newItem.isHelmet)
 					{
-						Debug.Log(itemInf[4]);
-						newItem.armorArchetype = System.Convert.ToInt32(itemInf[4]);
+						Debug.Log(itemInf[3]);
+						newItem.armorArchetype = System.Convert.ToInt32(itemInf[3]);
 					}
 
 					switch (newItem.type)
@@ -1120,9 +1121,8 @@ public partial class GameManager : MonoBehaviour
 		RefreshAbFlashing();
 		cameraScript.centerVector = nodsButtons[currentPosition].transform;
 
-		// The chosen difficulty preset replaces the "Difficulty" value read at the start, so the
-		// saved value only survives when isHardcore is outside -1 to 2, or the mode has no case
-		// here.
+		// The chosen difficulty preset sets the difficulty range; the saved "Difficulty" is read
+		// back after it.
 		switch (isHardcore)
 		{
 		case 2:
@@ -1186,6 +1186,7 @@ public partial class GameManager : MonoBehaviour
 			}
 			break;
 		}
+		currentDifficulty = FileBasedPrefs.GetFloat("Difficulty", currentDifficulty);
 
 		if (gameMode != GameMode.Campaign)
 		{

@@ -12,8 +12,8 @@ public static partial class GameScene
 	{
 		Transform root = SceneKit.Make("Events", null).transform;
 		Events main = Holder(root, "MainEvents", BasePool());
-		// Follow-up choice 0 closes the event.
-		main.secondaryActions = new List<eventAction> { Choice("Continue", true) };
+		// Follow-up choices: 0 closes the event, 1 fights the derelict's drones.
+		main.secondaryActions = new List<eventAction> { Choice("Continue", true), Fight("Fight the drones", EnemiesType.Robots) };
 		gm.engEvents = gm.rusEvents = gm.cnEvents = gm.frEvents = gm.geEvents = gm.spEvents = main;
 		gm.engEndingEvent = gm.rusEndingEvent = gm.cnEndingEvent = gm.frEndingEvent = gm.geEndingEvent = gm.spEndingEvent =
 			Holder(root, "EndingEvents", Ev("Galaxy exit", 0, P.Empty, "The jump point out of the sector lies ahead.", Choice("Jump out", true)));
@@ -38,9 +38,14 @@ public static partial class GameScene
 		{
 			switch (i % 3)
 			{
-			case 0: pool.Add(Ev("Derelict " + i, 50, P.Loot, "A derelict drifts in the dark.", Act("Salvage it", "You salvage some parts.", T.Credits, 25), Choice("Leave", true))); break;
+			case 0: pool.Add(Derelict(i)); break;
 			case 1: pool.Add(Ev("Gas cloud " + i, 50, P.Empty, "A cloud of fuel gas.", Act("Collect fuel", "The tanks fill a little.", T.Fuel, 2), Choice("Leave", true))); break;
-			default: pool.Add(Ev("Quiet system " + i, 50, P.Empty, "Nothing here but stars.", Choice("Move on", true))); break;
+			default:
+				if (i % 6 == 5)
+					pool.Add(Ev("Asteroid field " + i, 50, P.Empty, "An asteroid field lies across the route.", Act("Fly through", "Rocks batter the hull.", T.Hull, -10), Act("Go around", "The detour burns fuel.", T.Fuel, -2)));
+				else
+					pool.Add(Ev("Quiet system " + i, 50, P.Empty, "Nothing here but stars.", Choice("Move on", true)));
+				break;
 			}
 		}
 		foreach (int i in new[] { 31, 44, 49, 52 })
@@ -54,6 +59,23 @@ public static partial class GameScene
 		foreach (int i in new[] { 26, 30, 62 })
 			pool[i] = Ev("Gate " + i, 20, P.Ship, "An alliance gate asks for a toll.", Act("Pay the toll", "The gate refuels your ship.", T.Fuel, 3), Choice("Leave", true));
 		return pool;
+	}
+
+	/// <summary>
+	/// A derelict: a sure choice, a risky one (its failure leads on to a fight or away), one that
+	/// needs the photon cannon (offered after the others, so Action's and SecondaryAction's
+	/// indexes agree), and leaving.
+	/// </summary>
+	static BaseEvent Derelict(int i)
+	{
+		eventAction board = Act("Board it", "The crew's stash is still aboard.", T.Credits, 40);
+		board.successChance = 50f;
+		board.failTexts = new[] { "Its guard drones wake up." };
+		board.failResults = new[] { new Result { type = T.Hull, amount = -10 } };
+		board.failActions = new[] { 1, 0 };
+		eventAction cannon = Act("Cut it open with the photon cannon", "The cannon slices the hold open.", T.Credits, 60);
+		cannon.requiredSystem = GameManager.ShipSystemType.PhotonCannon;
+		return Ev("Derelict " + i, 50, P.Loot, "A derelict drifts in the dark.", Act("Salvage it", "You salvage some parts.", T.Credits, 25), board, cannon, Choice("Leave", true));
 	}
 
 	static Events Holder(Transform root, string name, params BaseEvent[] events)
