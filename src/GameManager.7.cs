@@ -1120,9 +1120,8 @@ public partial class GameManager : MonoBehaviour
 		RefreshAbFlashing();
 		cameraScript.centerVector = nodsButtons[currentPosition].transform;
 
-		// The chosen difficulty preset replaces the "Difficulty" value read at the start, so the
-		// saved value only survives when isHardcore is outside -1 to 2, or the mode has no case
-		// here.
+		// The chosen difficulty preset sets the difficulty range; the saved "Difficulty" is read
+		// back after it.
 		switch (isHardcore)
 		{
 		case 2:
@@ -1186,6 +1185,7 @@ public partial class GameManager : MonoBehaviour
 			}
 			break;
 		}
+		currentDifficulty = FileBasedPrefs.GetFloat("Difficulty", currentDifficulty);
 
 		if (gameMode != GameMode.Campaign)
 		{
