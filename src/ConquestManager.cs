@@ -116,14 +116,14 @@ public class ConquestManager : MonoBehaviour
 			for (int j = 0; j < coordsPool.Count; j++) {
 				// With travelDist 16 the threshold is 12.96. A point with no other point this
 				// close is dropped as isolated.
-				if (Vector2.Distance (coordsPool [i], coordsPool [j]) < GameManager.instance.travelDist*0.81f && i!=j) {
+				if (Vector3.Distance (coordsPool [i], coordsPool [j]) < GameManager.instance.travelDist*0.81f && i!=j) {
 					shouldBreak = false;
 					break;
 				}
 
 			}
 			if (shouldBreak) {
-				coordsPool.RemoveAt (i);
+				coordsPool.RemoveAt (i--);
 			}
 		}
 
@@ -1222,7 +1222,7 @@ public class ConquestManager : MonoBehaviour
 		// scaled. For example, 10 kills, 3 battles, 5 events and 2 losses give 2 + 3 + 2 - 2 = 5
 		// before scaling.
 		gloryEarned = (int)(gloryEarned * GameManager.instance.getGloryKoef ());
-		GameManager.instance.gloryLabel.text = gloryEarned.ToString ();
+		InterfaceManager.instance.gloryLabel.text = gloryEarned.ToString ();
 		FileBasedPrefs.SetInt ("Glory", FileBasedPrefs.GetInt ("Glory", 0) + gloryEarned);
 	}
 

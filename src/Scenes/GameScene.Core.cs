@@ -22,6 +22,10 @@ public static partial class GameScene
 		bm = Manager<FixedBattleManager>("BattleManager");
 		GameObject camera = SceneKit.Make("Main Camera", null, typeof(Camera), typeof(PostProcessingBehaviour), typeof(AudioSource), typeof(GameCameraMovement));
 		camera.tag = "MainCamera";
+		// The map view AfterBattle sets (pitch 60, yaw 45), at its top height 40: every node in a jump's
+		// reach of the centred ship is on screen, above the bottom strip NodeButton ignores.
+		camera.transform.position = new Vector3(0f, 40f, 0f);
+		camera.transform.rotation = Quaternion.Euler(60f, 45f, 0f);
 		cam = camera.GetComponent<GameCameraMovement>();
 		CyborgCreatorManager cyborg = Manager<CyborgCreatorManager>();
 		MusicPlayer music = Manager<MusicPlayer>();

@@ -9,6 +9,7 @@ public static partial class GameScene
 		Hud();
 		Map();
 		EventPools();
+		Conquest();
 		Finish();
 	}
 }
