@@ -9,7 +9,7 @@ public static partial class GameScene
 	{
 		// The ship screen (panel 2) holds the system picker and the consoles its buttons open.
 		Transform ship = gm.panels[2].transform;
-		gm.availableSystemsWindow = Window("availableSystemsWindow", ship);
+		gm.availableSystemsWindow = Hidden("availableSystemsWindow", ship);
 		// RefreshAvailableSystems names each clone after its database index and reads its icon.
 		gm.avSystemPrefab = SceneKit.Prefab("avSystem", typeof(BoxCollider), typeof(Tooltip));
 		SceneKit.Make("icon", gm.avSystemPrefab.transform, typeof(UISprite));
@@ -49,7 +49,7 @@ public static partial class GameScene
 			gm.inventoryIcons[i] = SceneKit.Make("icon", cell.transform, typeof(UISprite)).GetComponent<UISprite>();
 			gm.inventoryColors[i] = SceneKit.Make("color", cell.transform, typeof(UISprite)).GetComponent<UISprite>();
 		}
-		gm.confirmDialog = Window("confirmDialog", win);
+		gm.confirmDialog = Hidden("confirmDialog", win);
 		// The item carried by a drag follows the mouse.
 		gm.draggedTransform = SceneKit.Make("dragged", win, typeof(UISprite)).transform;
 		// The experience each level needs, as Character.AddExperience counts it.
@@ -60,7 +60,7 @@ public static partial class GameScene
 	static void Consoles(Transform ship)
 	{
 		ResearchManager rm = Object.FindObjectOfType<ResearchManager>();
-		Transform res = (rm.resWindow = Window("resWindow", ship)).transform;
+		Transform res = (rm.resWindow = Hidden("resWindow", ship)).transform;
 		rm.curREsProgress = Label("curREsProgress", res, "");
 		rm.curResType = Label("curResType", res, "");
 		rm.chosenDesc = Label("chosenDesc", res, "");
@@ -70,7 +70,7 @@ public static partial class GameScene
 		rm.currentReseacrhed = -1;
 
 		ImplantCraftManager ic = Object.FindObjectOfType<ImplantCraftManager>();
-		Transform craft = (ic.craftwindow = Window("craftWindow", ship)).transform;
+		Transform craft = (ic.craftwindow = Hidden("craftWindow", ship)).transform;
 		ic.chosenName = Label("chosenName", craft, "");
 		ic.chosenReqTime = Label("chosenReqTime", craft, "");
 		ic.currentOrdersLabel = Label("currentOrdersLabel", craft, "");
@@ -81,10 +81,10 @@ public static partial class GameScene
 		ic.highlights = Objects("highlight", 20, craft);
 
 		TraitsControlManager tc = Object.FindObjectOfType<TraitsControlManager>();
-		Transform traits = (tc.traitsWindow = Window("traitsWindow", ship)).transform;
+		Transform traits = (tc.traitsWindow = Hidden("traitsWindow", ship)).transform;
 		tc.chosenSoldierName = Label("chosenSoldierName", traits, "");
 		tc.currentTraits = Parts<UILabel>("currentTraits", 4, traits);
-		Transform chosen = (tc.chosenTWindow = Window("chosenTWindow", traits)).transform;
+		Transform chosen = (tc.chosenTWindow = Hidden("chosenTWindow", traits)).transform;
 		tc.chosenTraitName = Label("chosenTraitName", chosen, "");
 		tc.chosenTraitDescription = Label("chosenTraitDescription", chosen, "");
 		tc.creditsToAcquire = Label("creditsToAcquire", chosen, "");
@@ -123,7 +123,7 @@ public static partial class GameScene
 		wm.invWeaponPrefab = SceneKit.Prefab("invWeapon", typeof(BoxCollider));
 		SceneKit.Make("icon", wm.invWeaponPrefab.transform, typeof(UISprite));
 		SceneKit.Make("high", wm.invWeaponPrefab.transform, typeof(UISprite)).GetComponent<UISprite>().enabled = false;
-		wm.availableModsPanel = Window("availableMods", win);
+		wm.availableModsPanel = Hidden("availableMods", win);
 		wm.avParent = SceneKit.Make("avParent", wm.availableModsPanel.transform);
 		wm.avPrefab = SceneKit.Prefab("avMod", typeof(BoxCollider));
 		SceneKit.Make("icon", wm.avPrefab.transform, typeof(UISprite));
@@ -145,7 +145,7 @@ public static partial class GameScene
 	}
 
 	/// <summary>A window that starts closed.</summary>
-	static GameObject Window(string name, Transform parent)
+	static GameObject Hidden(string name, Transform parent)
 	{
 		GameObject w = SceneKit.Make(name, parent);
 		w.SetActive(false);

@@ -12,6 +12,7 @@ public static partial class GameScene
 		Crew();
 		Stations();
 		Battle();
+		Conquest();
 		Finish();
 	}
 }
