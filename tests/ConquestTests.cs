@@ -100,7 +100,7 @@ public class ConquestTests : GameTest
 
 		// Hovering a node shows its owner and forces.
 		Do("hover Nodes/" + start);
-		Assert.Contains("tooltipLabel: [00ff00]Ally controlled territory", ScreenText);
+		Assert.Contains("TooltipWindow/body/label: [00ff00]Ally controlled territory", ScreenText);
 		Do("leave Nodes/" + start);
 
 		// An order: the start's forces go where the player points.
@@ -244,8 +244,8 @@ public class ConquestTests : GameTest
 		int t = Arrive(3);
 		BaseEvent ev = GM.currentNods[t].eventHere;
 		Assert.Same(CQ.eventsEnemyEng.eventsPool[(int)CQ.enemyFaction], ev);
-		Assert.Contains("mainTextLabel: The enemy holds this system.", ScreenText);
-		Assert.Contains("actionsLabels0: Attack", ScreenText);
+		Assert.Contains("EventWindow/text: The enemy holds this system.", ScreenText);
+		Assert.Contains("EventWindow/0/label: Attack", ScreenText);
 		Assert.Equal(new[] { CQ.enemyFaction }, ev.availableActions[0].possibleEnemies);
 		Assert.Empty(ev.availableActions[0].possibleMissions);
 		float diff = Mathf.Clamp(0.45f + Mathf.Clamp(20 / Distance(CQ.enemyBaseNumber, t), 0, 2) + (Forces("enemy")[t] - Forces("allied")[t]) * 0.5f + 2, 1, 7);
@@ -325,13 +325,13 @@ public class ConquestTests : GameTest
 		GM.eventsCompleted = 4;
 		Do("click Nodes/" + z, "wait 1.5");
 		Assert.Equal(3, CQ.nodsLeadership[s]);
-		Assert.True(GM.shipDestroyed.enabled);
+		Assert.Equal(Vector3.zero, GM.shipDestroyed.transform.localPosition);
 		// Glory: 8 kills / 4 + 3 battles + 4 events / 2 = 7, at a multiplier of 1.
 		Assert.Equal(7, FileBasedPrefs.GetInt("Glory", 0));
 		string screen = ScreenText;
-		Assert.Contains("InterfaceManager/defeatCause: Base of your faction was captured!", screen);
-		Assert.Contains("InterfaceManager/gloryLabel: 7", screen);
-		Assert.Contains("InterfaceManager/bWonLabel: 3", screen);
+		Assert.Contains("ShipDestroyed/defeatCause: Base of your faction was captured!", screen);
+		Assert.Contains("ShipDestroyed/gloryLabel: 7", screen);
+		Assert.Contains("ShipDestroyed/bWonLabel: 3", screen);
 		NoErrors();
 	}
 

@@ -46,7 +46,7 @@ public class CrewTests : GameTest, IDisposable
 
 	/// <summary>
 	/// One turn passes per jump: the ship flies between its start node and a neighbouring normal
-	/// node, leaving the event met there on the first visit.
+	/// node whose event can be left, leaving it on the first visit.
 	/// </summary>
 	void Turns(int n)
 	{
@@ -56,7 +56,8 @@ public class CrewTests : GameTest, IDisposable
 			if (home < 0)
 			{
 				home = gm.currentPosition;
-				away = gm.currentNods[home].neigboursNods.Find(i => gm.currentNods[i].type == NodType.Normal);
+				away = gm.currentNods[home].neigboursNods.Find(i => gm.currentNods[i].type == NodType.Normal
+					&& Array.Exists(gm.currentNods[i].eventHere.availableActions, a => a.returnAction && a.battle < 0));
 			}
 			Do("call Code OnNodeButtonClick " + (gm.currentPosition == home ? away : home), "wait 1.2");
 			if (gm.inAction)

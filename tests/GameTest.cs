@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(dataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		Engine.Reset();
+		// Each test plays the same dice, so a run's map and rolls repeat.
+		UnityEngine.Random.InitState(1);
 		Localization.language = "English";
 		Application.logMessageReceived += (text, stack, type) =>
 		{
