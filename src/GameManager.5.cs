@@ -157,33 +157,39 @@ public partial class GameManager : MonoBehaviour
 				shipHealth = Mathf.Clamp (shipHealth + r.amount, 0, shipMaxHealth);
 				RefreshShipSystems ();
 				break;
+			case Result.ResultType.Quest:
+				CompleteQuest (r.amount);
+				break;
 		}
 		// The words follow the order of Result.ResultType; an unlisted language gets English.
 		string[] words;
 		switch (Localization.language) 
 		{
 			case "Russian":
-				words = new string[] {"кредитов", "топлива", "энергии корабля", "прочности корпуса"};
+				words = new string[] {"кредитов", "топлива", "энергии корабля", "прочности корпуса", "Задание выполнено"};
 				break;
 			case "Chinese":
-				words = new string[] {"个金币", "燃料", "船舶能源", "船体"};
+				words = new string[] {"个金币", "燃料", "船舶能源", "船体", "任务完成"};
 				break;
 			case "French":
-				words = new string[] {"credits", "carburant", "énergie de vaisseau spatial", "coque"};
+				words = new string[] {"credits", "carburant", "énergie de vaisseau spatial", "coque", "Quête terminée"};
 				break;
 			case "German":
-				words = new string[] {"credits", "Treibstoff", "Raumschiffenergie", "Rumpf"};
+				words = new string[] {"credits", "Treibstoff", "Raumschiffenergie", "Rumpf", "Auftrag erledigt"};
 				break;
 			case "Spanish":
-				words = new string[] {"créditos", "combustible", "nave de energía", "casco"};
+				words = new string[] {"créditos", "combustible", "nave de energía", "casco", "Misión cumplida"};
 				break;
 			default:
-				words = new string[] {"credits", "fuel", "ship energy", "hull"};
+				words = new string[] {"credits", "fuel", "ship energy", "hull", "Quest completed"};
 				break;
 		}
 		// An empty label, such as the fresh status line a dialogue adds, gets no leading line break.
 		if (!string.IsNullOrEmpty (target.text))
 			target.text += "\n";
-		target.text += (r.amount > 0 ? "+" : string.Empty) + r.amount + " " + words [(int)r.type];
+		if (r.type == Result.ResultType.Quest)
+			target.text += words [(int)r.type];
+		else
+			target.text += (r.amount > 0 ? "+" : string.Empty) + r.amount + " " + words [(int)r.type];
 	}
 }

@@ -1,6 +1,7 @@
 /// <summary>
-/// One change to the ship's resources, given by an event, a battle or a dialogue line and applied
-/// by GameManager.AddResult, which writes it as one line. A negative amount takes away.
+/// One change to the ship's resources, or a quest done, given by an event, a battle or a dialogue
+/// line and applied by GameManager.AddResult, which writes it as one line. A negative amount takes
+/// away; a quest's amount is its index in GameManager.questsDatabase.
 /// </summary>
 [System.Serializable]
 public class Result
@@ -13,7 +14,8 @@ public class Result
 		Credits,
 		Fuel,
 		Energy,
-		Hull
+		Hull,
+		Quest
 	}
 
 	public ResultType type;

@@ -393,13 +393,14 @@ public class StationTests : GameTest
 		Do("call Code OnCloseRadarQuests");
 		Assert.True(gm.panels[2].activeSelf);
 		Do("call Code CloseShipButton");
-		// At the target its event plays; it is completed there (nothing in the code calls
-		// CompleteQuest: the button wired to it is pressed) and handed in where its giver is.
+		// At the target its event plays; searching there completes the quest, which is handed in
+		// where its giver is.
 		FlyTo(target, true);
 		Assert.True(gm.inAction);
 		Assert.Equal(gm.questEvents.eventsPool[quest].mainTexts[0], gm.mainTextLabel.text);
-		Do("call Code CompleteQuest " + quest);
-		LeaveEvent();
+		Do("call Code Action 0");
+		Assert.Contains("+60 credits\nQuest completed", gm.mainActionText.text);
+		Do("call Code SecondaryAction 0", "wait 1");
 		Assert.True(gm.currentQuests[0].isFinished);
 		Assert.False(gm.nodsButtons[target].questIcon.activeSelf);
 		Assert.True(gm.nodsButtons[station].questAnswerIcon.activeSelf);

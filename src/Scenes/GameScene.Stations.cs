@@ -48,11 +48,16 @@ public static partial class GameScene
 			gm.stationRandomizationPrefabs[t].GetComponent<StationContentRandomization>().randomizableObjects = npcs;
 		}
 		gm.questsDatabase = quests.ToArray();
-		// TakeQuest puts quest n's target event, questEvents.eventsPool[n], on a node.
+		// TakeQuest puts quest n's target event, questEvents.eventsPool[n], on a node; searching
+		// there completes quest n.
 		List<BaseEvent> targets = gm.questEvents.eventsPool;
-		for (int i = targets.Count; i < quests.Count; i++)
-			targets.Add(new BaseEvent { name = targets[0].name + " " + i, baseChance = targets[0].baseChance, previewType = targets[0].previewType,
-				mainTexts = targets[0].mainTexts, availableActions = targets[0].availableActions, defaultResults = targets[0].defaultResults });
+		targets.Clear();
+		for (int i = 0; i < quests.Count; i++)
+		{
+			eventAction search = Act("Search it", "You take what you came for.", Result.ResultType.Credits, 60);
+			search.successResults = new[] { search.successResults[0], new Result { type = Result.ResultType.Quest, amount = i } };
+			targets.Add(Ev("Quest target " + i, 0, BaseEvent.PreviewType.Ship, "You found the place the contract named.", search, Choice("Leave", true)));
+		}
 
 		// The quick menu's buttons 0..3 (weapons shop, ship service, tavern, back to the ship), the
 		// UI button back from the shop and the service, and the map's button to dock again.
