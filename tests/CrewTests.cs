@@ -106,12 +106,12 @@ public class CrewTests : GameTest, IDisposable
 		Do("call Code OnShipAssignClick 0", "call Code OnInstallSystem 0");
 		Assert.False(gm.availableSystemsWindow.activeSelf);
 		Assert.Equal(GameManager.ShipSystemType.Generator, SystemAt(0).type);
-		Assert.Contains("panel2/0/progress: 0/6", ScreenText);
+		Assert.Contains("ShipSystems/0/progress: 0/6", ScreenText);
 		Assert.Equal("-2", gm.powerBalanceLabel.text);
 		Do("call Code CloseShipButton");
 		Turns(3);
 		Do("call Code ShipButton");
-		Assert.Contains("panel2/0/progress: 3/6", ScreenText);
+		Assert.Contains("ShipSystems/0/progress: 3/6", ScreenText);
 		Do("call Code CloseShipButton");
 		Turns(3);
 		// Each turn of building costs 3 energy and the standard generator gives 1 back.
@@ -125,7 +125,7 @@ public class CrewTests : GameTest, IDisposable
 		Assert.Equal(18, gm.currentEnergy);
 		Assert.Equal("18/65", gm.energyLabel.text);
 		Assert.Equal("+4", gm.powerBalanceLabel.text);
-		Assert.DoesNotContain("panel2/0/progress", ScreenText);
+		Assert.DoesNotContain("ShipSystems/0/progress", ScreenText);
 		// The finished generator opens slots 1 to 4: a defence system (4 turns, switched on) goes on 1.
 		Do("call Code OnShipAssignClick 1", "call Code OnInstallSystem 1", "call Code CloseShipButton");
 		Turns(4);

@@ -67,7 +67,9 @@ public class StationTests : GameTest
 	void LeaveEvent()
 	{
 		eventAction[] choices = gm.currentNods[gm.currentPosition].eventHere.GetActions(gm.currentEnergy);
-		Do("call Code Action " + Array.FindIndex(choices, a => a.returnAction && a.battle < 0), "wait 1");
+		int leave = Array.FindIndex(choices, a => a.returnAction && a.battle < 0);
+		// An event with no way out (an asteroid field) is gone through: its first choice, then Continue.
+		Do(leave >= 0 ? "call Code Action " + leave : "call Code Action 0", leave >= 0 ? "wait 0" : "call Code SecondaryAction 0", "wait 1");
 	}
 
 	/// <summary>

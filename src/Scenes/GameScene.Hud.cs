@@ -21,10 +21,13 @@ public static partial class GameScene
 		gm.panels = new GameObject[10];
 		for (int i = 0; i < 10; i++) gm.panels[i] = SceneKit.Make("panel" + i, hud);
 		// Seven system places (constructedPlacesAvailability lists buttons 0..6), joined by six links.
+		// They stay active on the map: RefreshShipSystems, run by any hull or energy change, finds
+		// the activation marks with GetComponentInChildren, which skips inactive objects.
+		Transform systems = SceneKit.Make("ShipSystems", hud).transform;
 		gm.shipSystemButtons = new GameObject[7];
 		gm.linksSprites = new UISprite[6];
-		for (int i = 0; i < 7; i++) gm.shipSystemButtons[i] = SystemButton(i, gm.panels[2].transform);
-		for (int i = 0; i < 6; i++) gm.linksSprites[i] = SceneKit.Make("link" + i, gm.panels[2].transform, typeof(UISprite)).GetComponent<UISprite>();
+		for (int i = 0; i < 7; i++) gm.shipSystemButtons[i] = SystemButton(i, systems);
+		for (int i = 0; i < 6; i++) gm.linksSprites[i] = SceneKit.Make("link" + i, systems, typeof(UISprite)).GetComponent<UISprite>();
 		EventWindows(hud);
 		// The distress beacon's button, shown while the ship is stranded (CheckForShipStatus).
 		gm.waitButton = Label("WaitButton", hud, "Wait for help").gameObject;

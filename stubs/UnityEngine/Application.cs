@@ -30,7 +30,7 @@ namespace UnityEngine
 
         internal static void Log(string message, string stackTrace, LogType type)
         {
-            Console.WriteLine("[" + type.ToString().ToLowerInvariant() + "] " + message);
+            Console.WriteLine("[" + type.ToString().ToLowerInvariant() + "] " + message + (type == LogType.Exception ? "\n" + stackTrace : ""));
             logMessageReceived?.Invoke(message, stackTrace, type);
         }
         internal static void ResetLog() { logMessageReceived = null; }
