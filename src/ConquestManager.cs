@@ -1251,8 +1251,8 @@ public class ConquestManager : MonoBehaviour
 				if (nt == NodType.Exit) {
 					enemyBaseNumber = i;
 				}
-				if (nt == NodType.TradePost) {
-					// With several trade posts, the last one in file order becomes allyBaseNumber.
+				// The ally base is the leftmost trade post, the node the conquest began on.
+				if (nt == NodType.TradePost && (GameManager.instance.currentNods [allyBaseNumber].type != NodType.TradePost || coords.x < GameManager.instance.currentNods [allyBaseNumber].coords.x)) {
 					allyBaseNumber = i;
 				}
 			}
@@ -1628,8 +1628,8 @@ public class ConquestManager : MonoBehaviour
 					if (itemData.Length > 4 && newItem.type == GameManager.InvItemType.armor && !newItem.isHelmet) {
 						newItem.armorArchetype = System.Convert.ToInt32(itemData [4]);
 					}
-					if (itemData.Length > 4 && newItem.type == GameManager.InvItemType.armor && newItem.isHelmet) {
-						newItem.armorArchetype = System.Convert.ToInt32 (itemData [4]);
+					if (itemData.Length > 3 && newItem.type == GameManager.InvItemType.armor && newItem.isHelmet) {
+						newItem.armorArchetype = System.Convert.ToInt32 (itemData [3]);
 					}
 
 					switch (newItem.type) {

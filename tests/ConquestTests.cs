@@ -348,7 +348,7 @@ public class ConquestTests : GameTest
 		List<int> owners = new List<int>(CQ.nodsLeadership);
 		List<float> status = new List<float>(CQ.nodsConquestStatus);
 		List<ConquestManager.ConquestNodType> bonus = new List<ConquestManager.ConquestNodType>(CQ.nodTypes);
-		int money = GM.currentMoney, fuel = GM.currentFuel, hq = CQ.enemyBaseNumber;
+		int money = GM.currentMoney, fuel = GM.currentFuel, hq = CQ.enemyBaseNumber, home = CQ.allyBaseNumber;
 		Do("call Code ReturnToMenu", "wait 0.5", "key Submit");
 		Assert.Contains("UI Root/MainMenu/Continue: Continue", ScreenText);
 		// Continue: the saved mode hands the load to ConquestManager.
@@ -365,6 +365,7 @@ public class ConquestTests : GameTest
 		Assert.Equal(owners, CQ.nodsLeadership);
 		Assert.Equal(status, CQ.nodsConquestStatus);
 		Assert.Equal(bonus, CQ.nodTypes);
+		Assert.Equal(home, CQ.allyBaseNumber);
 		Assert.Equal(new[] { next, money, fuel, hq, 2 }, new[] { GM.currentPosition, GM.currentMoney, GM.currentFuel, CQ.enemyBaseNumber, CQ.missionsCompleted });
 		Assert.Equal(3, GM.squad.Count);
 		Assert.True(GM.nodsButtons[next].hereSprite.activeSelf);
