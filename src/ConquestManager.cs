@@ -1099,7 +1099,7 @@ public class ConquestManager : MonoBehaviour
 			if (possibleAttackPositions [n] == enemy) {
 				bool enemyFound = false;
 				for (int an = 0; an < possibleAttackPositions.Count; an++) {
-					if (possibleAttackPositions [an] == going) {
+					if (nodsLeadership [possibleAttackPositions [an]] == going) {
 						scorePossibility [an] += 1;
 						enemyFound = true;
 					}
