@@ -30,6 +30,7 @@ public partial class GameManager : MonoBehaviour
             FileBasedPrefs.DeleteKey("Player4");
             FileBasedPrefs.DeleteKey("Player5");
             FileBasedPrefs.DeleteKey("FreeMode");
+            FileBasedPrefs.DeleteKey("fctnsD");
             FileBasedPrefs.DeleteKey("Scores");
             FileBasedPrefs.DeleteKey("Hardcore");
         }

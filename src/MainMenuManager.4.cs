@@ -169,6 +169,7 @@ public partial class MainMenuManager : MonoBehaviour
             FileBasedPrefs.DeleteKey("Player4");
             FileBasedPrefs.DeleteKey("Player5");
             FileBasedPrefs.DeleteKey("FreeMode");
+            FileBasedPrefs.DeleteKey("fctnsD");
             FileBasedPrefs.DeleteKey("Scores");
             FileBasedPrefs.DeleteKey("Hardcore");
         }

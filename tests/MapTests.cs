@@ -57,6 +57,11 @@ public class MapTests : GameTest
 	[Fact]
 	public void MapWithoutFactionsOrBlackHoles()
 	{
+		// An earlier run's faction zones go with its deleted save.
+		FileBasedPrefs.SetInt("CurrentPosition", 3);
+		FileBasedPrefs.SetString("fctnsD", "2|10|5/");
+		Boot();
+		Do("call Code ClearSaves");
 		StartRun(GameManager.GameMode.FreeMode, factions: false, blackHoles: false);
 		Assert.DoesNotContain(GameManager.instance.currentNods, n => n.type == NodType.BlackHole);
 		Assert.Equal("", FileBasedPrefs.GetString("fctnsD", ""));
