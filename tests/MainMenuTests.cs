@@ -319,7 +319,10 @@ public class MainMenuTests : GameTest
 		Assert.Contains("UI Root/Unlocks/myGloryAmount: 60", ScreenText);
 		Do("call Code OnChooseUnlockInShop 20");
 		Assert.DoesNotContain("Buy: Buy", ScreenText);
-		Do("call Code CloseUnlockWindow", "call Code ChooseFreeMode");
+		// Submit clicks the highlighted button: the purchase window's close button.
+		Do("key Submit");
+		Assert.False(Shown("BuyUnlockWindow"));
+		Do("call Code OnChooseUnlockInShop 20", "call Code CloseUnlockWindow", "call Code ChooseFreeMode");
 		Assert.Equal(GameManager.GameMode.FreeMode, MM.mode);
 		NoErrors();
 	}

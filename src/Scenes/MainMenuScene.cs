@@ -72,6 +72,7 @@ public static class MainMenuScene
 		mm.buyUnlockWindow = window;
 		mm.buyUnlockButton = Button(window.transform, "Buy", "Buy");
 		mm.closeUnlockWButton = Button(window.transform, "Close", "Close");
+		mm.closeUnlockWButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(mm, "CloseUnlockWindow"));
 		mm.errorWindow = SceneKit.Make("ErrorWindow", ui);
 		mm.errorWindow.SetActive(false);
 		mm.pressWindow = SceneKit.Make("PressWindow", ui);
