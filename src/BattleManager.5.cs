@@ -802,10 +802,10 @@ public partial class BattleManager : MonoBehaviour
 						switch (chosenCharacter.chosenAction)
 						{
 						// A plain click on an enemy attacks it only if it can be hit and is not
-						// invisible.
+						// invisible, and no mod ability is picked (that one takes the click below).
 						case ChosenAction.None:
 						case ChosenAction.Attack:
-							if (chosenCharacter.CanAttack(cellGo.cell, true) && !cellGo.cell.unit.invisible)
+							if (chosenCharacter.customModAbPicked < 0 && chosenCharacter.CanAttack(cellGo.cell, true) && !cellGo.cell.unit.invisible)
 							{
 								chosenCharacter.ChooseAction(ChosenAction.Attack, cellGo.cell);
 							}

@@ -1040,7 +1040,7 @@ public class CustomModAbility : MonoBehaviour {
 
     /// <summary>
     /// Applies heal (slot 0), resource (slot 1) and effect to chosenToHeal. Slot 2 picks the visual
-    /// effect. The weapon is hidden during the cast.
+    /// effect among the buff effects the editor offers. The weapon is hidden during the cast.
     /// </summary>
     public IEnumerator Ally()
     {
@@ -1048,7 +1048,7 @@ public class CustomModAbility : MonoBehaviour {
         BattleManager.instance.interfaceEffects[22].SetActive(false);
         owner.anim.SetTrigger("Use");
         owner.LookAt(chosenToHeal.currentCell);
-        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.DirectSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
+        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.BuffSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
         GameObject eff = Instantiate(newEffect) as GameObject;
         eff.transform.position = chosenToHeal.currentCell.worldPosition + new Vector3(0, 1.5f, 0);
         owner.ClearChosenAction();
@@ -1099,7 +1099,7 @@ public class CustomModAbility : MonoBehaviour {
         BattleManager.instance.interfaceEffects[21].SetActive(false);
         BattleManager.instance.interfaceEffects[22].SetActive(false);
         owner.anim.SetTrigger("Use");
-        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.DirectSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
+        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.BuffSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
         GameObject eff = Instantiate(newEffect) as GameObject;
         eff.transform.position = owner.currentCell.worldPosition + new Vector3(0, 1.5f, 0);
         owner.ClearChosenAction();

@@ -194,6 +194,9 @@ public static partial class GameScene
 		bm.victoryActivationObjects = new GameObject[7];
 		for (int i = 0; i < 7; i++) bm.victoryActivationObjects[i] = SceneKit.Make("victory" + i, bm.victoryWindow.transform, typeof(AudioSource), typeof(TweenScale), typeof(TweenRotation));
 		bm.enemiesRoot = SceneKit.Make("Enemies", null).transform;
+		// What a mod ability shows where it acts (CustomModAbility loads "ModEffects/" + the name the editor offers).
+		foreach (string[] names in new[] { SteamWorkshopManager.BuffSpecEffectsNames, SteamWorkshopManager.DirectSpecEffectsNames, SteamWorkshopManager.GrenadeEffectsResourceNames })
+			foreach (string name in names) Engine.RegisterResource("ModEffects/" + name, SceneKit.Prefab(name));
 	}
 
 	/// <summary>

@@ -16,7 +16,7 @@ public static partial class GameScene
 	/// The soldier: the model the looks go on (CharacterModelRandomization), the fog unit that
 	/// clears the fog around it, the selection marker (its tween plays on each pick), the radius
 	/// preview line, muzzles by weapon (muzzleNumber 0..19), bolts (bulletNumber 0..14), weapon
-	/// sounds by weapon id, voices (10 male, 4 female, 2 alien, robot), the ability effects.
+	/// sounds by weapon id (a mod's weapons take the ids after the built-in ones: room for 10), voices (10 male, 4 female, 2 alien, robot), the ability effects.
 	/// </summary>
 	static GameObject SoldierPrefab()
 	{
@@ -37,7 +37,7 @@ public static partial class GameScene
 		bc.robotVoice = Voices(1)[0];
 		bc.runSpeed = 8f;
 		bc.effectsGos = AbilityEffects();
-		SceneKit.Fill(bc, 1, "muzzles", 20, "weaponSounds", Character.weaponsData.Length, "abilitiesSounds", 2);
+		SceneKit.Fill(bc, 1, "muzzles", 20, "weaponSounds", Character.weaponsData.Length + 10, "abilitiesSounds", 2);
 		return s;
 	}
 
