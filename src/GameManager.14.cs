@@ -304,9 +304,10 @@ public partial class GameManager : MonoBehaviour {
 				//custom weapons
 				for(int i=0;i<ModImplementationManager.instance.mods.Count;i++){
 					for(int j=0;j<ModImplementationManager.instance.mods[i].customWeapons.Count;j++){
-						// Custom weapons are encoded as modIndex*100 + weaponIndex. For example,
-						// weapon 3 of mod 2 becomes 203, which is decoded again further down.
-						pool.Add (i*100+j);//поулчаем модспецифик индексы стволов, будем потом проверять оружие ли это базиовы или кастомное
+						// Custom weapons are encoded as (modIndex+1)*100 + weaponIndex, past the
+						// built-in ids even for the first mod. For example, weapon 3 of mod 2
+						// becomes 303, which is decoded again further down.
+						pool.Add ((i+1)*100+j);//поулчаем модспецифик индексы стволов, будем потом проверять оружие ли это базиовы или кастомное
 					}
 				}
 
@@ -341,11 +342,11 @@ public partial class GameManager : MonoBehaviour {
 					}
 				} else {
 					//get new id and mod id
-					int modId = Mathf.FloorToInt (wpnId / 100);
+					int modId = Mathf.FloorToInt (wpnId / 100) - 1;
 					// Integer division already floors wpnId/100. The local weapon index is then
-					// shifted past the base table. For example, 203 gives modId 2 and dataId
+					// shifted past the base table. For example, 303 gives modId 2 and dataId
 					// Length+3, and the icon and name lookups subtract Length again.
-					newItem.dataId = wpnId-modId*100 + Character.weaponsData.Length;
+					newItem.dataId = wpnId-(modId+1)*100 + Character.weaponsData.Length;
 					newItem.modNumber = modId;
 					newItem.Icon = ModImplementationManager.instance.mods [modId].customWeapons [newItem.dataId-Character.weaponsData.Length].icon;
 					newItem.mods="-1/-1/-1/-1/";
