@@ -16,7 +16,8 @@ public static partial class GameScene
 	/// The soldier: the model the looks go on (CharacterModelRandomization), the fog unit that
 	/// clears the fog around it, the selection marker (its tween plays on each pick), the radius
 	/// preview line, muzzles by weapon (muzzleNumber 0..19), bolts (bulletNumber 0..14), weapon
-	/// sounds by weapon id (a mod's weapons take the ids after the built-in ones: room for 10), voices (10 male, 4 female, 2 alien, robot), the ability effects.
+	/// sounds by weapon id (a mod's weapons take the ids after the built-in ones: room for 10),
+	/// voices (10 male, 4 female, 2 alien, robot), the ability effects.
 	/// </summary>
 	static GameObject SoldierPrefab()
 	{
