@@ -716,16 +716,10 @@ public partial class CampaignManager: MonoBehaviour {
 									GameManager.instance.squad[1].weaponSecondary.id = -1;
 								}
 								GameManager.instance.StartBattle(28,new Result[0],EnemiesType.Bandits,MissionType.KillEveryone);
-								// Enemy skins and names are set after StartBattle, since
-								// stageEnemies only exists once the battle is built. The mission
-								// needs at least two stage enemies.
-								BattleManager.instance.stageEnemies[0].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(oponentChar1);
-								BattleManager.instance.stageEnemies[0].enemyName = oponentChar1.name;
-								BattleManager.instance.stageEnemies[1].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(oponentChar2);
-								BattleManager.instance.stageEnemies[1].enemyName = oponentChar2.name;
-								
 								InterfaceManager.instance.blackScreen.PlayReverse();
 								ActivateBattle();
+								// The mission needs at least two stage enemies.
+								StartCoroutine(SkinStageEnemies(oponentChar1, oponentChar2));
 							}else{
 								// This path calls GameVictory directly, without the dialog,
 								// cursor, destroy or enabled reset that the other victory paths
@@ -735,7 +729,7 @@ public partial class CampaignManager: MonoBehaviour {
 						}
 					}
 				}else{
-					if(choices[1] == 1){
+					if(choices[1] == 2){
 						if(choices[2] == 1){
 							StopAllCoroutines();
 							dialogWindow.SetActive(false);
@@ -755,11 +749,8 @@ public partial class CampaignManager: MonoBehaviour {
 							GameManager.instance.StartBattle(29,new Result[0],EnemiesType.Bandits,MissionType.KillEveryone);
 							InterfaceManager.instance.blackScreen.PlayReverse();
 							ActivateBattle();
-							// ActivateBattle has built the enemies by now. The first enemy takes
-							// the traitor stored in stage 4, which is null if that branch never
-							// ran.
-							BattleManager.instance.stageEnemies[0].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(traitor);
-							BattleManager.instance.stageEnemies[0].enemyName = traitor.name;
+							// The first enemy takes the traitor stored in stage 4.
+							StartCoroutine(SkinStageEnemies(traitor));
 						}
 					}else{
 						if(choices[2] == 1){
@@ -788,6 +779,20 @@ public partial class CampaignManager: MonoBehaviour {
 			}
 		}
 		
+	}
+
+	/// <summary>
+	/// Gives the first stage enemies the looks and names of the given characters. GameManager
+	/// builds the battle only after its one-second fade, so this waits for it as the ending
+	/// coroutines do.
+	/// </summary>
+	System.Collections.IEnumerator SkinStageEnemies(params Character[] looks)
+	{
+		yield return new WaitForSeconds(1f);
+		for(int i=0; i<looks.Length; i++){
+			BattleManager.instance.stageEnemies[i].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(looks[i]);
+			BattleManager.instance.stageEnemies[i].enemyName = looks[i].name;
+		}
 	}
 
 }

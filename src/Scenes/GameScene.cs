@@ -13,6 +13,7 @@ public static partial class GameScene
 		Stations();
 		Battle();
 		Conquest();
+		Campaign();
 		Finish();
 	}
 }
