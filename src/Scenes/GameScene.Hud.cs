@@ -48,7 +48,8 @@ public static partial class GameScene
 		cm.dialogLabel = Label("dialogLabel", dialog, "");
 		cm.dialogName = Label("dialogName", dialog, "");
 		cm.dialogWindowModel = CharacterModel("dialogWindowModel", dialog);
-		cm.fixedDialogModels = Hidden("fixedDialogModel", 8, dialog);
+		// Portraits of the story's speakers who are not in the squad: 0..8 (8 the vengeance pilot).
+		cm.fixedDialogModels = Hidden("fixedDialogModel", 9, dialog);
 		cm.dialogWindow.SetActive(false);
 		im.tutorialPanels = Hidden("tutorialPanel", 4, im.transform);
 	}
