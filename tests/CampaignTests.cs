@@ -8,6 +8,7 @@ public class CampaignTests : GameTest
 	static CampaignManager cm { get { return CampaignManager.instance; } }
 	static GameManager gm { get { return GameManager.instance; } }
 	static BattleManager bm { get { return BattleManager.instance; } }
+	static InterfaceManager im { get { return InterfaceManager.instance; } }
 
 	/// <summary>The briefings' titles and the story battles' slots, as the walk meets them.</summary>
 	readonly List<string> titles = new List<string>();
@@ -455,8 +456,6 @@ public class CampaignTests : GameTest
 		Assert.True(im.tutorialPanels[3].activeSelf);
 		NoErrors();
 	}
-
-	static InterfaceManager im { get { return InterfaceManager.instance; } }
 
 	[Theory]
 	[InlineData("English", 1)]
