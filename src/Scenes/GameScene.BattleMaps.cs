@@ -116,12 +116,14 @@ public static partial class GameScene
 
 	/// <summary>
 	/// The fixed maps: slot 0 the survival map (Resources "SurvivalMap", which GameManager clones
-	/// into slot 0), slots 12..31 the story battles, whose maps the campaign loads from
-	/// "StoryMissions/..." into the slot it starts (slot 11 is only ever restarted, never started).
+	/// into slot 0), slot 11 the free run's last battle (its map stays in the scene), slots 12..31
+	/// the story battles, whose maps the campaign loads from "StoryMissions/..." into the slot it
+	/// starts.
 	/// Every map is 18 by 8 cells from the origin, with the squad's six places on the left, an
 	/// enemy at (14, 4) and one at (32, 8), 15 cells out: beyond an enemy's range of fire (14) but
 	/// in sight of the third place (30 units). Story slots 12..15 and 19 fight psionic anomalies,
-	/// the others bandits, survival the federation.
+	/// the others bandits, survival and the last battle the federation. The survival map starts 2
+	/// units left of the origin: its waves score cover from the fixed cell at (-1, 1).
 	/// </summary>
 	static void FixedMaps()
 	{
@@ -134,22 +136,26 @@ public static partial class GameScene
 		bm.fBattlePrefabs = new FixedBattleManager.FixedBattlePrefab[32];
 		for (int i = 0; i < bm.fBattlePrefabs.Length; i++)
 		{
-			EnemiesType enemies = i == 0 ? EnemiesType.Police : (i >= 12 && i <= 15) || i == 19 ? EnemiesType.PsiAnomaly : EnemiesType.Bandits;
+			EnemiesType enemies = i == 0 || i == 11 ? EnemiesType.Police : (i >= 12 && i <= 15) || i == 19 ? EnemiesType.PsiAnomaly : EnemiesType.Bandits;
 			bm.fBattlePrefabs[i] = new FixedBattleManager.FixedBattlePrefab
 			{
-				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = Vector3.zero,
+				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = new Vector3(i == 0 ? -2f : 0f, 0f, 0f),
 				playerStartPositions = new[] { new Vector3(2f, 0f, 4f), new Vector3(2f, 0f, 6f), new Vector3(2f, 0f, 8f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 8f) },
 				enemyPacksPoints = new[] { new Vector3(14f, 0f, 4f), new Vector3(32f, 0f, 8f) },
 				enemiesPrefabs = new[] { enemyPrefabs[(int)enemies], enemyPrefabs[(int)enemies] },
 			};
 		}
+		GameObject last = Object.Instantiate(story);
+		last.SetActive(false);
+		bm.fBattlePrefabs[11].model = last;
+		bm.fBattlePrefabs[11].fixedCellsParent = last.transform.Find("Cells").gameObject;
 	}
 
 	/// <summary>
 	/// A fixed map's model: under "Cells", one cell object per cell (named "x,z" by grid place),
 	/// each carrying its cell: a wall (high cover) at x 6 for z 5..7, a low cover west of the first
-	/// enemy place, at (6, 2). The survival map's low cover is destructible, and it adds two
-	/// EnemySpawn points for its waves.
+	/// enemy place, at (6, 2). The survival map's low cover is destructible, and its waves come
+	/// in at the EnemySpawn point in the far corner (their 6 by 6 window holds 4 by 4 cells there).
 	/// </summary>
 	static GameObject FixedMap(string name, bool survival)
 	{
@@ -162,7 +168,7 @@ public static partial class GameScene
 				bool low = x == 6 && z == 2;
 				GameObject c = Object.Instantiate(wall || low ? bm.unwalkablePrefab : bm.walkablePrefab, cells);
 				c.name = x + "," + z;
-				c.transform.localPosition = new Vector3(2f * x, 0f, 2f * z);
+				c.transform.localPosition = new Vector3(2f * x - (survival ? 2f : 0f), 0f, 2f * z);
 				c.GetComponent<CellGo>().cell = new Cell { content = wall || low ? CellContent.Unwalkable : CellContent.Walkable, cover = wall ? Cover.Big : low ? Cover.Small : Cover.None };
 			}
 		if (survival)
@@ -170,8 +176,7 @@ public static partial class GameScene
 			// The survival map is cloned as its battle starts, so its cover finds the grid.
 			GameObject barricade = Mark(map.transform, "barricade", "Untagged", 12f, 4f, typeof(DestructibleCover));
 			SceneKit.Fill(barricade.GetComponent<DestructibleCover>(), 1, "deltas", 0);
-			Mark(map.transform, "spawnNorth", "EnemySpawn", 30f, 12f);
-			Mark(map.transform, "spawnSouth", "EnemySpawn", 30f, 2f);
+			Mark(map.transform, "enemySpawn", "EnemySpawn", 32f, 14f);
 		}
 		return map;
 	}

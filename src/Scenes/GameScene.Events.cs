@@ -15,8 +15,13 @@ public static partial class GameScene
 		// Follow-up choices: 0 closes the event, 1 fights the derelict's drones.
 		main.secondaryActions = new List<eventAction> { Choice("Continue", true), Fight("Fight the drones", EnemiesType.Robots) };
 		gm.engEvents = gm.rusEvents = gm.cnEvents = gm.frEvents = gm.geEvents = gm.spEvents = main;
+		// A free run's exit: breaking through starts the last battle (type 11, against the
+		// federation), whose victory ends the run (BattleManager.Victory -> GameVictory).
+		eventAction breakThrough = Fight("Break through the blockade", EnemiesType.Police);
+		breakThrough.battle = 11;
+		breakThrough.afterBattleResults = new Result[0];
 		gm.engEndingEvent = gm.rusEndingEvent = gm.cnEndingEvent = gm.frEndingEvent = gm.geEndingEvent = gm.spEndingEvent =
-			Holder(root, "EndingEvents", Ev("Galaxy exit", 0, P.Empty, "The jump point out of the sector lies ahead.", Choice("Jump out", true)));
+			Holder(root, "EndingEvents", Ev("Galaxy exit", 0, P.Enemies, "A federation blockade guards the jump point out of the sector.", breakThrough, Choice("Not yet", true)));
 		gm.questEvents = gm.questEventsRus = gm.cnQuestEvents = gm.frQuestEvents = gm.geQuestEvents = gm.spQuestEvents =
 			Holder(root, "QuestEvents", Ev("Quest target", 0, P.Ship, "You found the place the contract named.", Act("Search it", "You take what you came for.", T.Credits, 60), Choice("Leave", true)));
 		gm.followerEvents = gm.followerEventsRus = gm.cnFollowerEvents = gm.frFollowerEvents = gm.geFollowerEvents = gm.spFollowerEvents =

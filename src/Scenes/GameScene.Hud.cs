@@ -40,6 +40,10 @@ public static partial class GameScene
 		im.evCompletedLabel = Label("evCompletedLabel", defeat, "");
 		im.bWonLabel = Label("bWonLabel", defeat, "");
 		im.gloryLabel = Label("gloryLabel", defeat, "");
+		// The run's victory window (GameVictory) slides in the same way, slower, with its sound.
+		gm.gameVictoryWindow = Window("GameVictoryWindow", gm.transform);
+		gm.gameVictoryWindow.duration = 1f;
+		gm.gameVictoryWindow.gameObject.AddComponent<AudioSource>();
 		// The pause menu holds the options; it is open while it rests at the origin (GameManager.Update,
 		// and map clicks are refused then).
 		TweenPosition pause = Window("PauseMenu", im.transform);
