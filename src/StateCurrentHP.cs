@@ -12,11 +12,11 @@ public class StateCurrentHP : ContextualScorerBase
         if (!not)
         {
             // The score is scaled by the health ratio, or divided by it when not is set.
-            return enemyContext.enemy.currentHealth / enemyContext.enemy.maxHealth * score;
+            return (float)enemyContext.enemy.currentHealth / enemyContext.enemy.maxHealth * score;
         }
         else
         {
-            return score / (enemyContext.enemy.currentHealth / enemyContext.enemy.maxHealth);
+            return score / ((float)enemyContext.enemy.currentHealth / enemyContext.enemy.maxHealth);
         }
     }
 }

@@ -2,24 +2,25 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests : GameTest, System.IDisposable
+/// <summary>The helpers of the battle tests: a battle started as the game does, and the squad's input.</summary>
+public abstract class BattleTest : GameTest, System.IDisposable
 {
-	BattleManager bm { get { return BattleManager.instance; } }
+	protected BattleManager bm { get { return BattleManager.instance; } }
 
 	/// <summary>Who the generated battles are fought against.</summary>
-	EnemiesType foes = EnemiesType.Bandits;
+	protected EnemiesType foes = EnemiesType.Bandits;
 
 	/// <summary>The texts floating over units and the popups, as they appear.</summary>
-	List<string> hud = new List<string>();
+	protected List<string> hud = new List<string>();
 
-	public BattleTests() { HUDText.Added += OnHud; }
+	protected BattleTest() { HUDText.Added += OnHud; }
 
 	void OnHud(HUDText h, string text) { hud.Add(text); }
 
 	public new void Dispose() { HUDText.Added -= OnHud; base.Dispose(); }
 
 	/// <summary>A free run, then Fight.</summary>
-	void StartGeneratedBattle(params System.Action<Character>[] setup)
+	protected void StartGeneratedBattle(params System.Action<Character>[] setup)
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		Fight(setup);
@@ -30,7 +31,7 @@ public class BattleTests : GameTest, System.IDisposable
 	/// everyone; waits until the squad has control. The squad is first fitted out (and hired up
 	/// to the number of setups).
 	/// </summary>
-	void Fight(params System.Action<Character>[] setup)
+	protected void Fight(params System.Action<Character>[] setup)
 	{
 		Recruit(setup);
 		GameManager.instance.StartBattle(1, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, foes, MissionType.KillEveryone);
@@ -38,7 +39,7 @@ public class BattleTests : GameTest, System.IDisposable
 	}
 
 	/// <summary>A free run, then a story battle on its fixed map, started as the campaign does.</summary>
-	void StartFixedBattle(int slot, params System.Action<Character>[] setup)
+	protected void StartFixedBattle(int slot, params System.Action<Character>[] setup)
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		Recruit(setup);
@@ -49,7 +50,7 @@ public class BattleTests : GameTest, System.IDisposable
 		Do("wait 6");
 	}
 
-	void Recruit(System.Action<Character>[] setup)
+	protected void Recruit(System.Action<Character>[] setup)
 	{
 		while (GameManager.instance.squad.Count < setup.Length) GameManager.instance.squad.Add(Character.GenerateRandomCharacter());
 		for (int i = 0; i < setup.Length; i++) setup[i](GameManager.instance.squad[i]);
@@ -57,7 +58,7 @@ public class BattleTests : GameTest, System.IDisposable
 	}
 
 	/// <summary>Gives a soldier of the squad a class, a main weapon (and sidearm), skills, traits.</summary>
-	static System.Action<Character> Arm(PlayerClass cls, int weapon, int sidearm = -1, int[] skills = null, params Trait[] traits)
+	protected static System.Action<Character> Arm(PlayerClass cls, int weapon, int sidearm = -1, int[] skills = null, params Trait[] traits)
 	{
 		return c =>
 		{
@@ -70,37 +71,37 @@ public class BattleTests : GameTest, System.IDisposable
 	}
 
 	/// <summary>The same, wearing the helmet of that id.</summary>
-	static System.Action<Character> Helmet(System.Action<Character> arm, int id)
+	protected static System.Action<Character> Helmet(System.Action<Character> arm, int id)
 	{
 		return c => { arm(c); c.helmetItem = Character.GetArmor(id, true, 0); };
 	}
 
 	/// <summary>The same, wearing the body armor of that id.</summary>
-	static System.Action<Character> Armor(System.Action<Character> arm, int id)
+	protected static System.Action<Character> Armor(System.Action<Character> arm, int id)
 	{
 		return c => { arm(c); c.armorItem = Character.GetArmor(id, false, 0); };
 	}
 
 	/// <summary>Picks a soldier by clicking it.</summary>
-	void Pick(BattleCharacter c)
+	protected void Pick(BattleCharacter c)
 	{
 		if (bm.chosenCharacter != c) Click(c.currentCell);
 		Assert.Same(c, bm.chosenCharacter);
 	}
 
-	void Act(ChosenAction action) { Do("call InterfaceManager OnActionButton " + bm.chosenCharacter.availableActions.IndexOf(action)); }
+	protected void Act(ChosenAction action) { Do("call InterfaceManager OnActionButton " + bm.chosenCharacter.availableActions.IndexOf(action)); }
 
-	Cell CellAt(float x, float z) { return bm.GetCell(new Vector3(x, 0f, z)); }
+	protected Cell CellAt(float x, float z) { return bm.GetCell(new Vector3(x, 0f, z)); }
 
 	/// <summary>A left click on a cell, as the start's click does.</summary>
-	void Click(Cell c)
+	protected void Click(Cell c)
 	{
 		Engine.SendMouse(bm.cellsGos[c.x, c.y].gameObject, "OnMouseDown");
 		Engine.RunFrame();
 	}
 
 	/// <summary>The mouse onto a cell, then the right button: a move order.</summary>
-	void RightClick(Cell c)
+	protected void RightClick(Cell c)
 	{
 		Engine.SendMouse(bm.cellsGos[c.x, c.y].gameObject, "OnMouseEnter");
 		Engine.RunFrame();
@@ -108,6 +109,23 @@ public class BattleTests : GameTest, System.IDisposable
 		Engine.SendMouse(bm.cellsGos[c.x, c.y].gameObject, "OnMouseExit");
 	}
 
+	/// <summary>Presses the ship ability button n and clicks a cell.</summary>
+	protected void ShipAbility(int n, Cell target)
+	{
+		Do("call InterfaceManager OnChooseShipAbility InterfaceManager/BattlePanel/ShipAbilities/" + n);
+		if (target == null) return;
+		Engine.SendMouse(bm.cellsGos[target.x, target.y].gameObject, "OnMouseEnter");
+		Click(target);
+	}
+
+	protected static GameManager.ShipSystem Built(GameManager.ShipSystemType type, bool addon1 = false)
+	{
+		return new GameManager.ShipSystem { type = type, turnsToBuild = 1, currentBuildTurn = 1, addon1 = addon1 };
+	}
+}
+
+public class BattleTests : BattleTest
+{
 	[Fact]
 	public void E1_GeneratedBattle()
 	{
@@ -388,20 +406,6 @@ public class BattleTests : GameTest, System.IDisposable
 		// Seen from the soldier, the enemy's cover is the cell between them.
 		Assert.Same(CellAt(12f, 4f), bm.CoverFrom(near.currentCell, squad[1].currentCell));
 		NoErrors();
-	}
-
-	/// <summary>Presses the ship ability button n and clicks a cell.</summary>
-	void ShipAbility(int n, Cell target)
-	{
-		Do("call InterfaceManager OnChooseShipAbility InterfaceManager/BattlePanel/ShipAbilities/" + n);
-		if (target == null) return;
-		Engine.SendMouse(bm.cellsGos[target.x, target.y].gameObject, "OnMouseEnter");
-		Click(target);
-	}
-
-	static GameManager.ShipSystem Built(GameManager.ShipSystemType type, bool addon1 = false)
-	{
-		return new GameManager.ShipSystem { type = type, turnsToBuild = 1, currentBuildTurn = 1, addon1 = addon1 };
 	}
 
 	[Fact]
