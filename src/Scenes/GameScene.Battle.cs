@@ -1,7 +1,8 @@
 // Scene 1, battles: the battle interface (InterfaceManager's battle panel, action and ship ability
 // buttons, HUD prefabs), the battle manager's markers and prefabs (cells, the squad's soldier, one
 // enemy of each EnemiesType), the generated maps' DunGen flows and the fixed maps (survival map,
-// story missions). Units and maps are in GameScene.BattleUnits.cs and GameScene.BattleMaps.cs.
+// story missions). Units, maps and map objects are in GameScene.BattleUnits.cs,
+// GameScene.BattleMaps.cs and GameScene.BattleObjects.cs.
 using System;
 using UnityEngine;
 
@@ -18,6 +19,7 @@ public static partial class GameScene
 		Enemies();
 		Dungeons();
 		FixedMaps();
+		BattleObjects();
 	}
 
 	/// <summary>

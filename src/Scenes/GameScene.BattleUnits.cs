@@ -207,12 +207,12 @@ public static partial class GameScene
 		MoveToCover toCover = new MoveToCover();
 		toCover.scorers.Add(new CoverDefense { score = 10 });
 		toCover.scorers.Add(new CoverReachableInOneTurn { score = 20 });
-		toCover.scorers.Add(new CoverReachableTarget { score = 5 });
+		toCover.scorers.Add(new CoverReachableTarget { score = 10 });
 		toCover.scorers.Add(new CoverDistanceToTarget { score = 4 });
 		toCover.scorers.Add(new CoverAlreadyHere { score = 3 });
 		return Ai("Trooper", new Defend(),
-			Q(UseAbilities(), new HaveAvailableAbilities { score = 30 }, new StateCoverReachability { not = true, score = 10 }),
-			Q(new AttackTarget(), new StateHaveTargetAndReachable { score = 25 }, new StateCoverReachability { score = 2 }),
+			Q(UseAbilities(), new HaveAvailableAbilities { score = 28 }, new StateCoverReachability { not = true, score = 10 }),
+			Q(new AttackTarget(), new StateHaveTargetAndReachable { score = 22 }, new StateCoverReachability { score = 2 }),
 			Q(toCover, new StateCoverDefense { not = true, score = 30 }, new StateHaveCoverBetweenYouAndEnemy { score = 10 }, new StateCurrentHP { not = true, score = 5 }),
 			Q(toCover, new StateHaveTargetAndReachable { not = true, score = 30 }));
 	}
@@ -244,8 +244,8 @@ public static partial class GameScene
 		advance.scorers.Add(new CoverReachableTarget { score = 10 });
 		advance.scorers.Add(new CoverRange { score = 5 });
 		return Ai("Robot", new Defend(),
-			Q(UseAbilities(), new HaveAvailableAbilities { score = 30 }, new StateCoverReachability { not = true, score = 10 }),
-			Q(new AttackTarget(), new StateHaveTargetAndReachable { score = 25 }, new StateCoverReachability { score = 2 }),
+			Q(UseAbilities(), new HaveAvailableAbilities { score = 28 }, new StateCoverReachability { not = true, score = 10 }),
+			Q(new AttackTarget(), new StateHaveTargetAndReachable { score = 22 }, new StateCoverReachability { score = 2 }),
 			Q(advance, new StateHaveTargetAndReachable { not = true, score = 20 }, new StateEnemiesAround { score = 1 }));
 	}
 
