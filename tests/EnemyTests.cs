@@ -4,6 +4,9 @@ using Xunit;
 
 public class EnemyTests : BattleTest
 {
+	readonly Xunit.Abstractions.ITestOutputHelper log;
+	public EnemyTests(Xunit.Abstractions.ITestOutputHelper log) { this.log = log; }
+
 	/// <summary>A free run, then a generated battle of a map type and mission against the foes.</summary>
 	void Battle(int type, MissionType mission, params System.Action<Character>[] setup)
 	{
@@ -116,6 +119,422 @@ public class EnemyTests : BattleTest
 		int misses = hud.FindAll(t => t == "Missed!" || t == "Dodged!").Count;
 		Assert.True(health - after >= (2 - misses) * 9);
 		Assert.Equal(1, bm.currentTurn);
+		NoErrors();
+	}
+
+	/// <summary>
+	/// Hands the turn to the enemies with a's owner the only one in action, a its only ability ready
+	/// and its AI switched off; once its turn has begun (its target chosen, or the given one), the
+	/// owner uses a as its AI's choice, after a's CanBeUsed agrees (random-gated abilities roll
+	/// until they do), and the turn plays out.
+	/// </summary>
+	void UseInEnemyTurn(EnemyAbility a, BattleUnit target = null)
+	{
+		EnemyAi e = a.owner;
+		Only(a);
+		foreach (EnemyAi other in bm.stageEnemies) other.state = other == e ? EnemyAi.EnemyState.Aggressive : EnemyAi.EnemyState.Idle;
+		e.aiCLient.enabled = false;
+		int turn = bm.currentTurn;
+		Do("call InterfaceManager OnSkipTurn");
+		for (int i = 0; i < 200 && !e.selectionEffect.activeSelf; i++) Engine.RunFrame();
+		Assert.True(e.selectionEffect.activeSelf, e.enemyName + "'s turn did not begin");
+		e.PauseAi();
+		e.aiCLient.enabled = true;
+		if (target != null) e.currentAttackTarget = target;
+		int tries = 0;
+		while (!a.CanBeUsed()) Assert.True(++tries < 500, a.GetType().Name + " is never ready");
+		a.UseAbility();
+		for (int i = 0; i < 60 && bm.currentTurn == turn && !bm.ended; i++) Do("wait 0.5");
+		Assert.True(turn != bm.currentTurn, a.GetType().Name + ": the turn did not come back\n" + string.Join("\n", errors));
+	}
+
+	/// <summary>What a unit's armor lets through of a hit.</summary>
+	static int Through(BattleUnit u, int amount)
+	{
+		return u.armor > 0 ? (int)Mathf.Max(1f, amount - (amount * u.armor * 0.02f + 0.1f)) : amount;
+	}
+
+	/// <summary>A unit's health after a hit, from health before.</summary>
+	static int After(BattleUnit u, int health, int amount)
+	{
+		return Mathf.Max(0, health - Through(u, amount));
+	}
+
+	static T Ability<T>(EnemyAi e) where T : EnemyAbility { return e.GetComponent<T>(); }
+
+	/// <summary>A free run with a squad of n soldiers, then a generated battle against the kind.</summary>
+	void Versus(EnemiesType kind, MissionType mission, int n)
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = kind;
+		System.Action<Character>[] setup = new System.Action<Character>[n];
+		for (int i = 0; i < n; i++) setup[i] = Arm(PlayerClass.Soldier, 0);
+		GameManager.instance.squad.RemoveRange(n, GameManager.instance.squad.Count - n);
+		Recruit(setup);
+		GameManager.instance.StartBattle(1, new Result[0], kind, mission);
+		Do("wait 8");
+	}
+
+	[Fact]
+	public void BanditAbilities()
+	{
+		Versus(EnemiesType.Bandits, MissionType.KillEveryone, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// The two soldiers run up to the field's covers, next to the bandits behind them.
+		RightClick(CellAt(9f, -1f));
+		Do("wait 3");
+		Pick(squad[1]);
+		RightClick(CellAt(9f, 1f));
+		Do("wait 3");
+		Assert.Equal(EnemyAi.EnemyState.Aggressive, b.state);
+		// Grenade (once): with its targets in cover, the bandit's AI throws it between them: 50 to
+		// all within a cell.
+		EnemyGrenade grenade = Ability<EnemyGrenade>(b);
+		Only(grenade);
+		a.state = EnemyAi.EnemyState.Idle;
+		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth;
+		log.WriteLine("soldiers " + squad[0].currentCell.worldPosition + squad[1].currentCell.worldPosition + " b " + b.currentCell.worldPosition + " canuse " + grenade.CanBeUsed());
+		EnemyTurn();
+		log.WriteLine("b " + b.currentCell.worldPosition + " target " + (b.currentAttackTarget ? b.currentAttackTarget.currentCell.worldPosition.ToString() : "none") + " hud " + string.Join(",", hud) + " ow " + b.onOverwatch + " state " + b.state);
+		Assert.Equal(After(squad[0], hp0, 50), squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 50), squad[1].currentHealth);
+		Assert.Equal(0, grenade.grenadesAmount);
+		Assert.False(grenade.CanBeUsed());
+		// First aid: only below 70% of health; it heals 15 and the bandit acts on.
+		EnemyFirstAid aid = Ability<EnemyFirstAid>(a);
+		Assert.False(aid.CanBeUsed());
+		a.currentHealth = 10;
+		int turn = bm.currentTurn;
+		UseInEnemyTurn(aid);
+		Assert.Equal(25, a.currentHealth);
+		Assert.Equal(turn + aid.cooldown, aid.lastUse);
+		NoErrors();
+	}
+
+	[Fact]
+	public void BanditLeaderAbilities()
+	{
+		Versus(EnemiesType.Bandits, MissionType.KillBoss, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi boss = bm.stageEnemies[0];
+		Assert.Equal("Bandit leader", boss.enemyName);
+		// Rocket salvo: one turn the leader marks where each soldier stands...
+		Pick(squad[1]);
+		RightClick(CellAt(3f, 3f));
+		Do("wait 3");
+		EnemyCrianMinigunAttack salvo = Ability<EnemyCrianMinigunAttack>(boss);
+		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth;
+		UseInEnemyTurn(salvo);
+		Assert.Equal(hp0, squad[0].currentHealth);
+		Assert.Equal(hp1, squad[1].currentHealth);
+		// ...the next, a rocket lands on each mark: 80 to whoever is still within a cell of it.
+		Pick(squad[0]);
+		RightClick(CellAt(-1f, 5f));
+		Do("wait 3");
+		UseInEnemyTurn(salvo);
+		Assert.Equal(hp0, squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 80), squad[1].currentHealth);
+		Assert.Equal(bm.currentTurn - 1 + salvo.cooldown, salvo.lastUse);
+		// War scream (a chance in four): +5 armor and +10 damage for 3 turns to allies within 8
+		// units, the leader too.
+		int armor = boss.armor, damage = boss.basicWeaponDamage;
+		UseInEnemyTurn(Ability<EnemyWarscream>(boss));
+		Assert.Contains(boss.effects, e => e.name == "warscream");
+		Assert.Equal(armor + 5, boss.armor);
+		Assert.Equal(damage + 10, boss.basicWeaponDamage);
+		// Rage, below 40% of health (a chance in two): it heals 10 now and 10 a turn, +15 damage,
+		// and the leader acts on.
+		EnemyRage rage = Ability<EnemyRage>(boss);
+		Assert.False(rage.CanBeUsed());
+		boss.currentHealth = 100;
+		UseInEnemyTurn(rage);
+		Assert.Equal(110, boss.currentHealth);
+		Assert.Contains(boss.effects, e => e.name == "enrage");
+		Assert.Equal(damage + 25, boss.basicWeaponDamage);
+		NoErrors();
+	}
+
+	[Fact]
+	public void FederationAbilities()
+	{
+		Versus(EnemiesType.Police, MissionType.KillEveryone, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Shield: +10 armor for 2 turns, a cell less of movement.
+		int armor = a.armor, speed = a.movementSpeed;
+		UseInEnemyTurn(Ability<EnemyShield>(a));
+		Assert.Contains(a.effects, e => e.name == "armor");
+		Assert.Equal(armor + 10, a.armor);
+		Assert.Equal(speed - 1, a.movementSpeed);
+		// Taser (2 charges): the nearest soldier within 10 units takes 10 and is slowed by 2 cells.
+		Pick(squad[1]);
+		RightClick(CellAt(5f, 1f));
+		Do("wait 3");
+		EnemyShockImmobilize taser = Ability<EnemyShockImmobilize>(b);
+		int hp1 = squad[1].currentHealth;
+		speed = squad[1].movementSpeed;
+		UseInEnemyTurn(taser);
+		Assert.Equal(After(squad[1], hp1, 10), squad[1].currentHealth);
+		Assert.Equal(speed - 2, squad[1].movementSpeed);
+		Assert.Contains(squad[1].effects, e => e.name == "Shock");
+		Assert.Equal(1, taser.shocksAmount);
+		// Shock baton: a soldier next to the trooper is stunned.
+		Pick(squad[1]);
+		RightClick(CellAt(11f, 3f));
+		Do("wait 3");
+		UseInEnemyTurn(Ability<EnemyShockStun>(b), squad[1]);
+		Assert.True(squad[1].isStunned);
+		Assert.Equal(0, squad[1].currentTurns);
+		// Gravity grenade: 10 to every soldier within 3 cells of where it lands (and a stun half the
+		// time).
+		Pick(squad[0]);
+		RightClick(CellAt(5f, 3f));
+		Do("wait 3");
+		int hp0 = squad[0].currentHealth;
+		hp1 = squad[1].currentHealth;
+		UseInEnemyTurn(Ability<EnemyGravityGrenade>(a));
+		Assert.Equal(After(squad[0], hp0, 10), squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 10), squad[1].currentHealth);
+		NoErrors();
+	}
+
+	[Fact]
+	public void FederationCrusaderAbilities()
+	{
+		Versus(EnemiesType.Police, MissionType.KillBoss, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyCrusader boss = (EnemyCrusader)bm.stageEnemies[0];
+		Assert.Equal("Federation crusader", boss.enemyName);
+		// Block, with nobody within 6 units: blows from in front are blocked, others land.
+		EnemyBlock block = Ability<EnemyBlock>(boss);
+		UseInEnemyTurn(block);
+		Assert.True(boss.isInBlock);
+		int health = boss.currentHealth;
+		hud.Clear();
+		boss.Damage(20, squad[0]);
+		Assert.Equal(health, boss.currentHealth);
+		Assert.Contains("blocked", hud);
+		boss.Damage(20, null);
+		Assert.Equal(After(boss, health, 20), boss.currentHealth);
+		// The next use ends the block, and the crusader acts on.
+		UseInEnemyTurn(block);
+		Assert.False(boss.isInBlock);
+		Assert.Equal(bm.currentTurn - 1 + block.cooldown, block.lastUse);
+		// Sword throw: one turn he aims between the soldiers, the next the sword flies 24 units that
+		// way and back: 80 to each soldier it passes. Aiming blocks the block.
+		EnemyThrowSword sword = Ability<EnemyThrowSword>(boss);
+		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth;
+		UseInEnemyTurn(sword);
+		Assert.True(sword.haveSpot);
+		Assert.True(sword.jumpArrow.activeSelf);
+		Assert.False(block.CanBeUsed());
+		Assert.Equal(hp0, squad[0].currentHealth);
+		UseInEnemyTurn(sword);
+		Assert.False(sword.haveSpot);
+		Assert.Equal(After(squad[0], hp0, 80), squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 80), squad[1].currentHealth);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SwarmAbilities()
+	{
+		Versus(EnemiesType.Swarm, MissionType.KillEveryone, 3);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Acid spit, the crawler's AI's first choice: a pool of acid 5 cells wide where two soldiers
+		// stand together: -2 cells of movement and 10 a turn while in it.
+		RightClick(CellAt(-1f, 3f));
+		Do("wait 3");
+		Only(Ability<EnemyAcidSpit>(a));
+		b.state = EnemyAi.EnemyState.Idle;
+		int speed = squad[1].movementSpeed;
+		EnemyTurn();
+		Assert.Contains(bm.areaEffects, e => e.effect.name == "AcidSlow" && e.effect.damageOnTurn == 10);
+		Assert.Contains(squad[1].effects, e => e.name == "AcidSlow");
+		Assert.Equal(speed - 2, squad[1].movementSpeed);
+		// Blood suck, within 5 cells: 30% of the soldier's health, and the crawler heals as much.
+		Pick(squad[2]);
+		RightClick(CellAt(5f, -3f));
+		Do("wait 3");
+		b.currentHealth = 5;
+		int hp = squad[2].currentHealth;
+		UseInEnemyTurn(Ability<EnemyBloodSuckStart>(b), squad[2]);
+		Assert.Equal(After(squad[2], hp, 30), squad[2].currentHealth);
+		Assert.Equal(35, b.currentHealth);
+		// Its victim dead, the crawler lets go.
+		squad[2].Damage(1000, b);
+		EnemyBloodSuckEnd end = Ability<EnemyBloodSuckEnd>(b);
+		UseInEnemyTurn(end, squad[2]);
+		Assert.False(end.startScript.isSucking);
+		Assert.False(end.CanBeUsed());
+		// A crawler leaves a cloud of acid where it dies: 8 a turn for 5 turns.
+		a.Damage(1000, squad[0]);
+		Assert.Contains(bm.areaEffects, e => e.effect.name == "AcidSlow" && e.effect.damageOnTurn == 8 && e.area.Contains(a.currentCell));
+		NoErrors();
+	}
+
+	[Fact]
+	public void SwarmQueenAbilities()
+	{
+		Versus(EnemiesType.Swarm, MissionType.KillBoss, 3);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi boss = bm.stageEnemies[0];
+		Assert.Equal("Swarm queen", boss.enemyName);
+		// Larvae: difficulty (1 to 4) + 1 of them crawl out next to the queen and join the fight.
+		UseInEnemyTurn(Ability<EnemyLarvaCreate>(boss));
+		List<EnemyAi> larvae = bm.stageEnemies.FindAll(e => e.enemyName == "Larva");
+		Assert.Equal(2, larvae.Count);
+		Assert.All(larvae, l => Assert.Equal(EnemyAi.EnemyState.Aggressive, l.state));
+		Assert.All(larvae, l => Assert.Same(l, l.currentCell.unit));
+		// Leap: one turn the queen marks a spot between two soldiers, the next she lands there: a
+		// stun and 50 to every soldier within 3 cells.
+		Pick(squad[2]);
+		RightClick(CellAt(9f, 5f));
+		Do("wait 3");
+		EnemyJumpAttack jump = Ability<EnemyJumpAttack>(boss);
+		UseInEnemyTurn(jump);
+		Assert.True(jump.haveSpot);
+		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth, hp2 = squad[2].currentHealth;
+		UseInEnemyTurn(jump);
+		Assert.False(jump.haveSpot);
+		Assert.Equal(After(squad[0], hp0, 50), squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 50), squad[1].currentHealth);
+		Assert.Equal(hp2, squad[2].currentHealth);
+		Assert.True(squad[0].isStunned && squad[1].isStunned);
+		Assert.True(bm.GetDistance(boss.currentCell, squad[0].currentCell) <= 3);
+		// A larva next to a soldier bursts: 50 to all within 2 cells, and it dies.
+		EnemyAi larva = larvae[0];
+		Place(larva, CellAt(11f, 5f));
+		UseInEnemyTurn(Ability<EnemySuicideExplosion>(larva), squad[2]);
+		Assert.Equal(After(squad[2], hp2, 50), squad[2].currentHealth);
+		Assert.True(larva.isDead);
+		Assert.DoesNotContain(larva, bm.stageEnemies);
+		NoErrors();
+	}
+
+	[Fact]
+	public void PsiAbilities()
+	{
+		Versus(EnemiesType.PsiAnomaly, MissionType.KillEveryone, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Psi lightning at a soldier next to the wraith (a sure hit): it jumps to every soldier
+		// within 7 units of the last one struck, 12 and psi pressure each.
+		RightClick(CellAt(9f, -3f));
+		Do("wait 3");
+		Pick(squad[1]);
+		RightClick(CellAt(11f, -3f));
+		Do("wait 3");
+		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth;
+		UseInEnemyTurn(Ability<EnemyPsiLightning>(a), squad[1]);
+		Assert.Equal(After(squad[0], hp0, 12), squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 12), squad[1].currentHealth);
+		Assert.True(squad[0].psiSumm > 0 && squad[1].psiSumm > 0);
+		// Psi suppression: 15 and 60 psi pressure, no roll.
+		hp0 = squad[0].currentHealth;
+		int psi = squad[0].psiSumm;
+		UseInEnemyTurn(Ability<EnemyPsiSupression>(b), squad[0]);
+		Assert.Equal(After(squad[0], hp0, 15), squad[0].currentHealth);
+		Assert.True(squad[0].psiSumm >= psi + 50 || squad[0].psiSumm < 0);
+		// Psi shield (half the time): +9 armor for 2 turns on the first ally within 10 units.
+		int armor = b.armor;
+		UseInEnemyTurn(Ability<EnemyPsiShield>(a));
+		Assert.Contains(b.effects, e => e.name == "PsiShield");
+		Assert.Equal(armor + 9, b.armor);
+		// Psi healing: 20 to the most hurt ally within 10 units.
+		b.currentHealth = 20;
+		UseInEnemyTurn(Ability<EnemyPsiHealing>(a));
+		Assert.Equal(40, b.currentHealth);
+		NoErrors();
+	}
+
+	[Fact]
+	public void PsiLeaderAbilities()
+	{
+		Versus(EnemiesType.PsiAnomaly, MissionType.KillBoss, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi boss = bm.stageEnemies[0];
+		Assert.Equal("Psi wraith leader", boss.enemyName);
+		// Tentacles rise on free cells around the leader.
+		List<EnemyAi> tentacles = bm.stageEnemies.FindAll(e => e.enemyName == "Tentacle");
+		Assert.InRange(tentacles.Count, 1, 4);
+		Assert.All(tentacles, t => Assert.True(bm.GetDistance(t.currentCell, boss.currentCell) <= 1 && t.currentCell.unit == t));
+		// Lightning blast: one turn it marks the soldier's cell, the next it strikes the cell: twice
+		// the weapon's damage to whoever stands there.
+		RightClick(CellAt(5f, 5f));
+		Do("wait 3");
+		EnemyLightningBlast blast = Ability<EnemyLightningBlast>(boss);
+		int hp0 = squad[0].currentHealth;
+		UseInEnemyTurn(blast, squad[0]);
+		Assert.Equal(hp0, squad[0].currentHealth);
+		UseInEnemyTurn(blast, squad[0]);
+		Assert.Equal(After(squad[0], hp0, 2 * boss.basicWeaponDamage), squad[0].currentHealth);
+		// Teleport: next to a soldier it picks as its target, then it acts on.
+		UseInEnemyTurn(Ability<EnemyTeleport>(boss), squad[1]);
+		Assert.True(bm.GetDistance(boss.currentCell, boss.currentAttackTarget.currentCell) <= 1);
+		Assert.Same(boss, boss.currentCell.unit);
+		// Psi burst, with the target next to it: 50 and psi pressure to all within 2 cells.
+		BattleUnit target = boss.currentAttackTarget;
+		int hp = target.currentHealth;
+		UseInEnemyTurn(Ability<EnemyPsiExplosion>(boss), target);
+		Assert.Equal(After(target, hp, 50), target.currentHealth);
+		// A tentacle hurls a psi rock at a soldier within 8 cells, and crumbles.
+		EnemyAi tentacle = tentacles[0];
+		Place(squad[1], CellAt(9f, 3f));
+		UseInEnemyTurn(Ability<EnemyRockSuicide>(tentacle), squad[1]);
+		Assert.True(tentacle.isDead);
+		Assert.DoesNotContain(tentacle, bm.stageEnemies);
+		Assert.False(Ability<EnemyRockSuicide>(tentacle).modelD.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void RobotAbilities()
+	{
+		Versus(EnemiesType.Robots, MissionType.KillEveryone, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// Rocket salvo (once), at two soldiers in its line of fire: 50 to all within 3 cells.
+		RightClick(CellAt(5f, 5f));
+		Do("wait 3");
+		Pick(squad[1]);
+		RightClick(CellAt(5f, 3f));
+		Do("wait 3");
+		EnemyRockets rockets = Ability<EnemyRockets>(b);
+		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth;
+		UseInEnemyTurn(rockets);
+		Assert.Equal(After(squad[0], hp0, 50), squad[0].currentHealth);
+		Assert.Equal(After(squad[1], hp1, 50), squad[1].currentHealth);
+		Assert.Equal(0, rockets.rocketsAmount);
+		// Repair: 20 to the most hurt ally in reach (next to it; else the drone goes there first).
+		b.currentHealth = 40;
+		UseInEnemyTurn(Ability<EnemyRepair>(a));
+		Assert.Equal(60, b.currentHealth);
+		// Laser pull: a soldier 6 to 16 units away is dragged next to the drone.
+		UseInEnemyTurn(Ability<EnemyLaserPull>(a));
+		Assert.True(squad.Exists(s => bm.GetDistance(s.currentCell, a.currentCell) <= 1 && s.currentCell.unit == s));
+		NoErrors();
+	}
+
+	[Fact]
+	public void RobotLeaderAbilities()
+	{
+		Versus(EnemiesType.Robots, MissionType.KillBoss, 2);
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi boss = bm.stageEnemies[0];
+		Assert.Equal("Combat drone leader", boss.enemyName);
+		// Burning ground: fire (20 a turn) under 1 to 3 of the soldiers in its sight within 10 cells.
+		RightClick(CellAt(5f, 5f));
+		Do("wait 3");
+		UseInEnemyTurn(Ability<EnemyBurnGround>(boss));
+		Assert.Contains(bm.areaEffects, e => e.effect.name == "Fire" && e.effect.damageOnTurn == 20);
+		Assert.Contains(squad, s => s.effects.Exists(e => e.name == "Fire"));
+		// Armor plating: +10 armor for 2 turns, a cell less of movement.
+		int armor = boss.armor;
+		UseInEnemyTurn(Ability<EnemyShield>(boss));
+		Assert.Equal(armor + 10, boss.armor);
 		NoErrors();
 	}
 }

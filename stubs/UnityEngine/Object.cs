@@ -74,6 +74,13 @@ namespace UnityEngine
             foreach (Object o in Engine.FindObjects(typeof(T))) list.Add((T)o);
             return list.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.FindObjects(type)).ToArray(); }
+        /// <summary>As in Unity, the array's element type is the type asked for (callers cast it).</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>(Engine.FindObjects(type));
+            Array typed = Array.CreateInstance(type, found.Count);
+            for (int i = 0; i < found.Count; i++) typed.SetValue(found[i], i);
+            return (Object[])typed;
+        }
     }
 }
