@@ -537,4 +537,182 @@ public class EnemyTests : BattleTest
 		Assert.Equal(armor + 10, boss.armor);
 		NoErrors();
 	}
+
+	/// <summary>
+	/// Walks a soldier to a cell (a right click there) and lets the move play out; a watching
+	/// enemy's shot stops a move where it hits, and the soldier then walks on.
+	/// </summary>
+	void Walk(BattleCharacter s, float x, float z)
+	{
+		for (int i = 0; i < 2 && s.currentCell != CellAt(x, z) && s.currentTurns > 0; i++)
+		{
+			Pick(s);
+			RightClick(CellAt(x, z));
+			Do("wait 3");
+		}
+		Assert.Same(CellAt(x, z), s.currentCell);
+	}
+
+	static T Find<T>() where T : TimedDungeonObject
+	{
+		return (T)BattleManager.instance.levelObjects.Find(o => o is T);
+	}
+
+	[Fact]
+	public void E8_DungeonObjects()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.currentEnergy = 20;
+		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0) });
+		gm.StartBattle(3, new Result[0], foes, MissionType.KillEveryone);
+		Do("wait 8");
+		List<BattleCharacter> squad = bm.currentCharacters;
+		DataTerminal terminal = Find<DataTerminal>();
+		Assert.Equal("3", terminal.timerLeft.text);
+		// The healing plant: full health, then 10 a turn, +3 armor, +5 damage, a cell of movement.
+		int armor = squad[2].armor, speed = squad[2].movementSpeed;
+		Walk(squad[2], -1f, -5f);
+		Assert.Contains(squad[2].effects, e => e.name == "PlantRegeneration" && e.healOnTurn == 10);
+		Assert.Equal(armor + 3, squad[2].armor);
+		Assert.Equal(speed + 1, squad[2].movementSpeed);
+		Assert.Null(Find<HealingPlant>());
+		// The healing capsule: +50 health, and full health.
+		int max = squad[2].maxHealth;
+		Walk(squad[2], -3f, -5f);
+		Assert.Equal(max + 50, squad[2].maxHealth);
+		Assert.Equal(max + 50, squad[2].currentHealth);
+		// The battery: 6 to 11 ship energy.
+		Walk(squad[1], 1f, -5f);
+		Do("wait 1");
+		Assert.InRange(gm.currentEnergy, 26, 31);
+		Assert.Equal(gm.currentEnergy + "/" + gm.GetMaxEnergy(), gm.energyLabel.text);
+		// The loot crate: 1 to 3 items for the battle's loot.
+		Walk(squad[1], -5f, -5f);
+		Do("wait 1");
+		Assert.InRange(bm.loot.Count, 1, 3);
+		// The cannon, used from a cell next to it, fires once at the first bandit in its sight (20 x
+		// 1.25 per difficulty, if it hits) and is gone; its cell is free again.
+		int shot = (int)(Find<NeutralCannon>().damageKoef * gm.currentDifficulty * 1.25f);
+		hud.Clear();
+		int enemies = bm.stageEnemies[0].currentHealth + bm.stageEnemies[1].currentHealth;
+		Walk(squad[0], 3f, -1f);
+		Do("wait 2");
+		int dealt = enemies - bm.stageEnemies[0].currentHealth - bm.stageEnemies[1].currentHealth;
+		Assert.True(dealt == shot || (dealt == 0 && hud.Contains("Missed!")));
+		Assert.Null(Find<NeutralCannon>());
+		Assert.Equal(CellContent.Walkable, CellAt(5f, -1f).content);
+		// The training protocol: the soldiers within 3.5 units will get a trait after the battle.
+		Walk(squad[0], 5f, -5f);
+		Do("wait 1");
+		Assert.Equal(new List<int> { squad[0].charact.id }, bm.traitsAssignedChars);
+		Assert.Equal(new List<bool> { true }, bm.isTraitsPositive);
+		// The plant, the capsule and the crate count as objects activated (the victory window shows it).
+		Assert.Equal(3, bm.objectsActivated);
+		// Every action spent, the turn passes. The terminal, seen, counts down; used, it gives 45 to
+		// 80 experience.
+		for (int i = 0; i < 60 && bm.currentTurn == 0; i++) Do("wait 0.5");
+		Assert.Equal(1, bm.currentTurn);
+		Assert.Equal("2", terminal.timerLeft.text);
+		int exp = bm.addedExp;
+		Walk(squad[1], 3f, -5f);
+		Do("wait 1");
+		Assert.InRange(bm.addedExp - exp, 45, 80);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E8_SwitchesAndHazards()
+	{
+		foes = EnemiesType.Bandits;
+		Battle(3, MissionType.KillEveryone, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0, -1, new[] { 0 }), Arm(PlayerClass.Soldier, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		// The bridge switch extends the bridge over the gap.
+		Assert.Equal(CellContent.Unwalkable, CellAt(-3f, 5f).content);
+		Walk(squad[0], -5f, 3f);
+		Assert.Equal(CellContent.Walkable, CellAt(-3f, 5f).content);
+		Assert.True(Find<ActivatableBridge>().bridge.activeSelf);
+		// The laser switch fires the laser over two cells: a soldier walking in stops there and
+		// burns 10 a turn per difficulty.
+		Walk(squad[2], -3f, 5f);
+		Walk(squad[0], -3f, 3f);
+		Assert.Contains(bm.areaEffects, e => e.effect.name == "Laser Damage" && e.area.Contains(CellAt(-1f, 5f)));
+		Pick(squad[2]);
+		RightClick(CellAt(1f, 5f));
+		Do("wait 3");
+		Assert.Same(CellAt(-1f, 5f), squad[2].currentCell);
+		Assert.Contains(squad[2].effects, e => e.name == "Laser Damage");
+		// A grenade on the barrel: it blows up, 50 to everyone within 6.5 units.
+		int hpA = a.currentHealth, hpB = b.currentHealth;
+		Walk(squad[1], 1f, 3f);
+		Act(ChosenAction.ThrowGrenade);
+		Click(CellAt(15f, 3f));
+		Do("wait 4");
+		Assert.DoesNotContain(bm.neutralTargets, n => n is ExplodingBarrel);
+		Assert.True(hpA - a.currentHealth >= 50 && hpB - b.currentHealth >= 50);
+		int hp2 = squad[2].currentHealth;
+		for (int i = 0; i < 60 && bm.currentTurn == 0; i++) Do("wait 0.5");
+		Assert.Equal(1, bm.currentTurn);
+		Assert.True(squad[2].currentHealth <= After(squad[2], hp2, (int)(GameManager.instance.currentDifficulty * 10f)));
+		// The mine goes off as a soldier comes within 5 units: 50 to all that near.
+		int hp1 = squad[1].currentHealth;
+		Walk(squad[1], 5f, 3f);
+		Assert.DoesNotContain(bm.neutralTargets, n => n is NeutralMine);
+		Assert.Equal(After(squad[1], hp1, 50), squad[1].currentHealth);
+		// The switch again: the bridge folds, and whoever stands on it falls to death.
+		Walk(squad[2], -3f, 5f);
+		Assert.DoesNotContain(squad[2].effects, e => e.name == "Laser Damage");
+		Walk(squad[0], -5f, 1f);
+		Walk(squad[0], -5f, 3f);
+		Assert.Equal(CellContent.Unwalkable, CellAt(-3f, 5f).content);
+		Assert.True(squad[2].isDead);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E8_BlackHoleAndEnemyLoot()
+	{
+		// The black hole generator at point blank (Sharp sight and skill 10 make it a sure hit).
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.squad.RemoveRange(1, gm.squad.Count - 1);
+		Fight(Arm(PlayerClass.Soldier, 18, -1, new[] { 10 }, Trait.SharpSight));
+		BattleCharacter soldier = bm.currentCharacters[0];
+		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
+		Place(soldier, CellAt(15f, -1f));
+		Cell bCell = b.currentCell;
+		Click(a.currentCell);
+		Do("key Confirm", "wait 4");
+		// The black hole opens where the bolt hits: the other bandit, 2.1 to 10 units off, is
+		// pulled a cell in, and every enemy within 3.5 units takes 25 (the bolt itself 20).
+		Assert.Equal(a.maxHealth - 20 - 25, a.currentHealth);
+		Assert.Equal(b.maxHealth - 25, b.currentHealth);
+		Assert.NotSame(bCell, b.currentCell);
+		Assert.True(bm.GetDistance(b.currentCell, bCell) == 1 && b.currentCell.unit == b && bCell.unit == null);
+		Assert.True(Vector3.Distance(b.currentCell.worldPosition, a.currentCell.worldPosition) < Vector3.Distance(bCell.worldPosition, a.currentCell.worldPosition) + 0.01f);
+		// Rare enemies drop loot as they die: up to 2 finds each, 6 to 9 credits or an item. With
+		// reinforcements in, six rare bandits fall.
+		for (int i = 0; i < 2; i++) GeneratedBattleManager.gInstance.SpawnEnemies(EnemiesType.Bandits);
+		Assert.Equal(6, bm.stageEnemies.Count);
+		int money = gm.currentMoney;
+		hud.Clear();
+		foreach (EnemyAi e in bm.stageEnemies.ToArray())
+		{
+			e.isRare = true;
+			e.Damage(1000, soldier);
+		}
+		Do("wait 1");
+		int credits = gm.currentMoney - money;
+		List<string> drops = hud.FindAll(t => t.EndsWith(" credits"));
+		int sum = 0;
+		for (int i = 0; i < drops.Count; i += 2)
+		{
+			Assert.InRange(int.Parse(drops[i].Trim('+').Split(' ')[0]), 6, 9);
+			sum += int.Parse(drops[i].Trim('+').Split(' ')[0]);
+		}
+		Assert.Equal(sum, credits);
+		Assert.InRange(drops.Count / 2 + bm.loot.Count, 1, 12);
+		NoErrors();
+	}
 }

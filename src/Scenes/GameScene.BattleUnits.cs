@@ -16,8 +16,9 @@ public static partial class GameScene
 	/// <summary>
 	/// The soldier: the model the looks go on (CharacterModelRandomization), the fog unit that
 	/// clears the fog around it, the selection marker (its tween plays on each pick), the radius
-	/// preview line, muzzles by weapon (muzzleNumber 0..19), bolts (bulletNumber 0..14), weapon
-	/// sounds by weapon id, voices (10 male, 4 female, 2 alien, robot), the ability effects.
+	/// preview line, muzzles by weapon (muzzleNumber 0..19), bolts (bulletNumber 0..14; 8 opens a
+	/// black hole), weapon sounds by weapon id, voices (10 male, 4 female, 2 alien, robot), the
+	/// ability effects.
 	/// </summary>
 	static GameObject SoldierPrefab()
 	{
@@ -32,6 +33,7 @@ public static partial class GameScene
 		bc.radiusPreview.SetActive(false);
 		bc.bullets = new GameObject[15];
 		for (int i = 0; i < bc.bullets.Length; i++) bc.bullets[i] = bolt;
+		bc.bullets[8] = BlackHoleBolt();
 		bc.voices = Voices(10);
 		bc.voicesFemale = Voices(4);
 		bc.voicesAlien = Voices(2);
@@ -40,6 +42,15 @@ public static partial class GameScene
 		bc.effectsGos = AbilityEffects();
 		SceneKit.Fill(bc, 1, "muzzles", 20, "weaponSounds", Character.weaponsData.Length, "abilitiesSounds", 2);
 		return s;
+	}
+
+	/// <summary>The black hole generator's bolt (bullet 8): where it ends, a black hole opens.</summary>
+	static GameObject BlackHoleBolt()
+	{
+		GameObject b = BoltPrefab();
+		b.name = "BlackHoleBolt";
+		b.GetComponent<Projectile>().explosion = SceneKit.Prefab("BlackHole", typeof(BlackHoleExplosion));
+		return b;
 	}
 
 	/// <summary>
