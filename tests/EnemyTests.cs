@@ -20,8 +20,10 @@ public class EnemyTests : BattleTest
 	void EnemyTurn()
 	{
 		int turn = bm.currentTurn;
+		Assert.True(bm.haveControl);
 		Do("call InterfaceManager OnSkipTurn");
-		for (int i = 0; i < 60 && bm.currentTurn == turn && !bm.ended; i++) Do("wait 0.5");
+		for (int i = 0; i < 120 && bm.currentTurn == turn && !bm.ended; i++) Do("wait 0.5");
+		Assert.True(bm.currentTurn != turn || bm.ended, "the enemies' turn did not end\n" + string.Join("\n", errors));
 	}
 
 	/// <summary>Moves a unit to a cell, as setup (its old cell freed, the new one taken).</summary>
@@ -714,5 +716,85 @@ public class EnemyTests : BattleTest
 		Assert.Equal(sum, credits);
 		Assert.InRange(drops.Count / 2 + bm.loot.Count, 1, 12);
 		NoErrors();
+	}
+
+	/// <summary>Passes turns (the enemies' too) until the condition holds, at most max turns.</summary>
+	void TurnsUntil(System.Func<bool> done, int max)
+	{
+		for (int i = 0; i < max && !done(); i++) EnemyTurn();
+		Assert.True(done());
+	}
+
+	static int Count<T>() where T : Object { return Object.FindObjectsOfType<T>().Length; }
+
+	[Fact]
+	public void E9_BattleEvents()
+	{
+		// From turn 3, at difficulty 1.2 or more, an event may begin (15% a turn): on this map type,
+		// an artifact, a poisonous cloud, an earthquake or wild fauna.
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager.instance.currentDifficulty = 2f;
+		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0) });
+		GameManager.instance.StartBattle(1, new Result[0], foes, MissionType.KillEveryone);
+		Do("wait 8");
+		Assert.Equal(2f, bm.difficulty);
+		// The squad stands it all (what the events do to it is seen on the enemies).
+		foreach (BattleCharacter c in bm.currentCharacters) c.invincible = true;
+		TurnsUntil(() => bm.currentEvent != BattleEvent.None, 40);
+		Assert.True(bm.currentTurn > 2);
+		Assert.Contains(bm.currentEvent, new[] { BattleEvent.AncientArtifact, BattleEvent.PoisonousCloud, BattleEvent.SeismicActivity, BattleEvent.WildFauna });
+		Do("wait 1");
+		Assert.Equal(Vector3.zero, bm.battleEventWindow.transform.localPosition);
+		string[] names = { "", "Ship defense systems", "Solar flare", "Seismic activity", "Wild fauna", "Terrorist attack", "Militia", "Space anomaly", "Ancient artifact", "Poisonous cloud" };
+		Assert.Contains("BattleEventWindow/name: " + names[(int)bm.currentEvent], ScreenText);
+		int artifacts = Count<NeutralArtifact>();
+		Start(BattleEvent.AncientArtifact);
+		Start(BattleEvent.PoisonousCloud);
+		Assert.Equal(artifacts + 2, Count<NeutralArtifact>());
+		Assert.Single(Object.FindObjectsOfType<NeutralArtifact>(), n => n.isCloud);
+		// The solar flare burns a unit in four each turn: 3 to 5, and 3 a turn for 2 turns.
+		Start(BattleEvent.SolarFlare);
+		Assert.True(GameObject.Find("SolarFlare(Clone)") != null);
+		foreach (EnemyAi u in bm.stageEnemies) if (u.effects.Exists(e => e.name == "Burning")) Assert.True(u.currentHealth < u.maxHealth);
+		// The earthquake makes a unit in four dizzy: -30 accuracy, -2 movement.
+		Dictionary<BattleUnit, int> speeds = new Dictionary<BattleUnit, int>();
+		foreach (BattleUnit u in Units()) speeds[u] = u.movementSpeed;
+		Start(BattleEvent.SeismicActivity);
+		foreach (BattleUnit u in Units())
+			if (speeds.ContainsKey(u)) Assert.Equal(speeds[u] - (u.effects.Exists(e => e.name == "Dizzy") ? 2 : 0), u.movementSpeed);
+		// The space anomaly moves a unit in seven to a random free cell; every unit holds its cell.
+		Start(BattleEvent.SpaceAnomaly);
+		foreach (BattleUnit u in Units()) Assert.Same(u, u.currentCell.unit);
+		// What the events bring on would soon see the bandits off: from here they stand it all.
+		foreach (EnemyAi e in bm.stageEnemies) e.invincible = true;
+		// Each event at work, from the next turn on: mines (one at each event spot; it goes off at
+		// once if anyone stands within 5 units), militia (above difficulty 1.5, 2 or 3 around each
+		// event spot), mad turrets, wild beasts.
+		Start(BattleEvent.TerroristAttack);
+		Assert.True(bm.neutralTargets.Exists(n => n is NeutralMine) || GameObject.Find("explosion(Clone)") != null);
+		Start(BattleEvent.Militia);
+		Assert.InRange(bm.neutralTargets.FindAll(n => n.objectName == "Militia").Count, 2, 3);
+		Start(BattleEvent.ShipDefenseSystems);
+		Assert.Contains(bm.neutralTargets, n => n is FriendlyTurret && !((FriendlyTurret)n).friendly);
+		Start(BattleEvent.WildFauna);
+		Assert.Contains(bm.neutralTargets, n => n is NeutralAI && n.objectName == "Wild beast");
+		NoErrors();
+	}
+
+	/// <summary>Begins an event, as CheckBattleEvents does when it rolls one, and passes a turn.</summary>
+	void Start(BattleEvent e)
+	{
+		bm.currentEvent = e;
+		bm.eventExecuted = false;
+		EnemyTurn();
+		Do("wait 1");
+	}
+
+	List<BattleUnit> Units()
+	{
+		List<BattleUnit> all = new List<BattleUnit>();
+		foreach (BattleCharacter c in bm.currentCharacters) if (!c.isDead) all.Add(c);
+		foreach (EnemyAi e in bm.stageEnemies) all.Add(e);
+		return all;
 	}
 }

@@ -158,7 +158,7 @@ public static partial class GameScene
 	/// 16 psionic shock, 17 aid station, 18 the ship's turret, 19 rare, 20 shock strike, 23 stun,
 	/// 24 enemy overwatch), the cursor with its eight neighbour cover previews of eight marks each,
 	/// the path's end (child 0 green, 1 yellow), the sight line, the reach outlines, the victory
-	/// window.
+	/// window and the battle event window.
 	/// </summary>
 	static void BattleMarkers()
 	{
@@ -192,10 +192,32 @@ public static partial class GameScene
 		bm.blueLinePrefab = SceneKit.Prefab("ReachLine", typeof(LineRenderer));
 		bm.lowShoelds = Hidden("lowShield", 4, root);
 		bm.highShields = Hidden("highShield", 4, root);
-		bm.victoryWindow = SceneKit.Make("VictoryWindow", bm.transform, typeof(TweenPosition), typeof(AudioSource)).GetComponent<TweenPosition>();
-		bm.victoryActivationObjects = new GameObject[7];
-		for (int i = 0; i < 7; i++) bm.victoryActivationObjects[i] = SceneKit.Make("victory" + i, bm.victoryWindow.transform, typeof(AudioSource), typeof(TweenScale), typeof(TweenRotation));
+		VictoryWindow();
+		// A battle event's window: its name, description and picture.
+		Transform events = (bm.battleEventWindow = Window("BattleEventWindow", im.transform)).transform;
+		bm.battleEventName = Label("name", events, "");
+		bm.battleEventDescription = Label("description", events, "");
+		bm.battleEventTexture = SceneKit.Make("picture", events, typeof(UITexture)).GetComponent<UITexture>();
 		bm.enemiesRoot = SceneKit.Make("Enemies", null).transform;
+	}
+
+	/// <summary>
+	/// The victory window, sliding in with the battle's results; its rows appear one by one
+	/// (victoryActivationObjects 0..6: 0 enemies killed, 1 objects used, 2 damage received, 3 the
+	/// rating, 4..6 the stars) and the loot is listed.
+	/// </summary>
+	static void VictoryWindow()
+	{
+		Transform w = (bm.victoryWindow = Window("VictoryWindow", bm.transform)).transform;
+		w.gameObject.AddComponent<AudioSource>();
+		bm.victoryLootLabel = Label("loot", w, "");
+		bm.victoryActivationObjects = new GameObject[7];
+		for (int i = 0; i < 7; i++) bm.victoryActivationObjects[i] = SceneKit.Make("row" + i, w, typeof(AudioSource), typeof(TweenScale), typeof(TweenRotation));
+		bm.victoryEnKilled = Label("killed", bm.victoryActivationObjects[0].transform, "");
+		bm.victoryObjAct = Label("objects", bm.victoryActivationObjects[1].transform, "");
+		bm.victoryDamRec = Label("damage", bm.victoryActivationObjects[2].transform, "");
+		bm.victoryStars = new GameObject[3];
+		for (int i = 0; i < 3; i++) bm.victoryStars[i] = SceneKit.Make("star", bm.victoryActivationObjects[4 + i].transform, typeof(UISprite));
 	}
 
 	/// <summary>
