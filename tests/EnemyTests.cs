@@ -797,4 +797,131 @@ public class EnemyTests : BattleTest
 		foreach (EnemyAi e in bm.stageEnemies) all.Add(e);
 		return all;
 	}
+
+	/// <summary>A battle of the mission: survival on its own map, the others on a generated one.</summary>
+	void Mission(MissionType mission)
+	{
+		if (mission == MissionType.Survival)
+		{
+			StartRun(GameManager.GameMode.Survival);
+			Do("wait 8");
+		}
+		else Battle(1, mission, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.Equal(mission, bm.currentMission);
+		Assert.True(bm.haveControl);
+	}
+
+	void KillEnemies()
+	{
+		foreach (EnemyAi e in bm.stageEnemies.ToArray()) e.Damage(1000, bm.currentCharacters[0]);
+		Do("wait 0.5");
+	}
+
+	[Theory]
+	[InlineData(MissionType.KillEveryone)]
+	[InlineData(MissionType.Defense)]
+	[InlineData(MissionType.SavePeople)]
+	[InlineData(MissionType.InteractWithCrates)]
+	[InlineData(MissionType.KillBoss)]
+	[InlineData(MissionType.DestroyObject)]
+	[InlineData(MissionType.Survival)]
+	public void E9_MissionWinRule(MissionType mission)
+	{
+		Mission(mission);
+		switch (mission)
+		{
+			case MissionType.KillEveryone:
+				// Won when the last enemy falls.
+				bm.stageEnemies[0].Damage(1000, bm.currentCharacters[0]);
+				Assert.False(bm.ended);
+				Assert.Contains("objectives: Kill all enemies  / Enemies remaining: 1", ScreenText);
+				KillEnemies();
+				break;
+			case MissionType.KillBoss:
+				// The boss alone; won when it falls.
+				Assert.Single(bm.stageEnemies);
+				Assert.Contains("objectives: Kill the boss", ScreenText);
+				KillEnemies();
+				break;
+			case MissionType.Defense:
+				// Waves come on turns 2 and 4 (and 6 above difficulty 2); won once they are beaten,
+				// from turn 4 on.
+				Assert.Empty(bm.stageEnemies);
+				Assert.Contains("objectives: Defeat enemy waves  / Waves remaining: 2", ScreenText);
+				EnemyTurn();
+				Assert.Empty(bm.stageEnemies);
+				hud.Clear();
+				EnemyTurn();
+				Assert.Contains("New wave spawned!", hud);
+				Assert.NotEmpty(bm.stageEnemies);
+				Assert.All(bm.stageEnemies, e => Assert.Equal(EnemyAi.EnemyState.Aggressive, e.state));
+				KillEnemies();
+				Assert.False(bm.ended);
+				TurnsUntil(() => bm.currentTurn == 4, 2);
+				Assert.NotEmpty(bm.stageEnemies);
+				KillEnemies();
+				break;
+			case MissionType.SavePeople:
+			case MissionType.InteractWithCrates:
+				// Won once each survivor (or case) at the objective spots is reached; the enemies'
+				// fall does not end it.
+				Assert.Single(bm.objectivesObjects);
+				Assert.Contains(mission == MissionType.SavePeople ? "People remaining: 1" : "Items remaining: 1", ScreenText);
+				KillEnemies();
+				Assert.False(bm.ended);
+				int exp = bm.addedExp;
+				Place(bm.currentCharacters[0], CellAt(25f, -3f));
+				Walk(bm.currentCharacters[0], 27f, -3f);
+				Do("wait 2.5");
+				Assert.Empty(bm.objectivesObjects);
+				Assert.Equal(exp + 20, bm.addedExp);
+				break;
+			case MissionType.DestroyObject:
+				// Won when the objective (here the cannon) is destroyed, not by killing enemies.
+				ObjectiveDestroyable target = (ObjectiveDestroyable)bm.neutralTargets.Find(n => n is ObjectiveDestroyable);
+				Assert.Equal("Cannon", target.objectName);
+				Assert.Equal(80 + (int)(GameManager.instance.currentDifficulty * 50f), target.maxHealth);
+				Assert.Contains("objectives: Destroy the objective.", ScreenText);
+				KillEnemies();
+				Assert.False(bm.ended);
+				target.Damage(target.maxHealth, bm.currentCharacters[0]);
+				break;
+			case MissionType.Survival:
+				// Never won: waves come on odd turns from 3 on, each at 0.3 more difficulty.
+				KillEnemies();
+				Assert.False(bm.ended);
+				TurnsUntil(() => bm.currentTurn == 3, 3);
+				Assert.Equal(2.3f, bm.difficulty, 3);
+				Assert.NotEmpty(bm.stageEnemies);
+				KillEnemies();
+				Assert.False(bm.ended);
+				return;
+		}
+		Assert.True(bm.ended);
+		Do("wait 3");
+		Assert.Equal(Vector3.zero, bm.victoryWindow.transform.localPosition);
+		Assert.Contains("VictoryWindow/row0/killed: ", ScreenText);
+		NoErrors();
+	}
+
+	[Theory]
+	[InlineData(MissionType.KillEveryone)]
+	[InlineData(MissionType.Defense)]
+	[InlineData(MissionType.SavePeople)]
+	[InlineData(MissionType.InteractWithCrates)]
+	[InlineData(MissionType.KillBoss)]
+	[InlineData(MissionType.DestroyObject)]
+	[InlineData(MissionType.Survival)]
+	public void E9_MissionLossRule(MissionType mission)
+	{
+		// Whatever the mission, it is lost when the whole squad is down as a turn begins.
+		Mission(mission);
+		foreach (BattleCharacter c in bm.currentCharacters) c.Damage(1000, null);
+		EnemyTurn();
+		Do("wait 1");
+		Assert.Equal(Vector3.zero, GameManager.instance.shipDestroyed.transform.localPosition);
+		Assert.Contains("defeatCause: Your squad was defeated!", ScreenText);
+		Assert.False(FileBasedPrefs.HasKey("CurrentPosition"));
+		NoErrors();
+	}
 }

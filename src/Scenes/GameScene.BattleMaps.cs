@@ -137,7 +137,7 @@ public static partial class GameScene
 			EnemiesType enemies = i == 0 ? EnemiesType.Police : (i >= 12 && i <= 15) || i == 19 ? EnemiesType.PsiAnomaly : EnemiesType.Bandits;
 			bm.fBattlePrefabs[i] = new FixedBattleManager.FixedBattlePrefab
 			{
-				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = Vector3.zero,
+				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = i == 0 ? SurvivalStart : Vector3.zero,
 				playerStartPositions = new[] { new Vector3(2f, 0f, 4f), new Vector3(2f, 0f, 6f), new Vector3(2f, 0f, 8f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 8f) },
 				enemyPacksPoints = new[] { new Vector3(14f, 0f, 4f), new Vector3(32f, 0f, 8f) },
 				enemiesPrefabs = new[] { enemyPrefabs[(int)enemies], enemyPrefabs[(int)enemies] },
@@ -145,24 +145,29 @@ public static partial class GameScene
 		}
 	}
 
+	/// <summary>Where the survival map's first cell lies.</summary>
+	static readonly Vector3 SurvivalStart = new Vector3(-2f, 0f, 0f);
+
 	/// <summary>
 	/// A fixed map's model: under "Cells", one cell object per cell (named "x,z" by grid place),
-	/// each carrying its cell: a wall (high cover) at x 6 for z 5..7, a low cover west of the first
-	/// enemy place, at (6, 2). The survival map's low cover is destructible, and it adds two
-	/// EnemySpawn points for its waves.
+	/// each carrying its cell: a wall (high cover) at world x 12 for z 5..7, a low cover west of the
+	/// first enemy place, at (12, 4). The survival map's low cover is destructible, and it adds two
+	/// EnemySpawn points for its waves; its cells start a column further west (SurvivalStart), so
+	/// that it holds the cell (-1, 1) the waves' spawning measures cover from.
 	/// </summary>
 	static GameObject FixedMap(string name, bool survival)
 	{
 		GameObject map = SceneKit.Prefab(name);
 		Transform cells = SceneKit.Make("Cells", map.transform).transform;
+		float x0 = survival ? SurvivalStart.x : 0f;
 		for (int x = 0; x < 18; x++)
 			for (int z = 0; z < 8; z++)
 			{
-				bool wall = x == 6 && z >= 5;
-				bool low = x == 6 && z == 2;
+				bool wall = x0 + 2f * x == 12f && z >= 5;
+				bool low = x0 + 2f * x == 12f && z == 2;
 				GameObject c = Object.Instantiate(wall || low ? bm.unwalkablePrefab : bm.walkablePrefab, cells);
 				c.name = x + "," + z;
-				c.transform.localPosition = new Vector3(2f * x, 0f, 2f * z);
+				c.transform.localPosition = new Vector3(x0 + 2f * x, 0f, 2f * z);
 				c.GetComponent<CellGo>().cell = new Cell { content = wall || low ? CellContent.Unwalkable : CellContent.Walkable, cover = wall ? Cover.Big : low ? Cover.Small : Cover.None };
 			}
 		if (survival)
