@@ -22,6 +22,12 @@ public class EnemyTests : BattleTest
 		int turn = bm.currentTurn;
 		Assert.True(bm.haveControl);
 		Do("call InterfaceManager OnSkipTurn");
+		TurnBack(turn);
+	}
+
+	/// <summary>Lets the enemies play out the turn that followed the squad's turn.</summary>
+	void TurnBack(int turn)
+	{
 		for (int i = 0; i < 120 && bm.currentTurn == turn && !bm.ended; i++) Do("wait 0.5");
 		Assert.True(bm.currentTurn != turn || bm.ended, "the enemies' turn did not end\n" + string.Join("\n", errors));
 	}
@@ -69,7 +75,7 @@ public class EnemyTests : BattleTest
 		Do("call InterfaceManager OnSkipTurn");
 		Assert.True(InterfaceManager.instance.enemyTurnLabel.activeSelf);
 		Assert.False(bm.haveControl);
-		EnemyTurn();
+		TurnBack(1);
 		Assert.Same(coverCell, inCover.currentCell);
 		Assert.True(squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth < health || hud.Contains("Missed!") || inCover.onOverwatch);
 		Assert.NotSame(CellAt(9f, 3f), inOpen.currentCell);
@@ -146,8 +152,7 @@ public class EnemyTests : BattleTest
 		int tries = 0;
 		while (!a.CanBeUsed()) Assert.True(++tries < 500, a.GetType().Name + " is never ready");
 		a.UseAbility();
-		for (int i = 0; i < 60 && bm.currentTurn == turn && !bm.ended; i++) Do("wait 0.5");
-		Assert.True(turn != bm.currentTurn, a.GetType().Name + ": the turn did not come back\n" + string.Join("\n", errors));
+		TurnBack(turn);
 	}
 
 	/// <summary>What a unit's armor lets through of a hit.</summary>
@@ -613,7 +618,7 @@ public class EnemyTests : BattleTest
 		Assert.Equal(3, bm.objectsActivated);
 		// Every action spent, the turn passes. The terminal, seen, counts down; used, it gives 45 to
 		// 80 experience.
-		for (int i = 0; i < 60 && bm.currentTurn == 0; i++) Do("wait 0.5");
+		TurnBack(0);
 		Assert.Equal(1, bm.currentTurn);
 		Assert.Equal("2", terminal.timerLeft.text);
 		int exp = bm.addedExp;
@@ -654,7 +659,7 @@ public class EnemyTests : BattleTest
 		Assert.DoesNotContain(bm.neutralTargets, n => n is ExplodingBarrel);
 		Assert.True(hpA - a.currentHealth >= 50 && hpB - b.currentHealth >= 50);
 		int hp2 = squad[2].currentHealth;
-		for (int i = 0; i < 60 && bm.currentTurn == 0; i++) Do("wait 0.5");
+		TurnBack(0);
 		Assert.Equal(1, bm.currentTurn);
 		Assert.True(squad[2].currentHealth <= After(squad[2], hp2, (int)(GameManager.instance.currentDifficulty * 10f)));
 		// The mine goes off as a soldier comes within 5 units: 50 to all that near.
