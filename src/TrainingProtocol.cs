@@ -32,13 +32,11 @@ public class TrainingProtocol : TimedDungeonObject {
 		{
 			if(Vector3.Distance(BattleManager.instance.currentCharacters[i].transform.position, transform.position) < 3.5f)
 			{
-				// A character id is added per character in range, but only one flag is added below
-				// per use.
+				// Each character in range gets its id and its flag, which AfterBattle reads by the same index.
 				BattleManager.instance.traitsAssignedChars.Add(BattleManager.instance.currentCharacters[i].charact.id);
+				BattleManager.instance.isTraitsPositive.Add(true);
 			}
 		}
-		// One flag is added even when no character was in range.
-		BattleManager.instance.isTraitsPositive.Add(true);
 		switch(Localization.language)
 		{
 		case "English":

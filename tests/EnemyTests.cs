@@ -929,4 +929,265 @@ public class EnemyTests : BattleTest
 		Assert.False(FileBasedPrefs.HasKey("CurrentPosition"));
 		NoErrors();
 	}
+
+	[Fact]
+	public void E10_Victory()
+	{
+		// On the depot map, with the ship's energy low.
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.currentEnergy = 20;
+		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0) });
+		gm.StartBattle(3, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, foes, MissionType.KillEveryone);
+		Do("wait 8");
+		List<BattleCharacter> squad = bm.currentCharacters;
+		int money = gm.currentMoney, items = gm.inventory.Count, won = gm.battlesWon;
+		int[] exp = new int[3], level = new int[3];
+		for (int i = 0; i < 3; i++)
+		{
+			exp[i] = squad[i].charact.experience;
+			level[i] = squad[i].charact.level;
+		}
+		// A crate opened in the battle: its loot goes with the squad.
+		Walk(squad[1], -5f, -5f);
+		Do("wait 1");
+		int loot = bm.loot.Count;
+		// The last enemy falls: the battle is won, and the window shows the results.
+		KillEnemies();
+		Assert.True(bm.ended);
+		Assert.False(bm.haveControl);
+		Do("wait 5");
+		Assert.Equal(Vector3.zero, bm.victoryWindow.transform.localPosition);
+		string screen = ScreenText;
+		Assert.Contains("VictoryWindow/row0/killed: 2/2", screen);
+		Assert.Contains("VictoryWindow/row2/damage: 0", screen);
+		// Three stars: no enemy left, and less than 100 damage taken.
+		Assert.Equal(3, System.Array.FindAll(bm.victoryStars, st => st.activeInHierarchy).Length);
+		Assert.Equal(won + 1, gm.battlesWon);
+		// The pickups left behind are counted in: the terminal's experience, the battery's energy.
+		Assert.Contains(" experience", bm.victoryLootLabel.text);
+		Assert.Contains(" ship energy", bm.victoryLootLabel.text);
+		Assert.InRange(gm.currentEnergy, 26, 31);
+		Assert.InRange(bm.addedExp, 20 + 25, 20 + 59);
+		Assert.Null(bm.cells);
+		// Back to the map: the results, the experience and the loot are the squad's; the run is saved.
+		int added = bm.addedExp;
+		FileBasedPrefs.DeleteKey("CurrentPosition");
+		Do("call BattleManager ReturnToGame", "wait 1");
+		Assert.True(gm.mainInterfacePanel.activeSelf);
+		Assert.False(gm.battleInterfacePanel.activeSelf);
+		Assert.Equal(money + 50, gm.currentMoney);
+		for (int i = 0; i < 3; i++) Assert.True(gm.squad[i].experience == exp[i] + added || gm.squad[i].level > level[i]);
+		Assert.Equal(items + loot, gm.inventory.Count);
+		Assert.Empty(bm.loot);
+		Assert.True(FileBasedPrefs.HasKey("CurrentPosition"));
+		Assert.Contains("afterMessage: +50 credits", ScreenText);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E10_Defeat()
+	{
+		Battle(1, MissionType.KillEveryone, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		GameManager gm = GameManager.instance;
+		gm.enemiesKilled = 9;
+		gm.battlesWon = 2;
+		gm.eventsCompleted = 4;
+		int glory = FileBasedPrefs.GetInt("Glory", 0);
+		// The squad falls; as the next turn begins, the run is lost.
+		foreach (BattleCharacter c in bm.currentCharacters) c.Damage(1000, bm.stageEnemies[0]);
+		Assert.Equal(3, gm.soldiersLost);
+		EnemyTurn();
+		Do("wait 1");
+		Assert.Equal(Vector3.zero, gm.shipDestroyed.transform.localPosition);
+		// Glory: 9 kills / 3 + 2 battles won + 4 events / 2 - 3 soldiers lost, by the run's factor.
+		int gained = (int)((3 + 2 + 2 - 3) * gm.getGloryKoef());
+		Assert.Equal(glory + gained, FileBasedPrefs.GetInt("Glory", 0));
+		string screen = ScreenText;
+		Assert.Contains("defeatCause: Your squad was defeated!", screen);
+		Assert.Contains("gloryLabel: " + gained, screen);
+		Assert.Contains("enKilledLabel: 9", screen);
+		Assert.False(FileBasedPrefs.HasKey("CurrentPosition"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void E10_Evacuation()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.systems.Add(Built(GameManager.ShipSystemType.EnergyShield));
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.Equal(InterfaceManager.ShipAbility.Evacuation, InterfaceManager.instance.shipAbilities[1]);
+		int money = gm.currentMoney, won = gm.battlesWon, exp = gm.squad[0].experience;
+		// A bandit falls (10 experience), then the squad is taken off: the experience and any loot
+		// are given up, the event's results still come, no battle is won.
+		bm.stageEnemies[0].Damage(1000, bm.currentCharacters[0]);
+		Assert.Equal(10, bm.addedExp);
+		ShipAbility(1, null);
+		Do("wait 1");
+		Assert.True(bm.ended);
+		Assert.True(gm.mainInterfacePanel.activeSelf);
+		Assert.Equal(exp, gm.squad[0].experience);
+		Assert.Equal(3, gm.squad.Count);
+		Assert.Equal(won, gm.battlesWon);
+		Assert.Equal(money + 50, gm.currentMoney);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E11_RestartBattle()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.True(gm.restartBattleButton.activeSelf);
+		int energy = gm.currentEnergy;
+		Vector3 start = bm.currentCharacters[0].currentCell.worldPosition;
+		// The battle goes on a while: a soldier moves, a bandit falls, the other is hurt, energy is
+		// spent, a turn passes.
+		Walk(bm.currentCharacters[0], -1f, 3f);
+		bm.stageEnemies[0].Damage(1000, bm.currentCharacters[0]);
+		bm.stageEnemies[0].Damage(20, bm.currentCharacters[0]);
+		gm.currentEnergy = energy - 10;
+		EnemyTurn();
+		Assert.Equal(1, bm.currentTurn);
+		// Restarted: the same map type, mission and foes from the beginning, with the energy back.
+		Do("call Code OnRestartBattle", "wait 10");
+		Assert.True(bm.haveControl);
+		Assert.Equal(0, bm.currentTurn);
+		Assert.Equal(1, bm.savedType);
+		Assert.Equal(MissionType.KillEveryone, bm.currentMission);
+		Assert.Equal(energy, gm.currentEnergy);
+		Assert.Equal(2, bm.stageEnemies.Count);
+		Assert.All(bm.stageEnemies, e => Assert.Equal(e.maxHealth, e.currentHealth));
+		Assert.All(bm.stageEnemies, e => Assert.Equal("Bandit", e.enemyName));
+		Assert.Equal(3, bm.currentCharacters.Count);
+		Assert.Equal(start, bm.currentCharacters[0].currentCell.worldPosition);
+		Assert.Contains("Enemies remaining: 2", ScreenText);
+		// Refused once the squad is down, and once the battle is over.
+		foreach (BattleCharacter c in bm.currentCharacters) c.Damage(1000, null);
+		EnemyAi first = bm.stageEnemies[0];
+		Do("call Code OnRestartBattle", "wait 3");
+		Assert.Same(first, bm.stageEnemies[0]);
+		Assert.True(bm.currentCharacters[0].isDead);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E11_NoRestartOnceWon()
+	{
+		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0));
+		KillEnemies();
+		Assert.True(bm.ended);
+		Do("call Code OnRestartBattle", "wait 3");
+		Assert.Empty(bm.stageEnemies);
+		Assert.Null(bm.cells);
+		Assert.True(bm.ended);
+		NoErrors();
+	}
+
+	/// <summary>The text of the bleed-out timer over a fallen soldier.</summary>
+	static string BleedTimer(BattleCharacter c)
+	{
+		return c.bleedBar.transform.Find("timer").GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void E12_DeathBleedingRevival()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Support, 14, 0, new[] { 3 }), Arm(PlayerClass.Soldier, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		Character lost = squad[1].charact, bleeding = squad[3].charact;
+		// Felled, a soldier bleeds: 5 turns at this difficulty, the timer shows what is left.
+		hud.Clear();
+		squad[0].Damage(1000, bm.stageEnemies[0]);
+		squad[1].Damage(1000, bm.stageEnemies[0]);
+		Assert.True(squad[0].isDead);
+		Assert.Equal(CellContent.Walkable, squad[0].currentCell.content);
+		Assert.Equal(5, squad[0].bleedAmount);
+		Assert.Equal("4", BleedTimer(squad[0]));
+		Assert.Contains(squad[0].charact.name + " is bleeding to death!", hud);
+		Assert.Equal(2, gm.soldiersLost);
+		EnemyTurn();
+		Assert.Equal(4, squad[0].bleedAmount);
+		Assert.Equal("4", BleedTimer(squad[0]));
+		// The support's defibrillator brings the first back, with 30 health and an action.
+		Pick(squad[2]);
+		Act(ChosenAction.Defibrilator);
+		Do("key Confirm", "wait 2");
+		Assert.False(squad[0].isDead);
+		Assert.Equal(30, squad[0].currentHealth);
+		Assert.Equal(1, squad[0].currentTurns);
+		Assert.True(squad[0].bleedBar == null);
+		Assert.Same(squad[0], squad[0].currentCell.unit);
+		// The second bleeds out.
+		TurnsUntil(() => squad[1].bleedAmount == 0, 5);
+		Assert.Contains(lost.name + " has died!", hud);
+		// A third falls just before the battle is won: still bleeding, he is carried off alive.
+		squad[3].Damage(1000, bm.stageEnemies[0]);
+		KillEnemies();
+		Do("wait 3", "call BattleManager ReturnToGame", "wait 1");
+		Assert.DoesNotContain(lost, gm.squad);
+		Assert.Contains(bleeding, gm.squad);
+		Assert.Equal(3, gm.squad.Count);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E12_Permadeath()
+	{
+		// With permadeath, a soldier down when the battle is won is lost, bleeding or not.
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.permadeath = true;
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Character fallen = bm.currentCharacters[2].charact;
+		bm.currentCharacters[2].Damage(1000, bm.stageEnemies[0]);
+		Assert.True(bm.currentCharacters[2].bleedAmount > 0);
+		KillEnemies();
+		Do("wait 3", "call BattleManager ReturnToGame", "wait 1");
+		Assert.DoesNotContain(fallen, gm.squad);
+		Assert.Equal(2, gm.squad.Count);
+		NoErrors();
+	}
+
+	[Fact]
+	public void D10_TrainingProtocolTraits()
+	{
+		// On the depot map; the third soldier already has four traits.
+		StartRun(GameManager.GameMode.FreeMode);
+		GameManager gm = GameManager.instance;
+		gm.squad.Add(Character.GenerateRandomCharacter());
+		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0, -1, null, Trait.Quick, Trait.Agile, Trait.Steady, Trait.Smart), Arm(PlayerClass.Soldier, 0) });
+		gm.StartBattle(3, new Result[0], foes, MissionType.KillEveryone);
+		Do("wait 8");
+		List<BattleCharacter> squad = bm.currentCharacters;
+		Character[] trained = { squad[0].charact, squad[1].charact };
+		Character full = squad[2].charact, other = squad[3].charact;
+		// Three train at the protocol: one uses it, the others stand within 3.5 units of it.
+		Walk(squad[1], 3f, -3f);
+		Walk(squad[2], 5f, -3f);
+		Walk(squad[0], 5f, -5f);
+		Do("wait 2.5");
+		Assert.Equal(new List<int> { full.id, trained[1].id, trained[0].id }.Count, bm.traitsAssignedChars.Count);
+		Assert.Equal(new List<bool> { true, true, true }, bm.isTraitsPositive);
+		// Won and back on the map: each who trained develops a positive trait; one with four traits
+		// already, or one who did not train, gets none.
+		KillEnemies();
+		Do("wait 3", "call BattleManager ReturnToGame", "wait 1");
+		Trait[] positive = { Trait.SharpSight, Trait.Agile, Trait.Resilient, Trait.Steady, Trait.Quick, Trait.ThickSkin, Trait.Focused, Trait.Tenacious,
+			Trait.ExperiencedGrenadier, Trait.PistolMaster, Trait.RobotKiller, Trait.SwarmKiller, Trait.Smart, Trait.Daredevil, Trait.Perceptive, Trait.Impulsive };
+		foreach (Character c in trained)
+		{
+			Assert.Single(c.traits);
+			Assert.Contains(c.traits[0], positive);
+			Assert.Contains(c.name + " has developed a new trait:", gm.afterMessage.text);
+		}
+		Assert.Equal(4, full.traits.Count);
+		Assert.Empty(other.traits);
+		NoErrors();
+	}
 }
