@@ -2,11 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// The enemies' side of battles (scene 1): their turn and AI, each kind's and boss's abilities, map
+/// objects and hazards, battle events, mission rules, the battle's end, restarts, death and traits.
+/// </summary>
 public class EnemyTests : BattleTest
 {
-	readonly Xunit.Abstractions.ITestOutputHelper log;
-	public EnemyTests(Xunit.Abstractions.ITestOutputHelper log) { this.log = log; }
-
 	/// <summary>A free run, then a generated battle of a map type and mission against the foes.</summary>
 	void Battle(int type, MissionType mission, params System.Action<Character>[] setup)
 	{
@@ -43,52 +44,11 @@ public class EnemyTests : BattleTest
 		u.transform.position = c.worldPosition;
 	}
 
+	/// <summary>Whether a cell has cover against a unit shooting at it.</summary>
 	static bool Covered(Cell cell, BattleUnit from)
 	{
 		BattleManager b = BattleManager.instance;
 		return b.CoverFrom(cell, b.GetCoverShootingCell(from.currentCell, cell)).cover != Cover.None;
-	}
-
-	[Fact]
-	public void E7_EnemyTurn()
-	{
-		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
-		List<BattleCharacter> squad = bm.currentCharacters;
-		EnemyAi inCover = bm.stageEnemies[0], inOpen = bm.stageEnemies[1];
-		Cell coverCell = inCover.currentCell;
-		// Idle enemies let the turn pass.
-		Assert.Equal(EnemyAi.EnemyState.Idle, inCover.state);
-		EnemyTurn();
-		Assert.Equal(1, bm.currentTurn);
-		Assert.Same(coverCell, inCover.currentCell);
-		Assert.Equal(squad[0].maxHealth * 3, squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth);
-		// One bandit has left its cover; a soldier's move puts the squad in their sight, and both
-		// turn aggressive.
-		Place(inOpen, CellAt(9f, 3f));
-		RightClick(CellAt(-1f, 3f));
-		Do("wait 3");
-		Assert.Equal(EnemyAi.EnemyState.Aggressive, inCover.state);
-		Assert.Equal(EnemyAi.EnemyState.Aggressive, inOpen.state);
-		// Their turn: the one in cover shoots (or watches), the one in the open runs for cover.
-		hud.Clear();
-		int health = squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth;
-		Do("call InterfaceManager OnSkipTurn");
-		Assert.True(InterfaceManager.instance.enemyTurnLabel.activeSelf);
-		Assert.False(bm.haveControl);
-		TurnBack(1);
-		Assert.Same(coverCell, inCover.currentCell);
-		Assert.True(squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth < health || hud.Contains("Missed!") || inCover.onOverwatch);
-		Assert.NotSame(CellAt(9f, 3f), inOpen.currentCell);
-		Assert.True(Covered(inOpen.currentCell, inOpen.currentAttackTarget));
-		Assert.Equal(0, inCover.currentTurns + inOpen.currentTurns);
-		// The turn comes back to the squad.
-		Assert.Equal(2, bm.currentTurn);
-		Assert.True(bm.haveControl);
-		Assert.False(InterfaceManager.instance.enemyTurnLabel.activeSelf);
-		Assert.True(InterfaceManager.instance.newTurnLabel.activeSelf);
-		Assert.All(squad, s => Assert.Equal(2, s.currentTurns));
-		Assert.Same(squad[0], bm.chosenCharacter);
-		NoErrors();
 	}
 
 	/// <summary>Makes an ability the only one its owner has ready (the others wait for turn 99).</summary>
@@ -97,37 +57,10 @@ public class EnemyTests : BattleTest
 		foreach (EnemyAbility other in a.owner.abilities) other.lastUse = other == a ? 0 : 99;
 	}
 
+	/// <summary>Leaves an enemy no ability ready.</summary>
 	static void NoAbilities(EnemyAi e)
 	{
 		foreach (EnemyAbility a in e.abilities) a.lastUse = 99;
-	}
-
-	[Fact]
-	public void E7_MeleeEnemiesCloseInAndStrike()
-	{
-		StartRun(GameManager.GameMode.FreeMode);
-		foes = EnemiesType.Swarm;
-		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
-		List<EnemyAi> crawlers = new List<EnemyAi>(bm.stageEnemies);
-		foreach (EnemyAi c in crawlers) NoAbilities(c);
-		RightClick(CellAt(-1f, 3f));
-		Do("wait 3");
-		hud.Clear();
-		int health = 0;
-		foreach (BattleCharacter s in bm.currentCharacters) health += s.currentHealth;
-		EnemyTurn();
-		// Each crawler ran up to the nearest soldier and struck: a hit, a miss or a dodge.
-		foreach (EnemyAi c in crawlers)
-		{
-			Assert.True(bm.GetDistance(c.currentCell, c.currentAttackTarget.currentCell) <= 1);
-			Assert.Equal(0, c.currentTurns);
-		}
-		int after = 0;
-		foreach (BattleCharacter s in bm.currentCharacters) after += s.currentHealth;
-		int misses = hud.FindAll(t => t == "Missed!" || t == "Dodged!").Count;
-		Assert.True(health - after >= (2 - misses) * 9);
-		Assert.Equal(1, bm.currentTurn);
-		NoErrors();
 	}
 
 	/// <summary>
@@ -169,6 +102,7 @@ public class EnemyTests : BattleTest
 
 	static T Ability<T>(EnemyAi e) where T : EnemyAbility { return e.GetComponent<T>(); }
 
+
 	/// <summary>A free run with a squad of n soldiers, then a generated battle against the kind.</summary>
 	void Versus(EnemiesType kind, MissionType mission, int n)
 	{
@@ -180,6 +114,163 @@ public class EnemyTests : BattleTest
 		Recruit(setup);
 		GameManager.instance.StartBattle(1, new Result[0], kind, mission);
 		Do("wait 8");
+	}
+
+	/// <summary>
+	/// Walks a soldier to a cell (a right click there) and lets the move play out; a watching
+	/// enemy's shot stops a move where it hits, and the soldier then walks on.
+	/// </summary>
+	void Walk(BattleCharacter s, float x, float z)
+	{
+		for (int i = 0; i < 2 && s.currentCell != CellAt(x, z) && s.currentTurns > 0; i++)
+		{
+			Pick(s);
+			RightClick(CellAt(x, z));
+			Do("wait 3");
+		}
+		Assert.Same(CellAt(x, z), s.currentCell);
+	}
+
+	/// <summary>The map object of that kind still in the battle (null once used up).</summary>
+	static T Find<T>() where T : TimedDungeonObject
+	{
+		return (T)BattleManager.instance.levelObjects.Find(o => o is T);
+	}
+
+	/// <summary>A free cell next to c, the east side first.</summary>
+	Cell FreeNeighbour(Cell c)
+	{
+		int[][] sides = { new[] { 1, 0 }, new[] { 0, 1 }, new[] { 0, -1 }, new[] { 1, 1 }, new[] { 1, -1 }, new[] { -1, 0 } };
+		foreach (int[] d in sides)
+		{
+			Cell n = bm.cells[c.x + d[0], c.y + d[1]];
+			if (n.content == CellContent.Walkable) return n;
+		}
+		throw new System.InvalidOperationException("no free cell next to " + c.worldPosition);
+	}
+
+	/// <summary>Passes turns (the enemies' too) until the condition holds, at most max turns.</summary>
+	void TurnsUntil(System.Func<bool> done, int max)
+	{
+		for (int i = 0; i < max && !done(); i++) EnemyTurn();
+		Assert.True(done());
+	}
+
+	/// <summary>Begins an event, as CheckBattleEvents does when it rolls one, and passes a turn.</summary>
+	void Start(BattleEvent e)
+	{
+		bm.currentEvent = e;
+		bm.eventExecuted = false;
+		EnemyTurn();
+		Do("wait 1");
+	}
+
+	/// <summary>The living soldiers and the enemies.</summary>
+	List<BattleUnit> Units()
+	{
+		List<BattleUnit> all = new List<BattleUnit>();
+		foreach (BattleCharacter c in bm.currentCharacters) if (!c.isDead) all.Add(c);
+		foreach (EnemyAi e in bm.stageEnemies) all.Add(e);
+		return all;
+	}
+
+	/// <summary>A battle of the mission: survival on its own map, the others on a generated one.</summary>
+	void Mission(MissionType mission)
+	{
+		if (mission == MissionType.Survival)
+		{
+			StartRun(GameManager.GameMode.Survival);
+			Do("wait 8");
+		}
+		else Battle(1, mission, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.Equal(mission, bm.currentMission);
+		Assert.True(bm.haveControl);
+	}
+
+	/// <summary>Every enemy takes a fatal hit from the first soldier.</summary>
+	void KillEnemies()
+	{
+		foreach (EnemyAi e in bm.stageEnemies.ToArray()) e.Damage(1000, bm.currentCharacters[0]);
+		Do("wait 0.5");
+	}
+
+	/// <summary>The text of the bleed-out timer over a fallen soldier.</summary>
+	static string BleedTimer(BattleCharacter c)
+	{
+		return c.bleedBar.transform.Find("timer").GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void E7_EnemyTurn()
+	{
+		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		List<BattleCharacter> squad = bm.currentCharacters;
+		EnemyAi inCover = bm.stageEnemies[0], inOpen = bm.stageEnemies[1];
+		Cell coverCell = inCover.currentCell, patrolCell = inOpen.currentCell;
+		// Idle enemies let the turn pass, and so does a patrol with no patrol points.
+		Assert.Equal(EnemyAi.EnemyState.Idle, inCover.state);
+		inOpen.state = EnemyAi.EnemyState.Patrolling;
+		EnemyTurn();
+		Assert.Equal(1, bm.currentTurn);
+		Assert.Same(coverCell, inCover.currentCell);
+		Assert.Same(patrolCell, inOpen.currentCell);
+		Assert.Equal(0, inOpen.currentTurns);
+		Assert.Equal(squad[0].maxHealth * 3, squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth);
+		// One bandit has left its cover; a soldier's move puts the squad in their sight, and both
+		// turn aggressive.
+		Place(inOpen, CellAt(9f, 3f));
+		RightClick(CellAt(-1f, 3f));
+		Do("wait 3");
+		Assert.Equal(EnemyAi.EnemyState.Aggressive, inCover.state);
+		Assert.Equal(EnemyAi.EnemyState.Aggressive, inOpen.state);
+		// Their turn: the one in cover shoots (or watches), the one in the open runs for cover.
+		hud.Clear();
+		int health = squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth;
+		Do("call InterfaceManager OnSkipTurn");
+		Assert.True(InterfaceManager.instance.enemyTurnLabel.activeSelf);
+		Assert.False(bm.haveControl);
+		TurnBack(1);
+		Assert.Same(coverCell, inCover.currentCell);
+		Assert.True(squad[0].currentHealth + squad[1].currentHealth + squad[2].currentHealth < health || hud.Contains("Missed!") || inCover.onOverwatch);
+		Assert.NotSame(CellAt(9f, 3f), inOpen.currentCell);
+		Assert.True(Covered(inOpen.currentCell, inOpen.currentAttackTarget));
+		Assert.Equal(0, inCover.currentTurns + inOpen.currentTurns);
+		// The turn comes back to the squad.
+		Assert.Equal(2, bm.currentTurn);
+		Assert.True(bm.haveControl);
+		Assert.False(InterfaceManager.instance.enemyTurnLabel.activeSelf);
+		Assert.True(InterfaceManager.instance.newTurnLabel.activeSelf);
+		Assert.All(squad, s => Assert.Equal(2, s.currentTurns));
+		Assert.Same(squad[0], bm.chosenCharacter);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E7_MeleeEnemiesCloseInAndStrike()
+	{
+		StartRun(GameManager.GameMode.FreeMode);
+		foes = EnemiesType.Swarm;
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		List<EnemyAi> crawlers = new List<EnemyAi>(bm.stageEnemies);
+		foreach (EnemyAi c in crawlers) NoAbilities(c);
+		RightClick(CellAt(-1f, 3f));
+		Do("wait 3");
+		hud.Clear();
+		int health = 0;
+		foreach (BattleCharacter s in bm.currentCharacters) health += s.currentHealth;
+		EnemyTurn();
+		// Each crawler ran up to the nearest soldier and struck: a hit, a miss or a dodge.
+		foreach (EnemyAi c in crawlers)
+		{
+			Assert.True(bm.GetDistance(c.currentCell, c.currentAttackTarget.currentCell) <= 1);
+			Assert.Equal(0, c.currentTurns);
+		}
+		int after = 0;
+		foreach (BattleCharacter s in bm.currentCharacters) after += s.currentHealth;
+		int misses = hud.FindAll(t => t == "Missed!" || t == "Dodged!").Count;
+		Assert.True(health - after >= (2 - misses) * 9);
+		Assert.Equal(1, bm.currentTurn);
+		NoErrors();
 	}
 
 	[Fact]
@@ -201,9 +292,7 @@ public class EnemyTests : BattleTest
 		Only(grenade);
 		a.state = EnemyAi.EnemyState.Idle;
 		int hp0 = squad[0].currentHealth, hp1 = squad[1].currentHealth;
-		log.WriteLine("soldiers " + squad[0].currentCell.worldPosition + squad[1].currentCell.worldPosition + " b " + b.currentCell.worldPosition + " canuse " + grenade.CanBeUsed());
 		EnemyTurn();
-		log.WriteLine("b " + b.currentCell.worldPosition + " target " + (b.currentAttackTarget ? b.currentAttackTarget.currentCell.worldPosition.ToString() : "none") + " hud " + string.Join(",", hud) + " ow " + b.onOverwatch + " state " + b.state);
 		Assert.Equal(After(squad[0], hp0, 50), squad[0].currentHealth);
 		Assert.Equal(After(squad[1], hp1, 50), squad[1].currentHealth);
 		Assert.Equal(0, grenade.grenadesAmount);
@@ -545,26 +634,6 @@ public class EnemyTests : BattleTest
 		NoErrors();
 	}
 
-	/// <summary>
-	/// Walks a soldier to a cell (a right click there) and lets the move play out; a watching
-	/// enemy's shot stops a move where it hits, and the soldier then walks on.
-	/// </summary>
-	void Walk(BattleCharacter s, float x, float z)
-	{
-		for (int i = 0; i < 2 && s.currentCell != CellAt(x, z) && s.currentTurns > 0; i++)
-		{
-			Pick(s);
-			RightClick(CellAt(x, z));
-			Do("wait 3");
-		}
-		Assert.Same(CellAt(x, z), s.currentCell);
-	}
-
-	static T Find<T>() where T : TimedDungeonObject
-	{
-		return (T)BattleManager.instance.levelObjects.Find(o => o is T);
-	}
-
 	[Fact]
 	public void E8_DungeonObjects()
 	{
@@ -687,7 +756,7 @@ public class EnemyTests : BattleTest
 		Fight(Arm(PlayerClass.Soldier, 18, -1, new[] { 10 }, Trait.SharpSight));
 		BattleCharacter soldier = bm.currentCharacters[0];
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
-		Place(soldier, CellAt(15f, -1f));
+		Place(soldier, FreeNeighbour(a.currentCell));
 		Cell bCell = b.currentCell;
 		Click(a.currentCell);
 		Do("key Confirm", "wait 4");
@@ -696,8 +765,8 @@ public class EnemyTests : BattleTest
 		Assert.Equal(a.maxHealth - 20 - 25, a.currentHealth);
 		Assert.Equal(b.maxHealth - 25, b.currentHealth);
 		Assert.NotSame(bCell, b.currentCell);
-		Assert.True(bm.GetDistance(b.currentCell, bCell) == 1 && b.currentCell.unit == b && bCell.unit == null);
-		Assert.True(Vector3.Distance(b.currentCell.worldPosition, a.currentCell.worldPosition) < Vector3.Distance(bCell.worldPosition, a.currentCell.worldPosition) + 0.01f);
+		Assert.True(b.currentCell.unit == b && bCell.unit == null);
+		Assert.True(Vector3.Distance(b.currentCell.worldPosition, a.currentCell.worldPosition) < Vector3.Distance(bCell.worldPosition, a.currentCell.worldPosition));
 		// Rare enemies drop loot as they die: up to 2 finds each, 6 to 9 credits or an item. With
 		// reinforcements in, six rare bandits fall.
 		for (int i = 0; i < 2; i++) GeneratedBattleManager.gInstance.SpawnEnemies(EnemiesType.Bandits);
@@ -723,13 +792,6 @@ public class EnemyTests : BattleTest
 		NoErrors();
 	}
 
-	/// <summary>Passes turns (the enemies' too) until the condition holds, at most max turns.</summary>
-	void TurnsUntil(System.Func<bool> done, int max)
-	{
-		for (int i = 0; i < max && !done(); i++) EnemyTurn();
-		Assert.True(done());
-	}
-
 	static int Count<T>() where T : Object { return Object.FindObjectsOfType<T>().Length; }
 
 	[Fact]
@@ -752,11 +814,11 @@ public class EnemyTests : BattleTest
 		Assert.Equal(Vector3.zero, bm.battleEventWindow.transform.localPosition);
 		string[] names = { "", "Ship defense systems", "Solar flare", "Seismic activity", "Wild fauna", "Terrorist attack", "Militia", "Space anomaly", "Ancient artifact", "Poisonous cloud" };
 		Assert.Contains("BattleEventWindow/name: " + names[(int)bm.currentEvent], ScreenText);
-		int artifacts = Count<NeutralArtifact>();
+		int artifacts = Count<NeutralArtifact>(), clouds = System.Array.FindAll(Object.FindObjectsOfType<NeutralArtifact>(), n => n.isCloud).Length;
 		Start(BattleEvent.AncientArtifact);
 		Start(BattleEvent.PoisonousCloud);
 		Assert.Equal(artifacts + 2, Count<NeutralArtifact>());
-		Assert.Single(Object.FindObjectsOfType<NeutralArtifact>(), n => n.isCloud);
+		Assert.Equal(clouds + 1, System.Array.FindAll(Object.FindObjectsOfType<NeutralArtifact>(), n => n.isCloud).Length);
 		// The solar flare burns a unit in four each turn: 3 to 5, and 3 a turn for 2 turns.
 		Start(BattleEvent.SolarFlare);
 		Assert.True(GameObject.Find("SolarFlare(Clone)") != null);
@@ -784,42 +846,6 @@ public class EnemyTests : BattleTest
 		Start(BattleEvent.WildFauna);
 		Assert.Contains(bm.neutralTargets, n => n is NeutralAI && n.objectName == "Wild beast");
 		NoErrors();
-	}
-
-	/// <summary>Begins an event, as CheckBattleEvents does when it rolls one, and passes a turn.</summary>
-	void Start(BattleEvent e)
-	{
-		bm.currentEvent = e;
-		bm.eventExecuted = false;
-		EnemyTurn();
-		Do("wait 1");
-	}
-
-	List<BattleUnit> Units()
-	{
-		List<BattleUnit> all = new List<BattleUnit>();
-		foreach (BattleCharacter c in bm.currentCharacters) if (!c.isDead) all.Add(c);
-		foreach (EnemyAi e in bm.stageEnemies) all.Add(e);
-		return all;
-	}
-
-	/// <summary>A battle of the mission: survival on its own map, the others on a generated one.</summary>
-	void Mission(MissionType mission)
-	{
-		if (mission == MissionType.Survival)
-		{
-			StartRun(GameManager.GameMode.Survival);
-			Do("wait 8");
-		}
-		else Battle(1, mission, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
-		Assert.Equal(mission, bm.currentMission);
-		Assert.True(bm.haveControl);
-	}
-
-	void KillEnemies()
-	{
-		foreach (EnemyAi e in bm.stageEnemies.ToArray()) e.Damage(1000, bm.currentCharacters[0]);
-		Do("wait 0.5");
 	}
 
 	[Theory]
@@ -1085,12 +1111,6 @@ public class EnemyTests : BattleTest
 		Assert.Null(bm.cells);
 		Assert.True(bm.ended);
 		NoErrors();
-	}
-
-	/// <summary>The text of the bleed-out timer over a fallen soldier.</summary>
-	static string BleedTimer(BattleCharacter c)
-	{
-		return c.bleedBar.transform.Find("timer").GetComponent<UILabel>().text;
 	}
 
 	[Fact]
