@@ -795,6 +795,43 @@ public class EnemyTests : BattleTest
 	static int Count<T>() where T : Object { return Object.FindObjectsOfType<T>().Length; }
 
 	[Fact]
+	public void E8_NeutralUnitsAct()
+	{
+		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		// A mad turret of the ship's defense systems (brought by that event) shoots the first enemy
+		// within 8 cells in its sight, each enemy turn: 20 + 8 per difficulty.
+		Start(BattleEvent.ShipDefenseSystems);
+		FriendlyTurret turret = (FriendlyTurret)bm.neutralTargets.Find(n => n is FriendlyTurret);
+		Assert.True(turret.isAggro);
+		int health = bm.stageEnemies[0].currentHealth + bm.stageEnemies[1].currentHealth;
+		hud.Clear();
+		bm.currentEvent = BattleEvent.None;
+		EnemyTurn();
+		int dealt = health - bm.stageEnemies[0].currentHealth - bm.stageEnemies[1].currentHealth;
+		Assert.True(dealt >= (int)(20f + GameManager.instance.currentDifficulty * 8f) || hud.Contains("Missed!"));
+		// A wild beast wakes when anyone comes within 6 units, then walks up to whoever is nearest
+		// and strikes.
+		Start(BattleEvent.WildFauna);
+		bm.currentEvent = BattleEvent.None;
+		NeutralAI beast = (NeutralAI)bm.neutralTargets.Find(n => n is NeutralAI);
+		Assert.False(beast.isAggro);
+		BattleCharacter soldier = bm.currentCharacters[0];
+		Place(soldier, CellAt(beast.currentCell.worldPosition.x - 8f, beast.currentCell.worldPosition.z));
+		Do("wait 1");
+		Assert.False(beast.isAggro);
+		Place(soldier, CellAt(beast.currentCell.worldPosition.x - 4f, beast.currentCell.worldPosition.z));
+		Do("wait 1");
+		Assert.True(beast.isAggro);
+		health = soldier.currentHealth;
+		hud.Clear();
+		EnemyTurn();
+		Assert.Same(soldier, beast.currentAttackTarget);
+		Assert.True(bm.GetDistance(beast.currentCell, soldier.currentCell) <= 1);
+		Assert.True(soldier.currentHealth < health || hud.Contains("Missed!"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void E9_BattleEvents()
 	{
 		// From turn 3, at difficulty 1.2 or more, an event may begin (15% a turn): on this map type,
