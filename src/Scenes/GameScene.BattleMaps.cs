@@ -139,7 +139,7 @@ public static partial class GameScene
 			EnemiesType enemies = i == 0 || i == 11 ? EnemiesType.Police : (i >= 12 && i <= 15) || i == 19 ? EnemiesType.PsiAnomaly : EnemiesType.Bandits;
 			bm.fBattlePrefabs[i] = new FixedBattleManager.FixedBattlePrefab
 			{
-				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = new Vector3(i == 0 ? -2f : 0f, 0f, 0f),
+				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = i == 0 ? SurvivalStart : Vector3.zero,
 				playerStartPositions = new[] { new Vector3(2f, 0f, 4f), new Vector3(2f, 0f, 6f), new Vector3(2f, 0f, 8f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 8f) },
 				enemyPacksPoints = new[] { new Vector3(14f, 0f, 4f), new Vector3(32f, 0f, 8f) },
 				enemiesPrefabs = new[] { enemyPrefabs[(int)enemies], enemyPrefabs[(int)enemies] },
@@ -151,24 +151,30 @@ public static partial class GameScene
 		bm.fBattlePrefabs[11].fixedCellsParent = last.transform.Find("Cells").gameObject;
 	}
 
+	/// <summary>Where the survival map's first cell lies.</summary>
+	static readonly Vector3 SurvivalStart = new Vector3(-2f, 0f, 0f);
+
 	/// <summary>
 	/// A fixed map's model: under "Cells", one cell object per cell (named "x,z" by grid place),
-	/// each carrying its cell: a wall (high cover) at x 6 for z 5..7, a low cover west of the first
-	/// enemy place, at (6, 2). The survival map's low cover is destructible, and its waves come
-	/// in at the EnemySpawn point in the far corner (their 6 by 6 window holds 4 by 4 cells there).
+	/// each carrying its cell: a wall (high cover) at world x 12 for z 5..7, a low cover west of the
+	/// first enemy place, at (12, 4). The survival map's low cover is destructible, and its waves
+	/// come in at the EnemySpawn point in the far corner (their 6 by 6 window holds 4 by 4 cells
+	/// there); its cells start a column further west (SurvivalStart), so that it holds the cell
+	/// (-1, 1) the waves' spawning measures cover from.
 	/// </summary>
 	static GameObject FixedMap(string name, bool survival)
 	{
 		GameObject map = SceneKit.Prefab(name);
 		Transform cells = SceneKit.Make("Cells", map.transform).transform;
+		float x0 = survival ? SurvivalStart.x : 0f;
 		for (int x = 0; x < 18; x++)
 			for (int z = 0; z < 8; z++)
 			{
-				bool wall = x == 6 && z >= 5;
-				bool low = x == 6 && z == 2;
+				bool wall = x0 + 2f * x == 12f && z >= 5;
+				bool low = x0 + 2f * x == 12f && z == 2;
 				GameObject c = Object.Instantiate(wall || low ? bm.unwalkablePrefab : bm.walkablePrefab, cells);
 				c.name = x + "," + z;
-				c.transform.localPosition = new Vector3(2f * x - (survival ? 2f : 0f), 0f, 2f * z);
+				c.transform.localPosition = new Vector3(x0 + 2f * x, 0f, 2f * z);
 				c.GetComponent<CellGo>().cell = new Cell { content = wall || low ? CellContent.Unwalkable : CellContent.Walkable, cover = wall ? Cover.Big : low ? Cover.Small : Cover.None };
 			}
 		if (survival)
