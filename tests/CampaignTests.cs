@@ -92,13 +92,13 @@ public class CampaignTests : GameTest
 	}
 
 	/// <summary>GameVictory: the window, Glory paid, the save cleared, the campaign's achievements and ending arc.</summary>
-	void Won(int arcAchievement, string arcs)
+	void Won(int arcAchievement, string arcs, bool allArcs = false)
 	{
 		Assert.Equal(35, FileBasedPrefs.GetInt("Glory", 0));
 		Assert.Contains("Code/gloryLabel: 35", ScreenText);
 		Assert.Equal(Vector3.zero, gm.gameVictoryWindow.transform.localPosition);
 		Assert.False(FileBasedPrefs.HasKey("CurrentPosition"));
-		Assert.Equal(new[] { 1, arcAchievement }, SteamManager.Instance.achievements.ToArray());
+		Assert.Equal(allArcs ? new[] { 1, arcAchievement, 14 } : new[] { 1, arcAchievement }, SteamManager.Instance.achievements.ToArray());
 		Assert.Equal(arcs, FileBasedPrefs.GetString("arcs", ""));
 		NoErrors();
 	}
@@ -388,6 +388,8 @@ public class CampaignTests : GameTest
 	[Fact]
 	public void F1_Ending8()
 	{
+		// The three other endings were reached in earlier runs: this one completes the set (F7).
+		FileBasedPrefs.SetString("arcs", "1/1/1/0/");
 		Begin();
 		Walk(2, 2, 2);
 		string traitor = cm.GetTraitorData().Split('|')[0];
@@ -395,7 +397,7 @@ public class CampaignTests : GameTest
 		End(() => Assert.StartsWith(traitor + ";", Foes()));
 		Assert.Equal("Crushing a deal", titles[6]);
 		Assert.Equal(29, battles[5]);
-		Won(13, "0/0/0/1/");
+		Won(13, "1/1/1/1/", true);
 	}
 
 	[Fact]

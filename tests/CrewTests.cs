@@ -305,6 +305,13 @@ public class CrewTests : GameTest, IDisposable
 		Assert.Equal("Vasquez", first.name);
 		Assert.False(gm.charactersSubPanels[4].activeSelf);
 		Assert.Contains("panel1/nameLabel: Vasquez", ScreenText);
+		// Level 7 earns its achievement (F7): 3640 more experience from level 2 with 10.
+		first.AddExperience(3639);
+		Assert.Equal(6, first.level);
+		Assert.DoesNotContain(6, SteamManager.Instance.achievements);
+		first.AddExperience(1);
+		Assert.Equal(7, first.level);
+		Assert.Contains(6, SteamManager.Instance.achievements);
 		NoErrors();
 	}
 

@@ -308,6 +308,20 @@ public class EnemyTests : BattleTest
 		NoErrors();
 	}
 
+	/// <summary>F7: the queen, the psi leader and the drone leader each earn their achievement when they fall.</summary>
+	[Theory]
+	[InlineData(EnemiesType.Swarm, 7)]
+	[InlineData(EnemiesType.PsiAnomaly, 8)]
+	[InlineData(EnemiesType.Robots, 9)]
+	public void F7_BossAchievements(EnemiesType kind, int achievement)
+	{
+		Versus(kind, MissionType.KillBoss, 2);
+		EnemyAi boss = bm.stageEnemies.Find(e => e.bossAchievement > 0);
+		boss.Damage(1000, bm.currentCharacters[0]);
+		Do("wait 1");
+		Assert.Contains(achievement, SteamManager.Instance.achievements);
+	}
+
 	[Fact]
 	public void BanditLeaderAbilities()
 	{

@@ -415,6 +415,7 @@ public class StationTests : GameTest
 		Assert.Equal(money + q.moneyRewards, gm.currentMoney);
 		Assert.Empty(gm.currentQuests);
 		Assert.Contains(q.id, gm.completedQuestsSaved);
+		Assert.Contains(0, SteamManager.Instance.achievements);
 		Assert.False(gm.nodsButtons[station].questAnswerIcon.activeSelf);
 		Assert.Contains("answer: Well done. Here is your pay.", ScreenText);
 		NoErrors();

@@ -144,6 +144,9 @@ public static partial class GameScene
 			Enemy("Combat drone leader", M.Robot, 300, 24, 4, 10, 0, 75, false, robot),
 		};
 
+		// The queen, the psi leader and the drone leader carry the three boss achievements (7 to 9).
+		for (int i = 2; i < 5; i++) gen.bossesForRandom[i].GetComponent<EnemyAi>().bossAchievement = i - 1;
+
 		GameObject bandit = enemyPrefabs[0];
 		EnemyGrenade grenade = Ability<EnemyGrenade>(bandit, 3, 2f);
 		grenade.grenadesAmount = 1;
