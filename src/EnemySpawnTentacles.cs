@@ -24,7 +24,7 @@ public class EnemySpawnTentacles : MonoBehaviour {
         {
             // Only candidates inside the grid are kept, so the cell lookups below stay within the
             // array bounds.
-            if ((currentCell.x + neigbours[x].x) > 0 && (currentCell.y + neigbours[x].y) > 0 && (currentCell.x + neigbours[x].x) < BattleManager.instance.cells.GetLength(0) && (currentCell.y + neigbours[x].y) < BattleManager.instance.cells.GetLength(0))
+            if ((currentCell.x + neigbours[x].x) > 0 && (currentCell.y + neigbours[x].y) > 0 && (currentCell.x + neigbours[x].x) < BattleManager.instance.cells.GetLength(0) && (currentCell.y + neigbours[x].y) < BattleManager.instance.cells.GetLength(1))
             {
                 if (BattleManager.instance.cells[(currentCell.x + (int)neigbours[x].x), (currentCell.y + (int)neigbours[x].y)].content == CellContent.Walkable)
                 {

@@ -56,7 +56,7 @@ public class EnemyTeleport : EnemyAbility {
         // target stays on the character's own cell.
         for (int x = 0; x < neigbours.Length; x++)
         {
-            if ((target.x + neigbours[x].x) > 0 && (target.y + neigbours[x].y) > 0 && (target.x + neigbours[x].x) < BattleManager.instance.cells.GetLength(0) && (target.y + neigbours[x].y) < BattleManager.instance.cells.GetLength(0))
+            if ((target.x + neigbours[x].x) > 0 && (target.y + neigbours[x].y) > 0 && (target.x + neigbours[x].x) < BattleManager.instance.cells.GetLength(0) && (target.y + neigbours[x].y) < BattleManager.instance.cells.GetLength(1))
             {
                 if (BattleManager.instance.cells[(target.x + (int)neigbours[x].x), (target.y + (int)neigbours[x].y)].content == CellContent.Walkable)
                 {
