@@ -39,8 +39,9 @@ public static class Commands
 			case "hover":
 			case "leave":
 				if (words.Length < 2) break;
-				GameObject target = GameObject.Find(words[1]);
-				if (target == null) { output.WriteLine("no object " + words[1]); return true; }
+				string name = line.Trim().Substring(words[0].Length).Trim();
+				GameObject target = Find(name);
+				if (target == null) { output.WriteLine("no object " + name); return true; }
 				Engine.SendMouse(target, words[0] == "click" ? "OnMouseDown" : words[0] == "hover" ? "OnMouseEnter" : "OnMouseExit");
 				Engine.RunFrame();
 				return true;
@@ -52,6 +53,21 @@ public static class Commands
 		}
 		output.WriteLine("unknown: " + line.Trim());
 		return true;
+	}
+
+	/// <summary>
+	/// The object of that name or path; in battle, "cell X,Y" names the cell at that grid place
+	/// (the generated maps' cells all share one name).
+	/// </summary>
+	static GameObject Find(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go != null || !name.StartsWith("cell ") || BattleManager.instance == null || BattleManager.instance.cellsGos == null) return go;
+		string[] xy = name.Substring(5).Split(',');
+		int x, y;
+		CellGo[,] cells = BattleManager.instance.cellsGos;
+		if (xy.Length != 2 || !int.TryParse(xy[0], out x) || !int.TryParse(xy[1], out y) || x < 0 || y < 0 || x >= cells.GetLength(0) || y >= cells.GetLength(1) || cells[x, y] == null) return null;
+		return cells[x, y].gameObject;
 	}
 
 	/// <summary>Presses a button wired to METHOD on the object NAME, passing ARG as the button the handler reads.</summary>

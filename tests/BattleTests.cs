@@ -93,21 +93,11 @@ public abstract class BattleTest : GameTest, System.IDisposable
 
 	protected Cell CellAt(float x, float z) { return bm.GetCell(new Vector3(x, 0f, z)); }
 
-	/// <summary>A left click on a cell, as the start's click does.</summary>
-	protected void Click(Cell c)
-	{
-		Engine.SendMouse(bm.cellsGos[c.x, c.y].gameObject, "OnMouseDown");
-		Engine.RunFrame();
-	}
+	/// <summary>A left click on a cell, typed as the start takes it.</summary>
+	protected void Click(Cell c) { Do("click cell " + c.x + "," + c.y); }
 
 	/// <summary>The mouse onto a cell, then the right button: a move order.</summary>
-	protected void RightClick(Cell c)
-	{
-		Engine.SendMouse(bm.cellsGos[c.x, c.y].gameObject, "OnMouseEnter");
-		Engine.RunFrame();
-		Do("key Mouse1");
-		Engine.SendMouse(bm.cellsGos[c.x, c.y].gameObject, "OnMouseExit");
-	}
+	protected void RightClick(Cell c) { Do("hover cell " + c.x + "," + c.y, "key Mouse1", "leave cell " + c.x + "," + c.y); }
 
 	/// <summary>Presses the ship ability button n and clicks a cell.</summary>
 	protected void ShipAbility(int n, Cell target)
