@@ -63,7 +63,6 @@ namespace UnityEngine
             go.activeSelfValue = src.activeSelfValue;
             go.tag = src.tag;
             go.layer = src.layer;
-            go.isStatic = src.isStatic;
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;

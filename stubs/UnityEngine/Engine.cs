@@ -32,7 +32,6 @@ namespace UnityEngine
 
         /// <summary>Hands the engine the scene builders, in build order.</summary>
         public static void SetScenes(params Action[] builders) { scenes = builders; }
-        public static int sceneCount { get { return scenes.Length; } }
 
         /// <summary>Forgets every object, resource, input and time: a fresh start for a test.</summary>
         public static void Reset()

@@ -29,8 +29,7 @@ namespace UnityEngine
         static readonly string[] levels = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
         internal static int level = 5;
         public static string[] names { get { return (string[])levels.Clone(); } }
-        public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, levels.Length - 1); }
+        public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, levels.Length - 1); }
     }
 
     public enum CursorMode { Auto, ForceSoftware }

@@ -3,14 +3,12 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double time_, unscaled;
+        static double time_;
         static float delta;
         static float scale = 1f;
 
         public static float deltaTime { get { return delta; } }
         public static float time { get { return (float)time_; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
-        public static float realtimeSinceStartup { get { return (float)unscaled; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
         internal static double timeExact { get { return time_; } }
@@ -20,8 +18,7 @@ namespace UnityEngine
             frameCount++;
             delta = Engine.FrameStep * scale;
             time_ += delta;
-            unscaled += Engine.FrameStep;
         }
-        internal static void ResetClock() { time_ = unscaled = 0; delta = 0f; scale = 1f; frameCount = 0; }
+        internal static void ResetClock() { time_ = 0; delta = 0f; scale = 1f; frameCount = 0; }
     }
 }
