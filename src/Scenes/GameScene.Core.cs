@@ -58,12 +58,8 @@ public static partial class GameScene
 	/// </summary>
 	static CharacterModelRandomization CharacterModel(string name, Transform parent)
 	{
-		CharacterModelRandomization m = SceneKit.Make(name, parent, typeof(CharacterModelRandomization)).GetComponent<CharacterModelRandomization>();
-		SceneKit.Fill(m, 1, "heads", 7, "clothes", 5, "womanHeads", 7, "womanClothes", 5, "alienHeads", 7, "alienClothes", 5,
+		return SceneKit.SoldierModel(name, parent, "heads", 7, "clothes", 5, "womanHeads", 7, "womanClothes", 5, "alienHeads", 7, "alienClothes", 5,
 			"skinsMaterials", 6, "headWear", 4, "helmetsGos", 4, "armorsGos", 6, "weaponsGos", 24);
-		foreach (GameObject[] looks in new[] { m.heads, m.clothes, m.womanHeads, m.womanClothes, m.alienHeads, m.alienClothes, new[] { m.exoSuitMale, m.exoSuitFemale } })
-			foreach (GameObject look in looks) look.AddComponent<MeshRenderer>();
-		return m;
 	}
 
 	static void Finish()

@@ -133,12 +133,8 @@ public static partial class GameScene
 	/// <summary>count objects named name0, name1... that start hidden.</summary>
 	static GameObject[] Hidden(string name, int count, Transform parent, params System.Type[] components)
 	{
-		GameObject[] all = new GameObject[count];
-		for (int i = 0; i < count; i++)
-		{
-			all[i] = SceneKit.Make(name + i, parent, components);
-			all[i].SetActive(false);
-		}
+		GameObject[] all = Objects(name, count, parent, components);
+		foreach (GameObject go in all) go.SetActive(false);
 		return all;
 	}
 

@@ -206,10 +206,6 @@ public static class MainMenuScene
 	/// </summary>
 	public static CharacterModelRandomization Model(string name, Transform parent)
 	{
-		CharacterModelRandomization m = SceneKit.Make(name, parent, typeof(CharacterModelRandomization)).GetComponent<CharacterModelRandomization>();
-		SceneKit.Fill(m, 1, "heads", 7, "clothes", 5, "womanHeads", 5, "womanClothes", 3, "alienHeads", 3, "alienClothes", 3, "headWear", 4, "helmetsGos", 4, "skinsMaterials", 6);
-		foreach (GameObject[] group in new[] { m.heads, m.clothes, m.womanHeads, m.womanClothes, m.alienHeads, m.alienClothes, new[] { m.exoSuitMale, m.exoSuitFemale } })
-			foreach (GameObject part in group) part.AddComponent<Renderer>();
-		return m;
+		return SceneKit.SoldierModel(name, parent, "heads", 7, "clothes", 5, "womanHeads", 5, "womanClothes", 3, "alienHeads", 3, "alienClothes", 3, "headWear", 4, "helmetsGos", 4, "skinsMaterials", 6);
 	}
 }

@@ -31,6 +31,18 @@ public static class SceneKit
 	/// <summary>The scene's tooltip window: the Tooltips that Fill fills show their text in it.</summary>
 	public static Tooltip sharedTooltip;
 
+	/// <summary>
+	/// A soldier's model: the blank parts CharacterModelRandomization.ActivateSkin switches, as many
+	/// as sizes gives ("field", length, as for Fill); the looks it tints carry a Renderer.
+	/// </summary>
+	public static CharacterModelRandomization SoldierModel(string name, Transform parent, params object[] sizes)
+	{
+		CharacterModelRandomization m = Fill(Make(name, parent, typeof(CharacterModelRandomization)).GetComponent<CharacterModelRandomization>(), 1, sizes);
+		foreach (GameObject[] looks in new[] { m.heads, m.clothes, m.womanHeads, m.womanClothes, m.alienHeads, m.alienClothes, new[] { m.exoSuitMale, m.exoSuitFemale } })
+			foreach (GameObject look in looks) look.AddComponent<Renderer>();
+		return m;
+	}
+
 	/// <summary>A tooltip window (a body with its panel, and a label) to set as sharedTooltip.</summary>
 	public static Tooltip TooltipWindow(Transform parent)
 	{
