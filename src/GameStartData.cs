@@ -30,8 +30,8 @@ public class GameStartData : MonoBehaviour {
 			GameManager g = GameObject.Find("Code").GetComponent<GameManager>();
 		
 			if (loading == false) {
-				g.AssignStartGameStats(startSquad,startSystem,isHardcore,mode,savedShiptype,galaxyMapWidth, permadeath, factionTerritories, blackHoles, pursuitSpeed);
 				g.lootAmount = lootAmount;
+				g.AssignStartGameStats(startSquad,startSystem,isHardcore,mode,savedShiptype,galaxyMapWidth, permadeath, factionTerritories, blackHoles, pursuitSpeed);
 			} else {
 				// On load the mode comes from the save, not from this object, because Conquest is
 				// loaded by a different manager.

@@ -45,12 +45,15 @@ public class MainMenuTests : GameTest
 		PlayerPrefs.SetInt("MyMod", 1);
 		Boot();
 		Assert.DoesNotContain("Continue", ScreenText);
-		Do("wait 0.3", "key Submit");
+		Do("wait 0.3");
 		Assert.Contains("UI Root/MainMenu/Continue: Continue", ScreenText);
 		Assert.Contains("UI Root/MainMenu/NewGame: New game", ScreenText);
 		Assert.Equal(1, MM.currentPanel);
 		Assert.Equal("Medic", ModImplementationManager.instance.mods[0].playerClasses[0].name);
 		Assert.Contains("Workshop/panels1/modsParent/0/name: MyMod", ScreenText);
+		// Submit presses the chosen button, New game: the mode choice opens.
+		Do("key Submit");
+		Assert.Equal(5, MM.currentPanel);
 		NoErrors();
 	}
 
@@ -244,6 +247,7 @@ public class MainMenuTests : GameTest
 		Do("wait 1");
 		Assert.Same(crew[0], GameManager.instance.squad[0]);
 		Assert.Equal(1.5f, GameManager.instance.lootAmount);
+		Assert.Equal(1.5f, FileBasedPrefs.GetFloat("lootAmnt", 1f));
 		NoErrors();
 	}
 

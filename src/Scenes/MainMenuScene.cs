@@ -45,8 +45,8 @@ public static class MainMenuScene
 			mm.panels[i] = SceneKit.Make(panelNames[i], ui);
 		Transform main = mm.panels[1].transform, crew = mm.panels[2].transform;
 
-		mm.mainMenuButtons = new[] { Button(main, "NewGame", "New game"), Button(main, "Continue", "Continue"), Button(main, "UnlocksButton", "Unlocks"),
-			Button(main, "OptionsButton", "Options"), Button(main, "Exit", "Exit") };
+		mm.mainMenuButtons = new[] { Button(main, "NewGame", "New game", mm, "OpenModeChoose"), Button(main, "Continue", "Continue", mm, "LoadGame"),
+			Button(main, "UnlocksButton", "Unlocks", mm, "OnOpenUnlocks"), Button(main, "OptionsButton", "Options", mm, "OnOptionsPanel"), Button(main, "Exit", "Exit", mm, "OnExitGame") };
 		mm.loadingButton = mm.mainMenuButtons[1];
 		mm.loadingButton.SetActive(false);
 		mm.chosenButton = mm.mainMenuButtons[0];
@@ -71,8 +71,7 @@ public static class MainMenuScene
 		window.SetActive(false);
 		mm.buyUnlockWindow = window;
 		mm.buyUnlockButton = Button(window.transform, "Buy", "Buy");
-		mm.closeUnlockWButton = Button(window.transform, "Close", "Close");
-		mm.closeUnlockWButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(mm, "CloseUnlockWindow"));
+		mm.closeUnlockWButton = Button(window.transform, "Close", "Close", mm, "CloseUnlockWindow");
 		mm.errorWindow = SceneKit.Make("ErrorWindow", ui);
 		mm.errorWindow.SetActive(false);
 		mm.pressWindow = SceneKit.Make("PressWindow", ui);
@@ -173,10 +172,12 @@ public static class MainMenuScene
 		return icons.ToArray();
 	}
 
-	static GameObject Button(Transform parent, string name, string text)
+	/// <summary>A labelled button; given a handler, a click (Submit on the chosen button) calls it on target.</summary>
+	static GameObject Button(Transform parent, string name, string text, MonoBehaviour target = null, string handler = null)
 	{
 		GameObject go = SceneKit.Make(name, parent, typeof(UILabel));
 		go.GetComponent<UILabel>().text = text;
+		if (handler != null) go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, handler));
 		return go;
 	}
 
