@@ -349,7 +349,7 @@ public class ConquestTests : GameTest
 		List<float> status = new List<float>(CQ.nodsConquestStatus);
 		List<ConquestManager.ConquestNodType> bonus = new List<ConquestManager.ConquestNodType>(CQ.nodTypes);
 		int money = GM.currentMoney, fuel = GM.currentFuel, hq = CQ.enemyBaseNumber, home = CQ.allyBaseNumber;
-		Do("call Code ReturnToMenu", "wait 0.5", "key Submit");
+		Do("call Code ReturnToMenu", "wait 0.5");
 		Assert.Contains("UI Root/MainMenu/Continue: Continue", ScreenText);
 		// Continue: the saved mode hands the load to ConquestManager.
 		Do("call Code LoadGame", "wait 1");
