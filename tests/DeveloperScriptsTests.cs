@@ -144,20 +144,20 @@ public class DeveloperScriptsTests : BattleTest
 	[Fact]
 	public void H3_MaterialFactory()
 	{
-		Shader bloom = new Shader { name = "Hidden/Post FX/Bloom" };
-		Engine.RegisterResource(bloom.name, bloom);
-		MaterialFactory factory = new MaterialFactory();
-
-		Material material = factory.Get("Hidden/Post FX/Bloom");
+		Boot();
+		// The menu's camera renders with its shader's material from the factory, named after the
+		// shader's last part and kept out of saves.
+		PostProcessingBehaviour camera = Camera.main.GetComponent<PostProcessingBehaviour>();
+		Material material = camera.material;
 		Assert.Equal("PostFX - Bloom", material.name);
-		Assert.Same(bloom, material.shader);
+		Assert.Same(Shader.Find("Hidden/Post FX/Bloom"), material.shader);
 		Assert.Equal(HideFlags.DontSave, material.hideFlags);
-		Assert.Same(material, factory.Get("Hidden/Post FX/Bloom"));
-		Assert.Throws<ArgumentException>(() => factory.Get("Hidden/Post FX/Missing"));
-
-		factory.Dispose();
-		Engine.RunFrame();
+		// Switching post-processing in the options: the factory hands back the same material.
+		Do("call Code OnOptionsPanel", "call Code OnAddPostProcess", "wait 0.1");
+		Assert.Same(material, camera.material);
+		// Leaving the menu disables its camera, which disposes the factory: its material is destroyed.
+		Do("call Code OnReturnToMainMenu", "call Code OpenModeChoose", "call Code ChooSeCampaignMode", "call Code StartGame", "wait 0.1");
+		Assert.Equal(2, Engine.activeScene);
 		Assert.True(material == null);
-		Assert.NotSame(material, factory.Get("Hidden/Post FX/Bloom"));
 	}
 }

@@ -2,7 +2,6 @@
 // GameStartData) and the main camera (tag MainCamera).
 using FoW;
 using UnityEngine;
-using UnityEngine.PostProcessing;
 
 public static partial class GameScene
 {
@@ -21,8 +20,7 @@ public static partial class GameScene
 		cm = Manager<CampaignManager>();
 		// One battle manager serves as BattleManager.instance and as the fixed-map battles.
 		bm = Manager<FixedBattleManager>("BattleManager");
-		GameObject camera = SceneKit.Make("Main Camera", null, typeof(Camera), typeof(PostProcessingBehaviour), typeof(AudioSource), typeof(GameCameraMovement));
-		camera.tag = "MainCamera";
+		GameObject camera = SceneKit.MainCamera(typeof(AudioSource), typeof(GameCameraMovement));
 		// The map view AfterBattle sets (pitch 60, yaw 45), at its top height 40: every node in a jump's
 		// reach of the centred ship is on screen, above the bottom strip NodeButton ignores.
 		camera.transform.position = new Vector3(0f, 40f, 0f);

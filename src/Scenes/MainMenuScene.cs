@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.PostProcessing;
 
 public static class MainMenuScene
 {
@@ -29,7 +28,7 @@ public static class MainMenuScene
 
 	public static void Build()
 	{
-		SceneKit.Make("Main Camera", null, typeof(Camera), typeof(PostProcessingBehaviour)).tag = "MainCamera";
+		SceneKit.MainCamera();
 		SceneKit.Make("ModImplementation", null, typeof(ModImplementationManager));
 		Transform ui = SceneKit.Make("UI Root", null).transform;
 

@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.PostProcessing;
 
 public static class SceneKit
 {
@@ -26,6 +27,19 @@ public static class SceneKit
 		GameObject go = Engine.NewPrefab(name);
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
+	}
+
+	/// <summary>
+	/// The main camera, with the post-processing behaviour and the given components; the shader the
+	/// behaviour renders with is registered as a blank placeholder.
+	/// </summary>
+	public static GameObject MainCamera(params Type[] components)
+	{
+		Engine.RegisterResource(PostProcessingBehaviour.shaderName, new Shader { name = PostProcessingBehaviour.shaderName });
+		GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(PostProcessingBehaviour));
+		foreach (Type t in components) camera.AddComponent(t);
+		camera.tag = "MainCamera";
+		return camera;
 	}
 
 	/// <summary>The scene's tooltip window: the Tooltips that Fill fills show their text in it.</summary>
