@@ -97,14 +97,14 @@ public partial class MainMenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the toggle changes. A false value selects the software cursor and true selects
-    /// the default mode. The choice is stored in "softCursor" as 1 for software and 0 otherwise,
-    /// and the hotspot is 12 pixels in from the left edge.
+    /// Called when the toggle changes. A ticked toggle selects the software cursor (as Start ticks
+    /// it for a stored one) and a clear one the default mode. The choice is stored in "softCursor"
+    /// as 1 for software and 0 otherwise, and the hotspot is 12 pixels in from the left edge.
     /// </summary>
     public void OnSoftwareCursor(GameObject go)
     {
         UIToggle component = go.GetComponent<UIToggle>();
-        if (!component.value)
+        if (component.value)
         {
             Cursor.SetCursor(cursorT, new Vector2(12f, 0f), CursorMode.ForceSoftware);
             PlayerPrefs.SetInt("softCursor", 1);

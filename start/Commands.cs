@@ -1,5 +1,6 @@
 // The player's input for the start program and the tests: each typed line becomes a button
-// press, a mouse action, a key, waiting, or a look at the screen (see README).
+// press, a mouse action, a key, typing, ticking or dragging a control, waiting, or a look at the
+// screen (see README).
 using System;
 using System.IO;
 using System.Reflection;
@@ -50,6 +51,11 @@ public static class Commands
 				output.Write(Call(words[1], words[2], words.Length > 3 ? words[3] : null));
 				Engine.RunFrame();
 				return true;
+			case "set":
+				if (words.Length < 2) break;
+				output.Write(Set(words[1], words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : ""));
+				Engine.RunFrame();
+				return true;
 		}
 		output.WriteLine("unknown: " + line.Trim());
 		return true;
@@ -95,14 +101,33 @@ public static class Commands
 		return "no method " + method + " on " + name + "\n";
 	}
 
-	/// <summary>The text of every label on screen (active in the hierarchy), with its object path.</summary>
+	/// <summary>
+	/// Types VALUE into the input NAME, ticks (true) or clears (false) the toggle NAME, or moves the
+	/// slider NAME to VALUE (0 to 1); then the control's change event runs its handlers.
+	/// </summary>
+	static string Set(string name, string value)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) return "no object " + name + "\n";
+		UIInput input = go.GetComponent<UIInput>();
+		UIToggle toggle = go.GetComponent<UIToggle>();
+		UISlider slider = go.GetComponent<UISlider>();
+		if (input != null) { input.value = value; EventDelegate.Execute(input.onChange); }
+		else if (toggle != null) { toggle.value = bool.Parse(value); EventDelegate.Execute(toggle.onChange); }
+		else if (slider != null) { slider.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); EventDelegate.Execute(slider.onChange); }
+		else return "no input, toggle or slider on " + name + "\n";
+		return "";
+	}
+
+	/// <summary>The text of every label and input on screen (active in the hierarchy), with its object path.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
-		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+		foreach (MonoBehaviour widget in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
 		{
-			if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
-			sb.Append(PathOf(label.transform)).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
+			string text = widget is UILabel ? ((UILabel)widget).text : widget is UIInput ? ((UIInput)widget).value : null;
+			if (!widget.enabled || string.IsNullOrEmpty(text)) continue;
+			sb.Append(PathOf(widget.transform)).Append(": ").Append(text.Replace("\n", " / ")).Append('\n');
 		}
 		return sb.ToString();
 	}

@@ -300,8 +300,7 @@ public class CrewTests : GameTest, IDisposable
 		Assert.Equal(head, first.headVariation);
 		Assert.True(gm.modelPreview.heads[head].activeSelf);
 		// A new name typed in the name field.
-		gm.nameInput.value = "Vasquez";
-		Do("call Code OnChangeName nameInput", "call Code OnReturnToMainCharPanel");
+		Do("set nameInput Vasquez", "call Code OnReturnToMainCharPanel");
 		Assert.Equal("Vasquez", first.name);
 		Assert.False(gm.charactersSubPanels[4].activeSelf);
 		Assert.Contains("panel1/nameLabel: Vasquez", ScreenText);
@@ -312,6 +311,9 @@ public class CrewTests : GameTest, IDisposable
 		first.AddExperience(1);
 		Assert.Equal(7, first.level);
 		Assert.Contains(6, SteamManager.Instance.achievements);
+		// The new name is saved with the run.
+		Continue();
+		Assert.Equal("Vasquez", GM.squad[0].name);
 		NoErrors();
 	}
 

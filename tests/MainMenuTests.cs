@@ -139,7 +139,7 @@ public class MainMenuTests : GameTest
 		Do("call Code NextCustomization 4", "call Code RandomizeLook 2", "call Code ReturnFromCustomize");
 		Assert.Equal(2, MM.currentPanel);
 		Assert.False(MM.modelPreview.gameObject.activeSelf);
-		for (int i = 0; i < 3; i++) Assert.Equal(Crew[i].name, MM.namesInputs[i].value);
+		for (int i = 0; i < 3; i++) Assert.Contains("UI Root/Crew/namesInputs" + i + ": " + Crew[i].name, ScreenText);
 		NoErrors();
 	}
 
@@ -223,12 +223,12 @@ public class MainMenuTests : GameTest
 	{
 		Menu("20/");
 		Do("call Code OpenModeChoose", "call Code ChooseFreeMode", "call Code OnNextOpenShipSystems", "call Code OnChooseShipType 1",
-			"call Code OnChooseShipSystem 2", "call Code OnReturnToCrewScreen", "call Code OpenGameSettings", "call Code NextGameSetting 1",
-			"call Code NextGameSetting 2", "call Code NextGameSetting 6");
+			"call Code OnChooseShipSystem 2", "call Code OnReturnToCrewScreen", "set namesInputs0 Ripley", "call Code OpenGameSettings",
+			"call Code NextGameSetting 1", "call Code NextGameSetting 2", "call Code NextGameSetting 6");
 		Character[] crew = Crew;
 		string[] saved = new string[3];
 		for (int i = 0; i < 3; i++)
-			saved[i] = crew[i].name + "/" + (int)crew[i].playerClass + "/" + crew[i].bodyType + "/" + crew[i].headVariation + "/" + crew[i].skinColor + "/" + crew[i].clothes + "/" + crew[i].glasses;
+			saved[i] = (i == 0 ? "Ripley" : crew[i].name) + "/" + (int)crew[i].playerClass + "/" + crew[i].bodyType + "/" + crew[i].headVariation + "/" + crew[i].skinColor + "/" + crew[i].clothes + "/" + crew[i].glasses;
 		Do("call Code StartGame");
 		GameStartData data = Object.FindObjectOfType<GameStartData>();
 		Assert.Equal(1, Engine.activeScene);
@@ -244,6 +244,8 @@ public class MainMenuTests : GameTest
 		Do("wait 1");
 		Assert.Same(crew[0], GameManager.instance.squad[0]);
 		Assert.Equal(1.5f, GameManager.instance.lootAmount);
+		Do("call Code ReturnToMenu");
+		Assert.StartsWith("Ripley/", FileBasedPrefs.GetString("Player0", ""));
 		NoErrors();
 	}
 
@@ -336,9 +338,8 @@ public class MainMenuTests : GameTest
 		Assert.Contains("UI Root/Options/resolutionLabel: 1920x1080", ScreenText);
 		Assert.Contains("UI Root/Options/currentQualityLabel: Ultra", ScreenText);
 		Assert.Contains("UI Root/Options/ppLabel: Complex", ScreenText);
-		Do("call Code OnResolutionMinus", "call Code OnQualityMinus", "call Code OnAddPostProcess", "call Code OnSoftwareCursor softCurs",
-			"call Code OnFullScreen fscToggle", "call Code OnMusicVolume musicSlider", "call Code OnSoundVolume soundSlider",
-			"call Code ClosePressWindow", "call Code CloseErrorWindow");
+		Do("call Code OnResolutionMinus", "call Code OnQualityMinus", "call Code OnAddPostProcess", "set softCurs true", "set fscToggle false",
+			"set musicSlider 0.5", "set soundSlider 0.25", "call Code ClosePressWindow", "call Code CloseErrorWindow");
 		Assert.Same(MM.postProfiles[0], Camera.main.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>().profile);
 		Assert.False(MM.pressWindow.activeSelf);
 		Debug.LogError("Test error");
@@ -353,8 +354,8 @@ public class MainMenuTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("Resolution"));
 		Assert.Equal(0, PlayerPrefs.GetInt("PostProcessing"));
 		Assert.Equal(1, PlayerPrefs.GetInt("softCursor"));
-		Assert.Equal(1f, PlayerPrefs.GetFloat("musicVol"));
-		Assert.Equal(1, PlayerPrefs.GetInt("fullScreen"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicVol"));
+		Assert.Equal(0, PlayerPrefs.GetInt("fullScreen"));
 
 		Restart();
 		Do("call Code OnOptionsPanel");

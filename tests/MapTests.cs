@@ -526,15 +526,13 @@ public class MapTests : GameTest
 		Do("key Cancel", "wait 1");
 		Assert.Contains("PauseMenu/options0/speedLabel: 100%", ScreenText);
 		// The game page: battle speed (the slider dragged halfway) and skipping cutscenes.
-		im.speedSlider.value = 0.5f;
-		im.skipToggle.value = true;
-		Do("call InterfaceManager OnSpeedSlider speedSlider", "call InterfaceManager OnSkipCutscenes skipToggle");
+		Do("set speedSlider 0.5", "set skipToggle true");
 		Assert.Equal(2f, gm.gameSpeed);
 		Assert.True(gm.skipCutscenes);
 		Assert.Contains("PauseMenu/options0/speedLabel: 200%", ScreenText);
 		// The graphics page.
 		Do("call InterfaceManager OpenOptionsSubPanel 1", "call InterfaceManager OnResolutionMinus", "call InterfaceManager OnQualityMinus",
-			"call InterfaceManager OnAddPostProcess");
+			"call InterfaceManager OnAddPostProcess", "set fscToggle false");
 		Assert.False(im.optionsSubPanels[0].activeSelf);
 		string screen = ScreenText;
 		Assert.Contains("PauseMenu/options1/resolutionLabel: 1600x900", screen);
@@ -542,8 +540,7 @@ public class MapTests : GameTest
 		Assert.Contains("PauseMenu/options1/ppLabel: Simple", screen);
 		Assert.Same(gm.cameraScript.postProfiles[0], Camera.main.GetComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>().profile);
 		// Sound and camera.
-		im.musicSlider.value = 0.1f;
-		Do("call InterfaceManager OpenOptionsSubPanel 2", "call InterfaceManager OnMusicVolume musicSlider", "call InterfaceManager NextCameraMode");
+		Do("call InterfaceManager OpenOptionsSubPanel 2", "set musicSlider 0.1", "call InterfaceManager NextCameraMode");
 		float db;
 		Assert.True(im.mainAudio.GetFloat("musicVol", out db));
 		Assert.Equal(-20f, db, 3);
@@ -559,6 +556,7 @@ public class MapTests : GameTest
 		Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
 		Assert.Equal(0, PlayerPrefs.GetInt("PostProcessing"));
 		Assert.Equal(0.1f, PlayerPrefs.GetFloat("musicVol", 0f));
+		Assert.Equal(0, PlayerPrefs.GetInt("fullScreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SkipCutscenes"));
 		Assert.Equal(1, PlayerPrefs.GetInt("CamMove"));
 		// The next run starts with them.

@@ -38,6 +38,7 @@ public static partial class GameScene
 		gm.charactersSubPanels[4].SetActive(false);
 		gm.charactersSubPanels[7].SetActive(false);
 		gm.nameInput = SceneKit.Make("nameInput", gm.charactersSubPanels[4].transform, typeof(UIInput)).GetComponent<UIInput>();
+		SceneKit.OnChange(gm, "OnChangeName", gm.nameInput);
 		Transform cells = gm.charactersSubPanels[5].transform;
 		gm.inventoryIcons = new UISprite[18];
 		gm.inventoryColors = new UISprite[18];

@@ -116,6 +116,14 @@ public static partial class GameScene
 		im.cameraModeLabel = Label("cameraModeLabel", sound, "");
 		im.freeTiggle = SceneKit.Make("freeTiggle", sound, typeof(UIToggle)).GetComponent<UIToggle>();
 		im.cameraModes = new string[] { "Mouse", "Mouse, Keyboard" };
+		SceneKit.OnChange(im, "OnSpeedSlider", im.speedSlider);
+		SceneKit.OnChange(im, "OnSkipCutscenes", im.skipToggle);
+		SceneKit.OnChange(im, "OnChangeCharVoices", im.charVoicesToggle.GetComponent<UIToggle>());
+		SceneKit.OnChange(im, "OnFullScreen", im.fscToggle);
+		SceneKit.OnChange(im, "OnMusicVolume", im.musicSlider);
+		SceneKit.OnChange(im, "OnSoundVolume", im.soundSlider);
+		SceneKit.OnChange(im, "OnCamSpeed", im.camSpeedSlider);
+		SceneKit.OnChange(im, "OnFreeCamera", im.freeTiggle);
 		im.optionsSubPanels[1].SetActive(false);
 		im.optionsSubPanels[2].SetActive(false);
 	}

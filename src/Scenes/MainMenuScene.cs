@@ -88,6 +88,10 @@ public static class MainMenuScene
 			Under(mm, mm.panels[i].transform, panelParts[i]);
 		Under(mm, window.transform, "buyUnlockIcon", "buyUnlockName", "buyUnlockDescription", "buyUnlockPrice");
 		Under(mm, mm.errorWindow.transform, "errorLog");
+		SceneKit.OnChange(mm, "OnFullScreen", mm.fscToggle);
+		SceneKit.OnChange(mm, "OnSoftwareCursor", mm.softCurs);
+		SceneKit.OnChange(mm, "OnMusicVolume", mm.musicSlider);
+		SceneKit.OnChange(mm, "OnSoundVolume", mm.soundSlider);
 		for (int i = 0; i < 6; i++) mm.shipLabels[i].text = ((GameManager.ShipType)i).ToString();
 		foreach (GameObject[] group in new[] { mm.modeLocks, mm.shipLocks, mm.contentLocks, mm.locks })
 			foreach (GameObject lockSign in group) lockSign.AddComponent<UILabel>().text = "Locked";
@@ -136,7 +140,7 @@ public static class MainMenuScene
 		SteamWorkshopManager swm = SceneKit.Make("Workshop", null, typeof(SteamWorkshopManager)).GetComponent<SteamWorkshopManager>();
 		swm.modsPrefab = SceneKit.Prefab("ModButton");
 		SceneKit.Make("name", swm.modsPrefab.transform, typeof(UILabel));
-		SceneKit.Make("active", swm.modsPrefab.transform, typeof(UIToggle));
+		SceneKit.OnChange(swm, "OnModActive", SceneKit.Make("active", swm.modsPrefab.transform, typeof(UIToggle)).GetComponent<UIToggle>());
 		swm.modContentPrefab = SceneKit.Prefab("ModContentButton");
 		SceneKit.Make("name", swm.modContentPrefab.transform, typeof(UILabel));
 		swm.buffSPecEffectsNames = SteamWorkshopManager.BuffSpecEffectsNames;
@@ -154,6 +158,9 @@ public static class MainMenuScene
 			swm.abTypesSubPanels[i] = SceneKit.Make(i == 1 ? "Buff" : ((ModData.AbilityType)i).ToString(), swm.panels[4].transform);
 			Under(swm, swm.abTypesSubPanels[i].transform, abilityTypeParts[i]);
 		}
+		SceneKit.OnChange(swm, "AddEffectWeapon", swm.weapToggles[2]);
+		SceneKit.OnChange(swm, "AddEffectAbility", swm.abAttackAddEffect, swm.abABuffAddEffect, swm.abDirectAddEffect, swm.abGreanadeAddEffect);
+		SceneKit.OnChange(swm, "HelmetToggle", swm.isAHelmetToggle);
 		for (int i = 0; i < swm.weaponModels.Length; i++)
 		{
 			SceneKit.Fill(swm.weaponModels[i].AddComponent<WeaponSkin>(), 1, "materials", 24);

@@ -43,6 +43,13 @@ public static class SceneKit
 		return m;
 	}
 
+	/// <summary>Wires the change event of each control (an input, toggle or slider) to target's handler, which gets the control's object.</summary>
+	public static void OnChange(MonoBehaviour target, string method, params Component[] controls)
+	{
+		foreach (Component c in controls)
+			(c is UIToggle ? ((UIToggle)c).onChange : c is UISlider ? ((UISlider)c).onChange : ((UIInput)c).onChange).Add(new EventDelegate(target, method, c.gameObject));
+	}
+
 	/// <summary>A tooltip window (a body with its panel, and a label) to set as sharedTooltip.</summary>
 	public static Tooltip TooltipWindow(Transform parent)
 	{
