@@ -95,16 +95,33 @@ public static class Commands
 		return "no method " + method + " on " + name + "\n";
 	}
 
-	/// <summary>The text of every label on screen (active in the hierarchy), with its object path.</summary>
+	/// <summary>The text of every label on screen (active in the hierarchy, in view), with its object path.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 		{
-			if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
+			if (!label.enabled || string.IsNullOrEmpty(label.text) || !InView(label.transform)) continue;
 			sb.Append(PathOf(label.transform)).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
 		}
 		return sb.ToString();
+	}
+
+	/// <summary>
+	/// Whether an interface part is in view: NGUI places it in pixels from the screen's centre, and
+	/// neither it nor a widget or panel above it is faded out.
+	/// </summary>
+	static bool InView(Transform t)
+	{
+		Vector3 p = t.position;
+		if (Mathf.Abs(p.x) > Screen.width / 2f || Mathf.Abs(p.y) > Screen.height / 2f) return false;
+		for (; t != null; t = t.parent)
+		{
+			UIWidget widget = t.GetComponent<UIWidget>();
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if ((widget != null && widget.alpha <= 0f) || (panel != null && panel.alpha <= 0f)) return false;
+		}
+		return true;
 	}
 
 	public static string PathOf(Transform t)

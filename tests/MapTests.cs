@@ -198,8 +198,9 @@ public class MapTests : GameTest
 		Assert.Contains("fuelLabel: 39", screen);
 		Assert.Contains("energyLabel: 16/60", screen);
 		Assert.Contains("EventWindow/text: A derelict drifts in the dark.", screen);
-		Do("call Code Action EventWindow/2");
+		Do("call Code Action EventWindow/2", "wait 1");
 		Assert.False(gm.inAction);
+		Assert.DoesNotContain("EventWindow", ScreenText);
 		// With an active energy shield and no fuel, the jump costs 3 energy.
 		AddSystem(GameManager.ShipSystemType.EnergyShield, 0, true);
 		gm.currentFuel = 0;
@@ -246,7 +247,7 @@ public class MapTests : GameTest
 		// Boarding the next derelict fails: the hull is hit and the drones can be fought.
 		Do("call Code OnNodeButtonClick " + NextNode("Derelict 3"), "wait 2");
 		NextRoll(50f, false);
-		Do("call Code Action EventWindow/1");
+		Do("call Code Action EventWindow/1", "wait 1");
 		Assert.Equal(90, gm.shipHealth);
 		screen = ScreenText;
 		Assert.Contains("ActionWindow/text: Its guard drones wake up. / -10 hull", screen);
@@ -387,7 +388,7 @@ public class MapTests : GameTest
 		gm.shipHealth = 10;
 		gm.enemiesKilled = 8;
 		gm.battlesWon = 1;
-		Do("call Code OnNodeButtonClick " + NextNode("Asteroid field 11"), "wait 2", "call Code Action EventWindow/0");
+		Do("call Code OnNodeButtonClick " + NextNode("Asteroid field 11"), "wait 2", "call Code Action EventWindow/0", "wait 1");
 		Assert.Equal(0, gm.shipHealth);
 		Assert.Contains("ActionWindow/text: Rocks batter the hull. / -10 hull", ScreenText);
 		Do("call Code SecondaryAction ActionWindow/0", "wait 1");
@@ -565,6 +566,7 @@ public class MapTests : GameTest
 		Do("call Code ReturnToMenu");
 		StartRun(GameManager.GameMode.FreeMode);
 		Assert.Equal(2f, GameManager.instance.gameSpeed);
+		Do("key Cancel", "wait 1");
 		Assert.Contains("PauseMenu/options0/speedLabel: 200%", ScreenText);
 		Assert.True(GameManager.instance.skipCutscenes);
 		NoErrors();
