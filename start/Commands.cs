@@ -32,8 +32,7 @@ public static class Commands
 				return true;
 			case "key":
 				if (words.Length < 2) break;
-				Engine.Press(words[1]);
-				Engine.RunFrame();
+				Engine.Hold(words[1], words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
 				return true;
 			case "click":
 			case "hover":
@@ -95,7 +94,10 @@ public static class Commands
 		return "no method " + method + " on " + name + "\n";
 	}
 
-	/// <summary>The text of every label on screen (active in the hierarchy, in view), with its object path.</summary>
+	/// <summary>
+	/// The text of every label on screen (active in the hierarchy, in view), with its object path;
+	/// on the galaxy map, every node in view with its kind and screen place.
+	/// </summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -104,8 +106,22 @@ public static class Commands
 			if (!label.enabled || string.IsNullOrEmpty(label.text) || !InView(label.transform)) continue;
 			sb.Append(PathOf(label.transform)).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
 		}
+		GameManager gm = GameManager.instance;
+		Camera cam = Camera.main;
+		if (gm == null || cam == null) return sb.ToString();
+		foreach (NodeButton node in UnityEngine.Object.FindObjectsOfType<NodeButton>())
+		{
+			Vector3 p = cam.WorldToScreenPoint(node.transform.position);
+			if (!Engine.OnScreen(p) || node.number >= gm.currentNods.Count) continue;
+			sb.Append(PathOf(node.transform)).Append(": ").Append(nodeKinds[(int)gm.currentNods[node.number].type])
+				.Append(" at ").Append(Mathf.RoundToInt(p.x)).Append(',').Append(Mathf.RoundToInt(p.y));
+			sb.Append(node.number == gm.currentPosition ? ", ship here\n" : "\n");
+		}
 		return sb.ToString();
 	}
+
+	/// <summary>What the map shows for each NodType.</summary>
+	static readonly string[] nodeKinds = { "plain", "exit", "station", "story", "black hole" };
 
 	/// <summary>
 	/// Whether an interface part is in view: NGUI places it in pixels from the screen's centre, and

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -152,6 +153,9 @@ public class MapTests : GameTest
 		Do("wait 0.3");
 	}
 
+	/// <summary>A node `show` lists: the name `click` takes, its kind, its screen place, and whether the ship is there.</summary>
+	static readonly Regex nodeLine = new Regex(@"^(Nodes/\d+): ([a-z ]+) at (\d+),(\d+)(, ship here)?$", RegexOptions.Multiline);
+
 	[Fact]
 	public void B2_TravelAndTurn()
 	{
@@ -172,14 +176,24 @@ public class MapTests : GameTest
 		CyborgCreatorManager.instance.robotBuildingProgress = 1;
 		gm.currentEnergy = 20;
 		int xp = gm.squad[0].experience;
-		int n1 = NextNode("Derelict 0");
-		Do("click Nodes/" + n1, "wait 2");
-		// A press on the bottom strip of the screen (the interface) is not taken for the node.
-		if (Input.mousePosition.y <= 80f)
-		{
-			Assert.Equal(start, gm.currentPosition);
-			Do("call Code OnNodeButtonClick " + n1, "wait 2");
-		}
+		// The player finds the ship's node in the map's list and picks the plain node nearest it on screen.
+		List<Match> nodes = new List<Match>(nodeLine.Matches(ScreenText));
+		Match ship = nodes.Find(m => m.Groups[5].Success);
+		Assert.Equal("Nodes/" + start, ship.Groups[1].Value);
+		System.Func<Match, float> apart = m => Vector2.Distance(new Vector2(float.Parse(m.Groups[3].Value), float.Parse(m.Groups[4].Value)),
+			new Vector2(float.Parse(ship.Groups[3].Value), float.Parse(ship.Groups[4].Value)));
+		nodes.RemoveAll(m => m == ship || m.Groups[2].Value != "plain");
+		nodes.Sort((a, b) => apart(a).CompareTo(apart(b)));
+		string next = nodes[0].Groups[1].Value;
+		int n1 = int.Parse(next.Substring(6));
+		gm.currentNods[n1].eventHere = gm.engEvents.eventsPool.Find(e => e.name == "Derelict 0");
+		// Panned forward, the map shows it on the bottom strip of the screen, where a press is taken
+		// for the interface; panned back, it is clicked.
+		Do("key UpArrow 1");
+		Assert.Matches(next + @": plain at \d+,[0-7]?\d\n", ScreenText);
+		Do("click " + next, "wait 2");
+		Assert.Equal(start, gm.currentPosition);
+		Do("key DownArrow 1", "click " + next, "wait 2");
 		Assert.Equal(n1, gm.currentPosition);
 		Assert.Equal(39, gm.currentFuel);
 		Assert.True(gm.nodsButtons[n1].hereSprite.activeSelf);

@@ -28,6 +28,8 @@ public static partial class GameScene
 		camera.transform.position = new Vector3(0f, 40f, 0f);
 		camera.transform.rotation = Quaternion.Euler(60f, 45f, 0f);
 		cam = camera.GetComponent<GameCameraMovement>();
+		// The player pans and zooms the map (the tutorial holds the camera, then gives these back).
+		cam.moving = cam.zoom = true;
 		CyborgCreatorManager cyborg = Manager<CyborgCreatorManager>();
 		MusicPlayer music = Manager<MusicPlayer>();
 		music.gameObject.AddComponent<AudioSource>();

@@ -1,6 +1,6 @@
 // The engine's part of the stand-in for Unity: the registry of live objects, the lifecycle
 // calls, the frame loop, coroutines, Destroy at the end of the frame and scene loading by build
-// index. The start program and the tests drive it: SetScenes, LoadScene, RunFrame, Wait, Press,
+// index. The start program and the tests drive it: SetScenes, LoadScene, RunFrame, Wait, Hold,
 // SendMouse; scene builders make prefabs with NewPrefab and register resources with
 // RegisterResource.
 using System;
@@ -230,8 +230,15 @@ namespace UnityEngine
         }
         static object DefaultOf(Type t) { return t.IsValueType ? Activator.CreateInstance(t) : null; }
 
-        /// <summary>Presses an input button, axis, key (a KeyCode name) or mouse button (Mouse0..2) for the next frame.</summary>
-        public static void Press(string name) { Input.Queue(name); }
+        /// <summary>
+        /// Presses an input button, axis, key (a KeyCode name) or mouse button (Mouse0..2) and holds
+        /// it down for the given game seconds (at least one frame), running the frames.
+        /// </summary>
+        public static void Hold(string name, float seconds)
+        {
+            int frames = Frames(seconds);
+            for (int i = 0; i < frames && !quitRequested; i++) { Input.Queue(name, i > 0); RunFrame(); }
+        }
 
         /// <summary>
         /// The mouse over an object (on its screen point, else the screen's centre) sends it
@@ -245,11 +252,13 @@ namespace UnityEngine
             else if (message == "OnMouseExit" && hovered == go) hovered = null;
             Camera cam = Camera.main;
             Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
-            bool onScreen = p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
-            Input.mousePosition = onScreen ? new Vector3(p.x, p.y, 0f) : new Vector3(Screen.width / 2, Screen.height / 2, 0f);
+            Input.mousePosition = OnScreen(p) ? new Vector3(p.x, p.y, 0f) : Input.centre;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb && mb.isActiveAndEnabled) CallMessage(mb, message, null);
         }
+
+        /// <summary>Whether a point of Camera.WorldToScreenPoint is in front of the camera and on the screen.</summary>
+        public static bool OnScreen(Vector3 p) { return p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height; }
 
         // ---- coroutines ----
 
@@ -374,9 +383,10 @@ namespace UnityEngine
         /// <summary>Runs frames for the given number of game seconds (at least one frame).</summary>
         public static void Wait(float seconds)
         {
-            int frames = Math.Max(1, (int)Math.Ceiling(seconds / FrameStep - 1e-6));
+            int frames = Frames(seconds);
             for (int i = 0; i < frames && !quitRequested; i++) RunFrame();
         }
+        static int Frames(float seconds) { return Math.Max(1, (int)Math.Ceiling(seconds / FrameStep - 1e-6)); }
 
         internal static AsyncOperation RequestScene(int index)
         {
