@@ -33,8 +33,7 @@ public static class Commands
 				return true;
 			case "key":
 				if (words.Length < 2) break;
-				Engine.Press(words[1]);
-				Engine.RunFrame();
+				Engine.Hold(words[1], words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
 				return true;
 			case "click":
 			case "hover":
@@ -119,17 +118,51 @@ public static class Commands
 		return "";
 	}
 
-	/// <summary>The text of every label and input on screen (active in the hierarchy), with its object path.</summary>
+	/// <summary>
+	/// The text of every label and input on screen (active in the hierarchy, in view), with its
+	/// object path; on the galaxy map, every node in view with its kind and screen place.
+	/// </summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (MonoBehaviour widget in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
 		{
 			string text = widget is UILabel ? ((UILabel)widget).text : widget is UIInput ? ((UIInput)widget).value : null;
-			if (!widget.enabled || string.IsNullOrEmpty(text)) continue;
+			if (!widget.enabled || string.IsNullOrEmpty(text) || !InView(widget.transform)) continue;
 			sb.Append(PathOf(widget.transform)).Append(": ").Append(text.Replace("\n", " / ")).Append('\n');
 		}
+		GameManager gm = GameManager.instance;
+		Camera cam = Camera.main;
+		if (gm == null || cam == null) return sb.ToString();
+		foreach (NodeButton node in UnityEngine.Object.FindObjectsOfType<NodeButton>())
+		{
+			Vector3 p = cam.WorldToScreenPoint(node.transform.position);
+			if (!Engine.OnScreen(p) || node.number >= gm.currentNods.Count) continue;
+			sb.Append(PathOf(node.transform)).Append(": ").Append(nodeKinds[(int)gm.currentNods[node.number].type])
+				.Append(" at ").Append(Mathf.RoundToInt(p.x)).Append(',').Append(Mathf.RoundToInt(p.y));
+			sb.Append(node.number == gm.currentPosition ? ", ship here\n" : "\n");
+		}
 		return sb.ToString();
+	}
+
+	/// <summary>What the map shows for each NodType.</summary>
+	static readonly string[] nodeKinds = { "plain", "exit", "station", "story", "black hole" };
+
+	/// <summary>
+	/// Whether an interface part is in view: NGUI places it in pixels from the screen's centre, and
+	/// neither it nor a widget or panel above it is faded out.
+	/// </summary>
+	static bool InView(Transform t)
+	{
+		Vector3 p = t.position;
+		if (Mathf.Abs(p.x) > Screen.width / 2f || Mathf.Abs(p.y) > Screen.height / 2f) return false;
+		for (; t != null; t = t.parent)
+		{
+			UIWidget widget = t.GetComponent<UIWidget>();
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if ((widget != null && widget.alpha <= 0f) || (panel != null && panel.alpha <= 0f)) return false;
+		}
+		return true;
 	}
 
 	public static string PathOf(Transform t)

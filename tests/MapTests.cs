@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -152,6 +153,9 @@ public class MapTests : GameTest
 		Do("wait 0.3");
 	}
 
+	/// <summary>A node `show` lists: the name `click` takes, its kind, its screen place, and whether the ship is there.</summary>
+	static readonly Regex nodeLine = new Regex(@"^(Nodes/\d+): ([a-z ]+) at (\d+),(\d+)(, ship here)?$", RegexOptions.Multiline);
+
 	[Fact]
 	public void B2_TravelAndTurn()
 	{
@@ -172,14 +176,24 @@ public class MapTests : GameTest
 		CyborgCreatorManager.instance.robotBuildingProgress = 1;
 		gm.currentEnergy = 20;
 		int xp = gm.squad[0].experience;
-		int n1 = NextNode("Derelict 0");
-		Do("click Nodes/" + n1, "wait 2");
-		// A press on the bottom strip of the screen (the interface) is not taken for the node.
-		if (Input.mousePosition.y <= 80f)
-		{
-			Assert.Equal(start, gm.currentPosition);
-			Do("call Code OnNodeButtonClick " + n1, "wait 2");
-		}
+		// The player finds the ship's node in the map's list and picks the plain node nearest it on screen.
+		List<Match> nodes = new List<Match>(nodeLine.Matches(ScreenText));
+		Match ship = nodes.Find(m => m.Groups[5].Success);
+		Assert.Equal("Nodes/" + start, ship.Groups[1].Value);
+		System.Func<Match, float> apart = m => Vector2.Distance(new Vector2(float.Parse(m.Groups[3].Value), float.Parse(m.Groups[4].Value)),
+			new Vector2(float.Parse(ship.Groups[3].Value), float.Parse(ship.Groups[4].Value)));
+		nodes.RemoveAll(m => m == ship || m.Groups[2].Value != "plain");
+		nodes.Sort((a, b) => apart(a).CompareTo(apart(b)));
+		string next = nodes[0].Groups[1].Value;
+		int n1 = int.Parse(next.Substring(6));
+		gm.currentNods[n1].eventHere = gm.engEvents.eventsPool.Find(e => e.name == "Derelict 0");
+		// Panned forward, the map shows it on the bottom strip of the screen, where a press is taken
+		// for the interface; panned back, it is clicked.
+		Do("key UpArrow 1");
+		Assert.Matches(next + @": plain at \d+,[0-7]?\d\n", ScreenText);
+		Do("click " + next, "wait 2");
+		Assert.Equal(start, gm.currentPosition);
+		Do("key DownArrow 1", "click " + next, "wait 2");
 		Assert.Equal(n1, gm.currentPosition);
 		Assert.Equal(39, gm.currentFuel);
 		Assert.True(gm.nodsButtons[n1].hereSprite.activeSelf);
@@ -198,8 +212,9 @@ public class MapTests : GameTest
 		Assert.Contains("fuelLabel: 39", screen);
 		Assert.Contains("energyLabel: 16/60", screen);
 		Assert.Contains("EventWindow/text: A derelict drifts in the dark.", screen);
-		Do("call Code Action EventWindow/2");
+		Do("call Code Action EventWindow/2", "wait 1");
 		Assert.False(gm.inAction);
+		Assert.DoesNotContain("EventWindow", ScreenText);
 		// With an active energy shield and no fuel, the jump costs 3 energy.
 		AddSystem(GameManager.ShipSystemType.EnergyShield, 0, true);
 		gm.currentFuel = 0;
@@ -246,7 +261,7 @@ public class MapTests : GameTest
 		// Boarding the next derelict fails: the hull is hit and the drones can be fought.
 		Do("call Code OnNodeButtonClick " + NextNode("Derelict 3"), "wait 2");
 		NextRoll(50f, false);
-		Do("call Code Action EventWindow/1");
+		Do("call Code Action EventWindow/1", "wait 1");
 		Assert.Equal(90, gm.shipHealth);
 		screen = ScreenText;
 		Assert.Contains("ActionWindow/text: Its guard drones wake up. / -10 hull", screen);
@@ -387,7 +402,7 @@ public class MapTests : GameTest
 		gm.shipHealth = 10;
 		gm.enemiesKilled = 8;
 		gm.battlesWon = 1;
-		Do("call Code OnNodeButtonClick " + NextNode("Asteroid field 11"), "wait 2", "call Code Action EventWindow/0");
+		Do("call Code OnNodeButtonClick " + NextNode("Asteroid field 11"), "wait 2", "call Code Action EventWindow/0", "wait 1");
 		Assert.Equal(0, gm.shipHealth);
 		Assert.Contains("ActionWindow/text: Rocks batter the hull. / -10 hull", ScreenText);
 		Do("call Code SecondaryAction ActionWindow/0", "wait 1");
@@ -563,6 +578,7 @@ public class MapTests : GameTest
 		Do("call Code ReturnToMenu");
 		StartRun(GameManager.GameMode.FreeMode);
 		Assert.Equal(2f, GameManager.instance.gameSpeed);
+		Do("key Cancel", "wait 1");
 		Assert.Contains("PauseMenu/options0/speedLabel: 200%", ScreenText);
 		Assert.True(GameManager.instance.skipCutscenes);
 		NoErrors();
