@@ -1,8 +1,8 @@
 // Scene 1, battle objects: the mission objectives (cases to collect, survivors to save, the
 // generator and the cannon to destroy), what the battle events bring (neutralEventObjects 0..7:
 // turrets, beasts, mines, militia, the artifact, the poisonous cloud, the flare and the burning)
-// and the depot, the generated map of type 3 (kill everyone) whose yard holds one of each pickup
-// and switch, with a barrel and a mine in its field.
+// and the depot, the generated map of type 3 (for each mission) whose yard holds one of each
+// pickup and switch, with a barrel and a mine in its field.
 using DunGen.Graph;
 using UnityEngine;
 
@@ -24,6 +24,7 @@ public static partial class GameScene
 		depot.Tiles.Add(field);
 		depot.Tiles.Add(Storage());
 		for (int i = 9; i <= 11; i++) gen.flowsList[i] = depot;
+		gen.flowsDefense[2] = gen.flowsObjectives[3] = gen.flowsDestroyObjective[3] = depot;
 	}
 
 	/// <summary>

@@ -55,14 +55,21 @@ public static partial class GameScene
 		}
 		foreach (int i in new[] { 31, 44, 49, 52 })
 			pool[i] = Ev("Planet " + i, 20, P.Planet, "A habitable planet.", Act("Trade with the settlers", "The settlers pay well.", T.Credits, 40), Choice("Leave", true));
-		string[] factions = { "Crian", "Assassin", "Terricon", "Mercenary", "Medic", "Hunter" };
-		int[] factionIndexes = { 5, 32, 46, 47, 48, 51 };
+		string[] factions = { "Crian", "Assassin", "Terricon", "Medic", "Mercenary", "Hunter" };
+		int[] factionIndexes = { 5, 32, 46, 48, 47, 51 };
+		// The first four keep a depot too: raiding it is the depot battle (type 3) with the faction's mission.
+		MissionType[] raids = { MissionType.InteractWithCrates, MissionType.Defense, MissionType.DestroyObject, MissionType.SavePeople };
 		for (int f = 0; f < factions.Length; f++)
-			pool[factionIndexes[f]] = Ev(factions[f] + " outpost", 20, P.Enemies, "A " + factions[f].ToLower() + " outpost guards this system.", Fight("Attack", EnemiesType.Bandits), Choice("Leave", true));
+		{
+			List<eventAction> choices = new List<eventAction> { Fight("Attack", EnemiesType.Bandits), Choice("Leave", true) };
+			if (f < raids.Length) choices.Insert(1, Fight("Raid the depot", EnemiesType.Bandits, 3, raids[f]));
+			pool[factionIndexes[f]] = Ev(factions[f] + " outpost", 20, P.Enemies, "A " + factions[f].ToLower() + " outpost guards this system.", choices.ToArray());
+		}
 		pool[60] = Ev("Federation patrol", 10, P.Enemies, "A federation patrol blocks the way.", Fight("Fight", EnemiesType.Police), Choice("Retreat", true));
 		pool[61] = Ev("Federation scout", 10, P.Ship, "A federation scout tracks your ship.", Fight("Shoot it down", EnemiesType.Police), Choice("Ignore it", true));
 		foreach (int i in new[] { 26, 30, 62 })
-			pool[i] = Ev("Gate " + i, 20, P.Ship, "An alliance gate asks for a toll.", Act("Pay the toll", "The gate refuels your ship.", T.Fuel, 3), Choice("Leave", true));
+			pool[i] = Ev("Gate " + i, 20, P.Ship, "An alliance gate asks for a toll.", Act("Pay the toll", "The gate refuels your ship.", T.Fuel, 3),
+				Fight("Force the gate", EnemiesType.Police, 6, MissionType.Defense, MissionType.SavePeople, MissionType.InteractWithCrates, MissionType.DestroyObject), Choice("Leave", true));
 		return pool;
 	}
 
@@ -126,6 +133,15 @@ public static partial class GameScene
 		a.battle = 1;
 		a.possibleEnemies = new[] { enemies };
 		a.afterBattleResults = new[] { new Result { type = T.Credits, amount = 50 } };
+		return a;
+	}
+
+	/// <summary>The same on a generated map of that type, with one of the missions.</summary>
+	static eventAction Fight(string text, EnemiesType enemies, int battle, params MissionType[] missions)
+	{
+		eventAction a = Fight(text, enemies);
+		a.battle = battle;
+		a.possibleMissions = missions;
 		return a;
 	}
 }
