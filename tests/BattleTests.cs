@@ -38,6 +38,40 @@ public abstract class BattleTest : GameTest, System.IDisposable
 		Do("wait 8");
 	}
 
+	/// <summary>
+	/// Flies from system to system (leaving the events on the way) to the nearest one whose event has
+	/// that name, and takes its choice there: a fight. Waits until the squad has control.
+	/// </summary>
+	protected void FightAt(string eventName, int choice)
+	{
+		GameManager gm = GameManager.instance;
+		System.Func<int, int> leave = n => System.Array.FindLastIndex(gm.currentNods[n].eventHere.GetActions(gm.currentEnergy), a => a.returnAction && a.battle < 0);
+		Dictionary<int, int> from = new Dictionary<int, int> { { gm.currentPosition, -1 } };
+		Queue<int> next = new Queue<int>(from.Keys);
+		int goal = -1;
+		while (goal < 0)
+		{
+			int n = next.Dequeue();
+			foreach (int m in gm.currentNods[n].neigboursNods)
+			{
+				Nod nod = gm.currentNods[m];
+				if (goal >= 0 || from.ContainsKey(m) || nod.type != NodType.Normal || nod.WasHere || nod.eventHere == null || Vector3.Distance(nod.coords, gm.currentNods[n].coords) > gm.travelDist) continue;
+				from[m] = n;
+				if (nod.eventHere.name == eventName) goal = m;
+				else if (leave(m) >= 0) next.Enqueue(m);
+			}
+		}
+		List<int> route = new List<int>();
+		for (int n = goal; n != gm.currentPosition; n = from[n]) route.Insert(0, n);
+		foreach (int n in route)
+		{
+			Do("click Nodes/" + n, "wait 2");
+			Assert.Equal(n, gm.currentPosition);
+			Do("call Code Action EventWindow/" + (n == goal ? choice : leave(n)), "wait 1");
+		}
+		Do("wait 8");
+	}
+
 	/// <summary>A free run, then a story battle on its fixed map, started as the campaign does.</summary>
 	protected void StartFixedBattle(int slot, params System.Action<Character>[] setup)
 	{

@@ -8,13 +8,12 @@ using Xunit;
 /// </summary>
 public class EnemyTests : BattleTest
 {
-	/// <summary>A free run, then a generated battle of a map type and mission against the foes.</summary>
-	void Battle(int type, MissionType mission, params System.Action<Character>[] setup)
+	/// <summary>A free run, then the fight at the nearest system with that event (its choice).</summary>
+	void Battle(string eventName, int choice, params System.Action<Character>[] setup)
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		Recruit(setup);
-		GameManager.instance.StartBattle(type, new[] { new Result { type = Result.ResultType.Credits, amount = 50 } }, foes, mission);
-		Do("wait 8");
+		FightAt(eventName, choice);
 	}
 
 	/// <summary>Ends the squad's turn and lets the enemies play theirs.</summary>
@@ -174,6 +173,9 @@ public class EnemyTests : BattleTest
 		return all;
 	}
 
+	/// <summary>Where each mission is fought, by MissionType: an outpost's attack, or the raid of its depot.</summary>
+	static readonly string[] outposts = { "Medic outpost", "Assassin outpost", "Medic outpost", "Crian outpost", null, "Terricon outpost" };
+
 	/// <summary>A battle of the mission: survival on its own map, the others on a generated one.</summary>
 	void Mission(MissionType mission)
 	{
@@ -182,7 +184,8 @@ public class EnemyTests : BattleTest
 			StartRun(GameManager.GameMode.Survival);
 			Do("wait 8");
 		}
-		else Battle(1, mission, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		else if (mission == MissionType.KillBoss) Versus(foes, mission, 3);
+		else Battle(outposts[(int)mission], mission == MissionType.KillEveryone ? 0 : 1, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
 		Assert.Equal(mission, bm.currentMission);
 		Assert.True(bm.haveControl);
 	}
@@ -651,12 +654,12 @@ public class EnemyTests : BattleTest
 	[Fact]
 	public void E8_DungeonObjects()
 	{
-		StartRun(GameManager.GameMode.FreeMode);
+		// The raid of the medics' depot: the survivors are to be saved.
+		Battle("Medic outpost", 1, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.Equal(3, bm.savedType);
+		Assert.Contains("objectives: Save all people  /  People remaining: 1", ScreenText);
 		GameManager gm = GameManager.instance;
 		gm.currentEnergy = 20;
-		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0) });
-		gm.StartBattle(3, new Result[0], foes, MissionType.KillEveryone);
-		Do("wait 8");
 		List<BattleCharacter> squad = bm.currentCharacters;
 		DataTerminal terminal = Find<DataTerminal>();
 		Assert.Equal("3", terminal.timerLeft.text);
@@ -715,7 +718,7 @@ public class EnemyTests : BattleTest
 	public void E8_SwitchesAndHazards()
 	{
 		foes = EnemiesType.Bandits;
-		Battle(3, MissionType.KillEveryone, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0, -1, new[] { 0 }), Arm(PlayerClass.Soldier, 0));
+		Battle("Medic outpost", 1, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0, -1, new[] { 0 }), Arm(PlayerClass.Soldier, 0));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
 		// The bridge switch extends the bridge over the gap.
@@ -767,7 +770,8 @@ public class EnemyTests : BattleTest
 		StartRun(GameManager.GameMode.FreeMode);
 		GameManager gm = GameManager.instance;
 		gm.squad.RemoveRange(1, gm.squad.Count - 1);
-		Fight(Arm(PlayerClass.Soldier, 18, -1, new[] { 10 }, Trait.SharpSight));
+		Recruit(new[] { Arm(PlayerClass.Soldier, 18, -1, new[] { 10 }, Trait.SharpSight) });
+		FightAt("Medic outpost", 0);
 		BattleCharacter soldier = bm.currentCharacters[0];
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
 		Place(soldier, FreeNeighbour(a.currentCell));
@@ -811,7 +815,7 @@ public class EnemyTests : BattleTest
 	[Fact]
 	public void E8_NeutralUnitsAct()
 	{
-		StartGeneratedBattle(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Battle("Medic outpost", 0, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
 		// A mad turret of the ship's defense systems (brought by that event) shoots the first enemy
 		// within 8 cells in its sight, each enemy turn: 20 + 8 per difficulty.
 		Start(BattleEvent.ShipDefenseSystems);
@@ -848,19 +852,16 @@ public class EnemyTests : BattleTest
 	[Fact]
 	public void E9_BattleEvents()
 	{
-		// From turn 3, at difficulty 1.2 or more, an event may begin (15% a turn): on this map type,
-		// an artifact, a poisonous cloud, an earthquake or wild fauna.
-		StartRun(GameManager.GameMode.FreeMode);
-		GameManager.instance.currentDifficulty = 2f;
-		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0) });
-		GameManager.instance.StartBattle(1, new Result[0], foes, MissionType.KillEveryone);
-		Do("wait 8");
-		Assert.Equal(2f, bm.difficulty);
+		// From turn 3, at difficulty 1.2 or more (the crians' outpost lies far enough east), an event
+		// may begin (15% a turn): in their depot (map type 3), a terrorist attack, an artifact, a
+		// solar flare or militia.
+		Battle("Crian outpost", 1, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.Equal(3, bm.savedType);
 		// The squad stands it all (what the events do to it is seen on the enemies).
 		foreach (BattleCharacter c in bm.currentCharacters) c.invincible = true;
 		TurnsUntil(() => bm.currentEvent != BattleEvent.None, 40);
 		Assert.True(bm.currentTurn > 2);
-		Assert.Contains(bm.currentEvent, new[] { BattleEvent.AncientArtifact, BattleEvent.PoisonousCloud, BattleEvent.SeismicActivity, BattleEvent.WildFauna });
+		Assert.Contains(bm.currentEvent, new[] { BattleEvent.TerroristAttack, BattleEvent.AncientArtifact, BattleEvent.SolarFlare, BattleEvent.Militia });
 		Do("wait 1");
 		Assert.Equal(Vector3.zero, bm.battleEventWindow.transform.localPosition);
 		string[] names = { "", "Ship defense systems", "Solar flare", "Seismic activity", "Wild fauna", "Terrorist attack", "Militia", "Space anomaly", "Ancient artifact", "Poisonous cloud" };
@@ -886,16 +887,28 @@ public class EnemyTests : BattleTest
 		// What the events bring on would soon see the bandits off: from here they stand it all.
 		foreach (EnemyAi e in bm.stageEnemies) e.invincible = true;
 		// Each event at work, from the next turn on: mines (one at each event spot; it goes off at
-		// once if anyone stands within 5 units), militia (above difficulty 1.5, 2 or 3 around each
-		// event spot), mad turrets, wild beasts.
+		// once if anyone stands within 5 units), militia (below difficulty 1.5, one on each event
+		// spot), mad turrets, wild beasts.
 		Start(BattleEvent.TerroristAttack);
 		Assert.True(bm.neutralTargets.Exists(n => n is NeutralMine) || GameObject.Find("explosion(Clone)") != null);
 		Start(BattleEvent.Militia);
-		Assert.InRange(bm.neutralTargets.FindAll(n => n.objectName == "Militia").Count, 2, 3);
+		Assert.Single(bm.neutralTargets.FindAll(n => n.objectName == "Militia"));
 		Start(BattleEvent.ShipDefenseSystems);
 		Assert.Contains(bm.neutralTargets, n => n is FriendlyTurret && !((FriendlyTurret)n).friendly);
 		Start(BattleEvent.WildFauna);
 		Assert.Contains(bm.neutralTargets, n => n is NeutralAI && n.objectName == "Wild beast");
+		NoErrors();
+	}
+
+	[Fact]
+	public void E9_GateFight()
+	{
+		// Forcing an alliance gate, midway across the map, is a battle of map type 6 with one of the
+		// four missions and its objectives.
+		Battle("Gate 26", 1, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Assert.Equal(6, bm.savedType);
+		Assert.Contains(bm.currentMission, new[] { MissionType.Defense, MissionType.SavePeople, MissionType.InteractWithCrates, MissionType.DestroyObject });
+		Assert.Contains("BattlePanel/objectives: ", ScreenText);
 		NoErrors();
 	}
 
@@ -951,12 +964,11 @@ public class EnemyTests : BattleTest
 				Assert.Contains(mission == MissionType.SavePeople ? "People remaining: 1" : "Items remaining: 1", ScreenText);
 				KillEnemies();
 				Assert.False(bm.ended);
-				int exp = bm.addedExp;
 				Place(bm.currentCharacters[0], CellAt(25f, -3f));
 				Walk(bm.currentCharacters[0], 27f, -3f);
 				Do("wait 2.5");
 				Assert.Empty(bm.objectivesObjects);
-				Assert.Equal(exp + 20, bm.addedExp);
+				Assert.Contains("+20 bonus experience", hud);
 				break;
 			case MissionType.DestroyObject:
 				// Won when the objective (here the cannon) is destroyed, not by killing enemies.
@@ -1065,7 +1077,7 @@ public class EnemyTests : BattleTest
 	[Fact]
 	public void E10_Defeat()
 	{
-		Battle(1, MissionType.KillEveryone, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Battle("Medic outpost", 0, Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
 		GameManager gm = GameManager.instance;
 		gm.enemiesKilled = 9;
 		gm.battlesWon = 2;
@@ -1228,13 +1240,12 @@ public class EnemyTests : BattleTest
 	[Fact]
 	public void D10_TrainingProtocolTraits()
 	{
-		// On the depot map; the third soldier already has four traits.
+		// At the medics' depot (a survivor to save); the third soldier already has four traits.
 		StartRun(GameManager.GameMode.FreeMode);
 		GameManager gm = GameManager.instance;
 		gm.squad.Add(Character.GenerateRandomCharacter());
 		Recruit(new[] { Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0, -1, null, Trait.Quick, Trait.Agile, Trait.Steady, Trait.Smart), Arm(PlayerClass.Soldier, 0) });
-		gm.StartBattle(3, new Result[0], foes, MissionType.KillEveryone);
-		Do("wait 8");
+		FightAt("Medic outpost", 1);
 		List<BattleCharacter> squad = bm.currentCharacters;
 		Character[] trained = { squad[0].charact, squad[1].charact };
 		Character full = squad[2].charact, other = squad[3].charact;
@@ -1245,9 +1256,11 @@ public class EnemyTests : BattleTest
 		Do("wait 2.5");
 		Assert.Equal(new List<int> { full.id, trained[1].id, trained[0].id }.Count, bm.traitsAssignedChars.Count);
 		Assert.Equal(new List<bool> { true, true, true }, bm.isTraitsPositive);
-		// Won and back on the map: each who trained develops a positive trait; one with four traits
+		// Won (the survivor saved) and back on the map: each who trained develops a positive trait; one with four traits
 		// already, or one who did not train, gets none.
 		KillEnemies();
+		Place(squad[3], CellAt(25f, -3f));
+		Walk(squad[3], 27f, -3f);
 		Do("wait 3", "call BattleManager ReturnToGame", "wait 1");
 		Trait[] positive = { Trait.SharpSight, Trait.Agile, Trait.Resilient, Trait.Steady, Trait.Quick, Trait.ThickSkin, Trait.Focused, Trait.Tenacious,
 			Trait.ExperiencedGrenadier, Trait.PistolMaster, Trait.RobotKiller, Trait.SwarmKiller, Trait.Smart, Trait.Daredevil, Trait.Perceptive, Trait.Impulsive };
