@@ -408,8 +408,10 @@ public class GeneratedBattleManager : MonoBehaviour
             new Vector3(-1f, 0f, 3f), new Vector3(1f, 0f, 3f)
         };
 
-        // Objectives are placed before StartBattle. Enemies are placed after it because
+        // Objectives are placed before StartBattle, so the battle's type, which they read (a
+        // generator in type 6), is recorded first. Enemies are placed after it because
         // SpawnEnemies reads currentMission and currentTurn, which the battle sets.
+        BattleManager.instance.savedType = type;
         SpawnSecondaryObjectives(mission);
         BattleManager.instance.StartBattle(squad, type, false, enemiesType, mission);
         yield return new WaitForSeconds(0.6f);
