@@ -22,39 +22,47 @@ public static class Commands
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
-		switch (words[0])
+		try
 		{
-			case "quit": return false;
-			case "wait":
-				Engine.Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
-				return true;
-			case "show":
-				output.Write(Show());
-				return true;
-			case "key":
-				if (words.Length < 2) break;
-				Engine.Hold(words[1], words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
-				return true;
-			case "click":
-			case "hover":
-			case "leave":
-				if (words.Length < 2) break;
-				string name = line.Trim().Substring(words[0].Length).Trim();
-				GameObject target = Find(name);
-				if (target == null) { output.WriteLine("no object " + name); return true; }
-				Engine.SendMouse(target, words[0] == "click" ? "OnMouseDown" : words[0] == "hover" ? "OnMouseEnter" : "OnMouseExit");
-				Engine.RunFrame();
-				return true;
-			case "call":
-				if (words.Length < 3) break;
-				output.Write(Call(words[1], words[2], words.Length > 3 ? words[3] : null));
-				Engine.RunFrame();
-				return true;
-			case "set":
-				if (words.Length < 2) break;
-				output.Write(Set(words[1], words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : ""));
-				Engine.RunFrame();
-				return true;
+			switch (words[0])
+			{
+				case "quit": return false;
+				case "wait":
+					Engine.Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+					return true;
+				case "show":
+					output.Write(Show());
+					return true;
+				case "key":
+					if (words.Length < 2) break;
+					Engine.Hold(words[1], words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
+					return true;
+				case "click":
+				case "hover":
+				case "leave":
+					if (words.Length < 2) break;
+					string name = line.Trim().Substring(words[0].Length).Trim();
+					GameObject target = Find(name);
+					if (target == null) { output.WriteLine("no object " + name); return true; }
+					Engine.SendMouse(target, words[0] == "click" ? "OnMouseDown" : words[0] == "hover" ? "OnMouseEnter" : "OnMouseExit");
+					Engine.RunFrame();
+					return true;
+				case "call":
+					if (words.Length < 3) break;
+					output.Write(Call(words[1], words[2], words.Length > 3 ? words[3] : null));
+					Engine.RunFrame();
+					return true;
+				case "set":
+					if (words.Length < 2) break;
+					output.Write(Set(words[1], words.Length > 2 ? string.Join(" ", words, 2, words.Length - 2) : ""));
+					Engine.RunFrame();
+					return true;
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+		{
+			output.WriteLine("bad value: " + line.Trim() + " (" + e.Message + ")");
+			return true;
 		}
 		output.WriteLine("unknown: " + line.Trim());
 		return true;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input field, toggle and slider (the value the scripts read and set, and the
+// Stand-in for NGUI's input field, toggle and slider (the value the scripts read and set, a slider's kept between 0 and 1, and the
 // change event a scene wires to a handler, run when the player types, ticks or drags) and its
 // button, whose click (OnClick, as the gamepad's Submit sends it) runs its handlers. Each handler
 // gets the delegate's parameter, as the inspector sets it (the control's own object).
@@ -40,6 +40,7 @@ public class UIToggle : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    public float value;
+    float current;
+    public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
     public List<EventDelegate> onChange = new List<EventDelegate>();
 }
