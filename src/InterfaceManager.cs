@@ -688,6 +688,7 @@ public partial class InterfaceManager : MonoBehaviour
 	{
 		// Sets the shared instance in Awake so other scripts can use it from their own Start.
 		InterfaceManager.instance = this;
+		this.currentQuality = PlayerPrefs.GetInt("Quality", 5);
 		this.currentQualityLabel.text = QualitySettings.names[this.currentQuality];
 		this.musicSlider.value = PlayerPrefs.GetFloat("musicVol", 1f);
 		this.soundSlider.value = PlayerPrefs.GetFloat("soundVol", 1f);

@@ -583,4 +583,40 @@ public class MapTests : GameTest
 		Assert.True(GameManager.instance.skipCutscenes);
 		NoErrors();
 	}
+
+	[Theory]
+	[InlineData("ChooseFreeMode")]
+	[InlineData("ChooseConquest")]
+	public void ContinueShowsTheShipAndTheStoredOptions(string mode)
+	{
+		FileBasedPrefs.SetString("Unlocks", (int)Unlock.FreeMode + "/" + (int)Unlock.ConquerMode + "/");
+		Boot();
+		Do("wait 0.3", "call Code OpenModeChoose", "call Code " + mode, "call Code StartGame", "wait 1");
+		GameManager gm = GameManager.instance;
+		// The plain node in reach farthest from the map's centre line; then the quality lowered and the camera mode changed.
+		List<int> near = gm.currentNods[gm.currentPosition].neigboursNods.FindAll(i => gm.currentNods[i].type == NodType.Normal);
+		near.Sort((a, b) => Mathf.Abs(gm.nodsButtons[b].transform.position.x).CompareTo(Mathf.Abs(gm.nodsButtons[a].transform.position.x)));
+		int n = near[0];
+		Do("click Nodes/" + n, "wait 2");
+		// A free run saves when the node's event (an outpost) is left, a conquest run on arrival.
+		if (mode == "ChooseFreeMode") Do("call Code Action EventWindow/2", "wait 1");
+		Do("key Cancel", "wait 1", "call InterfaceManager OpenOptionsSubPanel 1", "call InterfaceManager OnQualityMinus",
+			"call InterfaceManager OpenOptionsSubPanel 2", "call InterfaceManager NextCameraMode", "call InterfaceManager CloseOptions",
+			"call Code ReturnToMenu", "wait 0.5", "call Code LoadGame", "wait 2");
+		Assert.Matches("Nodes/" + n + @": [a-z ]+ at \d+,\d+, ship here\n", ScreenText);
+		Transform camera = Camera.main.transform;
+		float x = camera.position.x;
+		Do("key LeftArrow 0.5");
+		Assert.True(camera.position.x < x);
+		x = camera.position.x;
+		Do("key RightArrow 1");
+		Assert.True(camera.position.x > x);
+		Do("key Cancel", "wait 1", "call InterfaceManager OpenOptionsSubPanel 1");
+		Assert.Contains("currentQualityLabel: Very High", ScreenText);
+		Do("call InterfaceManager OpenOptionsSubPanel 2");
+		Assert.Contains("cameraModeLabel: Mouse, Keyboard", ScreenText);
+		Do("call InterfaceManager CloseOptions");
+		Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
+		NoErrors();
+	}
 }

@@ -14,12 +14,7 @@ public static partial class GameScene
 
 	static void Core()
 	{
-		gm = Manager<GameManager>("Code");
-		SceneKit.sharedTooltip = SceneKit.TooltipWindow(gm.transform);
-		im = Manager<InterfaceManager>();
-		cm = Manager<CampaignManager>();
-		// One battle manager serves as BattleManager.instance and as the fixed-map battles.
-		bm = Manager<FixedBattleManager>("BattleManager");
+		// The camera comes first, so its Start reads the stored camera mode before InterfaceManager.Start shows it.
 		GameObject camera = SceneKit.MainCamera(typeof(AudioSource), typeof(GameCameraMovement));
 		// The map view AfterBattle sets (pitch 60, yaw 45), at its top height 40: every node in a jump's
 		// reach of the centred ship is on screen, above the bottom strip NodeButton ignores.
@@ -28,6 +23,15 @@ public static partial class GameScene
 		cam = camera.GetComponent<GameCameraMovement>();
 		// The player pans and zooms the map (the tutorial holds the camera, then gives these back).
 		cam.moving = cam.zoom = true;
+		// The map's X bounds, as GenerateMap sets them (a loaded run sets only the Y bounds).
+		cam.minX = -120f;
+		cam.maxX = 120f;
+		gm = Manager<GameManager>("Code");
+		SceneKit.sharedTooltip = SceneKit.TooltipWindow(gm.transform);
+		im = Manager<InterfaceManager>();
+		cm = Manager<CampaignManager>();
+		// One battle manager serves as BattleManager.instance and as the fixed-map battles.
+		bm = Manager<FixedBattleManager>("BattleManager");
 		CyborgCreatorManager cyborg = Manager<CyborgCreatorManager>();
 		MusicPlayer music = Manager<MusicPlayer>();
 		music.gameObject.AddComponent<AudioSource>();
