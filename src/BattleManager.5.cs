@@ -269,10 +269,7 @@ public partial class BattleManager : MonoBehaviour
 						{
 							interfaceEffects[k].SetActive(false);
 						}
-						// The revive effect prefab is taken from chosenCharacter, so this line
-						// needs a selected soldier even when the one being revived is someone
-						// else.
-						GameObject reviveEffect = Instantiate(chosenCharacter.effectsGos[16], cellGo.cell.worldPosition + new Vector3(0f, 0.5f, 0f), Quaternion.Euler(-90f, 0f, 0f));
+						GameObject reviveEffect = Instantiate(battleCharacter.effectsGos[16], cellGo.cell.worldPosition + new Vector3(0f, 0.5f, 0f), Quaternion.Euler(-90f, 0f, 0f));
 						reviveEffect.SetActive(true);
 						battleCharacter.isDead = false;
 						battleCharacter.anim.SetBool("isDead", false);

@@ -442,7 +442,10 @@ public partial class InterfaceManager : MonoBehaviour {
         // The go name is the button index, and that index is used for both shipAbilities and the
         // charge list.
         ShipAbility ab = shipAbilities[actionNumber];
-        BattleManager.instance.chosenCharacter.ClearChosenAction();
+        if (BattleManager.instance.chosenCharacter)
+        {
+            BattleManager.instance.chosenCharacter.ClearChosenAction();
+        }
         // An ability with no charges does nothing past clearing the chosen action.
         if (BattleManager.instance.shipAbilitiesCharges[actionNumber] > 0)
         {

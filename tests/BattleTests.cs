@@ -485,9 +485,12 @@ public class BattleTests : BattleTest
 		ShipAbility(5, null);
 		Assert.NotNull(Object.FindObjectOfType<DroneScout>());
 		Assert.Equal(0, bm.shipAbilitiesCharges[5]);
-		// The remote defibrilator brings a fallen soldier back with full health and one action.
+		// The remote defibrilator brings a fallen soldier back with full health and one action; the
+		// fallen one was chosen, so no soldier is.
+		Pick(squad[2]);
 		squad[2].Damage(1000, first);
 		Assert.True(squad[2].isDead);
+		Assert.Null(bm.chosenCharacter);
 		ShipAbility(4, squad[2].currentCell);
 		Assert.False(squad[2].isDead);
 		Assert.Equal(squad[2].maxHealth, squad[2].currentHealth);
