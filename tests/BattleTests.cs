@@ -481,6 +481,9 @@ public class BattleTests : BattleTest
 		ShipAbility(7, CellAt(3f, 3f));
 		Do("wait 1");
 		Assert.Contains(bm.neutralTargets, n => n is FriendlyTurret && n.currentCell == CellAt(3f, 3f));
+		// Hovered, it shows its name as the other neutral units do.
+		Do("hover cell " + CellAt(3f, 3f).x + "," + CellAt(3f, 3f).y);
+		Assert.Contains("EnemyInfo/enemyName: Ship turret", ScreenText);
 		// Scouting drones fly over the map at once.
 		ShipAbility(5, null);
 		Assert.NotNull(Object.FindObjectOfType<DroneScout>());
@@ -496,6 +499,11 @@ public class BattleTests : BattleTest
 		Assert.Equal(squad[2].maxHealth, squad[2].currentHealth);
 		Assert.Equal(1, squad[2].currentTurns);
 		Assert.Equal(CellContent.Character, squad[2].currentCell.content);
+		// In the enemies' turn the turret shoots one of them.
+		int health = first.currentHealth + second.currentHealth;
+		Do("call InterfaceManager OnSkipTurn", "wait 10");
+		Assert.True(bm.haveControl);
+		Assert.Equal(health - (int)(20f + gm.currentDifficulty * 8f), first.currentHealth + second.currentHealth);
 		// Evacuation ends the battle with nothing gained, back on the map.
 		int exp = squad[0].charact.experience;
 		ShipAbility(3, null);

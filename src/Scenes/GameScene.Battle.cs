@@ -166,13 +166,9 @@ public static partial class GameScene
 		bm.interfaceEffects = new GameObject[25];
 		for (int i = 0; i < bm.interfaceEffects.Length; i++)
 		{
-			bm.interfaceEffects[i] = SceneKit.Make("effect" + i, root, i == 3 || i == 5 ? new[] { typeof(LineRenderer) } : new Type[0]);
+			bm.interfaceEffects[i] = i == 18 ? Turret("Ship turret", true) : SceneKit.Make("effect" + i, root, i == 3 || i == 5 ? new[] { typeof(LineRenderer) } : new Type[0]);
 			if (Array.IndexOf(new[] { 8, 9, 10, 13, 16, 17, 18, 19, 20, 23, 24 }, i) >= 0) bm.interfaceEffects[i].SetActive(false);
 		}
-		FriendlyTurret turret = bm.interfaceEffects[18].AddComponent<FriendlyTurret>();
-		turret.objectName = turret.nameRus = turret.nameChinese = turret.objectNameFr = turret.objectNameGer = "Ship turret";
-		turret.projectile = bolt;
-		SceneKit.Fill(turret, 1);
 		bm.cursor = SceneKit.Make("Cursor", root).transform;
 		Transform future = SceneKit.Make("futureCell", bm.cursor).transform;
 		for (int i = 0; i < 8; i++)

@@ -14,7 +14,7 @@ public static partial class GameScene
 		gen.survivorObjectivePrefab = Pickup<ObjectiveObject>(null, "Survivor", "survivor", 0f, 0f).gameObject;
 		gen.generatorObjectivePrefab = Destroyable("Generator");
 		gen.cannonObjectivePrefab = Destroyable("Cannon");
-		bm.neutralEventObjects = new[] { Turret(), SceneKit.Prefab("SolarFlare"), Creature("Wild beast", 15), Mine(null, 0f, 0f).gameObject,
+		bm.neutralEventObjects = new[] { Turret("Defense turret", false), SceneKit.Prefab("SolarFlare"), Creature("Wild beast", 15), Mine(null, 0f, 0f).gameObject,
 			Creature("Militia", 10), Artifact("Ancient artifact", false), Artifact("Poisonous cloud", true), SceneKit.Prefab("Burning") };
 		DungeonFlow depot = new DungeonFlow { name = "Depot" };
 		depot.Tiles.Add(DepotYard());
@@ -103,11 +103,11 @@ public static partial class GameScene
 		return d.gameObject;
 	}
 
-	/// <summary>A turret of the ship's defense systems gone mad: it shoots whoever it sees.</summary>
-	static GameObject Turret()
+	/// <summary>A turret of the ship's defense systems; gone mad (not friendly), it shoots whoever it sees.</summary>
+	static GameObject Turret(string name, bool friendly)
 	{
-		FriendlyTurret t = Neutral<FriendlyTurret>(null, "Defense turret", 0f, 0f);
-		t.friendly = false;
+		FriendlyTurret t = Neutral<FriendlyTurret>(null, name, 0f, 0f);
+		t.friendly = friendly;
 		t.projectile = bolt;
 		return t.gameObject;
 	}
