@@ -247,10 +247,40 @@ public class ConquestTests : GameTest
 		Assert.Contains("EventWindow/text: The enemy holds this system.", ScreenText);
 		Assert.Contains("EventWindow/0/label: Attack", ScreenText);
 		Assert.Equal(new[] { CQ.enemyFaction }, ev.availableActions[0].possibleEnemies);
-		Assert.Empty(ev.availableActions[0].possibleMissions);
+		Assert.Equal(new[] { MissionType.KillEveryone, MissionType.KillBoss }, ev.availableActions[0].possibleMissions);
 		float diff = Mathf.Clamp(0.45f + Mathf.Clamp(20 / Distance(CQ.enemyBaseNumber, t), 0, 2) + (Forces("enemy")[t] - Forces("allied")[t]) * 0.5f + 2, 1, 7);
 		Assert.Equal(diff, GM.currentDifficulty, 3);
 		Attack();
+		NoErrors();
+	}
+
+	[Fact]
+	public void F4_BossBattle()
+	{
+		// Under these dice the enemy is the Psi anomaly, and the attack on its first system rolls the boss mission.
+		Random.InitState(5);
+		StartRun(GameManager.GameMode.Conquest);
+		Assert.Equal(EnemiesType.PsiAnomaly, CQ.enemyFaction);
+		// The ship flies toward the enemy base, leaving the systems on the way, to the first enemy one.
+		Vector3 hq = GM.currentNods[CQ.enemyBaseNumber].coords;
+		while (CQ.nodsLeadership[GM.currentPosition] != 3)
+		{
+			if (GM.inAction) Do("call Code Action 1", "wait 1");
+			Nod here = GM.currentNods[GM.currentPosition];
+			int next = here.neigboursNods.Where(m => Normal(m) && Vector3.Distance(GM.currentNods[m].coords, here.coords) <= GM.travelDist)
+				.OrderBy(m => Vector3.Distance(GM.currentNods[m].coords, hq)).First();
+			Do("click Nodes/" + next, "wait 1.5");
+		}
+		// Its attack rolls the boss mission: the psi wraith leader is the objective; it falls, its achievement is earned.
+		Do("call Code Action 0", "wait 8");
+		BattleManager bm = BattleManager.instance;
+		Assert.Equal(MissionType.KillBoss, bm.currentMission);
+		Assert.Contains("objectives: Kill the boss", ScreenText);
+		EnemyAi boss = bm.stageEnemies[0];
+		Assert.Equal("Psi wraith leader", boss.enemyName);
+		boss.Damage(1000, bm.currentCharacters[0]);
+		Do("wait 1");
+		Assert.Contains(8, SteamManager.Instance.achievements);
 		NoErrors();
 	}
 

@@ -21,11 +21,11 @@ public static partial class GameScene
 		BaseEvent free = Ev("Unclaimed system", 0, P.Enemies, "Local forces hold this system for no one.", Fight("Claim the system", EnemiesType.Bandits), Choice("Leave", true));
 		cq.eventsNeutralsEng = cq.eventsNeutralRus = Holder(root, "NeutralEvents", free, free, free, free,
 			Ev("Independent station", 0, P.Enemies, "The station's militia refuses to join your faction.", Fight("Take the station", EnemiesType.Bandits), Choice("Leave", true)));
-		// Indexed by the enemy faction: Bandits, Police, Swarm, PsiAnomaly, Robots.
+		// Indexed by the enemy faction: Bandits, Police, Swarm, PsiAnomaly, Robots; an attack fights everyone or the boss.
 		string[] holds = { "Pirate stronghold", "Federation garrison", "Swarm nest", "Psi anomaly", "Robot outpost" };
 		BaseEvent[] enemy = new BaseEvent[5];
 		for (int i = 0; i < 5; i++)
-			enemy[i] = Ev(holds[i], 0, P.Enemies, "The enemy holds this system.", Fight("Attack", (EnemiesType)i), Choice("Retreat", true));
+			enemy[i] = Ev(holds[i], 0, P.Enemies, "The enemy holds this system.", Fight("Attack", (EnemiesType)i, 1, MissionType.KillEveryone, MissionType.KillBoss), Choice("Retreat", true));
 		cq.eventsEnemyEng = cq.eventsEnemyRus = Holder(root, "EnemyEvents", enemy);
 		// 0 English, 1 Russian.
 		BaseEvent hq = Ev("Enemy headquarters", 0, P.Enemies, "The enemy's headquarters guards the heart of its territory.", Fight("Assault the headquarters", EnemiesType.Police), Choice("Retreat", true));
