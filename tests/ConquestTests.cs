@@ -262,17 +262,17 @@ public class ConquestTests : GameTest
 		StartRun(GameManager.GameMode.Conquest);
 		Assert.Equal(EnemiesType.PsiAnomaly, CQ.enemyFaction);
 		// The ship flies toward the enemy base, leaving the systems on the way, to the first enemy one.
-		Vector3 hq = GM.currentNods[CQ.enemyBaseNumber].coords;
 		while (CQ.nodsLeadership[GM.currentPosition] != 3)
 		{
 			if (GM.inAction) Do("call Code Action 1", "wait 1");
-			Nod here = GM.currentNods[GM.currentPosition];
-			int next = here.neigboursNods.Where(m => Normal(m) && Vector3.Distance(GM.currentNods[m].coords, here.coords) <= GM.travelDist)
-				.OrderBy(m => Vector3.Distance(GM.currentNods[m].coords, hq)).First();
+			int here = GM.currentPosition;
+			int next = GM.currentNods[here].neigboursNods.Where(m => Normal(m) && Distance(here, m) <= GM.travelDist)
+				.OrderBy(m => Distance(m, CQ.enemyBaseNumber)).First();
 			Do("click Nodes/" + next, "wait 1.5");
 		}
 		// Its attack rolls the boss mission: the psi wraith leader is the objective; it falls, its achievement is earned.
-		Do("call Code Action 0", "wait 8");
+		Attack();
+		Do("wait 7");
 		BattleManager bm = BattleManager.instance;
 		Assert.Equal(MissionType.KillBoss, bm.currentMission);
 		Assert.Contains("objectives: Kill the boss", ScreenText);

@@ -912,14 +912,12 @@ public class EnemyTests : BattleTest
 		NoErrors();
 	}
 
+	/// <summary>Every mission a battle can have.</summary>
+	public static readonly TheoryData<MissionType> missions = new TheoryData<MissionType> { MissionType.KillEveryone, MissionType.Defense,
+		MissionType.SavePeople, MissionType.InteractWithCrates, MissionType.KillBoss, MissionType.DestroyObject, MissionType.Survival };
+
 	[Theory]
-	[InlineData(MissionType.KillEveryone)]
-	[InlineData(MissionType.Defense)]
-	[InlineData(MissionType.SavePeople)]
-	[InlineData(MissionType.InteractWithCrates)]
-	[InlineData(MissionType.KillBoss)]
-	[InlineData(MissionType.DestroyObject)]
-	[InlineData(MissionType.Survival)]
+	[MemberData(nameof(missions))]
 	public void E9_MissionWinRule(MissionType mission)
 	{
 		Mission(mission);
@@ -999,13 +997,7 @@ public class EnemyTests : BattleTest
 	}
 
 	[Theory]
-	[InlineData(MissionType.KillEveryone)]
-	[InlineData(MissionType.Defense)]
-	[InlineData(MissionType.SavePeople)]
-	[InlineData(MissionType.InteractWithCrates)]
-	[InlineData(MissionType.KillBoss)]
-	[InlineData(MissionType.DestroyObject)]
-	[InlineData(MissionType.Survival)]
+	[MemberData(nameof(missions))]
 	public void E9_MissionLossRule(MissionType mission)
 	{
 		// Whatever the mission, it is lost when the whole squad is down as a turn begins.
