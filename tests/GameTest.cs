@@ -25,6 +25,12 @@ public abstract class GameTest : IDisposable
 		// Each test plays the same dice, so a run's map and rolls repeat.
 		UnityEngine.Random.InitState(1);
 		Localization.language = "English";
+		Listen();
+	}
+
+	/// <summary>Gathers the errors and exceptions the game logs.</summary>
+	void Listen()
+	{
 		Application.logMessageReceived += (text, stack, type) =>
 		{
 			if (type == LogType.Error || type == LogType.Exception) errors.Add(type + ": " + text + "\n" + stack);
@@ -32,6 +38,15 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected void Boot(int scene = 0) { Commands.Boot(scene); }
+
+	/// <summary>A new start of the program on the same data folder, at the main menu.</summary>
+	protected void Restart()
+	{
+		Engine.Reset();
+		Listen();
+		Boot();
+		Do("wait 0.3");
+	}
 
 	/// <summary>
 	/// Starts a run as MainMenuManager.StartGame hands it to scene 1 (a campaign passes the intro,

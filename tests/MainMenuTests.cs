@@ -20,17 +20,6 @@ public class MainMenuTests : GameTest
 		Do("wait 0.3");
 	}
 
-	/// <summary>A new start of the program on the same data folder.</summary>
-	void Restart()
-	{
-		Engine.Reset();
-		Application.logMessageReceived += (text, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(type + ": " + text + "\n" + stack);
-		};
-		Menu();
-	}
-
 	static bool Shown(string path) { GameObject go = GameObject.Find(path); return go != null && go.activeInHierarchy; }
 
 	/// <summary>Scene 1 is built by its own builder; only its taking over of GameStartData may fail here.</summary>

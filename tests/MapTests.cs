@@ -141,18 +141,6 @@ public class MapTests : GameTest
 		gm.systems.Add(s);
 	}
 
-	/// <summary>A new start of the program on the same data folder, at the main menu.</summary>
-	void Restart()
-	{
-		Engine.Reset();
-		Application.logMessageReceived += (text, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) errors.Add(type + ": " + text + "\n" + stack);
-		};
-		Boot(0);
-		Do("wait 0.3");
-	}
-
 	/// <summary>A node `show` lists: the name `click` takes, its kind, its screen place, and whether the ship is there.</summary>
 	static readonly Regex nodeLine = new Regex(@"^(Nodes/\d+): ([a-z ]+) at (\d+),(\d+)(, ship here)?$", RegexOptions.Multiline);
 
