@@ -37,6 +37,10 @@ public static class Commands
 					if (words.Length < 2) break;
 					Engine.Hold(words[1], words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
 					return true;
+				case "wheel":
+					if (words.Length < 2 || (words[1] != "forward" && words[1] != "backward")) break;
+					Engine.Hold((words[1] == "backward" ? "-" : "") + "Mouse ScrollWheel", words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
+					return true;
 				case "click":
 				case "hover":
 				case "leave":

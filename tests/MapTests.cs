@@ -607,4 +607,38 @@ public class MapTests : GameTest
 		Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
 		NoErrors();
 	}
+
+	/// <summary>The nodes `show` lists, by name, at their screen places.</summary>
+	Dictionary<string, Vector2> NodesShown()
+	{
+		Dictionary<string, Vector2> nodes = new Dictionary<string, Vector2>();
+		foreach (Match m in nodeLine.Matches(ScreenText)) nodes[m.Groups[1].Value] = new Vector2(float.Parse(m.Groups[3].Value), float.Parse(m.Groups[4].Value));
+		return nodes;
+	}
+
+	[Fact]
+	public void TheWheelZoomsTheMapBetweenItsBounds()
+	{
+		FileBasedPrefs.SetString("Unlocks", (int)Unlock.FreeMode + "/");
+		Boot();
+		Do("wait 0.3", "call Code OpenModeChoose", "call Code ChooseFreeMode", "call Code StartGame", "wait 1");
+		Transform camera = Camera.main.transform;
+		Dictionary<string, Vector2> before = NodesShown();
+		// Forward, the camera comes down to its bound (12, passed by under a step): fewer nodes, farther apart.
+		Do("wheel forward 1");
+		Dictionary<string, Vector2> near = NodesShown();
+		Assert.True(near.Count < before.Count);
+		List<string> both = new List<string>(near.Keys).FindAll(before.ContainsKey);
+		Assert.True(Vector2.Distance(near[both[0]], near[both[1]]) > Vector2.Distance(before[both[0]], before[both[1]]));
+		Do("wheel forward 1");
+		Assert.InRange(camera.position.y, 11.2f, 12f);
+		// Backward, it goes up to its top, 40: every node shown before is shown again.
+		Do("wheel backward 3");
+		float top = camera.position.y;
+		Assert.InRange(top, 40f, 40.8f);
+		Assert.Subset(new HashSet<string>(NodesShown().Keys), new HashSet<string>(before.Keys));
+		Do("wheel backward 1");
+		Assert.Equal(top, camera.position.y);
+		NoErrors();
+	}
 }

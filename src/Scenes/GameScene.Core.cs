@@ -26,6 +26,9 @@ public static partial class GameScene
 		// The map's X bounds, as GenerateMap sets them (a loaded run sets only the Y bounds).
 		cam.minX = -120f;
 		cam.maxX = 120f;
+		// The map's zoom bounds, as AfterBattle sets them: the wheel takes the camera from its top height down to 12.
+		cam.minHeight = 12f;
+		cam.maxHeight = 40f;
 		gm = Manager<GameManager>("Code");
 		SceneKit.sharedTooltip = SceneKit.TooltipWindow(gm.transform);
 		im = Manager<InterfaceManager>();

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input: the start and the tests press buttons, keys and mouse
-// buttons for a frame or hold them for several (Engine.Hold); a held axis reads 1, and the arrow
+// buttons for a frame or hold them for several (Engine.Hold); a held axis reads 1 (-1 held as
+// "-" and its name, the mouse wheel turned backward), and the arrow
 // keys move the Horizontal and Vertical axes as in Unity's default input settings.
 using System;
 using System.Collections.Generic;
@@ -45,6 +46,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName)
         {
             if (held.Contains(axisName)) return 1f;
+            if (held.Contains("-" + axisName)) return -1f;
             if (axisName == "Horizontal") return Pair(KeyCode.RightArrow, KeyCode.LeftArrow);
             return axisName == "Vertical" ? Pair(KeyCode.UpArrow, KeyCode.DownArrow) : 0f;
         }
