@@ -2036,6 +2036,7 @@ public class ConquestManager : MonoBehaviour
 
 
 		missionsCompleted = FileBasedPrefs.GetInt ("MissionsCompleted", 0);
+		enemyFaction = (EnemiesType)FileBasedPrefs.GetInt ("EnemyFaction", 0);
 
 		CalculateForces ();
 		// This rebuilds every tooltip, starting from string.Empty.
@@ -2067,9 +2068,10 @@ public class ConquestManager : MonoBehaviour
 
 
 
-		// Forces, destinations and money are not written here. Only conquest state and difficulty
-		// are saved.
+		// Forces, destinations and money are not written here. Only conquest state, the enemy
+		// faction and difficulty are saved.
 		FileBasedPrefs.SetFloat ("Difficulty", concreteDifficulty);
 		FileBasedPrefs.SetInt("MissionsCompleted", missionsCompleted);
+		FileBasedPrefs.SetInt("EnemyFaction", (int)enemyFaction);
 	}
 }

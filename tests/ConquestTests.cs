@@ -368,7 +368,10 @@ public class ConquestTests : GameTest
 	[Fact]
 	public void F4_SaveAndLoad()
 	{
+		// Under these dice the enemy is the Psi anomaly.
+		Random.InitState(5);
 		StartRun(GameManager.GameMode.Conquest);
+		Assert.Equal(EnemiesType.PsiAnomaly, CQ.enemyFaction);
 		int next = Neighbour(GM.currentPosition, Normal);
 		Own(next, 0);
 		Do("click Nodes/" + next, "wait 1.5");
@@ -400,11 +403,17 @@ public class ConquestTests : GameTest
 		Assert.Equal(3, GM.squad.Count);
 		Assert.True(GM.nodsButtons[next].hereSprite.activeSelf);
 		Assert.Contains("creditsLabel: " + money, ScreenText);
-		// Orders and forces are made anew; the run goes on.
+		// Orders and forces are made anew; the run goes on, and its enemy systems fight the same faction.
 		Assert.Equal(coords.Count, Forces("allied").Count);
 		int after = Neighbour(next, Normal);
+		Own(after, 3);
+		CQ.CalculateForces();
 		Do("click Nodes/" + after, "wait 1.5");
 		Assert.Equal(after, GM.currentPosition);
+		Assert.Same(CQ.eventsEnemyEng.eventsPool[(int)EnemiesType.PsiAnomaly], GM.currentNods[after].eventHere);
+		Attack();
+		Do("wait 7");
+		Assert.Equal(EnemiesType.PsiAnomaly, BattleManager.instance.savedEnType);
 		NoErrors();
 	}
 
