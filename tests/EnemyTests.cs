@@ -748,11 +748,6 @@ public class EnemyTests : BattleTest
 		TurnBack(0);
 		Assert.Equal(1, bm.currentTurn);
 		Assert.True(squad[2].currentHealth <= After(squad[2], hp2, (int)(GameManager.instance.currentDifficulty * 10f)));
-		// The mine goes off as a soldier comes within 5 units: 50 to all that near.
-		int hp1 = squad[1].currentHealth;
-		Walk(squad[1], 5f, 3f);
-		Assert.DoesNotContain(bm.neutralTargets, n => n is NeutralMine);
-		Assert.Equal(After(squad[1], hp1, 50), squad[1].currentHealth);
 		// The switch again: the bridge folds, and whoever stands on it falls to death.
 		Walk(squad[2], -3f, 5f);
 		Assert.DoesNotContain(squad[2].effects, e => e.name == "Laser Damage");
@@ -760,6 +755,28 @@ public class EnemyTests : BattleTest
 		Walk(squad[0], -5f, 3f);
 		Assert.Equal(CellContent.Unwalkable, CellAt(-3f, 5f).content);
 		Assert.True(squad[2].isDead);
+		NoErrors();
+	}
+
+	[Fact]
+	public void E8_DepotMine()
+	{
+		// These dice place an enemy within 5 units of the field's cell (-3, 5), where a mine would go off at once.
+		Random.InitState(9);
+		Battle("Medic outpost", 1);
+		// The first turn: the mine in the storage is there, and no enemy was hurt.
+		Assert.Contains(bm.neutralTargets, n => n is NeutralMine);
+		Assert.All(bm.stageEnemies, e => Assert.Equal(e.maxHealth, e.currentHealth));
+		// The mine goes off as a soldier comes within 5 units: 50 to all that near.
+		KillEnemies();
+		BattleCharacter s = bm.currentCharacters[0];
+		int hp = s.currentHealth;
+		Walk(s, 9f, 3f);
+		Assert.Contains(bm.neutralTargets, n => n is NeutralMine);
+		EnemyTurn();
+		Walk(s, 21f, 1f);
+		Assert.DoesNotContain(bm.neutralTargets, n => n is NeutralMine);
+		Assert.Equal(After(s, hp, 50), s.currentHealth);
 		NoErrors();
 	}
 

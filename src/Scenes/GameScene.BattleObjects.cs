@@ -2,7 +2,7 @@
 // generator and the cannon to destroy), what the battle events bring (neutralEventObjects 0..7:
 // turrets, beasts, mines, militia, the artifact, the poisonous cloud, the flare and the burning)
 // and the depot, the generated map of type 3 (for each mission) whose yard holds one of each
-// pickup and switch, with a barrel and a mine in its field.
+// pickup and switch, with a barrel in its field and a mine in its storage.
 using DunGen.Graph;
 using UnityEngine;
 
@@ -20,9 +20,12 @@ public static partial class GameScene
 		depot.Tiles.Add(DepotYard());
 		GameObject field = Field();
 		Neutral<ExplodingBarrel>(field.transform, "Barrel", 3f, 3f);
-		Mine(field.transform, -3f, 5f);
 		depot.Tiles.Add(field);
-		depot.Tiles.Add(Storage());
+		// The mine lies in the storage, past the reach of every cell the enemies may be placed on
+		// (the field, the yard's east column and the storage's doorway) and of the squad's landing spots.
+		GameObject storage = Storage();
+		Mine(storage.transform, 1f, 3f);
+		depot.Tiles.Add(storage);
 		for (int i = 9; i <= 11; i++) gen.flowsList[i] = depot;
 		gen.flowsDefense[2] = gen.flowsObjectives[3] = gen.flowsDestroyObjective[3] = depot;
 	}
