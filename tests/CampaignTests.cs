@@ -56,7 +56,8 @@ public class CampaignTests : GameTest
 				Assert.True(bm.haveControl);
 				battles.Add(bm.savedType);
 				if (inBattle != null) inBattle();
-				Do("call BattleManager Victory", "wait 2");
+				if (!bm.ended) Do("call BattleManager Victory");
+				Do("wait 2");
 			}
 			else if (cm.enabled) Do("key Cancel", "wait 1");
 			else Do("wait 1");
@@ -287,8 +288,22 @@ public class CampaignTests : GameTest
 		Begin();
 		Walk(1, 1, 1);
 		Assert.Equal(new[] { 12, 13, 15, 19, 21 }, battles.ToArray());
-		// Settling a score: the boss fight.
-		End(() => Assert.Equal(MissionType.KillBoss, bm.currentMission));
+		// Settling a score: the boss fight, against the Bandit leader (in the far enemy's place) and a bandit.
+		End(() =>
+		{
+			Assert.Equal(MissionType.KillBoss, bm.currentMission);
+			Do("hover cell 16,4");
+			Assert.Contains("EnemyInfo/enemyName: Bandit leader", ScreenText);
+			Assert.Contains("EnemyInfo/enemyHealth: 300/300", ScreenText);
+			Do("leave cell 16,4");
+			// Won when the leader and the rest have fallen.
+			bm.stageEnemies.Find(e => e.enemyName == "Bandit leader").Damage(1000, bm.currentCharacters[0]);
+			Do("wait 1");
+			Assert.False(bm.ended);
+			foreach (EnemyAi e in bm.stageEnemies.ToArray()) e.Damage(1000, bm.currentCharacters[0]);
+			Do("wait 1");
+			Assert.True(bm.ended);
+		});
 		Assert.Equal("Settling a score", titles[6]);
 		Assert.Equal(25, battles[5]);
 		Won(10, "1/0/0/0/");

@@ -122,7 +122,8 @@ public static partial class GameScene
 	/// Every map is 18 by 8 cells from the origin, with the squad's six places on the left, an
 	/// enemy at (14, 4) and one at (32, 8), 15 cells out: beyond an enemy's range of fire (14) but
 	/// in sight of the third place (30 units). Story slots 12..15 and 19 fight psionic anomalies,
-	/// the others bandits, survival and the last battle the federation. The survival map starts 2
+	/// the others bandits, survival and the last battle the federation. In slot 25 (Settling a
+	/// score, a KillBoss battle) the far enemy is the Bandit leader. The survival map starts 2
 	/// units left of the origin: its waves score cover from the fixed cell at (-1, 1).
 	/// </summary>
 	static void FixedMaps()
@@ -142,7 +143,7 @@ public static partial class GameScene
 				name = i == 0 ? "Survival" : "Story" + i, width = 18, length = 8, fixedStartPosition = i == 0 ? SurvivalStart : Vector3.zero,
 				playerStartPositions = new[] { new Vector3(2f, 0f, 4f), new Vector3(2f, 0f, 6f), new Vector3(2f, 0f, 8f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 8f) },
 				enemyPacksPoints = new[] { new Vector3(14f, 0f, 4f), new Vector3(32f, 0f, 8f) },
-				enemiesPrefabs = new[] { enemyPrefabs[(int)enemies], enemyPrefabs[(int)enemies] },
+				enemiesPrefabs = new[] { enemyPrefabs[(int)enemies], i == 25 ? gen.bossesForRandom[0] : enemyPrefabs[(int)enemies] },
 			};
 		}
 		GameObject last = Object.Instantiate(story);
