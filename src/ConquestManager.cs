@@ -2036,7 +2036,7 @@ public class ConquestManager : MonoBehaviour
 
 
 		missionsCompleted = FileBasedPrefs.GetInt ("MissionsCompleted", 0);
-		enemyFaction = (EnemiesType)FileBasedPrefs.GetInt ("EnemyFaction", 0);
+		enemyFaction = (EnemiesType)FileBasedPrefs.GetInt ("EnemyFaction", (int)enemyFaction);
 
 		CalculateForces ();
 		// This rebuilds every tooltip, starting from string.Empty.
