@@ -22,24 +22,25 @@ public static class Commands
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
+		Func<int, float, float> seconds = (i, none) => words.Length > i ? float.Parse(words[i], System.Globalization.CultureInfo.InvariantCulture) : none;
 		try
 		{
 			switch (words[0])
 			{
 				case "quit": return false;
 				case "wait":
-					Engine.Wait(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+					Engine.Wait(seconds(1, 1f));
 					return true;
 				case "show":
 					output.Write(Show());
 					return true;
 				case "key":
 					if (words.Length < 2) break;
-					Engine.Hold(words[1], words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
+					Engine.Hold(words[1], seconds(2, 0f));
 					return true;
 				case "wheel":
 					if (words.Length < 2 || (words[1] != "forward" && words[1] != "backward")) break;
-					Engine.Hold((words[1] == "backward" ? "-" : "") + "Mouse ScrollWheel", words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
+					Engine.Hold((words[1] == "backward" ? "-" : "") + "Mouse ScrollWheel", seconds(2, 0f));
 					return true;
 				case "click":
 				case "hover":

@@ -144,6 +144,9 @@ public class MapTests : GameTest
 	/// <summary>A node `show` lists: the name `click` takes, its kind, its screen place, and whether the ship is there.</summary>
 	static readonly Regex nodeLine = new Regex(@"^(Nodes/\d+): ([a-z ]+) at (\d+),(\d+)(, ship here)?$", RegexOptions.Multiline);
 
+	/// <summary>The screen place of a node line.</summary>
+	static Vector2 Place(Match node) { return new Vector2(float.Parse(node.Groups[3].Value), float.Parse(node.Groups[4].Value)); }
+
 	[Fact]
 	public void B2_TravelAndTurn()
 	{
@@ -168,8 +171,7 @@ public class MapTests : GameTest
 		List<Match> nodes = new List<Match>(nodeLine.Matches(ScreenText));
 		Match ship = nodes.Find(m => m.Groups[5].Success);
 		Assert.Equal("Nodes/" + start, ship.Groups[1].Value);
-		System.Func<Match, float> apart = m => Vector2.Distance(new Vector2(float.Parse(m.Groups[3].Value), float.Parse(m.Groups[4].Value)),
-			new Vector2(float.Parse(ship.Groups[3].Value), float.Parse(ship.Groups[4].Value)));
+		System.Func<Match, float> apart = m => Vector2.Distance(Place(m), Place(ship));
 		nodes.RemoveAll(m => m == ship || m.Groups[2].Value != "plain");
 		nodes.Sort((a, b) => apart(a).CompareTo(apart(b)));
 		string next = nodes[0].Groups[1].Value;
@@ -612,7 +614,7 @@ public class MapTests : GameTest
 	Dictionary<string, Vector2> NodesShown()
 	{
 		Dictionary<string, Vector2> nodes = new Dictionary<string, Vector2>();
-		foreach (Match m in nodeLine.Matches(ScreenText)) nodes[m.Groups[1].Value] = new Vector2(float.Parse(m.Groups[3].Value), float.Parse(m.Groups[4].Value));
+		foreach (Match m in nodeLine.Matches(ScreenText)) nodes[m.Groups[1].Value] = Place(m);
 		return nodes;
 	}
 
