@@ -71,9 +71,9 @@ public class ActivatableLaser : TimedDungeonObject {
                 
                 if (eff.effect.name == "Laser Damage") {
                     
-                    // Tells lasers apart by an exact match between the first area cell's position
-                    // and the first marker's position.
-                    if (BattleManager.instance.areaEffects[i].area[0].worldPosition == cellsCoords[0].position) {
+                    // Tells lasers apart by a match within 0.3 units between the first area cell's
+                    // position and the first marker's position.
+                    if (Vector3.Distance(BattleManager.instance.areaEffects[i].area[0].worldPosition, cellsCoords[0].position) < 0.3f) {
                         for (int k = 0; k < BattleManager.instance.areaEffects[i].unitsHere.Count; k++) {
                             // Units still inside are stripped of the effect before the area entry
                             // is removed.
