@@ -623,7 +623,7 @@ public partial class BattleCharacter : BattleUnit
 			newGlow.transform.parent = ceilToShootWithO.unit.transform;
 			// The slow equals the number of hits, capped at movementSpeed − 1. Example: 3 hits
 			// against speed 3 gives 2.
-			Effect effectToAdd = new Effect { name = "Freeze", duration = 1, speedAdd = Mathf.Min(anyoneHit, ceilToShootWithO.unit.movementSpeed - 1), associatedSpecEffect = newGlow };
+			Effect effectToAdd = new Effect { name = "Freeze", duration = 1, speedAdd = -Mathf.Min(anyoneHit, ceilToShootWithO.unit.movementSpeed - 1), associatedSpecEffect = newGlow };
 			ceilToShootWithO.unit.AddEffect(effectToAdd);
 		}
 

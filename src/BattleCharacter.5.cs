@@ -390,9 +390,9 @@ public partial class BattleCharacter : BattleUnit {
 			Effect effect = new Effect ();
 			effect.name = "Freeze";
 			effect.duration = 1;
-			// The freeze speed value grows with the number of landed projectiles but is capped at
-			// movementSpeed − 1. For example, 3 hits on speed 3 give 2.
-			effect.speedAdd = Mathf.Min(anyoneHit, cellToAttack.unit.movementSpeed - 1);
+			// The freeze slows the target by the number of landed projectiles, capped at
+			// movementSpeed − 1. For example, 3 hits on speed 3 give −2.
+			effect.speedAdd = -Mathf.Min(anyoneHit, cellToAttack.unit.movementSpeed - 1);
 			effect.associatedSpecEffect = go1;
 			cellToAttack.unit.AddEffect (effect);
 		}

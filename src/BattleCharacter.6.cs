@@ -431,7 +431,7 @@ public partial class BattleCharacter : BattleUnit
 		    {
 		        name = "Freeze",
 		        duration = 1,
-		        speedAdd = Mathf.Min(anyoneHit, this.cellToAttack.unit.movementSpeed - 1),
+		        speedAdd = -Mathf.Min(anyoneHit, this.cellToAttack.unit.movementSpeed - 1),
 		        associatedSpecEffect = gameObject3
 		    };
 		    this.cellToAttack.unit.AddEffect(effect3);

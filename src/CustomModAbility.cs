@@ -865,7 +865,7 @@ public class CustomModAbility : MonoBehaviour {
             effect.transform.parent = owner.cellToAttack.unit.transform;
             // The freeze slows by the number of hits, but always leaves at least 1 movement. Speed
             // 4 with 5 hits gives a slowdown of 3.
-            Effect freeze = new Effect { name = "Freeze", duration = 1, speedAdd = Mathf.Min(anyoneHit, owner.cellToAttack.unit.movementSpeed - 1), associatedSpecEffect = effect };
+            Effect freeze = new Effect { name = "Freeze", duration = 1, speedAdd = -Mathf.Min(anyoneHit, owner.cellToAttack.unit.movementSpeed - 1), associatedSpecEffect = effect };
             owner.cellToAttack.unit.AddEffect(freeze);
         }
         //incendiary ammo gives burn
