@@ -319,7 +319,7 @@ public partial class BattleCharacter : BattleUnit
 				if (maxDamage < 200)
 				{
 					cellToAttack.unit.Damage(damageAdd, this);
-					if (isPsiTranslating)
+					if (isPsiTranslating && cellToAttack.unit != null)
 					{
 						cellToAttack.unit.PsiPressure((int)((float)damageAdd * 0.5f));
 					}
