@@ -64,9 +64,9 @@ public partial class BattleManager : MonoBehaviour
                 bigCoversAround[k] = futureCover.GetChild(k + 4).gameObject;
             }
 
-            if (cell.x + positionsAround[i].x > 0
+            if (cell.x + positionsAround[i].x >= 0
             && cell.x + positionsAround[i].x < cells.GetLength(0)
-            && cell.y + positionsAround[i].y > 0
+            && cell.y + positionsAround[i].y >= 0
             && cell.y + positionsAround[i].y < cells.GetLength(1)
             && cells[cell.x + (int)positionsAround[i].x, cell.y + (int)positionsAround[i].y].content == CellContent.Walkable) {
                 Cover[] coversAround = GetCoversForTheCell(cells[cell.x + (int)positionsAround[i].x, cell.y + (int)positionsAround[i].y]);
