@@ -650,9 +650,9 @@ public partial class BattleManager : MonoBehaviour
 		for (int k = 0; k <= blockCheck + 1; k++)
 		{
 			float xCounter = (dir * k + o).x;
-			int xRounded = Mathf.RoundToInt(xCounter);
+			int xRounded = Mathf.Clamp(Mathf.RoundToInt(xCounter), 0, cells.GetLength(0) - 1);
 			float yCounter = (dir * k + o).y;
-			int yRounded = Mathf.RoundToInt(yCounter);
+			int yRounded = Mathf.Clamp(Mathf.RoundToInt(yCounter), 0, cells.GetLength(1) - 1);
 			allSquares.Add(cells[xRounded, yRounded]);
 		}
 		return allSquares.ToArray();
