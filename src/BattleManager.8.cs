@@ -479,9 +479,11 @@ public partial class BattleManager : MonoBehaviour
         queue.RemoveAt(0);
         if (queue.Count > 0)
         {
-            // The next shot starts before the death check, so if the target is dead the remaining
-            // shooters still fire at it.
-            queue[0].StartOverWatchShoot(queue, target);
+            // The next shot only starts while the target is still alive.
+            if (!target.isDead)
+            {
+                queue[0].StartOverWatchShoot(queue, target);
+            }
         }
         if (target.isDead)
         {
@@ -506,7 +508,7 @@ public partial class BattleManager : MonoBehaviour
                 this.EndTurn();
             }
         }
-        else
+        else if (queue.Count == 0)
         {
             target.onOWBreak = false;
         }
@@ -564,9 +566,8 @@ public partial class BattleManager : MonoBehaviour
                 {
                     int num = centerCell.x + i;
                     int num2 = centerCell.y + j;
-                    // The test is strictly greater than 0, so row 0 and column 0 are never
-                    // included.
-                    if (num > 0 && num2 > 0 && num < this.cells.GetLength(0) && num2 < this.cells.GetLength(1))
+                    // Only cells inside the grid are included, row 0 and column 0 among them.
+                    if (num >= 0 && num2 >= 0 && num < this.cells.GetLength(0) && num2 < this.cells.GetLength(1))
                     {
                         effect.area.Add(this.cells[num, num2]);
                         if (this.cells[num, num2].content == CellContent.Character || this.cells[num, num2].content == CellContent.Enemy)
