@@ -719,13 +719,15 @@ public partial class BattleManager : MonoBehaviour
                             for (int y = -10; y < 11; y++)
                             {
                                 if (currentCharacters[i].currentCell.x + x > 0 && currentCharacters[i].currentCell.x + x < cells.GetLength(0) && currentCharacters[i].currentCell.y + y > 0 && currentCharacters[i].currentCell.y + y < cells.GetLength(1))
-                                    if (cells[currentCharacters[i].currentCell.x + x, currentCharacters[i].currentCell.y + y].content == CellContent.Walkable)
+                                    if (cells[currentCharacters[i].currentCell.x + x, currentCharacters[i].currentCell.y + y].content == CellContent.Walkable && cells[currentCharacters[i].currentCell.x + x, currentCharacters[i].currentCell.y + y].unit == null)
                                     {
                                         possibleCells.Add(cells[currentCharacters[i].currentCell.x + x, currentCharacters[i].currentCell.y + y]);
                                     }
                             }
-                        // For characters there is no empty-list check before the pick, and no unit
-                        // == null filter as enemies have.
+                        // As with enemies, only free cells are picked, and the character stays put
+                        // when none is found.
+                        if (possibleCells.Count == 0)
+                            continue;
                         Cell c = possibleCells[Random.Range(0, possibleCells.Count)];
                         GameObject a = Instantiate(interfaceEffects[9], currentCharacters[i].currentCell.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
                         a.SetActive(true);
