@@ -118,8 +118,8 @@ public class BattleUnit : MonoBehaviour {
     public void PsiRestoration()
     {
         psiSumm = -200;
-        // Removing while indexing forward skips the element that slides into slot i.
-        for (int i = 0; i < effects.Count; i++)
+        // Indexing backward so removing an element never shifts one that is still to be checked.
+        for (int i = effects.Count - 1; i >= 0; i--)
         {
             if (effects[i].name == "Stun")
                 RemoveEffect(effects[i]);
@@ -133,7 +133,7 @@ public class BattleUnit : MonoBehaviour {
     public virtual void Damage(int amount, BattleUnit attacker = null) {
         if (bloodEffect)
             Instantiate(bloodEffect, transform.position + new Vector3(UnityEngine.Random.Range(-0.3f, 0.3f), UnityEngine.Random.Range(1.4f, 1.6f), UnityEngine.Random.Range(-0.3f, 0.3f)), Quaternion.identity);
-        for (int i = 0; i < effects.Count; i++) {
+        for (int i = effects.Count - 1; i >= 0; i--) {
             if (effects[i].removedWithDamage) {
                 RemoveEffect(effects[i]);
             }
@@ -197,6 +197,8 @@ public class BattleUnit : MonoBehaviour {
             {
                 isStunned = true;
                 anim.SetBool("stun", true);
+                if (stunEffect)
+                    Destroy(stunEffect);
                 stunEffect = (GameObject)Instantiate(BattleManager.instance.interfaceEffects[23], transform.position + new Vector3(0, 2.2f, 0), Quaternion.Euler(-90, 0, 0));
                 stunEffect.transform.parent = transform;
                 wasStunned++;
@@ -242,9 +244,10 @@ public class BattleUnit : MonoBehaviour {
                 // An effect added on turn 3 with duration 2 is removed on turn 6.
                 if (BattleManager.instance.currentTurn > effects[i].addedTurn + effects[i].duration)
                 {
-                    // RemoveEffect shrinks the list while i advances, so the next effect is
-                    // skipped this pass.
+                    // RemoveEffect shrinks the list, so the index steps back to visit the effect
+                    // that slides into this slot.
                     RemoveEffect(effects[i]);
+                    i--;
                 }
             }
         }
