@@ -416,8 +416,8 @@ public partial class CampaignManager : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.6f);
 		// This keeps reapplying the 60/45 rotation every 0.1 s, after an initial 0.6 s, until the
-		// yaw reads exactly 45.
-		while (GameCameraMovement.instance.transform.eulerAngles.y != 45) {
+		// yaw reads 45.
+		while (Mathf.Abs(Mathf.DeltaAngle(GameCameraMovement.instance.transform.eulerAngles.y, 45)) > 0.01f) {
 			yield return new WaitForSeconds(0.1f);
 			GameCameraMovement.instance.transform.rotation = Quaternion.Euler(60,45,0);	
 		}
