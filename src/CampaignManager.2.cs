@@ -651,8 +651,9 @@ public partial class CampaignManager: MonoBehaviour {
 					}else{
 						if(choices[2] == 1){
 							StopAllCoroutines();
-							// This branch neither hides the dialog window nor removes anything
-							// from the squad, unlike the other branches.
+							dialogWindow.SetActive(false);
+							// This branch does not remove anything from the squad, unlike the
+							// other branches.
 							RenderSettings.fog = false;
 							Destroy(instantiatedObject);
 							currentLoadedObject = null;
@@ -722,8 +723,8 @@ public partial class CampaignManager: MonoBehaviour {
 								StartCoroutine(SkinStageEnemies(oponentChar1, oponentChar2));
 							}else{
 								// This path calls GameVictory directly, without the dialog,
-								// cursor, destroy or enabled reset that the other victory paths
-								// run first.
+								// cursor or destroy steps that the other victory paths run first.
+								enabled = false;
 								GameManager.instance.StartCoroutine(GameManager.instance.GameVictory());
 							}
 						}
