@@ -204,9 +204,9 @@ public class CharacterModelRandomization : UnityEngine.MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the character with its equipped main weapon. The helmet size and position tweaks run
-	/// before DeactivateAll and the helmet loop, so only the transform changes survive into the
-	/// final state.
+	/// Shows the character with its equipped main weapon. The helmet size, position and visibility
+	/// tweaks run before DeactivateAll and the helmet loop, which keeps the visibility chosen for
+	/// helmets 2 and 3.
 	/// </summary>
 	public void ActivateSkin( Character character ) {		
         
@@ -320,7 +320,9 @@ public class CharacterModelRandomization : UnityEngine.MonoBehaviour {
 		// Helmets
 		if( helmetsGos != null ){
 			for( int i=0; i<helmetsGos.Length; i++){
-				helmetsGos[i].SetActive( i == currentHelmet );
+				// Helmets 2 and 3 keep the visibility chosen per body type above.
+				if( i != currentHelmet || (currentHelmet != 2 && currentHelmet != 3) || bodyType < 0 || bodyType > 2 )
+					helmetsGos[i].SetActive( i == currentHelmet );
 			}
 		}
 
