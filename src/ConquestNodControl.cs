@@ -60,7 +60,7 @@ public class ConquestNodControl : MonoBehaviour
 			}
 
 			// Clicks count only while the mouse is over this node.
-			if(Input.GetMouseButtonDown(0)) {
+			if(Input.GetMouseButtonDown(0) && minAngle < 400) {
                 ConquestManager.instance.nodsAttackDestinations[node.number] = index;
                 ConquestManager.instance.CalculateForces();
 				ConquestManager.instance.AssignNodsTooltips();
