@@ -885,7 +885,7 @@ public class CustomModAbility : MonoBehaviour {
             yield return StartCoroutine(owner.BouncingShot(owner.cellToAttack));
         }
         //Custom mod stuff: additional effects if attack is custom mod ability
-        if (abilityData.addEffect)
+        if (abilityData.addEffect && owner.cellToAttack.unit != null)
         {
             // The added effect is applied whether the attack hit or missed.
             owner.cellToAttack.unit.AddEffect(abilityData.addedEffect);
@@ -965,6 +965,7 @@ public class CustomModAbility : MonoBehaviour {
             yield return new WaitForSeconds(0.05f);
             owner.LookAt(owner.cellToAttack);
             yield return new WaitForSeconds(0.75f);
+            if (owner.cellToAttack.unit == null) break;
             float accuracy = owner.GetAccuracy(owner.cellToAttack);
             accuracy += abilityData.abilitySpecData[1];
             owner.source.PlayOneShot(owner.weaponSounds[owner.currentWeapon.id]);
@@ -1218,11 +1219,11 @@ public class CustomModAbility : MonoBehaviour {
         {
             target.unit.Damage(20, owner);
         }
-        if (abilityData.abilitySpecData[1] > 0)
+        if (abilityData.abilitySpecData[1] > 0 && target.unit != null)
         {
             target.unit.PsiPressure((int)(60)); //for Singularity ability now
         }
-        if (abilityData.addEffect)
+        if (abilityData.addEffect && target.unit != null)
         {
             target.unit.AddEffect(abilityData.addedEffect);
         }
