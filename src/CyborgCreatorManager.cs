@@ -1018,14 +1018,15 @@ public class CyborgCreatorManager : MonoBehaviour
 
     public void StartRobotBuilding()                                // Setting up the influence on window and building process
     {
-        // A new build starts at step 1 of 4. An existing robot sets progress straight to 4.
+        // A new build starts at step 1 of 4. An existing robot starts at step 3, so its repair
+        // finishes on the next step.
         if(robotData == null)
         {   // Start robot building (new or refresh)
             robotBuildingProgress = 1;
         }
         else
         {   // Maximum repairation
-            robotBuildingProgress = 4;
+            robotBuildingProgress = 3;
         }        
         RefreshCyborgWindow();
     }
