@@ -266,7 +266,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
                 enemyNameRus += " выживший";
                 // Each case scales current and max health and weapon damage separately. The int
                 // casts truncate: 50 × 1.4 gives 70, and 7 × 1.3 gives 9.
-                currentHealth = (int)(currentHealth*1.08F);
+                currentHealth = (int)(currentHealth*1.8F);
                 maxHealth = (int)(maxHealth * 1.8F);
                 basicWeaponDamage = (int)(basicWeaponDamage * 1.3F);
                 description += ", increased health";
@@ -1001,6 +1001,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
 
             // A miss still fires a projectile, aimed up to ±2 units off the target and carrying no
             // target.
+            if (!currentBullet) { SkipTurn(); yield break; }
             GameObject newBullet = Instantiate(currentBullet, spawnPoint.position, spawnPoint.rotation);
             newBullet.transform.LookAt(currentAttackTarget.currentCell.worldPosition + new Vector3(0, 1.5F, 0) + new Vector3(Random.Range(-2F, 2F), Random.Range(-2F, 2F), Random.Range(-2F, 2F)));
 
@@ -1439,6 +1440,21 @@ public class EnemyAi : BattleUnit, IContextProvider {
         if (isRare) {
             StartCoroutine(waitBeforeAddLoot());
         }
+        // Aura bonuses given by this carrier are taken back from everyone still tracked.
+        for (int i = 0; i < auraAffected.Count; i++) {
+            switch (rareEffect) {
+                case RareEffect.Protection:
+                    auraAffected[i].armor -= 3;
+                    break;
+                case RareEffect.Damage:
+                    auraAffected[i].basicWeaponDamage -= 5;
+                    break;
+                case RareEffect.Evasion:
+                    auraAffected[i].dodgeChance -= 5;
+                    break;
+            }
+        }
+        auraAffected.Clear();
         if (rareEfCreated) {
             Destroy(rareEfCreated);
         }
