@@ -74,7 +74,11 @@ public class EnemyLarvaCreate : EnemyAbility {
                 }
             }
             // Random.Range with ints excludes the upper bound, so every listed cell can be picked;
-            // an empty list throws here.
+            // an empty list removes this larva and ends the spawning.
+            if (availableCells.Count == 0) {
+                Destroy(newL);
+                break;
+            }
             Cell dest = availableCells[Random.Range(0, availableCells.Count)];
             EnemyAi eai = newL.GetComponent<EnemyAi>();
             eai.anim.SetBool("isRunning", true);
