@@ -38,9 +38,9 @@ public class EnemyLaserPull : EnemyAbility
         List<BattleCharacter> list = new List<BattleCharacter>();
         for (int i = 0; i < BattleManager.instance.currentCharacters.Count; i++)
         {
-            // Target list has no 6-unit lower bound, so a hero closer than that can still be
+            // Target list uses the same 6 to 16 unit band as CanBeUsed, so adjacent heroes are not
             // picked.
-            if (Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) < 16)
+            if (Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) < 16 && Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) > 6)
             {
                 list.Add(BattleManager.instance.currentCharacters[i]);
             }
