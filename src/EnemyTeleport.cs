@@ -53,7 +53,7 @@ public class EnemyTeleport : EnemyAbility {
 
         Cell target = BattleManager.instance.currentCharacters[r].currentCell;
         // Takes the first walkable neighbour in the fixed offset order. If none is walkable,
-        // target stays on the character's own cell.
+        // the owner skips its turn instead.
         for (int x = 0; x < neigbours.Length; x++)
         {
             if ((target.x + neigbours[x].x) > 0 && (target.y + neigbours[x].y) > 0 && (target.x + neigbours[x].x) < BattleManager.instance.cells.GetLength(0) && (target.y + neigbours[x].y) < BattleManager.instance.cells.GetLength(1))
@@ -66,6 +66,12 @@ public class EnemyTeleport : EnemyAbility {
             }
         }
         
+
+        if (target == BattleManager.instance.currentCharacters[r].currentCell)
+        {
+            owner.SkipTurn();
+            yield break;
+        }
 
         BattleManager.instance.cameraScript.moving = false;
         BattleManager.instance.cameraScript.centerVector = owner.tr;
