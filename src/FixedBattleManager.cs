@@ -47,8 +47,8 @@ public class FixedBattleManager : BattleManager
     public override void ClearBattle()
     {
         base.ClearBattle();
-        // Index 0 is excluded, so the first map's model stays active after clearing.
-        if(savedN > 0 && savedN < fBattlePrefabs.Length)
+        // Deactivates the model of the last fixed map that was used.
+        if(savedN >= 0 && savedN < fBattlePrefabs.Length)
         {
             if (fBattlePrefabs[savedN].model != null)
             {
