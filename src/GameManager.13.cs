@@ -156,6 +156,7 @@ public partial class GameManager : MonoBehaviour
                         inventoryTooltips[i].spText = GetTooltip(InvItemType.armor, inventory[i].dataId, inventory[i].isHelmet, inventory[i].mods, inventory[i].armorArchetype);
                         break;
                     case InvItemType.weapon:
+                        inventoryColors[i].enabled = true;
                         // The quality tint is 0 grey, 1 green, 2 blue. Other quality values keep
                         // whatever tint the cell had before.
                         if (inventory[i].dataId < Character.weaponsData.Length)
@@ -321,7 +322,18 @@ public partial class GameManager : MonoBehaviour
                 case 2:
                     if (inventory.Count < 18)
                     {                        
-                        inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponSecondary.icon, dataId = squadOrReserve[chosenSoldier].weaponSecondary.id, mods = squadOrReserve[chosenSoldier].weaponSecondary.mods });
+                        int modIndex = 0;
+                        if (squadOrReserve[chosenSoldier].weaponSecondary.id >= Character.weaponsData.Length)
+                        {
+                            for (int n = 0; n < ModImplementationManager.instance.mods.Count; n++)
+                            {
+                                if (ModImplementationManager.instance.mods[n].name == squadOrReserve[chosenSoldier].modNameForClass)
+                                {
+                                    modIndex = n;
+                                }
+                            }
+                        }
+                        inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponSecondary.icon, dataId = squadOrReserve[chosenSoldier].weaponSecondary.id, mods = squadOrReserve[chosenSoldier].weaponSecondary.mods, modNumber = modIndex });
                         squadOrReserve[chosenSoldier].weaponSecondary = new Weapon { id = -1 };
                         RefreshCharacterWindow();
                         if (panels[3].activeSelf && sellButton.activeSelf)
