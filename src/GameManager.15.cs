@@ -81,6 +81,7 @@ public partial class GameManager : MonoBehaviour
                     tooltip.chineseText = shipSystemsTooltipsCN[systemType];
                     tooltip.frText = shipSystemsTooltipsFr[systemType];
                     tooltip.geText = shipSystemsTooltipsGe[systemType];
+                    tooltip.spText = shipSystemsTooltips[systemType];
 
                     if (systems[systemIndex].canBeActivated)
                     {
@@ -171,6 +172,7 @@ public partial class GameManager : MonoBehaviour
                     tooltip.chineseText = shipSystemsNamesCN[systemType];
                     tooltip.frText = shipSystemsNamesFr[systemType];
                     tooltip.geText = shipSystemsNamesGer[systemType];
+                    tooltip.spText = shipSystemsNames[systemType];
                     tooltip.text += "\nStatus: Construction\n Drains 3 energy per turn";
                     tooltip.russianText += "\nСтатус: строительство\n Тратит 3 энергии за ход";
                     tooltip.chineseText += "\n施工。 每回合消耗3点能量";
@@ -608,9 +610,9 @@ public partial class GameManager : MonoBehaviour
                     inventoryItem.armorArchetype);
                 var armorBase = (armor.quality + 1) * (isBuying ? 15 : 7);
                 var armorExtra = isBuying ? 7 : 5;
-                // This is the price actually charged. It can differ from the figure shown by
+                // This is the price actually charged. It must match the figure shown by
                 // OnWeaponItemButton, so keep the two formulas in mind when changing either one.
-                basePrice = (isBuying ? 2 : 1) + armorBase + armorExtra;
+                basePrice = armorBase + armorExtra;
                 break;
             case InvItemType.weapon:
                 if (inventoryItem.dataId < Character.weaponsData.Length)
@@ -707,8 +709,14 @@ public partial class GameManager : MonoBehaviour
                 basePrice = 5 + (armor.quality + 1) * 7;
                 break;
             case InvItemType.weapon:
-                var weaponsDatum = Character.weaponsData[inventoryItem.dataId];
-                basePrice = 2 + (weaponsDatum.quality + 1) * 10;
+                if (inventoryItem.dataId < Character.weaponsData.Length)
+                {
+                    var weaponsDatum = Character.weaponsData[inventoryItem.dataId];
+                    basePrice = 2 + (weaponsDatum.quality + 1) * 10;
+                }
+                else
+                    basePrice = ModImplementationManager.instance.mods[inventoryItem.modNumber].weapCredCosts[
+                        inventoryItem.dataId - Character.weaponsData.Length];
                 break;
         }
 
