@@ -131,9 +131,9 @@ public partial class GameManager : MonoBehaviour
 
 	private string[] traitsDescriptionsGer = new string[]{"-10% Genauigkeit", "- 1 Bewegungsgeschwindigkeit" , "- 10% Ausweichchance", "- 20 Gesundheit", "- 10% kritische Chance", "- 20 Energie",
 		"+ 10% Genauigkeit", " + 10% Ausweichchance ", " + 20 Gesundheit ", " + 25% Chance, Betäubung zu widerstehen ", " + 1 Bewegungstempo ", " + 1 Rüstung ", " Wiederherstellung von Energie / Wut / Fokus ",
-		" Heilung erhöht durch ", " Durch die Nutzung der Fähigkeiten ", 
-		"Feuer- und Überlebensinstinkt", "hat Medkit eine Chance, weniger Energie zu verbrauchen und mehr Gesundheit zu heilen. ", 
-		"Granate hat eine Chance, mehr Schaden zu verursachen. ", " + 15% Schaden an Pistolen und Smgs ", " + 15% Schaden an schweren Waffen ", 
+		" Heilung erhöht durch die Nutzung der Fähigkeiten Feuer- und Überlebensinstinkt ", 
+		"Medkit hat eine Chance, weniger Energie zu verbrauchen und mehr Gesundheit zu heilen. ", 
+		"Granate hat eine Chance, mehr Schaden zu verursachen. ", " + 15% Schaden an Schrotflinten ", " + 15% Schaden an Gewehren ", " + 15% Schaden an Pistolen und Smgs ", " + 15% Schaden an schweren Waffen ", 
 		" Wenn die Gesundheit unter 25% liegt, besteht eine Ausweichchance ", " - 20% Erfahrungsgewinn ", " + 20% Erfahrungsgewinn ", "+ 15% Schaden beim Angriff auf Roboter", 
 		"+ 15% Schaden beim Angriff auf Schwarm", "Erhöht die Sichtweite", "Nachdem ein Feind getötet wurde, hat er eine Chance, sich selbst zu heilen", 
 		"Wenn der Schaden eine Chance hat, sich selbst zu heilen", "Hat eine Chance, nach einem Angriff einen Bonusaktionspunkt zu erhalten"};
