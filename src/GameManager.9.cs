@@ -154,14 +154,14 @@ public partial class GameManager : MonoBehaviour {
 			{
 				maxHead = 5;
 				maxClothes = 3;
-				maxVoice = 1;
+				maxVoice = 4;
 			}
 			break;
 		case 2: //ALIEN
 			{
 				maxHead = 3;
 				maxClothes = 3;
-				maxVoice = 1;
+				maxVoice = 2;
 			}
 			break;
 		}
@@ -182,8 +182,8 @@ public partial class GameManager : MonoBehaviour {
 			squadOrReserve [chosenSoldier].clothes = (int)Mathf.Repeat ((squadOrReserve [chosenSoldier].clothes - 1), maxClothes);
 			break;
 		case 4:   //Voices
-			// For body types 1 and 2 the limit here is 1, so stepping back always lands on voice
-			// 0.
+			// For body types 1 and 2 the limits here match the forward handler (4 and 2), so
+			// stepping back lands on the previous voice.
 			squadOrReserve [chosenSoldier].voice = (int)Mathf.Repeat ((squadOrReserve [chosenSoldier].voice - 1), maxVoice);
 			switch (squadOrReserve [chosenSoldier].bodyType) {             // Play voice previews 
 			case 0: //HUMAN 
