@@ -331,8 +331,8 @@ public partial class InterfaceManager : MonoBehaviour
 			component6.spText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
 			UILabel component7 = gameObject2.transform.GetChild(4).GetComponent<UILabel>();
 			// These reads take createdActions.Count before this button is added below.
-			component7.text = (k + createdActions.Count + 1).ToString();
-			gameObject2.name = (k + createdActions.Count).ToString();
+			component7.text = (createdActions.Count + 1).ToString();
+			gameObject2.name = createdActions.Count.ToString();
 			createdActions.Add(gameObject2);
 		}
 		for (int l = 0; l < createdActions.Count; l++)
