@@ -90,7 +90,7 @@ public partial class InterfaceManager : MonoBehaviour {
     /// </summary>
     public void OnPortraitButton()
     {
-        if (!BattleManager.instance.haveControl && BattleManager.instance.chosenCharacter == null)
+        if (!BattleManager.instance.haveControl || BattleManager.instance.chosenCharacter == null)
             return;
         GameCameraMovement.instance.moving = true;
         GameCameraMovement.instance.centerVector = BattleManager.instance.chosenCharacter.transform;
