@@ -273,9 +273,9 @@ public partial class InterfaceManager : MonoBehaviour
         // Stored as 1 or 0 because PlayerPrefs has no boolean type.
         PlayerPrefs.SetInt("fullScreen", Screen.fullScreen ? 1 : 0);
         PlayerPrefs.SetFloat("gameSpeed", GameManager.instance.gameSpeed);
-        // The resolution is only applied on close and only when the width differs, so choosing a
-        // mode with the same width but another height does not trigger SetResolution here.
-        if(Screen.currentResolution.width != Screen.resolutions[currentResolution].width)
+        // The resolution is only applied on close and only when its width or height differs from
+        // the current screen size.
+        if(Screen.width != Screen.resolutions[currentResolution].width || Screen.height != Screen.resolutions[currentResolution].height)
             Screen.SetResolution(Screen.resolutions[currentResolution].width, Screen.resolutions[currentResolution].height, Screen.fullScreen);
     }
     /// <summary>

@@ -456,9 +456,8 @@ public partial class MainMenuManager : MonoBehaviour
         // This clamps to a valid index into Screen.resolutions, since the list of resolutions can
         // differ between machines.
         currentResolution = Mathf.Clamp(currentResolution, 0, Screen.resolutions.Length - 1);
-        // Only the width is compared. A resolution that differs only in height does not trigger a
-        // change.
-        if (Screen.currentResolution.width != Screen.resolutions[currentResolution].width)
+        // The resolution is applied when its width or height differs from the current screen size.
+        if (Screen.width != Screen.resolutions[currentResolution].width || Screen.height != Screen.resolutions[currentResolution].height)
         {
             Screen.SetResolution(Screen.resolutions[currentResolution].width, Screen.resolutions[currentResolution].height,Screen.fullScreen);
         }
