@@ -287,6 +287,12 @@ public partial class MainMenuManager : MonoBehaviour
             // The skin is applied after the class and gear are set, so the model reflects the new
             // loadout.
             this.models[i].ActivateSkin(this.startCrew[i]);
+            if (this.startCrew[i].playerClass == PlayerClass.Custom)
+            {
+                // Mod classes show their own name, in every language.
+                this.equipLabels[i].text = this.startCrew[i].classNameForClass;
+                continue;
+            }
             switch (Localization.language)
             {
                 case "English":
