@@ -409,14 +409,14 @@ public partial class MainMenuManager : MonoBehaviour
     {
         int soldier = System.Convert.ToInt32(go.name);
         // Random.Range with integers excludes the maximum. Body type is 0 to 2, clothes 0 to 4,
-        // head 0 to 6, skin 0 to 5, glasses -1 to 3 and voice 0 to 9. These ranges match body type
-        // 0's counts, whatever body type is rolled.
+        // head 0 to 6, skin 0 to 5, glasses -1 to 3 and voice 0 to 9 for body type 0. Heads,
+        // clothes and voices use the smaller counts of body types 1 and 2 when those are rolled.
         startCrew[soldier].bodyType = UnityEngine.Random.Range(0, 3);
-        startCrew[soldier].clothes = UnityEngine.Random.Range(0, 5);
-        startCrew[soldier].headVariation = UnityEngine.Random.Range(0, 7);
+        startCrew[soldier].clothes = UnityEngine.Random.Range(0, startCrew[soldier].bodyType == 0 ? 5 : 3);
+        startCrew[soldier].headVariation = UnityEngine.Random.Range(0, startCrew[soldier].bodyType == 0 ? 7 : (startCrew[soldier].bodyType == 1 ? 5 : 3));
         startCrew[soldier].skinColor = UnityEngine.Random.Range(0, 6);
         startCrew[soldier].glasses = UnityEngine.Random.Range(-1, 4);
-        startCrew[soldier].voice = UnityEngine.Random.Range(0, 10);
+        startCrew[soldier].voice = UnityEngine.Random.Range(0, startCrew[soldier].bodyType == 0 ? 10 : (startCrew[soldier].bodyType == 1 ? 4 : 2));
         RefreshStartCrew();
     }
     /// <summary>
@@ -661,8 +661,8 @@ public partial class MainMenuManager : MonoBehaviour
             {
                 string savestring = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
                 // The field order must match the order StartGame writes. A name containing '/'
-                // would shift every later field.
-                string[] data = savestring.Split('/');
+                // is rejoined so the later fields keep their places.
+                string[] data = SplitSaveString(savestring);
                 startCrew[i].name = data[0];
                 startCrew[i].playerClass = ((PlayerClass)(Convert.ToInt32(data[1])));
                 startCrew[i].bodyType = Convert.ToInt32(data[2]);
@@ -676,6 +676,19 @@ public partial class MainMenuManager : MonoBehaviour
         // The tooltip body is moved far off-screen to hide any tooltip left visible from the menu.
         classSprites[0].gameObject.GetComponent<Tooltip>().body.localPosition = new Vector3(-2000, -2000, -2000);
         OnStartNewGame();
+    }
+
+    private static string[] SplitSaveString(string savestring)
+    {
+        string[] parts = savestring.Split('/');
+        if (parts.Length <= 7)
+        {
+            return parts;
+        }
+        string[] data = new string[7];
+        data[0] = string.Join("/", parts, 0, parts.Length - 6);
+        Array.Copy(parts, parts.Length - 6, data, 1, 6);
+        return data;
     }
 
     public void ChooseFreeMode()
@@ -693,7 +706,7 @@ public partial class MainMenuManager : MonoBehaviour
             for (int i = 0; i < 3; i++)
             {
                 string savestring = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
-                string[] data = savestring.Split('/');
+                string[] data = SplitSaveString(savestring);
                 startCrew[i].name = data[0];
                 startCrew[i].playerClass = ((PlayerClass)(Convert.ToInt32(data[1])));
                 startCrew[i].bodyType = Convert.ToInt32(data[2]);

@@ -22,8 +22,9 @@ public partial class MainMenuManager : MonoBehaviour
             for (int i =0; i < 3; i++)
             {
                 string save = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
-                // Field order: name/class/bodyType/headVariation/skinColor/clothes/glasses.
-                string[] split = save.Split('/');
+                // Field order: name/class/bodyType/headVariation/skinColor/clothes/glasses; a name
+                // containing '/' is rejoined.
+                string[] split = SplitSaveString(save);
                 startCrew[i].name = split[0];
                 startCrew[i].playerClass = (PlayerClass)Convert.ToInt32(split[1]);
                 startCrew[i].bodyType = Convert.ToInt32(split[2]);
