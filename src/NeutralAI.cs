@@ -247,7 +247,7 @@ public class NeutralAI : NeutralTarget {
 				break;
 			}
 			// The walk pauses while onOWBreak is set and resumes when it clears. Death ends the
-			// coroutine without calling Finish.
+			// coroutine and calls Finish.
 			if (onOWBreak == false && isDead == false) {
 				if (currentPathPoint >= path.Length) {
 					Finish ();
@@ -295,6 +295,7 @@ public class NeutralAI : NeutralTarget {
 					}
 				}
 			} else if (isDead == true) {
+				Finish ();
 				break;
 			}
 			yield return new WaitForFixedUpdate ();
