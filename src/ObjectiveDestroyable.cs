@@ -82,9 +82,10 @@ public class ObjectiveDestroyable : NeutralTarget
         base.Damage(amount, attacker);
         hudMessage.Add(amount, Color.red, 0);
         // Health is clamped at 0, so Death runs once, on the hit that first reaches 0.
+        int previousHealth = currentHealth;
         currentHealth = Mathf.Max(0, currentHealth - amount);
         healthBar.value = (float)currentHealth / (float)maxHealth;
-        if(currentHealth == 0)
+        if(previousHealth > 0 && currentHealth == 0)
         {
             Death(); 
         }
