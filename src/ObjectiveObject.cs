@@ -30,7 +30,7 @@ public class ObjectiveObject : TimedDungeonObject {
 		yield return new WaitForSeconds(0.7f);
 		// The object leaves the list before its own Remove, so that Remove skips the list logic
 		// because isOpened is already true.
-		BattleManager.instance.objectivesObjects.Remove(this);
+		bool wasLast = BattleManager.instance.objectivesObjects.Remove(this) && BattleManager.instance.objectivesObjects.Count == 0;
 		switch(Localization.language)
 		{
 		case "English":
@@ -50,8 +50,8 @@ public class ObjectiveObject : TimedDungeonObject {
 		BattleManager.instance.UpdateCurrentObjectives();
 		yield return new WaitForSeconds(1.5f);
 		Remove();
-		// Checked after Remove, so the last objective that is opened triggers Victory here.
-		if (BattleManager.instance.objectivesObjects.Count == 0)
+		// Called after Remove, so the objective that emptied the list triggers Victory here.
+		if (wasLast)
 		{
 			BattleManager.instance.Victory();
 		}
