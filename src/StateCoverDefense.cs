@@ -14,6 +14,7 @@ public class StateCoverDefense : ContextualScorerBase
         int ret = 0;
         // Small cover counts 2 and Big counts 5. With not set, the result is inverted, and the +1
         // keeps the None case at the full score.
+        if (enemyContext.enemy.currentAttackTarget != null)
         switch (BattleManager.instance.CoverFrom(enemyContext.enemy.currentCell, BattleManager.instance.GetCoverShootingCell(enemyContext.enemy.currentAttackTarget.currentCell, enemyContext.enemy.currentCell)).cover)
         {
             case Cover.None:
