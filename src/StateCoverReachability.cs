@@ -37,7 +37,7 @@ public class StateCoverReachability : ContextualScorerBase
         }
         else
         {
-            return score / ret;
+            return ret == 0f ? 0f : score / ret;
         }
     }
 }
