@@ -8,6 +8,10 @@ public class StateHaveCoverBetweenYouAndEnemy : ContextualScorerBase
     public override float Score(IAIContext context)
     {
         EnemyContext enemyContext = (EnemyContext)context;
+        if (enemyContext.enemy.currentAttackTarget == null)
+        {
+            return 0;
+        }
 
         // Full score if any walkable cell with cover from the target is nearer the target, and
         // also nearer this enemy, than the enemy's distance to the target.
