@@ -165,8 +165,9 @@ public class ModImplementationManager : MonoBehaviour
 							break;
 					}
 
-					// Accuracy is stored as a whole percentage, so 85 becomes 0.85.
-					weapon.basicAccuracyKoefficent = (float)(Convert.ToDouble(Convert.ToInt32(data[5])) / 100);
+					// Accuracy is stored as a percentage, so 85 becomes 0.85. It may have a fraction
+					// part.
+					weapon.basicAccuracyKoefficent = (float)(Convert.ToDouble(data[5]) / 100);
 					weapon.maxAmmo = Convert.ToInt32(data[6]);
 					mod.weapExpRadiuses.Add(Convert.ToInt32(data[7]));
 					mod.weapProfiles.Add(wprofile);

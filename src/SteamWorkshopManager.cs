@@ -208,7 +208,17 @@ public class SteamWorkshopManager : MonoBehaviour
 	public void ReturnToAllMods()
 	{
 		this.ActivatePanel(1);
+		string oldName = this.currentMod.name;
 		this.currentMod.name = this.modNameInput.value;
+		if (oldName != this.currentMod.name)
+		{
+			string oldPath = Application.persistentDataPath + "/" + oldName + ".xml";
+			if (System.IO.File.Exists(oldPath))
+			{
+				System.IO.File.Delete(oldPath);
+			}
+			PlayerPrefs.DeleteKey(oldName);
+		}
 		this.SaveMod(this.currentMod);
 		this.RefreshMods();
 	}
@@ -401,6 +411,19 @@ public class SteamWorkshopManager : MonoBehaviour
 			this.currentMod.weapSkins.RemoveAt(num);
 			this.currentMod.weapIsAddEff.RemoveAt(num);
 			this.currentMod.weapProfiles.RemoveAt(num);
+			for (int j = 0; j < this.currentMod.playerClasses.Count; j++)
+			{
+				ModData.PlayerClassData pclass = this.currentMod.playerClasses[j];
+				if (pclass.startweapon == Character.weaponsData.Length + num)
+				{
+					pclass.startweapon = 0;
+				}
+				else if (pclass.startweapon > Character.weaponsData.Length + num)
+				{
+					pclass.startweapon--;
+				}
+				this.currentMod.playerClasses[j] = pclass;
+			}
 			this.RefreshModContent();
 			return;
 		}
@@ -799,7 +822,7 @@ public class SteamWorkshopManager : MonoBehaviour
 	public void NextAbType()
 	{
 		// Cycles through the five ability types. The input fields are reset to defaults below, but
-		// abilitySpecData keeps its old values, except slot 2 for buff types, until
+		// abilitySpecData keeps its old values, except slot 2 for buff and direct types, until
 		// ReturnFromAbility reads the fields back.
 		this.currentAbility.type = (ModData.AbilityType)Mathf.RoundToInt(Mathf.Repeat((float)((int)(this.currentAbility.type + 1)), 5f));
 		this.abilityTypeLabel.text = this.currentAbility.type.ToString();
@@ -873,6 +896,7 @@ public class SteamWorkshopManager : MonoBehaviour
 			{
 				this.SpecEffectsGrenade[i].SetActive(false);
 			}
+			this.currentAbility.abilitySpecData[2] = 0;
 			this.SpecEffectsDirect[0].SetActive(true);
 			break;
 		}
@@ -950,6 +974,7 @@ public class SteamWorkshopManager : MonoBehaviour
 			{
 				this.SpecEffectsGrenade[i].SetActive(false);
 			}
+			this.currentAbility.abilitySpecData[2] = 0;
 			this.SpecEffectsDirect[0].SetActive(true);
 			break;
 		}
@@ -1045,7 +1070,6 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	public void ReturnFromAbility()
 	{
-		this.ActivatePanel(2);
 		this.currentAbility.name = this.abilityNameInput.value;
 		// Convert.ToInt32 throws on non-numeric text, so these inputs must contain whole numbers
 		// before returning.
@@ -1087,6 +1111,7 @@ public class SteamWorkshopManager : MonoBehaviour
 			this.currentAbility.addEffect = this.abDirectAddEffect.value;
 			break;
 		}
+		this.ActivatePanel(2);
 		if (this.savedSpot >= 0)
 		{
 			this.currentMod.playersAbilities.Insert(this.savedSpot, this.currentAbility);
@@ -1904,9 +1929,9 @@ public class SteamWorkshopManager : MonoBehaviour
 						weapon.projectilesCooldown = 0.3f;
 						break;
 					}
-					// Accuracy is saved as a percent and parsed as an int, so "85" becomes 0.85. A
-					// saved value with a fraction part would not parse here.
-					weapon.basicAccuracyKoefficent = (float)(Convert.ToDouble(Convert.ToInt32(array[5])) / 100.0);
+					// Accuracy is saved as a percent, so "85" becomes 0.85. A saved value may have
+					// a fraction part.
+					weapon.basicAccuracyKoefficent = (float)(Convert.ToDouble(array[5]) / 100.0);
 					weapon.maxAmmo = Convert.ToInt32(array[6]);
 					modData.weapExpRadiuses.Add(Convert.ToInt32(array[7]));
 					modData.weapProfiles.Add(weaponProfile);
