@@ -1098,7 +1098,7 @@ public class BattleTests : BattleTest
 	{
 		StartRun(GameManager.GameMode.FreeMode);
 		foes = EnemiesType.Robots;
-		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0));
+		Fight(Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 0), Arm(PlayerClass.Soldier, 12));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
 		// Each soldier walks onto a weapon cache and takes what it holds: here a rocket, then a
@@ -1131,6 +1131,17 @@ public class BattleTests : BattleTest
 		Assert.Equal(Mathf.Max(0, hpA - 35), a.currentHealth);
 		Assert.Equal(Mathf.Max(0, hpB - 35), b.currentHealth);
 		Assert.DoesNotContain(ChosenAction.OneRocket, squad[1].availableActions);
+		// The freezing gun (both actions, 4 rounds of 6, 5 through armor): each hit slows the
+		// robot left by 1 (to no less than 1) until the effect runs out; here one hits.
+		Pick(squad[2]);
+		int speed = b.movementSpeed;
+		hpB = b.currentHealth;
+		Click(b.currentCell);
+		Do("key Confirm", "wait 5");
+		Assert.Equal(hpB - 5, b.currentHealth);
+		Assert.Equal(speed - 1, b.movementSpeed);
+		Do("wait 10", "call InterfaceManager OnSkipTurn", "wait 12", "call InterfaceManager OnSkipTurn", "wait 12");
+		Assert.Equal(speed, b.movementSpeed);
 		NoErrors();
 	}
 

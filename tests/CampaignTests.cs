@@ -355,6 +355,21 @@ public class CampaignTests : GameTest
 	}
 
 	[Fact]
+	public void F1_DiscordAlone()
+	{
+		Begin();
+		Walk(1, 2, 2);
+		// A discord with two soldiers dismissed: no battle, the skip wins the run, once however
+		// often Cancel is pressed.
+		Do("call Code OpenCharactersWindow", "call Code OnDeleteSoldierRequest", "call Code ConfirmDeletion", "call Code OnDeleteSoldierRequest", "call Code ConfirmDeletion", "call Code CloseCharacterWindow");
+		Assert.Single(gm.squad);
+		End();
+		Do("key Cancel", "wait 3");
+		Assert.Equal(5, battles.Count);
+		Won(11, "0/1/0/0/");
+	}
+
+	[Fact]
 	public void F1_Ending5()
 	{
 		Begin();

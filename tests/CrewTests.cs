@@ -299,6 +299,11 @@ public class CrewTests : GameTest, IDisposable
 		Do("call Code PrevCustomization 0", "call Code PrevCustomization 2");
 		Assert.Equal(head, first.headVariation);
 		Assert.True(gm.modelPreview.heads[head].activeSelf);
+		// Body type 1 has four voices: the previous voice steps back by one.
+		while (first.bodyType != 1) Do("call Code NextCustomization 5");
+		while (first.voice != 2) Do("call Code NextCustomization 4");
+		Do("call Code PrevCustomization 4");
+		Assert.Equal(1, first.voice);
 		// A new name typed in the name field.
 		Do("set nameInput Vasquez", "call Code OnReturnToMainCharPanel");
 		Assert.Equal("Vasquez", first.name);

@@ -239,6 +239,12 @@ public class MainMenuTests : GameTest
 		Assert.Equal(1.5f, FileBasedPrefs.GetFloat("lootAmnt", 1f));
 		Do("call Code ReturnToMenu");
 		Assert.StartsWith("Ripley/", FileBasedPrefs.GetString("Player0", ""));
+		// A name with '/' is kept whole when the mode is chosen again on the next program start.
+		Do("wait 0.3", "call Code OpenModeChoose", "call Code ChooseFreeMode", "set namesInputs0 Rip/ley", "call Code StartGame");
+		Restart();
+		Do("call Code OpenModeChoose", "call Code ChooseFreeMode");
+		Assert.Equal("Rip/ley", Crew[0].name);
+		Assert.Equal(crew[0].glasses, Crew[0].glasses);
 		NoErrors();
 	}
 

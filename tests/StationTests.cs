@@ -183,7 +183,7 @@ public class StationTests : GameTest
 		List<GameManager.InventoryItem> stock = gm.station.weaponMerchantassortiment;
 		Assert.InRange(stock.Count, 12, 15);
 		Assert.Contains("0/name: " + stock[0].name, ScreenText);
-		// Buying a piece of equipment or a weapon (armour is charged otherwise than shown).
+		// Buying a piece of equipment or a weapon.
 		int pick = stock.FindIndex(it => it.type != GameManager.InvItemType.armor);
 		GameManager.InventoryItem item = stock[pick];
 		int owned = gm.inventory.Count, offered = stock.Count;
@@ -209,6 +209,12 @@ public class StationTests : GameTest
 		Assert.False(gm.wChosenItemWindow.activeSelf);
 		Do("call Code OnBuySubPanel");
 		Assert.Contains("0/name: " + stock[0].name, ScreenText);
+		// Armour is charged the price shown too.
+		int armour = stock.FindIndex(it => it.type == GameManager.InvItemType.armor);
+		Do("call Code OnWeaponItemButton " + armour);
+		int money = gm.currentMoney, shown = int.Parse(gm.wChosenItemPrice.text);
+		Do("call Code OnBuyItem");
+		Assert.Equal(money - shown, gm.currentMoney);
 		NoErrors();
 	}
 
