@@ -191,14 +191,14 @@ public class SteamWorkshopManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows only panel n and hides all the others. Panels used here: 0 start, 1 mod list, 2 mod
+	/// Shows only panel panelIndex and hides all the others. Panels used here: 0 start, 1 mod list, 2 mod
 	/// content, 3 class, 4 ability, 5 effect, 6 weapon, 7 armour.
 	/// </summary>
-	private void ActivatePanel(int n)
+	private void ActivatePanel(int panelIndex)
 	{
 		for (int i = 0; i < this.panels.Length; i++)
 		{
-			this.panels[i].SetActive(i == n);
+			this.panels[i].SetActive(i == panelIndex);
 		}
 	}
 
@@ -232,18 +232,18 @@ public class SteamWorkshopManager : MonoBehaviour
 		this.createdModButtons.Clear();
 		for (int i = 0; i < this.mods.Count; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.modsParent, this.modsPrefab);
-			gameObject.SetActive(true);
-			this.createdModButtons.Add(gameObject);
+			GameObject modButton = NGUITools.AddChild(this.modsParent, this.modsPrefab);
+			modButton.SetActive(true);
+			this.createdModButtons.Add(modButton);
 			// Two-column grid. Even indices go to x = -450 and odd indices to x = 400. Each pair
 			// of mods moves 120 down from y = 320, so i = 3 lands at (400, 200).
-			gameObject.transform.localPosition = new Vector3((float)Mathf.RoundToInt(Mathf.Repeat((float)i, 2f)) * 850f - 450f, 320f - (float)(i / 2) * 120f, 0f);
+			modButton.transform.localPosition = new Vector3((float)Mathf.RoundToInt(Mathf.Repeat((float)i, 2f)) * 850f - 450f, 320f - (float)(i / 2) * 120f, 0f);
 			// The button's name is its index in mods. DeleteMod, EditMod and OnModActive parse it
 			// back, so buttons must be rebuilt whenever the list changes.
-			gameObject.name = i.ToString();
-			gameObject.transform.Find("name").GetComponent<UILabel>().text = this.mods[i].name;
-			UIToggle componentInChildren = gameObject.GetComponentInChildren<UIToggle>();
-			componentInChildren.value = this.mods[i].isActivated;
+			modButton.name = i.ToString();
+			modButton.transform.Find("name").GetComponent<UILabel>().text = this.mods[i].name;
+			UIToggle activeToggle = modButton.GetComponentInChildren<UIToggle>();
+			activeToggle.value = this.mods[i].isActivated;
 		}
 		// Rewrites the PlayerPrefs activation key for every mod currently listed.
 		this.RefreshActiveState();
@@ -258,17 +258,17 @@ public class SteamWorkshopManager : MonoBehaviour
 	{
 		int index = Convert.ToInt32(go.name);
 		string[] files = System.IO.Directory.GetFiles(Application.persistentDataPath, "*.xml");
-		int num = -1;
+		int matchingFileIndex = -1;
 		for (int i = 0; i < files.Length; i++)
 		{
 			if (System.IO.Path.GetFileNameWithoutExtension(files[i]) == this.mods[index].name)
 			{
-				num = i;
+				matchingFileIndex = i;
 			}
 		}
-		if (num >= 0)
+		if (matchingFileIndex >= 0)
 		{
-			System.IO.File.Delete(files[num]);
+			System.IO.File.Delete(files[matchingFileIndex]);
 		}
 		if (PlayerPrefs.HasKey(this.mods[index].name))
 		{
@@ -340,14 +340,14 @@ public class SteamWorkshopManager : MonoBehaviour
 		this.createdContentButtons.Clear();
 		for (int i = 0; i < this.currentMod.playerClasses.Count; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.modContentParent, this.modContentPrefab);
-			gameObject.SetActive(true);
-			gameObject.transform.Find("name").GetComponent<UILabel>().text = "Player class: " + this.currentMod.playerClasses[i].name;
-			this.createdContentButtons.Add(gameObject);
+			GameObject classButton = NGUITools.AddChild(this.modContentParent, this.modContentPrefab);
+			classButton.SetActive(true);
+			classButton.transform.Find("name").GetComponent<UILabel>().text = "Player class: " + this.currentMod.playerClasses[i].name;
+			this.createdContentButtons.Add(classButton);
 			// y = 273 - (65 * count - 1). The first button sits at 209, the second at 144, and
 			// each next one 65 lower.
-			gameObject.transform.localPosition = new Vector3(0f, 273f - (65f * (float)this.createdContentButtons.Count - 1f), 0f);
-			gameObject.name = (this.createdContentButtons.Count - 1).ToString();
+			classButton.transform.localPosition = new Vector3(0f, 273f - (65f * (float)this.createdContentButtons.Count - 1f), 0f);
+			classButton.name = (this.createdContentButtons.Count - 1).ToString();
 		}
 		for (int i = 0; i < this.currentMod.playersAbilities.Count; i++)
 		{
@@ -384,41 +384,41 @@ public class SteamWorkshopManager : MonoBehaviour
 	/// </summary>
 	public void DeleteContent(GameObject go)
 	{
-		int num = Convert.ToInt32(go.name);
-		if (num < this.currentMod.playerClasses.Count)
+		int contentIndex = Convert.ToInt32(go.name);
+		if (contentIndex < this.currentMod.playerClasses.Count)
 		{
-			this.currentMod.playerClasses.RemoveAt(num);
+			this.currentMod.playerClasses.RemoveAt(contentIndex);
 			this.RefreshModContent();
 			return;
 		}
-		if (num >= this.currentMod.playerClasses.Count && num < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count)
+		if (contentIndex >= this.currentMod.playerClasses.Count && contentIndex < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count)
 		{
-			num -= this.currentMod.playerClasses.Count;
-			this.currentMod.playersAbilities.RemoveAt(num);
+			contentIndex -= this.currentMod.playerClasses.Count;
+			this.currentMod.playersAbilities.RemoveAt(contentIndex);
 			this.RefreshModContent();
 			return;
 		}
-		if (num >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count && num < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count)
+		if (contentIndex >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count && contentIndex < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count)
 		{
-			num -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count;
+			contentIndex -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count;
 			// Weapons keep their extra data in eight parallel lists. All of them must be removed
 			// at the same index, or later entries would pair with the wrong weapon.
-			this.currentMod.customWeapons.RemoveAt(num);
-			this.currentMod.weapCredCosts.RemoveAt(num);
-			this.currentMod.weapEffects.RemoveAt(num);
-			this.currentMod.weapExpRadiuses.RemoveAt(num);
-			this.currentMod.weapsIsExp.RemoveAt(num);
-			this.currentMod.weapSkins.RemoveAt(num);
-			this.currentMod.weapIsAddEff.RemoveAt(num);
-			this.currentMod.weapProfiles.RemoveAt(num);
+			this.currentMod.customWeapons.RemoveAt(contentIndex);
+			this.currentMod.weapCredCosts.RemoveAt(contentIndex);
+			this.currentMod.weapEffects.RemoveAt(contentIndex);
+			this.currentMod.weapExpRadiuses.RemoveAt(contentIndex);
+			this.currentMod.weapsIsExp.RemoveAt(contentIndex);
+			this.currentMod.weapSkins.RemoveAt(contentIndex);
+			this.currentMod.weapIsAddEff.RemoveAt(contentIndex);
+			this.currentMod.weapProfiles.RemoveAt(contentIndex);
 			for (int j = 0; j < this.currentMod.playerClasses.Count; j++)
 			{
 				ModData.PlayerClassData pclass = this.currentMod.playerClasses[j];
-				if (pclass.startweapon == Character.weaponsData.Length + num)
+				if (pclass.startweapon == Character.weaponsData.Length + contentIndex)
 				{
 					pclass.startweapon = 0;
 				}
-				else if (pclass.startweapon > Character.weaponsData.Length + num)
+				else if (pclass.startweapon > Character.weaponsData.Length + contentIndex)
 				{
 					pclass.startweapon--;
 				}
@@ -427,14 +427,14 @@ public class SteamWorkshopManager : MonoBehaviour
 			this.RefreshModContent();
 			return;
 		}
-		if (num >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count && num < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count + this.currentMod.customArmor.Count)
+		if (contentIndex >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count && contentIndex < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count + this.currentMod.customArmor.Count)
 		{
-			num -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count;
+			contentIndex -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count;
 			// Armour keeps its cost and ability in two parallel lists that must stay aligned with
 			// customArmor.
-			this.currentMod.customArmor.RemoveAt(num);
-			this.currentMod.armorCredCosts.RemoveAt(num);
-			this.currentMod.armorAbilities.RemoveAt(num);
+			this.currentMod.customArmor.RemoveAt(contentIndex);
+			this.currentMod.armorCredCosts.RemoveAt(contentIndex);
+			this.currentMod.armorAbilities.RemoveAt(contentIndex);
 			this.RefreshModContent();
 			return;
 		}
@@ -447,65 +447,65 @@ public class SteamWorkshopManager : MonoBehaviour
 	/// </summary>
 	public void EditPlayerClass(GameObject go)
 	{
-		int num = Convert.ToInt32(go.name);
-		if (num < this.currentMod.playerClasses.Count)
+		int contentIndex = Convert.ToInt32(go.name);
+		if (contentIndex < this.currentMod.playerClasses.Count)
 		{
 			this.ActivatePanel(3);
-			this.currentPclass = this.currentMod.playerClasses[num];
-			this.savedSpot = num;
+			this.currentPclass = this.currentMod.playerClasses[contentIndex];
+			this.savedSpot = contentIndex;
 			// Removed while editing, so the list counts used to decode button indices change until
 			// the item is inserted back.
-			this.currentMod.playerClasses.RemoveAt(num);
+			this.currentMod.playerClasses.RemoveAt(contentIndex);
 			this.RefreshSoldierInfo();
 			return;
 		}
-		if (num >= this.currentMod.playerClasses.Count && num < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count)
+		if (contentIndex >= this.currentMod.playerClasses.Count && contentIndex < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count)
 		{
-			num -= this.currentMod.playerClasses.Count;
-			this.savedSpot = num;
+			contentIndex -= this.currentMod.playerClasses.Count;
+			this.savedSpot = contentIndex;
 			this.ActivatePanel(4);
-			this.currentAbility = this.currentMod.playersAbilities[num];
-			this.currentMod.playersAbilities.RemoveAt(num);
+			this.currentAbility = this.currentMod.playersAbilities[contentIndex];
+			this.currentMod.playersAbilities.RemoveAt(contentIndex);
 			this.RefreshAbilityInfo();
 			return;
 		}
-		if (num >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count && num < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count)
+		if (contentIndex >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count && contentIndex < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count)
 		{
 			this.ActivatePanel(6);
-			num -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count;
-			this.savedSpot = num;
-			this.currentWeapon = this.currentMod.customWeapons[num];
-			this.credCostWeap = this.currentMod.weapCredCosts[num];
-			this.weapEffect = this.currentMod.weapEffects[num];
-			this.expRadius = this.currentMod.weapExpRadiuses[num];
-			this.isExplosive = this.currentMod.weapsIsExp[num];
-			this.weaponSkin = this.currentMod.weapSkins[num];
-			this.weapAddEff = this.currentMod.weapIsAddEff[num];
-			this.currentWeapProfile = this.currentMod.weapProfiles[num];
+			contentIndex -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count;
+			this.savedSpot = contentIndex;
+			this.currentWeapon = this.currentMod.customWeapons[contentIndex];
+			this.credCostWeap = this.currentMod.weapCredCosts[contentIndex];
+			this.weapEffect = this.currentMod.weapEffects[contentIndex];
+			this.expRadius = this.currentMod.weapExpRadiuses[contentIndex];
+			this.isExplosive = this.currentMod.weapsIsExp[contentIndex];
+			this.weaponSkin = this.currentMod.weapSkins[contentIndex];
+			this.weapAddEff = this.currentMod.weapIsAddEff[contentIndex];
+			this.currentWeapProfile = this.currentMod.weapProfiles[contentIndex];
 			// The editor holds copies of the parallel values, so all eight lists are trimmed
 			// together. The Return method re-inserts all eight at savedSpot.
-			this.currentMod.customWeapons.RemoveAt(num);
-			this.currentMod.weapCredCosts.RemoveAt(num);
-			this.currentMod.weapEffects.RemoveAt(num);
-			this.currentMod.weapExpRadiuses.RemoveAt(num);
-			this.currentMod.weapsIsExp.RemoveAt(num);
-			this.currentMod.weapSkins.RemoveAt(num);
-			this.currentMod.weapIsAddEff.RemoveAt(num);
-			this.currentMod.weapProfiles.RemoveAt(num);
+			this.currentMod.customWeapons.RemoveAt(contentIndex);
+			this.currentMod.weapCredCosts.RemoveAt(contentIndex);
+			this.currentMod.weapEffects.RemoveAt(contentIndex);
+			this.currentMod.weapExpRadiuses.RemoveAt(contentIndex);
+			this.currentMod.weapsIsExp.RemoveAt(contentIndex);
+			this.currentMod.weapSkins.RemoveAt(contentIndex);
+			this.currentMod.weapIsAddEff.RemoveAt(contentIndex);
+			this.currentMod.weapProfiles.RemoveAt(contentIndex);
 			this.RefreshWeaponWindow();
 			return;
 		}
-		if (num >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count && num < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count + this.currentMod.customArmor.Count)
+		if (contentIndex >= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count && contentIndex < this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count + this.currentMod.customArmor.Count)
 		{
 			this.ActivatePanel(7);
-			num -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count;
-			this.savedSpot = num;
-			this.currentArmor = this.currentMod.customArmor[num];
-			this.credCostArmor = this.currentMod.armorCredCosts[num];
-			this.addsAbility = this.currentMod.armorAbilities[num];
-			this.currentMod.customArmor.RemoveAt(num);
-			this.currentMod.armorCredCosts.RemoveAt(num);
-			this.currentMod.armorAbilities.RemoveAt(num);
+			contentIndex -= this.currentMod.playerClasses.Count + this.currentMod.playersAbilities.Count + this.currentMod.customWeapons.Count;
+			this.savedSpot = contentIndex;
+			this.currentArmor = this.currentMod.customArmor[contentIndex];
+			this.credCostArmor = this.currentMod.armorCredCosts[contentIndex];
+			this.addsAbility = this.currentMod.armorAbilities[contentIndex];
+			this.currentMod.customArmor.RemoveAt(contentIndex);
+			this.currentMod.armorCredCosts.RemoveAt(contentIndex);
+			this.currentMod.armorAbilities.RemoveAt(contentIndex);
 			this.RefreshArmorWindow();
 			return;
 		}
@@ -606,33 +606,33 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	public void NextAbility(GameObject go)
 	{
-		int num = Convert.ToInt32(go.name);
+		int abilitySlot = Convert.ToInt32(go.name);
 		// Cycles through built-in actions and then this mod's abilities, wrapping to 0 after the
 		// last one.
 		int maxValue = Enum.GetNames(typeof(ChosenAction)).Length + this.currentMod.playersAbilities.Count;
-		this.currentPclass.abilities[num] = Mathf.RoundToInt(Mathf.Repeat((float)(this.currentPclass.abilities[num] + 1), (float)maxValue));
-		if (this.currentPclass.abilities[num] < Enum.GetNames(typeof(ChosenAction)).Length)
+		this.currentPclass.abilities[abilitySlot] = Mathf.RoundToInt(Mathf.Repeat((float)(this.currentPclass.abilities[abilitySlot] + 1), (float)maxValue));
+		if (this.currentPclass.abilities[abilitySlot] < Enum.GetNames(typeof(ChosenAction)).Length)
 		{
-			this.classabilitiesLabels[num].text = ((ChosenAction)this.currentPclass.abilities[num]).ToString();
+			this.classabilitiesLabels[abilitySlot].text = ((ChosenAction)this.currentPclass.abilities[abilitySlot]).ToString();
 		}
 		else
 		{
-			this.classabilitiesLabels[num].text = this.currentMod.playersAbilities[this.currentPclass.abilities[num] - Enum.GetNames(typeof(ChosenAction)).Length].name;
+			this.classabilitiesLabels[abilitySlot].text = this.currentMod.playersAbilities[this.currentPclass.abilities[abilitySlot] - Enum.GetNames(typeof(ChosenAction)).Length].name;
 		}
 	}
 
 	public void PrevAbility(GameObject go)
 	{
-		int num = Convert.ToInt32(go.name);
+		int abilitySlot = Convert.ToInt32(go.name);
 		int maxValue = Enum.GetNames(typeof(ChosenAction)).Length + this.currentMod.playersAbilities.Count;
-		this.currentPclass.abilities[num] = Mathf.RoundToInt(Mathf.Repeat((float)(this.currentPclass.abilities[num] - 1), (float)maxValue));
-		if (this.currentPclass.abilities[num] < Enum.GetNames(typeof(ChosenAction)).Length)
+		this.currentPclass.abilities[abilitySlot] = Mathf.RoundToInt(Mathf.Repeat((float)(this.currentPclass.abilities[abilitySlot] - 1), (float)maxValue));
+		if (this.currentPclass.abilities[abilitySlot] < Enum.GetNames(typeof(ChosenAction)).Length)
 		{
-			this.classabilitiesLabels[num].text = ((ChosenAction)this.currentPclass.abilities[num]).ToString();
+			this.classabilitiesLabels[abilitySlot].text = ((ChosenAction)this.currentPclass.abilities[abilitySlot]).ToString();
 		}
 		else
 		{
-			this.classabilitiesLabels[num].text = this.currentMod.playersAbilities[this.currentPclass.abilities[num] - Enum.GetNames(typeof(ChosenAction)).Length].name;
+			this.classabilitiesLabels[abilitySlot].text = this.currentMod.playersAbilities[this.currentPclass.abilities[abilitySlot] - Enum.GetNames(typeof(ChosenAction)).Length].name;
 		}
 	}
 
@@ -751,9 +751,9 @@ public class SteamWorkshopManager : MonoBehaviour
 			break;
 		case ModData.AbilityType.Passive:
 		{
-			for (int num = 0; num < 8; num++)
+			for (int i = 0; i < 8; i++)
 			{
-				this.abPassiveStats[num].value = this.currentAbility.abilitySpecData[num].ToString();
+				this.abPassiveStats[i].value = this.currentAbility.abilitySpecData[i].ToString();
 			}
 			break;
 		}
@@ -1099,9 +1099,9 @@ public class SteamWorkshopManager : MonoBehaviour
 			break;
 		case ModData.AbilityType.Passive:
 		{
-			for (int num = 0; num < 8; num++)
+			for (int i = 0; i < 8; i++)
 			{
-				this.currentAbility.abilitySpecData[num] = Convert.ToInt32(this.abPassiveStats[num].value);
+				this.currentAbility.abilitySpecData[i] = Convert.ToInt32(this.abPassiveStats[i].value);
 			}
 			break;
 		}
@@ -1213,7 +1213,7 @@ public class SteamWorkshopManager : MonoBehaviour
 		this.weapLabels[1].text = this.currentWeapon.turnsNeed.ToString();
 		this.weapLabels[2].text = this.currentWeapon.model.ToString();
 		this.weapLabels[3].text = this.weaponSkin.ToString();
-		string[] array = new string[]
+		string[] bulletNames = new string[]
 		{
 			"Bullet",
 			"Blue laser",
@@ -1238,7 +1238,7 @@ public class SteamWorkshopManager : MonoBehaviour
 		};
 		// bulletNumber indexes this table directly. Blank entries are never offered, because
 		// NextBullet and PrevBullet only step through the listed indices.
-		this.weapLabels[4].text = array[this.currentWeapon.bulletNumber];
+		this.weapLabels[4].text = bulletNames[this.currentWeapon.bulletNumber];
 		this.weaponIcon.spriteName = this.currentWeapon.icon;
 		for (int i = 0; i < this.weaponModels.Length; i++)
 		{
@@ -1252,33 +1252,33 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	public void NextWeaponIcon()
 	{
-		int num = 0;
+		int iconIndex = 0;
 		for (int i = 0; i < this.weaponIconsNames.Length; i++)
 		{
 			if (this.weaponIconsNames[i] == this.currentWeapon.icon)
 			{
-				num = i;
+				iconIndex = i;
 				break;
 			}
 		}
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num + 1), (float)this.weaponIconsNames.Length));
-		this.currentWeapon.icon = this.weaponIconsNames[num];
+		iconIndex = Mathf.RoundToInt(Mathf.Repeat((float)(iconIndex + 1), (float)this.weaponIconsNames.Length));
+		this.currentWeapon.icon = this.weaponIconsNames[iconIndex];
 		this.weaponIcon.spriteName = this.currentWeapon.icon;
 	}
 
 	public void PrevWeaponIcon()
 	{
-		int num = 0;
+		int iconIndex = 0;
 		for (int i = 0; i < this.weaponIconsNames.Length; i++)
 		{
 			if (this.weaponIconsNames[i] == this.currentWeapon.icon)
 			{
-				num = i;
+				iconIndex = i;
 				break;
 			}
 		}
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num - 1), (float)this.weaponIconsNames.Length));
-		this.currentWeapon.icon = this.weaponIconsNames[num];
+		iconIndex = Mathf.RoundToInt(Mathf.Repeat((float)(iconIndex - 1), (float)this.weaponIconsNames.Length));
+		this.currentWeapon.icon = this.weaponIconsNames[iconIndex];
 		this.weaponIcon.spriteName = this.currentWeapon.icon;
 	}
 
@@ -1379,9 +1379,9 @@ public class SteamWorkshopManager : MonoBehaviour
 	{
 		// IndexOf returns -1 for a model not in possibleModels. Stepping forward then lands on the
 		// first allowed model.
-		int num = this.possibleModels.IndexOf(this.currentWeapon.model);
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num + 1), (float)this.possibleModels.Count));
-		this.currentWeapon.model = this.possibleModels[num];
+		int modelIndex = this.possibleModels.IndexOf(this.currentWeapon.model);
+		modelIndex = Mathf.RoundToInt(Mathf.Repeat((float)(modelIndex + 1), (float)this.possibleModels.Count));
+		this.currentWeapon.model = this.possibleModels[modelIndex];
 		for (int i = 0; i < this.weaponModels.Length; i++)
 		{
 			this.weaponModels[i].SetActive(false);
@@ -1393,9 +1393,9 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	public void PrevWeaponModel()
 	{
-		int num = this.possibleModels.IndexOf(this.currentWeapon.model);
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num - 1), (float)this.possibleModels.Count));
-		this.currentWeapon.model = this.possibleModels[num];
+		int modelIndex = this.possibleModels.IndexOf(this.currentWeapon.model);
+		modelIndex = Mathf.RoundToInt(Mathf.Repeat((float)(modelIndex - 1), (float)this.possibleModels.Count));
+		this.currentWeapon.model = this.possibleModels[modelIndex];
 		for (int i = 0; i < this.weaponModels.Length; i++)
 		{
 			this.weaponModels[i].SetActive(false);
@@ -1422,7 +1422,7 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	public void NextBullet()
 	{
-		string[] array = new string[]
+		string[] bulletNames = new string[]
 		{
 			"Bullet",
 			"Blue laser",
@@ -1445,7 +1445,7 @@ public class SteamWorkshopManager : MonoBehaviour
 			"Rocket",
 			"Magic ball"
 		};
-		List<int> list = new List<int>
+		List<int> offeredBulletNumbers = new List<int>
 		{
 			0,
 			1,
@@ -1463,15 +1463,15 @@ public class SteamWorkshopManager : MonoBehaviour
 		};
 		// Only the listed bullet indices are used. A value not in the list returns -1 from
 		// IndexOf, so Next moves to the first entry.
-		int num = list.IndexOf(this.currentWeapon.bulletNumber);
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num + 1), (float)list.Count));
-		this.currentWeapon.bulletNumber = list[num];
-		this.weapLabels[4].text = array[this.currentWeapon.bulletNumber];
+		int offeredIndex = offeredBulletNumbers.IndexOf(this.currentWeapon.bulletNumber);
+		offeredIndex = Mathf.RoundToInt(Mathf.Repeat((float)(offeredIndex + 1), (float)offeredBulletNumbers.Count));
+		this.currentWeapon.bulletNumber = offeredBulletNumbers[offeredIndex];
+		this.weapLabels[4].text = bulletNames[this.currentWeapon.bulletNumber];
 	}
 
 	public void PrevBullet()
 	{
-		string[] array = new string[]
+		string[] bulletNames = new string[]
 		{
 			"Bullet",
 			"Blue laser",
@@ -1494,7 +1494,7 @@ public class SteamWorkshopManager : MonoBehaviour
 			"Rocket",
 			"Magic ball"
 		};
-		List<int> list = new List<int>
+		List<int> offeredBulletNumbers = new List<int>
 		{
 			0,
 			1,
@@ -1510,10 +1510,10 @@ public class SteamWorkshopManager : MonoBehaviour
 			18,
 			19
 		};
-		int num = list.IndexOf(this.currentWeapon.bulletNumber);
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num - 1), (float)list.Count));
-		this.currentWeapon.bulletNumber = list[num];
-		this.weapLabels[4].text = array[this.currentWeapon.bulletNumber];
+		int offeredIndex = offeredBulletNumbers.IndexOf(this.currentWeapon.bulletNumber);
+		offeredIndex = Mathf.RoundToInt(Mathf.Repeat((float)(offeredIndex - 1), (float)offeredBulletNumbers.Count));
+		this.currentWeapon.bulletNumber = offeredBulletNumbers[offeredIndex];
+		this.weapLabels[4].text = bulletNames[this.currentWeapon.bulletNumber];
 	}
 
 	public void AddEffectWeapon(GameObject go)
@@ -1698,33 +1698,33 @@ public class SteamWorkshopManager : MonoBehaviour
 
 	public void NextArmorIcon()
 	{
-		int num = 0;
+		int iconIndex = 0;
 		for (int i = 0; i < this.armorIconsNames.Length; i++)
 		{
 			if (this.armorIconsNames[i] == this.currentArmor.icon)
 			{
-				num = i;
+				iconIndex = i;
 				break;
 			}
 		}
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num + 1), (float)this.armorIconsNames.Length));
-		this.currentArmor.icon = this.armorIconsNames[num];
+		iconIndex = Mathf.RoundToInt(Mathf.Repeat((float)(iconIndex + 1), (float)this.armorIconsNames.Length));
+		this.currentArmor.icon = this.armorIconsNames[iconIndex];
 		this.armorIcon.spriteName = this.currentArmor.icon;
 	}
 
 	public void PrevArmorIcon()
 	{
-		int num = 0;
+		int iconIndex = 0;
 		for (int i = 0; i < this.armorIconsNames.Length; i++)
 		{
 			if (this.armorIconsNames[i] == this.currentArmor.icon)
 			{
-				num = i;
+				iconIndex = i;
 				break;
 			}
 		}
-		num = Mathf.RoundToInt(Mathf.Repeat((float)(num - 1), (float)this.armorIconsNames.Length));
-		this.currentArmor.icon = this.armorIconsNames[num];
+		iconIndex = Mathf.RoundToInt(Mathf.Repeat((float)(iconIndex - 1), (float)this.armorIconsNames.Length));
+		this.currentArmor.icon = this.armorIconsNames[iconIndex];
 		this.armorIcon.spriteName = this.currentArmor.icon;
 	}
 
@@ -1851,31 +1851,31 @@ public class SteamWorkshopManager : MonoBehaviour
 	/// field positions read here must match the order SaveMod writes them in. Entries with an
 	/// unknown contentType are skipped.
 	/// </summary>
-	private void LoadMod(string mname)
+	private void LoadMod(string filePath)
 	{
-		List<ModContentData> list = XmlParser.Read<ModContentData>(mname, false, false);
+		List<ModContentData> entries = XmlParser.Read<ModContentData>(filePath, false, false);
 		// The mod name is the file path with the data folder and ".xml" removed. Remove(0, 1) then
 		// drops the leading path separator, so "<data>/MyMod.xml" becomes "MyMod".
-		string text = mname.Replace(Application.persistentDataPath, string.Empty);
-		text = text.Replace(".xml", string.Empty);
-		text = text.Remove(0, 1);
+		string modName = filePath.Replace(Application.persistentDataPath, string.Empty);
+		modName = modName.Replace(".xml", string.Empty);
+		modName = modName.Remove(0, 1);
 		ModData modData = new ModData
 		{
-			name = text
+			name = modName
 		};
 		// Activation is kept in PlayerPrefs under the mod's name. A mod with no stored key stays
 		// at the ModData default.
-		if (PlayerPrefs.HasKey(text))
+		if (PlayerPrefs.HasKey(modName))
 		{
-			modData.isActivated = (PlayerPrefs.GetInt(text, 0) == 1);
+			modData.isActivated = (PlayerPrefs.GetInt(modName, 0) == 1);
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < entries.Count; i++)
 		{
-			string[] array = list[i].data.Split(new char[]
+			string[] fields = entries[i].data.Split(new char[]
 			{
 				'/'
 			});
-			string contentType = list[i].contentType;
+			string contentType = entries[i].contentType;
 			if (!(contentType == "soldierClass"))
 			{
 				if (!(contentType == "soldierAbility"))
@@ -1888,14 +1888,14 @@ public class SteamWorkshopManager : MonoBehaviour
 					// profile, 5 accuracy percent, 6 ammo, 7 explosion radius, 8 explosive, 9 full
 					// turns, 10 model, 11 skin, 12 bullet, 13 add-effect, 14-26 effect, 27 icon.
 					Weapon weapon = new Weapon();
-					weapon.name = list[i].name;
-					modData.weapCredCosts.Add(Convert.ToInt32(array[0]));
-					weapon.basicDamage = Convert.ToInt32(array[1]);
-					weapon.projectilesAmount = Convert.ToInt32(array[2]);
-					weapon.turnsNeed = Convert.ToInt32(array[3]);
+					weapon.name = entries[i].name;
+					modData.weapCredCosts.Add(Convert.ToInt32(fields[0]));
+					weapon.basicDamage = Convert.ToInt32(fields[1]);
+					weapon.projectilesAmount = Convert.ToInt32(fields[2]);
+					weapon.turnsNeed = Convert.ToInt32(fields[3]);
 					// The profile is not stored on Weapon itself. It is kept in weapProfiles, and
 					// its range, animation, sound and cooldown settings are rebuilt here from it.
-					SteamWorkshopManager.WeaponProfile weaponProfile = (SteamWorkshopManager.WeaponProfile)Convert.ToInt32(array[4]);
+					SteamWorkshopManager.WeaponProfile weaponProfile = (SteamWorkshopManager.WeaponProfile)Convert.ToInt32(fields[4]);
 					switch (weaponProfile)
 					{
 					case SteamWorkshopManager.WeaponProfile.Rifle:
@@ -1931,35 +1931,35 @@ public class SteamWorkshopManager : MonoBehaviour
 					}
 					// Accuracy is saved as a percent, so "85" becomes 0.85. A saved value may have
 					// a fraction part.
-					weapon.basicAccuracyKoefficent = (float)(Convert.ToDouble(array[5]) / 100.0);
-					weapon.maxAmmo = Convert.ToInt32(array[6]);
-					modData.weapExpRadiuses.Add(Convert.ToInt32(array[7]));
+					weapon.basicAccuracyKoefficent = (float)(Convert.ToDouble(fields[5]) / 100.0);
+					weapon.maxAmmo = Convert.ToInt32(fields[6]);
+					modData.weapExpRadiuses.Add(Convert.ToInt32(fields[7]));
 					modData.weapProfiles.Add(weaponProfile);
-					modData.weapsIsExp.Add(array[8] == "1");
-					weapon.requireFullturns = (array[9] == "1");
-					weapon.model = Convert.ToInt32(array[10]);
-					modData.weapSkins.Add(Convert.ToInt32(array[11]));
-					weapon.bulletNumber = Convert.ToInt32(array[12]);
-					modData.weapIsAddEff.Add(array[13] == "1");
+					modData.weapsIsExp.Add(fields[8] == "1");
+					weapon.requireFullturns = (fields[9] == "1");
+					weapon.model = Convert.ToInt32(fields[10]);
+					modData.weapSkins.Add(Convert.ToInt32(fields[11]));
+					weapon.bulletNumber = Convert.ToInt32(fields[12]);
+					modData.weapIsAddEff.Add(fields[13] == "1");
 					modData.weapEffects.Add(new Effect
 					{
-						duration = Convert.ToInt32(array[14]),
-						healOnTurn = Convert.ToInt32(array[15]),
-						damageOnTurn = Convert.ToInt32(array[16]),
-						armorAdd = Convert.ToInt32(array[17]),
-						speedAdd = Convert.ToInt32(array[18]),
-						damageAdd = Convert.ToInt32(array[19]),
-						accuracyAdd = Convert.ToInt32(array[20]),
-						dodgeAdd = Convert.ToInt32(array[21]),
-						name = array[22],
-						stun = (array[23] == "1"),
-						invincibility = (array[24] == "1"),
-						oneAtATime = (array[25] == "1"),
-						removedWithDamage = (array[26] == "1")
+						duration = Convert.ToInt32(fields[14]),
+						healOnTurn = Convert.ToInt32(fields[15]),
+						damageOnTurn = Convert.ToInt32(fields[16]),
+						armorAdd = Convert.ToInt32(fields[17]),
+						speedAdd = Convert.ToInt32(fields[18]),
+						damageAdd = Convert.ToInt32(fields[19]),
+						accuracyAdd = Convert.ToInt32(fields[20]),
+						dodgeAdd = Convert.ToInt32(fields[21]),
+						name = fields[22],
+						stun = (fields[23] == "1"),
+						invincibility = (fields[24] == "1"),
+						oneAtATime = (fields[25] == "1"),
+						removedWithDamage = (fields[26] == "1")
 					});
 					weapon.mods = "-1/-1/-1/-1";
 					weapon.supportedClasses = new List<PlayerClass>();
-					weapon.icon = array[27];
+					weapon.icon = fields[27];
 					// Custom weapon ids continue after the built-in weapons. With 10 built-ins,
 					// the first custom weapon gets id 10 and the second gets id 11. The same
 					// offset is used by startweapon.
@@ -1972,39 +1972,39 @@ public class SteamWorkshopManager : MonoBehaviour
 					// type, 4 icon, 5-12 the eight spec values, 13 add-effect, 14-26 effect.
 					modData.playersAbilities.Add(new ModData.AbilityData
 					{
-						name = list[i].name,
-						resourceCost = Convert.ToInt32(array[0]),
-						apCost = Convert.ToInt32(array[1]),
-						oneTimeUse = (array[2] == "1"),
-						type = (ModData.AbilityType)Convert.ToInt32(array[3]),
-						icon = Convert.ToInt32(array[4]),
+						name = entries[i].name,
+						resourceCost = Convert.ToInt32(fields[0]),
+						apCost = Convert.ToInt32(fields[1]),
+						oneTimeUse = (fields[2] == "1"),
+						type = (ModData.AbilityType)Convert.ToInt32(fields[3]),
+						icon = Convert.ToInt32(fields[4]),
 						abilitySpecData = new int[]
 						{
-							Convert.ToInt32(array[5]),
-							Convert.ToInt32(array[6]),
-							Convert.ToInt32(array[7]),
-							Convert.ToInt32(array[8]),
-							Convert.ToInt32(array[9]),
-							Convert.ToInt32(array[10]),
-							Convert.ToInt32(array[11]),
-							Convert.ToInt32(array[12])
+							Convert.ToInt32(fields[5]),
+							Convert.ToInt32(fields[6]),
+							Convert.ToInt32(fields[7]),
+							Convert.ToInt32(fields[8]),
+							Convert.ToInt32(fields[9]),
+							Convert.ToInt32(fields[10]),
+							Convert.ToInt32(fields[11]),
+							Convert.ToInt32(fields[12])
 						},
-						addEffect = (array[13] == "1"),
+						addEffect = (fields[13] == "1"),
 						addedEffect = new Effect
 						{
-							duration = Convert.ToInt32(array[14]),
-							healOnTurn = Convert.ToInt32(array[15]),
-							damageOnTurn = Convert.ToInt32(array[16]),
-							armorAdd = Convert.ToInt32(array[17]),
-							speedAdd = Convert.ToInt32(array[18]),
-							damageAdd = Convert.ToInt32(array[19]),
-							accuracyAdd = Convert.ToInt32(array[20]),
-							dodgeAdd = Convert.ToInt32(array[21]),
-							name = array[22],
-							stun = (array[23] == "1"),
-							invincibility = (array[24] == "1"),
-							oneAtATime = (array[25] == "1"),
-							removedWithDamage = (array[26] == "1")
+							duration = Convert.ToInt32(fields[14]),
+							healOnTurn = Convert.ToInt32(fields[15]),
+							damageOnTurn = Convert.ToInt32(fields[16]),
+							armorAdd = Convert.ToInt32(fields[17]),
+							speedAdd = Convert.ToInt32(fields[18]),
+							damageAdd = Convert.ToInt32(fields[19]),
+							accuracyAdd = Convert.ToInt32(fields[20]),
+							dodgeAdd = Convert.ToInt32(fields[21]),
+							name = fields[22],
+							stun = (fields[23] == "1"),
+							invincibility = (fields[24] == "1"),
+							oneAtATime = (fields[25] == "1"),
+							removedWithDamage = (fields[26] == "1")
 						}
 					});
 				}
@@ -2015,20 +2015,20 @@ public class SteamWorkshopManager : MonoBehaviour
 				// 4-10 the seven ability slots.
 				modData.playerClasses.Add(new ModData.PlayerClassData
 				{
-					name = list[i].name,
-					icon = Convert.ToInt32(array[0]),
-					iconColor = Convert.ToInt32(array[1]),
-					startweapon = Convert.ToInt32(array[2]),
-					resourceType = Convert.ToInt32(array[3]),
+					name = entries[i].name,
+					icon = Convert.ToInt32(fields[0]),
+					iconColor = Convert.ToInt32(fields[1]),
+					startweapon = Convert.ToInt32(fields[2]),
+					resourceType = Convert.ToInt32(fields[3]),
 					abilities = new int[]
 					{
-						Convert.ToInt32(array[4]),
-						Convert.ToInt32(array[5]),
-						Convert.ToInt32(array[6]),
-						Convert.ToInt32(array[7]),
-						Convert.ToInt32(array[8]),
-						Convert.ToInt32(array[9]),
-						Convert.ToInt32(array[10])
+						Convert.ToInt32(fields[4]),
+						Convert.ToInt32(fields[5]),
+						Convert.ToInt32(fields[6]),
+						Convert.ToInt32(fields[7]),
+						Convert.ToInt32(fields[8]),
+						Convert.ToInt32(fields[9]),
+						Convert.ToInt32(fields[10])
 					}
 				});
 			}
@@ -2043,96 +2043,96 @@ public class SteamWorkshopManager : MonoBehaviour
 	/// </summary>
 	private void SaveMod(ModData mod)
 	{
-		List<ModContentData> list = new List<ModContentData>();
+		List<ModContentData> entries = new List<ModContentData>();
 		for (int i = 0; i < mod.playerClasses.Count; i++)
 		{
-			string str = string.Empty;
-			str = str + mod.playerClasses[i].icon + "/";
-			str = str + mod.playerClasses[i].iconColor + "/";
-			str = str + mod.playerClasses[i].startweapon + "/";
-			str = str + mod.playerClasses[i].resourceType + "/";
-			str = str + mod.playerClasses[i].abilities[0] + "/";
-			str = str + mod.playerClasses[i].abilities[1] + "/";
-			str = str + mod.playerClasses[i].abilities[2] + "/";
-			str = str + mod.playerClasses[i].abilities[3] + "/";
-			str = str + mod.playerClasses[i].abilities[4] + "/";
-			str = str + mod.playerClasses[i].abilities[5] + "/";
-			str += mod.playerClasses[i].abilities[6];
-			ModContentData item = new ModContentData("soldierClass", mod.playerClasses[i].name, str);
-			list.Add(item);
+			string data = string.Empty;
+			data = data + mod.playerClasses[i].icon + "/";
+			data = data + mod.playerClasses[i].iconColor + "/";
+			data = data + mod.playerClasses[i].startweapon + "/";
+			data = data + mod.playerClasses[i].resourceType + "/";
+			data = data + mod.playerClasses[i].abilities[0] + "/";
+			data = data + mod.playerClasses[i].abilities[1] + "/";
+			data = data + mod.playerClasses[i].abilities[2] + "/";
+			data = data + mod.playerClasses[i].abilities[3] + "/";
+			data = data + mod.playerClasses[i].abilities[4] + "/";
+			data = data + mod.playerClasses[i].abilities[5] + "/";
+			data += mod.playerClasses[i].abilities[6];
+			ModContentData classItem = new ModContentData("soldierClass", mod.playerClasses[i].name, data);
+			entries.Add(classItem);
 		}
 		for (int i = 0; i < mod.playersAbilities.Count; i++)
 		{
-			string str = string.Empty;
-			str = str + mod.playersAbilities[i].resourceCost + "/";
-			str = str + mod.playersAbilities[i].apCost + "/";
-			str = str + (mod.playersAbilities[i].oneTimeUse ? "1" : "0") + "/";
-			str = str + (int)mod.playersAbilities[i].type + "/";
-			str = str + mod.playersAbilities[i].icon + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[0] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[1] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[2] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[3] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[4] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[5] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[6] + "/";
-			str = str + mod.playersAbilities[i].abilitySpecData[7] + "/";
-			str = str + (mod.playersAbilities[i].addEffect ? "1" : "0") + "/";
-			str = str + mod.playersAbilities[i].addedEffect.duration + "/";
-			str = str + mod.playersAbilities[i].addedEffect.healOnTurn + "/";
-			str = str + mod.playersAbilities[i].addedEffect.damageOnTurn + "/";
-			str = str + mod.playersAbilities[i].addedEffect.armorAdd + "/";
-			str = str + mod.playersAbilities[i].addedEffect.speedAdd + "/";
-			str = str + mod.playersAbilities[i].addedEffect.damageAdd + "/";
-			str = str + mod.playersAbilities[i].addedEffect.accuracyAdd + "/";
-			str = str + mod.playersAbilities[i].addedEffect.dodgeAdd + "/";
-			str = str + mod.playersAbilities[i].addedEffect.name + "/";
-			str = str + (mod.playersAbilities[i].addedEffect.stun ? "1" : "0") + "/";
-			str = str + (mod.playersAbilities[i].addedEffect.invincibility ? "1" : "0") + "/";
-			str = str + (mod.playersAbilities[i].addedEffect.oneAtATime ? "1" : "0") + "/";
-			str = str + (mod.playersAbilities[i].addedEffect.removedWithDamage ? "1" : "0");
-			ModContentData abilityItem = new ModContentData("soldierAbility", mod.playersAbilities[i].name, str);
-			list.Add(abilityItem);
+			string data = string.Empty;
+			data = data + mod.playersAbilities[i].resourceCost + "/";
+			data = data + mod.playersAbilities[i].apCost + "/";
+			data = data + (mod.playersAbilities[i].oneTimeUse ? "1" : "0") + "/";
+			data = data + (int)mod.playersAbilities[i].type + "/";
+			data = data + mod.playersAbilities[i].icon + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[0] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[1] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[2] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[3] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[4] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[5] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[6] + "/";
+			data = data + mod.playersAbilities[i].abilitySpecData[7] + "/";
+			data = data + (mod.playersAbilities[i].addEffect ? "1" : "0") + "/";
+			data = data + mod.playersAbilities[i].addedEffect.duration + "/";
+			data = data + mod.playersAbilities[i].addedEffect.healOnTurn + "/";
+			data = data + mod.playersAbilities[i].addedEffect.damageOnTurn + "/";
+			data = data + mod.playersAbilities[i].addedEffect.armorAdd + "/";
+			data = data + mod.playersAbilities[i].addedEffect.speedAdd + "/";
+			data = data + mod.playersAbilities[i].addedEffect.damageAdd + "/";
+			data = data + mod.playersAbilities[i].addedEffect.accuracyAdd + "/";
+			data = data + mod.playersAbilities[i].addedEffect.dodgeAdd + "/";
+			data = data + mod.playersAbilities[i].addedEffect.name + "/";
+			data = data + (mod.playersAbilities[i].addedEffect.stun ? "1" : "0") + "/";
+			data = data + (mod.playersAbilities[i].addedEffect.invincibility ? "1" : "0") + "/";
+			data = data + (mod.playersAbilities[i].addedEffect.oneAtATime ? "1" : "0") + "/";
+			data = data + (mod.playersAbilities[i].addedEffect.removedWithDamage ? "1" : "0");
+			ModContentData abilityItem = new ModContentData("soldierAbility", mod.playersAbilities[i].name, data);
+			entries.Add(abilityItem);
 		}
 		for (int i = 0; i < mod.customWeapons.Count; i++)
 		{
-			string str = string.Empty;
-			str = str + mod.weapCredCosts[i] + "/";
-			str = str + mod.customWeapons[i].basicDamage + "/";
-			str = str + mod.customWeapons[i].projectilesAmount + "/";
-			str = str + mod.customWeapons[i].turnsNeed + "/";
-			str = str + (int)mod.weapProfiles[i] + "/";
+			string data = string.Empty;
+			data = data + mod.weapCredCosts[i] + "/";
+			data = data + mod.customWeapons[i].basicDamage + "/";
+			data = data + mod.customWeapons[i].projectilesAmount + "/";
+			data = data + mod.customWeapons[i].turnsNeed + "/";
+			data = data + (int)mod.weapProfiles[i] + "/";
 			// Stored as a percent to match the divide by 100 in LoadMod, so 0.85 is written as
 			// "85" (7 digits at most, so 0.3 * 100 gives "30", not "30.000002").
-			str = str + (mod.customWeapons[i].basicAccuracyKoefficent * 100f).ToString("G7") + "/";
-			str = str + mod.customWeapons[i].maxAmmo + "/";
-			str = str + mod.weapExpRadiuses[i] + "/";
-			str = str + (mod.weapsIsExp[i] ? "1" : "0") + "/";
-			str = str + (mod.customWeapons[i].requireFullturns ? "1" : "0") + "/";
-			str = str + mod.customWeapons[i].model + "/";
-			str = str + mod.weapSkins[i] + "/";
-			str = str + mod.customWeapons[i].bulletNumber + "/";
-			str = str + (mod.weapIsAddEff[i] ? "1" : "0") + "/";
-			str = str + mod.weapEffects[i].duration + "/";
-			str = str + mod.weapEffects[i].healOnTurn + "/";
-			str = str + mod.weapEffects[i].damageOnTurn + "/";
-			str = str + mod.weapEffects[i].armorAdd + "/";
-			str = str + mod.weapEffects[i].speedAdd + "/";
-			str = str + mod.weapEffects[i].damageAdd + "/";
-			str = str + mod.weapEffects[i].accuracyAdd + "/";
-			str = str + mod.weapEffects[i].dodgeAdd + "/";
-			str = str + mod.weapEffects[i].name + "/";
-			str = str + (mod.weapEffects[i].stun ? "1" : "0") + "/";
-			str = str + (mod.weapEffects[i].invincibility ? "1" : "0") + "/";
-			str = str + (mod.weapEffects[i].oneAtATime ? "1" : "0") + "/";
-			str = str + (mod.weapEffects[i].removedWithDamage ? "1" : "0") + "/";
-			str += mod.customWeapons[i].icon;
-			ModContentData weaponItem = new ModContentData("weapon", mod.customWeapons[i].name, str);
-			list.Add(weaponItem);
+			data = data + (mod.customWeapons[i].basicAccuracyKoefficent * 100f).ToString("G7") + "/";
+			data = data + mod.customWeapons[i].maxAmmo + "/";
+			data = data + mod.weapExpRadiuses[i] + "/";
+			data = data + (mod.weapsIsExp[i] ? "1" : "0") + "/";
+			data = data + (mod.customWeapons[i].requireFullturns ? "1" : "0") + "/";
+			data = data + mod.customWeapons[i].model + "/";
+			data = data + mod.weapSkins[i] + "/";
+			data = data + mod.customWeapons[i].bulletNumber + "/";
+			data = data + (mod.weapIsAddEff[i] ? "1" : "0") + "/";
+			data = data + mod.weapEffects[i].duration + "/";
+			data = data + mod.weapEffects[i].healOnTurn + "/";
+			data = data + mod.weapEffects[i].damageOnTurn + "/";
+			data = data + mod.weapEffects[i].armorAdd + "/";
+			data = data + mod.weapEffects[i].speedAdd + "/";
+			data = data + mod.weapEffects[i].damageAdd + "/";
+			data = data + mod.weapEffects[i].accuracyAdd + "/";
+			data = data + mod.weapEffects[i].dodgeAdd + "/";
+			data = data + mod.weapEffects[i].name + "/";
+			data = data + (mod.weapEffects[i].stun ? "1" : "0") + "/";
+			data = data + (mod.weapEffects[i].invincibility ? "1" : "0") + "/";
+			data = data + (mod.weapEffects[i].oneAtATime ? "1" : "0") + "/";
+			data = data + (mod.weapEffects[i].removedWithDamage ? "1" : "0") + "/";
+			data += mod.customWeapons[i].icon;
+			ModContentData weaponItem = new ModContentData("weapon", mod.customWeapons[i].name, data);
+			entries.Add(weaponItem);
 		}
 		// The file name comes from the mod name. Renaming a mod therefore writes a new file, and
 		// DeleteMod finds a file by this same name.
-		XmlParser.Write<ModContentData>(list, Application.persistentDataPath + "/" + mod.name + ".xml", true, true, false);
+		XmlParser.Write<ModContentData>(entries, Application.persistentDataPath + "/" + mod.name + ".xml", true, true, false);
 	}
 
 	/// <summary>
