@@ -18,8 +18,8 @@ public partial class InterfaceManager : MonoBehaviour
 		resourceLabel.text = BattleManager.instance.chosenCharacter.currentResource + "/" + BattleManager.instance.chosenCharacter.maxResource;
 		// Indices into the mod list and that mod's class list for a Custom class. If no mod and
 		// class name match, both stay 0, so the first mod's first class is used.
-		int index = 0;
-		int index2 = 0;
+		int indexInMod = 0;
+		int indexInClass = 0;
 		if (BattleManager.instance.chosenCharacter.charact.playerClass == PlayerClass.Custom)
 		{
 			// Every mod is scanned without breaking out, so if several entries match, the last
@@ -34,8 +34,8 @@ public partial class InterfaceManager : MonoBehaviour
 				{
 					if (ModImplementationManager.instance.mods[i].playerClasses[j].name == BattleManager.instance.chosenCharacter.charact.classNameForClass)
 					{
-						index = i;
-						index2 = j;
+						indexInMod = i;
+						indexInClass = j;
 					}
 				}
 			}
@@ -81,7 +81,7 @@ public partial class InterfaceManager : MonoBehaviour
 		case PlayerClass.Custom:
 			// Only resource types 0, 1 and 2 set a colour and tooltip. Any other value leaves what
 			// the previous soldier's panel set.
-			switch (ModImplementationManager.instance.mods[index].playerClasses[index2].resourceType)
+			switch (ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].resourceType)
 			{
 			case 0:
 				resourceFill.color = Color.blue;
@@ -101,8 +101,8 @@ public partial class InterfaceManager : MonoBehaviour
 			}
 			// The mod's icon and iconColor are indices into the shared workshop tables, so they
 			// must lie within those arrays.
-			chosenSoldierClass.spriteName = SteamWorkshopManager.classPossibleIcons[ModImplementationManager.instance.mods[index].playerClasses[index2].icon];
-			chosenSoldierClass.color = SteamWorkshopManager.classPossibleColors[ModImplementationManager.instance.mods[index].playerClasses[index2].iconColor];
+			chosenSoldierClass.spriteName = SteamWorkshopManager.classPossibleIcons[ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].icon];
+			chosenSoldierClass.color = SteamWorkshopManager.classPossibleColors[ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].iconColor];
 			break;
 		}
 		// A negative weapon id means the slot is empty, which is handled in the else branch.
@@ -191,31 +191,31 @@ public partial class InterfaceManager : MonoBehaviour
 			Object.Destroy(createdEnemiesInSight[i]);
 		}
 		createdEnemiesInSight.Clear();
-		List<float> list = new List<float>();
-		List<bool> list2 = new List<bool>();
+		List<float> hitChances = new List<float>();
+		List<bool> neutralFlags = new List<bool>();
 		for (int j = 0; j < count; j++)
 		{
-			GameObject gameObject = NGUITools.AddChild(enemiesInSightGo, enISPrefab);
-			gameObject.name = j.ToString();
+			GameObject enemyButton = NGUITools.AddChild(enemiesInSightGo, enISPrefab);
+			enemyButton.name = j.ToString();
 			// The buttons are centred on the parent, 48 units apart; with 3 enemies they sit at
 			// -48, 0 and 48.
-			gameObject.transform.localPosition = new Vector3((-count + 1) * 24f + j * 48f, 12f, 0f);
-			gameObject.SetActive(true);
+			enemyButton.transform.localPosition = new Vector3((-count + 1) * 24f + j * 48f, 12f, 0f);
+			enemyButton.SetActive(true);
 			if (BattleManager.instance.chosenCharacter.enemiesInSight[j].isNeutral)
 			{
-				gameObject.GetComponentInChildren<UISprite>().color = Color.yellow;
-				gameObject.GetComponentInChildren<UILabel>().color = Color.yellow;
+				enemyButton.GetComponentInChildren<UISprite>().color = Color.yellow;
+				enemyButton.GetComponentInChildren<UILabel>().color = Color.yellow;
 			}
 			else
 			{
-				gameObject.GetComponentInChildren<UISprite>().color = Color.red;
-				gameObject.GetComponentInChildren<UILabel>().color = Color.red;
+				enemyButton.GetComponentInChildren<UISprite>().color = Color.red;
+				enemyButton.GetComponentInChildren<UILabel>().color = Color.red;
 			}
-			createdEnemiesInSight.Add(gameObject);
+			createdEnemiesInSight.Add(enemyButton);
 			// Hit chance and neutrality are kept in parallel lists, in the same order as the
 			// buttons, so all three can be swapped together.
-			list.Add(BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.enemiesInSight[j].currentCell));
-			list2.Add(BattleManager.instance.chosenCharacter.enemiesInSight[j].isNeutral);
+			hitChances.Add(BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.enemiesInSight[j].currentCell));
+			neutralFlags.Add(BattleManager.instance.chosenCharacter.enemiesInSight[j].isNeutral);
 		}
 		// Zero or one button needs no ordering.
 		if (createdEnemiesInSight.Count <= 1)
@@ -228,17 +228,17 @@ public partial class InterfaceManager : MonoBehaviour
 		{
 			for (int l = 0; l < createdEnemiesInSight.Count - 1; l++)
 			{
-				if (list[l] < list[l + 1] && !list2[l + 1])
+				if (hitChances[l] < hitChances[l + 1] && !neutralFlags[l + 1])
 				{
-					float value = list[l];
-					list[l] = list[l + 1];
-					list[l + 1] = value;
-					GameObject value2 = createdEnemiesInSight[l];
+					float tempChance = hitChances[l];
+					hitChances[l] = hitChances[l + 1];
+					hitChances[l + 1] = tempChance;
+					GameObject tempButton = createdEnemiesInSight[l];
 					createdEnemiesInSight[l] = createdEnemiesInSight[l + 1];
-					createdEnemiesInSight[l + 1] = value2;
-					bool value3 = list2[l];
-					list2[l] = list2[l + 1];
-					list2[l + 1] = value3;
+					createdEnemiesInSight[l + 1] = tempButton;
+					bool tempNeutral = neutralFlags[l];
+					neutralFlags[l] = neutralFlags[l + 1];
+					neutralFlags[l + 1] = tempNeutral;
 				}
 			}
 		}
@@ -261,47 +261,47 @@ public partial class InterfaceManager : MonoBehaviour
 		createdActions.Clear();
 		for (int j = 0; j < BattleManager.instance.chosenCharacter.availableActions.Count; j++)
 		{
-			GameObject gameObject = NGUITools.AddChild(actionParent, actionPrefab);
-			gameObject.SetActive(true);
-			createdActions.Add(gameObject);
-			UISprite component = gameObject.transform.GetChild(1).GetComponent<UISprite>();
-			component.spriteName = BattleManager.instance.chosenCharacter.availableActions[j].ToString();
+			GameObject actionButton = NGUITools.AddChild(actionParent, actionPrefab);
+			actionButton.SetActive(true);
+			createdActions.Add(actionButton);
+			UISprite iconSprite = actionButton.transform.GetChild(1).GetComponent<UISprite>();
+			iconSprite.spriteName = BattleManager.instance.chosenCharacter.availableActions[j].ToString();
 			// The action enum's integer value indexes resourcePrices and every tooltip table, so
 			// these arrays must cover every ChosenAction value in the same order.
 			if (BattleManager.instance.chosenCharacter.currentResource >= resourcePrices[(int)BattleManager.instance.chosenCharacter.availableActions[j]])
 			{
 				// Affordable actions are tinted bright, and those the current resource can't pay
 				// for are greyed.
-				component.color = new Color(0.5f, 1f, 1f);
+				iconSprite.color = new Color(0.5f, 1f, 1f);
 			}
 			else
 			{
-				component.color = new Color(0.3f, 0.3f, 0.3f);
+				iconSprite.color = new Color(0.3f, 0.3f, 0.3f);
 			}
-			Tooltip component2 = gameObject.GetComponent<Tooltip>();
-			component2.text = actionTooltipsEng[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
-			component2.russianText = actionTooltipsRus[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
-			component2.chineseText = actionTooltipsCN[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
-			component2.frText = actionTooltipsFr[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
-			component2.geText = actionTooltipsGer[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
-			component2.spText = actionTooltipsSp[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
+			Tooltip tooltip = actionButton.GetComponent<Tooltip>();
+			tooltip.text = actionTooltipsEng[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
+			tooltip.russianText = actionTooltipsRus[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
+			tooltip.chineseText = actionTooltipsCN[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
+			tooltip.frText = actionTooltipsFr[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
+			tooltip.geText = actionTooltipsGer[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
+			tooltip.spText = actionTooltipsSp[(int)BattleManager.instance.chosenCharacter.availableActions[j]];
 			// Child 4 holds the number shown on the button, counting from 1, while the object name
 			// counts from 0.
-			UILabel component3 = gameObject.transform.GetChild(4).GetComponent<UILabel>();
-			component3.text = (j + 1).ToString();
-			gameObject.name = j.ToString();
+			UILabel numberLabel = actionButton.transform.GetChild(4).GetComponent<UILabel>();
+			numberLabel.text = (j + 1).ToString();
+			actionButton.name = j.ToString();
 			// Only the Attack button shows a charge count: the loaded ammo for ranged weapons and
 			// nothing for melee.
 			if (BattleManager.instance.chosenCharacter.availableActions[j] == ChosenAction.Attack)
 			{
-				UILabel component4 = gameObject.transform.Find("charges").GetComponent<UILabel>();
+				UILabel chargesLabel = actionButton.transform.Find("charges").GetComponent<UILabel>();
 				if (BattleManager.instance.chosenCharacter.currentWeapon.animationType == WeaponAnimation.Melee)
 				{
-					component4.text = string.Empty;
+					chargesLabel.text = string.Empty;
 				}
 				else
 				{
-					component4.text = BattleManager.instance.chosenCharacter.currentAmmos[0].ToString();
+					chargesLabel.text = BattleManager.instance.chosenCharacter.currentAmmos[0].ToString();
 				}
 			}
 		}
@@ -309,31 +309,31 @@ public partial class InterfaceManager : MonoBehaviour
 		// own resourceCost instead of resourcePrices.
 		for (int k = 0; k < BattleManager.instance.chosenCharacter.customModAbilities.Count; k++)
 		{
-			GameObject gameObject2 = NGUITools.AddChild(actionParent, actionPrefab);
-			gameObject2.SetActive(true);
-			UISprite component5 = gameObject2.transform.GetChild(1).GetComponent<UISprite>();
-			component5.spriteName = SteamWorkshopManager.classPossibleIcons[BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.icon];
+			GameObject actionButton = NGUITools.AddChild(actionParent, actionPrefab);
+			actionButton.SetActive(true);
+			UISprite iconSprite = actionButton.transform.GetChild(1).GetComponent<UISprite>();
+			iconSprite.spriteName = SteamWorkshopManager.classPossibleIcons[BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.icon];
 			if (BattleManager.instance.chosenCharacter.currentResource >= BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.resourceCost)
 			{
-				component5.color = new Color(0.5f, 1f, 1f);
+				iconSprite.color = new Color(0.5f, 1f, 1f);
 			}
 			else
 			{
-				component5.color = new Color(0.3f, 0.3f, 0.3f);
+				iconSprite.color = new Color(0.3f, 0.3f, 0.3f);
 			}
-			Tooltip component6 = gameObject2.GetComponent<Tooltip>();
+			Tooltip tooltip = actionButton.GetComponent<Tooltip>();
 			// Mod abilities have a single name, used for every language.
-			component6.text = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
-			component6.russianText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
-			component6.chineseText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
-			component6.frText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
-			component6.geText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
-			component6.spText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
-			UILabel component7 = gameObject2.transform.GetChild(4).GetComponent<UILabel>();
+			tooltip.text = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
+			tooltip.russianText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
+			tooltip.chineseText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
+			tooltip.frText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
+			tooltip.geText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
+			tooltip.spText = BattleManager.instance.chosenCharacter.customModAbilities[k].abilityData.name;
+			UILabel numberLabel = actionButton.transform.GetChild(4).GetComponent<UILabel>();
 			// These reads take createdActions.Count before this button is added below.
-			component7.text = (createdActions.Count + 1).ToString();
-			gameObject2.name = createdActions.Count.ToString();
-			createdActions.Add(gameObject2);
+			numberLabel.text = (createdActions.Count + 1).ToString();
+			actionButton.name = createdActions.Count.ToString();
+			createdActions.Add(actionButton);
 		}
 		for (int l = 0; l < createdActions.Count; l++)
 		{

@@ -147,9 +147,9 @@ public partial class InterfaceManager : MonoBehaviour {
     /// <summary>
     /// Waits for a small amount of time before zooming in, so you don't spam camera zoom.
     /// </summary>
-    /// <param name="n">Enemy number</param>
+    /// <param name="enemyNumber">Enemy number</param>
     /// <returns></returns>
-    IEnumerator WaitBeforeCameraShow(int n)
+    IEnumerator WaitBeforeCameraShow(int enemyNumber)
     {
         // Both camera coroutines wait the same 0.2 s. This keeps a fast sweep across the enemy
         // buttons from moving the camera on every button it passes.
@@ -158,13 +158,13 @@ public partial class InterfaceManager : MonoBehaviour {
         // its enemy list may have changed during the delay.
         if (stillOnEn && !BattleManager.instance.ended && BattleManager.instance.chosenCharacter != null &&
                BattleManager.instance.chosenCharacter.chosenAction == ChosenAction.None && BattleManager.instance.chosenCharacter.enemiesInSight != null &&
-               BattleManager.instance.chosenCharacter.enemiesInSight.Count > n && BattleManager.instance.chosenCharacter.enemiesInSight[n] != null)
+               BattleManager.instance.chosenCharacter.enemiesInSight.Count > enemyNumber && BattleManager.instance.chosenCharacter.enemiesInSight[enemyNumber] != null)
         {
-            BattleManager.instance.cameraScript.centerVector = BattleManager.instance.chosenCharacter.enemiesInSight[n].transform;
-            BattleManager.instance.chosenCharacter.enemiesInSight[n].selectionEffect.SetActive(true);
+            BattleManager.instance.cameraScript.centerVector = BattleManager.instance.chosenCharacter.enemiesInSight[enemyNumber].transform;
+            BattleManager.instance.chosenCharacter.enemiesInSight[enemyNumber].selectionEffect.SetActive(true);
             // The index is stored so OnEnemyInSightOut can turn the outline off again. A value of
             // -1 means no enemy is highlighted.
-            currentEnHighlighted = n;
+            currentEnHighlighted = enemyNumber;
         }
     }
 
@@ -233,12 +233,12 @@ public partial class InterfaceManager : MonoBehaviour {
     /// <param name="go">GameObject of the button</param>
     public void OnAbilityTooltip(GameObject go)
     {
-        int act = System.Convert.ToInt32(go.name);
+        int actionNumber = System.Convert.ToInt32(go.name);
         // The index must fit both the character's actions and the tooltip array. Buttons past
         // either bound show no tooltip.
-        if (BattleManager.instance.chosenCharacter && act < BattleManager.instance.chosenCharacter.availableActions.Count && act < absTooltips.Length)
+        if (BattleManager.instance.chosenCharacter && actionNumber < BattleManager.instance.chosenCharacter.availableActions.Count && actionNumber < absTooltips.Length)
         {
-            absTooltips[act].PlayForward();
+            absTooltips[actionNumber].PlayForward();
         }
     }
 
@@ -248,10 +248,10 @@ public partial class InterfaceManager : MonoBehaviour {
     /// <param name="go">GameObject of the button</param>
     public void OnAbilityTooltipClose(GameObject go)
     {
-        int act = System.Convert.ToInt32(go.name);
-        if (BattleManager.instance.chosenCharacter && act < BattleManager.instance.chosenCharacter.availableActions.Count && act < absTooltips.Length)
+        int actionNumber = System.Convert.ToInt32(go.name);
+        if (BattleManager.instance.chosenCharacter && actionNumber < BattleManager.instance.chosenCharacter.availableActions.Count && actionNumber < absTooltips.Length)
         {
-            absTooltips[act].PlayReverse();
+            absTooltips[actionNumber].PlayReverse();
         }
     }
 
@@ -374,54 +374,54 @@ public partial class InterfaceManager : MonoBehaviour {
             if (i < shipAbilities.Count)
             {
                 shipAbilitiesGos[i].SetActive(true);
-                UILabel label = shipAbilitiesGos[i].transform.Find("price").GetComponent<UILabel>();
-                label.text = BattleManager.instance.shipAbilitiesCharges[i].ToString();
-                UISprite sp = shipAbilitiesGos[i].transform.Find("icon").GetComponent<UISprite>();
+                UILabel chargesLabel = shipAbilitiesGos[i].transform.Find("price").GetComponent<UILabel>();
+                chargesLabel.text = BattleManager.instance.shipAbilitiesCharges[i].ToString();
+                UISprite iconSprite = shipAbilitiesGos[i].transform.Find("icon").GetComponent<UISprite>();
                 switch (shipAbilities[i])
                 {
                     case ShipAbility.OrbitalStrike:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Orbital strike \n Attacks target position with ship's photon cannons and deals  damage to all enemies in area";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Орбитальный удар \n Атакует указанную позицию и наносит урон всем врага в радиусе";
-                        sp.spriteName = "minigun";
+                        iconSprite.spriteName = "minigun";
                         // Only the orbital strike icon has its height and position adjusted. The
                         // other icons keep the prefab's layout.
-                        sp.height = 88;
-                        sp.transform.localPosition = new Vector3(-6, 12, 0);
+                        iconSprite.height = 88;
+                        iconSprite.transform.localPosition = new Vector3(-6, 12, 0);
                         break;
                     case ShipAbility.Evacuation:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Evacuation \nEvacuates and stops the mission";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Эвакуация \nЭвакуирует и останавливает миссию";
-                        sp.spriteName = "transportation-rings";
+                        iconSprite.spriteName = "transportation-rings";
                         break;
                     case ShipAbility.EnergyShield:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Energy shield\nCreates energy shield in area, that increases armor of all characters";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Энергощит\nСоздает энергощит в радиусе который увеличивает броню всех внутри";
-                        sp.spriteName = "microscope-lens";
+                        iconSprite.spriteName = "microscope-lens";
                         break;
                     case ShipAbility.DroneScouting:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Drone scouting\nScouts the map with the drones";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Дроны\nИсследует карту с помощью дронов ";
-                        sp.spriteName = "DroneScout";
+                        iconSprite.spriteName = "DroneScout";
                         break;
                     case ShipAbility.AidStation:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Aid station\nDrops aid station on the battlefield that provides cover, energy shield, and healing";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Станция поддержки\nСбрасывает станцию поддержки на поле боя, которая дает укрытие, энергощит и лечит всех вокруг";
-                        sp.spriteName = "AidStation";
+                        iconSprite.spriteName = "AidStation";
                         break;
                     case ShipAbility.Turret:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Turret\nDrops turret on the battlefield that attacks enemies";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Турель\nСбрасывает турель на поле боя которая атакует всех врагов";
-                        sp.spriteName = "Turret";
+                        iconSprite.spriteName = "Turret";
                         break;
                     case ShipAbility.ShockStrike:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Shock strike\nStuns enemy for 2 turns";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Шоковый удар\nНаносит врагу 50 урона и оглушает его на 2 хода";
-                        sp.spriteName = "thunderstruck";
+                        iconSprite.spriteName = "thunderstruck";
                         break;
                     case ShipAbility.RemoteDefibrilator:
                         shipAbilitiesGos[i].GetComponent<Tooltip>().text = "Remote defibrilator\nDefibrilates fallen soldier with 100% hp";
                         shipAbilitiesGos[i].GetComponent<Tooltip>().russianText = "Удаленный дефибрилятор\nПоднимает солдата с 100% здоровья";
-                        sp.spriteName = "Defibrilator";
+                        iconSprite.spriteName = "Defibrilator";
                         break;
                 }
             }
@@ -441,7 +441,7 @@ public partial class InterfaceManager : MonoBehaviour {
         int actionNumber = System.Convert.ToInt32(go.name);
         // The go name is the button index, and that index is used for both shipAbilities and the
         // charge list.
-        ShipAbility ab = shipAbilities[actionNumber];
+        ShipAbility ability = shipAbilities[actionNumber];
         if (BattleManager.instance.chosenCharacter)
         {
             BattleManager.instance.chosenCharacter.ClearChosenAction();
@@ -449,14 +449,14 @@ public partial class InterfaceManager : MonoBehaviour {
         // An ability with no charges does nothing past clearing the chosen action.
         if (BattleManager.instance.shipAbilitiesCharges[actionNumber] > 0)
         {
-            BattleManager.instance.chosenShipAbility = ab;
+            BattleManager.instance.chosenShipAbility = ability;
             if (BattleManager.instance.chosenCharacter)
             {
                 BattleManager.instance.chosenCharacter.ClearChosenAction();
             }
             // The "high" child sprite marks the selected ability button.
             go.transform.Find("high").GetComponent<UISprite>().enabled = true;
-            switch (ab)
+            switch (ability)
             {
                 case ShipAbility.OrbitalStrike:
                     // Area abilities turn on interfaceEffects[4] and set the size of
@@ -525,10 +525,10 @@ public partial class InterfaceManager : MonoBehaviour {
         {
             if (i < shipAbilities.Count)
             {
-                UILabel label = shipAbilitiesGos[i].transform.Find("price").GetComponent<UILabel>();
+                UILabel chargesLabel = shipAbilitiesGos[i].transform.Find("price").GetComponent<UILabel>();
                 // Only the charge labels change here. Which buttons are shown and their icons are
                 // left as RefreshShipAbilities set them.
-                label.text = BattleManager.instance.shipAbilitiesCharges[i].ToString();
+                chargesLabel.text = BattleManager.instance.shipAbilitiesCharges[i].ToString();
             }
         }
     }
@@ -554,9 +554,9 @@ public partial class InterfaceManager : MonoBehaviour {
         }
         createdButtons.Clear();
         answerLabel.text = currentNpcTalking.currentAnswer;
-        // amount counts the buttons actually placed, not the loop index, so skipped options leave
+        // buttonsPlaced counts the buttons actually placed, not the loop index, so skipped options leave
         // no gaps. Each placed button sits 56 units below the one before it.
-        int amount = 0;
+        int buttonsPlaced = 0;
         for (int i = 0; i < currentNpcTalking.currentQuestions.Length; i++)
         {
             // Options whose availableYet is false are not shown.
@@ -580,57 +580,57 @@ public partial class InterfaceManager : MonoBehaviour {
                         continue;
                     }
                 }
-                GameObject newGo = NGUITools.AddChild(dialogueParent, dialogueButton);
-                newGo.transform.localPosition = new Vector3(0, -56 * amount, 0);
-                newGo.SetActive(true);
-                createdButtons.Add(newGo);
+                GameObject optionButton = NGUITools.AddChild(dialogueParent, dialogueButton);
+                optionButton.transform.localPosition = new Vector3(0, -56 * buttonsPlaced, 0);
+                optionButton.SetActive(true);
+                createdButtons.Add(optionButton);
                 // For a language not listed, the button keeps the prefab's text.
                 switch (Localization.language)
                 {
                     case "English":
-                        newGo.transform.Find("text").gameObject.GetComponent<UILabel>().text =
+                        optionButton.transform.Find("text").gameObject.GetComponent<UILabel>().text =
                         currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].questionText;
                         break;
                     case "Russian":
-                        newGo.transform.Find("text").gameObject.GetComponent<UILabel>().text =
+                        optionButton.transform.Find("text").gameObject.GetComponent<UILabel>().text =
                         currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].questionRus;
                         break;
                     case "French":
-                        newGo.transform.Find("text").gameObject.GetComponent<UILabel>().text =
+                        optionButton.transform.Find("text").gameObject.GetComponent<UILabel>().text =
                         currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].questionFr;
                         break;
                     case "German":
-                        newGo.transform.Find("text").gameObject.GetComponent<UILabel>().text =
+                        optionButton.transform.Find("text").gameObject.GetComponent<UILabel>().text =
                         currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].QuestionGerman;
                         break;
                     case "Chinese":
-                        newGo.transform.Find("text").gameObject.GetComponent<UILabel>().text =
+                        optionButton.transform.Find("text").gameObject.GetComponent<UILabel>().text =
                         currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].questionChinese;
                         break;
                     case "Spanish":
-                        newGo.transform.Find("text").gameObject.GetComponent<UILabel>().text =
+                        optionButton.transform.Find("text").gameObject.GetComponent<UILabel>().text =
                         currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].questionSpanish;
                         break;
                 }
                 // The button is named by its dialogue index, and OnDialogueButton parses this name
                 // back into that index.
-                newGo.name = currentNpcTalking.currentQuestions[i].ToString();
+                optionButton.name = currentNpcTalking.currentQuestions[i].ToString();
                 if (currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].quest >= 0)
                 {
-                    UILabel label = newGo.transform.Find("quest").gameObject.GetComponent<UILabel>();
+                    UILabel questMarker = optionButton.transform.Find("quest").gameObject.GetComponent<UILabel>();
                     // The quest marker is green for handing a quest in and yellow for taking one.
-                    label.text = "!";
+                    questMarker.text = "!";
                     if (currentNpcTalking.allDialogue[currentNpcTalking.currentQuestions[i]].questReturn)
-                        label.color = Color.green;
+                        questMarker.color = Color.green;
                     else
-                        label.color = Color.yellow;
+                        questMarker.color = Color.yellow;
                 }
                 else
                 {
-                    UILabel label = newGo.transform.Find("quest").gameObject.GetComponent<UILabel>();
-                    label.text = string.Empty;
+                    UILabel questMarker = optionButton.transform.Find("quest").gameObject.GetComponent<UILabel>();
+                    questMarker.text = string.Empty;
                 }
-                ++amount;
+                ++buttonsPlaced;
             }
         }
         // The hire panel is hidden first and shown again only for a mercenary who has not been
@@ -687,8 +687,8 @@ public partial class InterfaceManager : MonoBehaviour {
     /// <param name="go">Button game object</param>
     public void OnDialogueButton(GameObject go)
     {
-        int num = Convert.ToInt32(go.name);
-        currentNpcTalking.OnDialogueButton(num);
+        int dialogueIndex = Convert.ToInt32(go.name);
+        currentNpcTalking.OnDialogueButton(dialogueIndex);
     }
 
     /// <summary>
@@ -710,15 +710,15 @@ public partial class InterfaceManager : MonoBehaviour {
             case "English":
                 for (int i = 0; i < GameManager.instance.currentQuests.Count; i++)
                 {
-                    GameObject qst = NGUITools.AddChild(questsParent, questPrefab);
-                    UILabel headerlabel = qst.GetComponentInChildren<UILabel>();
+                    GameObject questEntry = NGUITools.AddChild(questsParent, questPrefab);
+                    UILabel headerlabel = questEntry.GetComponentInChildren<UILabel>();
                     // The text is appended to the prefab label's existing text, not written over
                     // it.
                     headerlabel.text += GameManager.instance.currentQuests[i].name + "\n";
                     // The quest prefab layout is fixed: child 3 is the money label and child 5 is
                     // the bonus-reward marker. Reordering the prefab's children breaks these
                     // lookups.
-                    UILabel moneyReward = qst.transform.GetChild(3).GetComponent<UILabel>();
+                    UILabel moneyReward = questEntry.transform.GetChild(3).GetComponent<UILabel>();
                     moneyReward.text = GameManager.instance.currentQuests[i].moneyRewards.ToString();
                     if (GameManager.instance.currentQuests[i].isFinished)
                     {
@@ -726,115 +726,115 @@ public partial class InterfaceManager : MonoBehaviour {
                     }
                     // The entry is named by its quest index, and entries are spaced 60 units
                     // apart.
-                    qst.name = i.ToString();
-                    qst.transform.localPosition = new Vector3(0, -60 * i, 0);
+                    questEntry.name = i.ToString();
+                    questEntry.transform.localPosition = new Vector3(0, -60 * i, 0);
                     // Entries are still created while hidden, so toggling shows or hides them
                     // without losing them.
-                    qst.SetActive(!questsHidden);
-                    createdQuestsGos.Add(qst);
-                    GameObject bonusreward = qst.transform.GetChild(5).gameObject;
+                    questEntry.SetActive(!questsHidden);
+                    createdQuestsGos.Add(questEntry);
+                    GameObject bonusreward = questEntry.transform.GetChild(5).gameObject;
                     bonusreward.SetActive(GameManager.instance.currentQuests[i].haveBonusRewards);
                 }
                 break;
             case "Spanish":
                 for (int i = 0; i < GameManager.instance.currentQuests.Count; i++)
                 {
-                    GameObject qst = NGUITools.AddChild(questsParent, questPrefab);
-                    UILabel headerlabel = qst.GetComponentInChildren<UILabel>();
+                    GameObject questEntry = NGUITools.AddChild(questsParent, questPrefab);
+                    UILabel headerlabel = questEntry.GetComponentInChildren<UILabel>();
                     headerlabel.text += GameManager.instance.currentQuests[i].nameSp + "\n";
-                    UILabel moneyReward = qst.transform.GetChild(3).GetComponent<UILabel>();
+                    UILabel moneyReward = questEntry.transform.GetChild(3).GetComponent<UILabel>();
                     moneyReward.text = GameManager.instance.currentQuests[i].moneyRewards.ToString();
                     if (GameManager.instance.currentQuests[i].isFinished)
                     {
                         headerlabel.text += "(Terminado)";
                     }
-                    qst.name = i.ToString();
-                    qst.transform.localPosition = new Vector3(0, -60 * i, 0);
-                    qst.SetActive(!questsHidden);
-                    createdQuestsGos.Add(qst);
-                    GameObject bonusreward = qst.transform.GetChild(5).gameObject;
+                    questEntry.name = i.ToString();
+                    questEntry.transform.localPosition = new Vector3(0, -60 * i, 0);
+                    questEntry.SetActive(!questsHidden);
+                    createdQuestsGos.Add(questEntry);
+                    GameObject bonusreward = questEntry.transform.GetChild(5).gameObject;
                     bonusreward.SetActive(GameManager.instance.currentQuests[i].haveBonusRewards);
                 }
                 break;
             case "Russian":
                 for (int i = 0; i < GameManager.instance.currentQuests.Count; i++)
                 {
-                    GameObject qst = NGUITools.AddChild(questsParent, questPrefab);
+                    GameObject questEntry = NGUITools.AddChild(questsParent, questPrefab);
                     // This branch takes the header label from child 1 rather than the first
                     // UILabel found.
-                    UILabel headerlabel = qst.transform.GetChild(1).GetComponent<UILabel>();
+                    UILabel headerlabel = questEntry.transform.GetChild(1).GetComponent<UILabel>();
                     headerlabel.text += GameManager.instance.currentQuests[i].nameRus + "\n";
-                    UILabel moneyReward = qst.transform.GetChild(3).GetComponent<UILabel>();
+                    UILabel moneyReward = questEntry.transform.GetChild(3).GetComponent<UILabel>();
                     moneyReward.text = GameManager.instance.currentQuests[i].moneyRewards.ToString();
                     if (GameManager.instance.currentQuests[i].isFinished)
                     {
                         headerlabel.text += "(Completed)";
                     }
-                    qst.name = i.ToString();
-                    qst.transform.localPosition = new Vector3(0, -60 * i, 0);
-                    qst.SetActive(!questsHidden);
-                    createdQuestsGos.Add(qst);
-                    GameObject bonusreward = qst.transform.GetChild(5).gameObject;
+                    questEntry.name = i.ToString();
+                    questEntry.transform.localPosition = new Vector3(0, -60 * i, 0);
+                    questEntry.SetActive(!questsHidden);
+                    createdQuestsGos.Add(questEntry);
+                    GameObject bonusreward = questEntry.transform.GetChild(5).gameObject;
                     bonusreward.SetActive(GameManager.instance.currentQuests[i].haveBonusRewards);
                 }
                 break;
             case "French":
                 for (int i = 0; i < GameManager.instance.currentQuests.Count; i++)
                 {
-                    GameObject qst = NGUITools.AddChild(questsParent, questPrefab);
-                    UILabel headerlabel = qst.GetComponentInChildren<UILabel>();
+                    GameObject questEntry = NGUITools.AddChild(questsParent, questPrefab);
+                    UILabel headerlabel = questEntry.GetComponentInChildren<UILabel>();
                     headerlabel.text += GameManager.instance.currentQuests[i].nameFr + "\n";
-                    UILabel moneyReward = qst.transform.GetChild(3).GetComponent<UILabel>();
+                    UILabel moneyReward = questEntry.transform.GetChild(3).GetComponent<UILabel>();
                     moneyReward.text = GameManager.instance.currentQuests[i].moneyRewards.ToString();
                     if (GameManager.instance.currentQuests[i].isFinished)
                     {
                         headerlabel.text += "(terminé)";
                     }
-                    qst.name = i.ToString();
-                    qst.transform.localPosition = new Vector3(0, -60 * i, 0);
-                    qst.SetActive(!questsHidden);
-                    createdQuestsGos.Add(qst);
-                    GameObject bonusreward = qst.transform.GetChild(5).gameObject;
+                    questEntry.name = i.ToString();
+                    questEntry.transform.localPosition = new Vector3(0, -60 * i, 0);
+                    questEntry.SetActive(!questsHidden);
+                    createdQuestsGos.Add(questEntry);
+                    GameObject bonusreward = questEntry.transform.GetChild(5).gameObject;
                     bonusreward.SetActive(GameManager.instance.currentQuests[i].haveBonusRewards);
                 }
                 break;
             case "German":
                 for (int i = 0; i < GameManager.instance.currentQuests.Count; i++)
                 {
-                    GameObject qst = NGUITools.AddChild(questsParent, questPrefab);
-                    UILabel headerlabel = qst.GetComponentInChildren<UILabel>();
+                    GameObject questEntry = NGUITools.AddChild(questsParent, questPrefab);
+                    UILabel headerlabel = questEntry.GetComponentInChildren<UILabel>();
                     headerlabel.text += GameManager.instance.currentQuests[i].nameGer + "\n";
-                    UILabel moneyReward = qst.transform.GetChild(3).GetComponent<UILabel>();
+                    UILabel moneyReward = questEntry.transform.GetChild(3).GetComponent<UILabel>();
                     moneyReward.text = GameManager.instance.currentQuests[i].moneyRewards.ToString();
                     if (GameManager.instance.currentQuests[i].isFinished)
                     {
                         headerlabel.text += "(abgeschlossen)";
                     }
-                    qst.name = i.ToString();
-                    qst.transform.localPosition = new Vector3(0, -60 * i, 0);
-                    qst.SetActive(!questsHidden);
-                    createdQuestsGos.Add(qst);
-                    GameObject bonusreward = qst.transform.GetChild(5).gameObject;
+                    questEntry.name = i.ToString();
+                    questEntry.transform.localPosition = new Vector3(0, -60 * i, 0);
+                    questEntry.SetActive(!questsHidden);
+                    createdQuestsGos.Add(questEntry);
+                    GameObject bonusreward = questEntry.transform.GetChild(5).gameObject;
                     bonusreward.SetActive(GameManager.instance.currentQuests[i].haveBonusRewards);
                 }
                 break;
             case "Chinese":
                 for (int i = 0; i < GameManager.instance.currentQuests.Count; i++)
                 {
-                    GameObject qst = NGUITools.AddChild(questsParent, questPrefab);
-                    UILabel headerlabel = qst.GetComponentInChildren<UILabel>();
+                    GameObject questEntry = NGUITools.AddChild(questsParent, questPrefab);
+                    UILabel headerlabel = questEntry.GetComponentInChildren<UILabel>();
                     headerlabel.text += GameManager.instance.currentQuests[i].nameChinese + "\n";
-                    UILabel moneyReward = qst.transform.GetChild(3).GetComponent<UILabel>();
+                    UILabel moneyReward = questEntry.transform.GetChild(3).GetComponent<UILabel>();
                     moneyReward.text = GameManager.instance.currentQuests[i].moneyRewards.ToString();
                     if (GameManager.instance.currentQuests[i].isFinished)
                     {
                         headerlabel.text += "(任务已完成)";
                     }
-                    qst.name = i.ToString();
-                    qst.transform.localPosition = new Vector3(0, -60 * i, 0);
-                    qst.SetActive(!questsHidden);
-                    createdQuestsGos.Add(qst);
-                    GameObject bonusreward = qst.transform.GetChild(5).gameObject;
+                    questEntry.name = i.ToString();
+                    questEntry.transform.localPosition = new Vector3(0, -60 * i, 0);
+                    questEntry.SetActive(!questsHidden);
+                    createdQuestsGos.Add(questEntry);
+                    GameObject bonusreward = questEntry.transform.GetChild(5).gameObject;
                     bonusreward.SetActive(GameManager.instance.currentQuests[i].haveBonusRewards);
                 }
                 break;

@@ -94,10 +94,10 @@ public partial class InterfaceManager : MonoBehaviour
                     }
                     // The 100 is overwritten on the next line straight away; the displayed value
                     // always comes from GetAccuracy.
-                    float accuracy2 = 100f;
+                    float attackAccuracy = 100f;
                     // The accuracy is computed for the cell being attacked, so cellToAttack has to
                     // be set before the Attack action is shown.
-                    accuracy2 = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack);
+                    attackAccuracy = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack);
 
                     // The cover icon is switched on only inside the cases that aim at a cell. It
                     // was hidden above for all other actions.
@@ -140,7 +140,7 @@ public partial class InterfaceManager : MonoBehaviour
                     // The accuracy is rounded and then clamped to 0..100. For example, 123.6
                     // becomes 124 and then 100%, and -5 becomes 0%. Mathf.RoundToInt sends exact
                     // halves to the even neighbour, so 72.5 becomes 72.
-                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(accuracy2), 0, 100) + "%";
+                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(attackAccuracy), 0, 100) + "%";
 
                     break;
                 case ChosenAction.Overwatch:
@@ -442,10 +442,10 @@ public partial class InterfaceManager : MonoBehaviour
                             break;
                     }
                     // As with Attack, the 100 is overwritten straight away.
-                    float accuracy3 = 100f;
+                    float barrageAccuracy = 100f;
                     // Barrage takes 20 off the base accuracy before clamping. For example, 65
                     // becomes 45%, and 15 becomes -5 and then 0%.
-                    accuracy3 = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack) - 20;
+                    barrageAccuracy = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack) - 20;
 
                     enemyCoverInfo.SetActive(true);
                     // This sets only the cover icon and tooltip; accuracyCoverRedLabel is left as
@@ -469,7 +469,7 @@ public partial class InterfaceManager : MonoBehaviour
                     }
                     // The displayed chance is rounded and clamped to 0..100, the same way as for
                     // Attack.
-                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(accuracy3), 0, 100) + "%";
+                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(barrageAccuracy), 0, 100) + "%";
 
                     break;
                 case ChosenAction.CalculatedShot:
@@ -703,8 +703,8 @@ public partial class InterfaceManager : MonoBehaviour
                     }
                     // The minigun shows a fixed 90% that never reads GetAccuracy, so neither cover
                     // nor distance changes the number displayed.
-                    float accuracy4 = 100f;
-                    accuracy4 = 90;
+                    float minigunAccuracy = 100f;
+                    minigunAccuracy = 90;
 
                     // The cover icon is still shown for the minigun, and its red label is filled
                     // in as in Attack.
@@ -734,7 +734,7 @@ public partial class InterfaceManager : MonoBehaviour
                             break;
                     }
                     // The clamp leaves the constant 90 unchanged.
-                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(accuracy4), 0, 100) + "%";
+                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(minigunAccuracy), 0, 100) + "%";
 
                     break;
                 case ChosenAction.DroneProtector:
@@ -1027,13 +1027,13 @@ public partial class InterfaceManager : MonoBehaviour
                         case "English":
                             actionNameLabel.text = "Mental Attack";
                             // The damage is 15 + level * 4, cast to int. Level 5 shows 35.
-                            actionDescriptionLabel.text = "Deals " + (int)(15 + BattleManager.instance.chosenCharacter.charact.level * 4) + " damage to the enemy and applies 60 psi-pressure \n [64FFFF]20 energy[-]";
+                            actionDescriptionLabel.text = "Deals " + (15 + BattleManager.instance.chosenCharacter.charact.level * 4) + " damage to the enemy and applies 60 psi-pressure \n [64FFFF]20 energy[-]";
                             // Mental Attack shows "1AP" without a minus sign.
                             apCostLabel.text = "1AP";
                             break;
                         case "Russian":
                             actionNameLabel.text = "Ментальная атака";
-                            actionDescriptionLabel.text = "Наносит врагу " + (int)(15 + BattleManager.instance.chosenCharacter.charact.level * 4) + " урона и наносит 60 пси-давления\n [64FFFF]20 энергии[-]";
+                            actionDescriptionLabel.text = "Наносит врагу " + (15 + BattleManager.instance.chosenCharacter.charact.level * 4) + " урона и наносит 60 пси-давления\n [64FFFF]20 энергии[-]";
                             apCostLabel.text = "1ОД";
                             break;
                         case "French":
@@ -1048,7 +1048,7 @@ public partial class InterfaceManager : MonoBehaviour
                             break;
                         case "Chinese":
                             actionNameLabel.text = "心理攻击";
-                            actionDescriptionLabel.text = "对敌人造成" + (int)(15 + BattleManager.instance.chosenCharacter.charact.level * 4) + "点伤害并施加60灵能压力 \n [64FFFF]20 energy[-]";
+                            actionDescriptionLabel.text = "对敌人造成" + (15 + BattleManager.instance.chosenCharacter.charact.level * 4) + "点伤害并施加60灵能压力 \n [64FFFF]20 energy[-]";
                             apCostLabel.text = "1AP";
                             break;
                         case "Spanish":
@@ -1504,10 +1504,10 @@ public partial class InterfaceManager : MonoBehaviour
                             break;
                     }
                     // The 100 is overwritten straight away with the base accuracy.
-                    float accuracyf = 100f;
-                    accuracyf = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack);
+                    float furiousAttackAccuracy = 100f;
+                    furiousAttackAccuracy = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack);
                     // Furious attack shows the base accuracy with no bonus, clamped to 0..100.
-                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(accuracyf), 0, 100) + "%";
+                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(furiousAttackAccuracy), 0, 100) + "%";
 
                     // The cover icon is set for this attack, but accuracyCoverRedLabel is not.
                     enemyCoverInfo.SetActive(true);
@@ -1669,11 +1669,11 @@ public partial class InterfaceManager : MonoBehaviour
                             break;
                     }
                     // The 100 is overwritten on the next line.
-                    float sa = 100f;
+                    float aimedShotAccuracy = 100f;
                     // Steady shot adds 30 to the base accuracy before the clamp. For example, 50
                     // shows 80%, and 80 becomes 110 and then 100%.
-                    sa = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack) + 30;
-                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(sa), 0, 100) + "%";
+                    aimedShotAccuracy = BattleManager.instance.chosenCharacter.GetAccuracy(BattleManager.instance.chosenCharacter.cellToAttack) + 30;
+                    accuracyActionLabel.text = Mathf.Clamp(Mathf.RoundToInt(aimedShotAccuracy), 0, 100) + "%";
 
                     enemyCoverInfo.SetActive(true);
                     switch (BattleManager.instance.CoverFrom(BattleManager.instance.chosenCharacter.cellToAttack, BattleManager.instance.chosenCharacter.currentCell).cover)

@@ -14,8 +14,8 @@ public partial class InterfaceManager : MonoBehaviour
     /// </summary>
     public void CancelQuest(GameObject go)
     {
-        int id = System.Convert.ToInt32(go.name);
-        GameManager.instance.CancelQuest(id);
+        int questIndex = System.Convert.ToInt32(go.name);
+        GameManager.instance.CancelQuest(questIndex);
     }
     /// <summary>
     /// Rebuilds the effect icon row for the chosen character from scratch, so it must run again
@@ -34,191 +34,191 @@ public partial class InterfaceManager : MonoBehaviour
         // list leaves the row empty.
         for(int i = 0; i < BattleManager.instance.chosenCharacter.effects.Count; i++)
         {
-            GameObject go = NGUITools.AddChild(effectsParent, effectsPrefab);
-            go.SetActive(true);
+            GameObject effectIcon = NGUITools.AddChild(effectsParent, effectsPrefab);
+            effectIcon.SetActive(true);
             // Icons are laid out left to right 60 units apart in effectsParent's local space, e.g.
             // the third effect (i = 2) sits at x = 120.
-            go.transform.localPosition = new Vector3((60) * (i), 0, 0);
-            effectsCreated.Add(go);
-            Effect ef = BattleManager.instance.chosenCharacter.effects[i];
+            effectIcon.transform.localPosition = new Vector3((60) * (i), 0, 0);
+            effectsCreated.Add(effectIcon);
+            Effect effect = BattleManager.instance.chosenCharacter.effects[i];
                 // Matching is on the exact effect name string, so a renamed effect falls through
                 // to the default branch.
-                switch(ef.name)
+                switch(effect.name)
                 {
                     case "ArtifactBuff":
-                        go.GetComponent<Tooltip>().text = "Artifact blessing\nImproves armor by 5, damage by 5 and heals 3 hp every turn";
-                        go.GetComponent<Tooltip>().russianText = "Благословение артефакта\nУвеличивает броню на 5 , урон на 5 и лечит 3 здоровья каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "black-hole-bolas";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Artifact blessing\nImproves armor by 5, damage by 5 and heals 3 hp every turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Благословение артефакта\nУвеличивает броню на 5 , урон на 5 и лечит 3 здоровья каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "black-hole-bolas";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "ArtifactDebuff":
-                        go.GetComponent<Tooltip>().text = "Artifact curse\nDecreases damage by 5 and deals 3 damage every turn";
-                        go.GetComponent<Tooltip>().russianText = "Проклятие артефакта артефакта\nУменьшает урон на 5 и наносит 3 урона каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "black-hole-bolas";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Artifact curse\nDecreases damage by 5 and deals 3 damage every turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Проклятие артефакта артефакта\nУменьшает урон на 5 и наносит 3 урона каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "black-hole-bolas";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "Fire":
-                        go.GetComponent<Tooltip>().text = "Fire\ndeals 30 damage each turn";
-                        go.GetComponent<Tooltip>().russianText = "Огонь\nнаносит 30 урона каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "flame";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Fire\ndeals 30 damage each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Огонь\nнаносит 30 урона каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "flame";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "Poison":
-                        go.GetComponent<Tooltip>().text = "Poison\ndeals damage each turn";
-                        go.GetComponent<Tooltip>().russianText = "Яд\nнаносит урон каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "BioBuffsStation";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Poison\ndeals damage each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Яд\nнаносит урон каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "BioBuffsStation";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "Burning":
-                        go.GetComponent<Tooltip>().text = "Burning\ndeals 3 damage each turn";
-                        go.GetComponent<Tooltip>().russianText = "Огонь\nнаносит 3 урона каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "flame";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Burning\ndeals 3 damage each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Огонь\nнаносит 3 урона каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "flame";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "EnergyShield":
-                        go.GetComponent<Tooltip>().text = "Energy shield\nIncreases armor on 10";
-                        go.GetComponent<Tooltip>().russianText = "Энергощит\nУвеличивает броню на 10";
-                        go.GetComponent<UISprite>().spriteName = "bubble-field";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Energy shield\nIncreases armor on 10";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Энергощит\nУвеличивает броню на 10";
+                        effectIcon.GetComponent<UISprite>().spriteName = "bubble-field";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "AidStation":
-                        go.GetComponent<Tooltip>().text = "Aid station\nIncreases armor on 3 and heals 10 hp every turn";
-                        go.GetComponent<Tooltip>().russianText = "Станция поддержки\nУвелчиивает броню на 3 и лечит 10 хп каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "bubble-field";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Aid station\nIncreases armor on 3 and heals 10 hp every turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Станция поддержки\nУвелчиивает броню на 3 и лечит 10 хп каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "bubble-field";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "TakingFire":
-                        go.GetComponent<Tooltip>().text = "Taking fire\nEnemies attack you first, armor increased by 5, restores 20% hp each turn";
-                        go.GetComponent<Tooltip>().russianText = "Взять огонь на себя\nВраги атакуют солдата первым, увеличивает броню на 5 и восстанавливает 10% здоровья каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "TakingFire";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Taking fire\nEnemies attack you first, armor increased by 5, restores 20% hp each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Взять огонь на себя\nВраги атакуют солдата первым, увеличивает броню на 5 и восстанавливает 10% здоровья каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "TakingFire";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "MeleeMaster":
-                        go.GetComponent<Tooltip>().text = "Melee master\nIncreases dodge chance on 60%, attacks back enemies in melee";
-                        go.GetComponent<Tooltip>().russianText = "Мастер ближнего боя\nУвеличивает шанс уклонения на 60%, атакует врагов в ответ в ближнем бою";
-                        go.GetComponent<UISprite>().spriteName = "MeleeMaster";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Melee master\nIncreases dodge chance on 60%, attacks back enemies in melee";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Мастер ближнего боя\nУвеличивает шанс уклонения на 60%, атакует врагов в ответ в ближнем бою";
+                        effectIcon.GetComponent<UISprite>().spriteName = "MeleeMaster";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "ChargedBullets":
-                        go.GetComponent<Tooltip>().text = "Charged bullets\nIncreases damage of your bullets and decreases focus requirements for abilities by 50%";
-                        go.GetComponent<Tooltip>().russianText = "Заряженные пули\nУвеличивает урон от пуль и уменьшает требования фокуса для умений на 50%";
-                        go.GetComponent<UISprite>().spriteName = "ChargedBullets";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Charged bullets\nIncreases damage of your bullets and decreases focus requirements for abilities by 50%";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Заряженные пули\nУвеличивает урон от пуль и уменьшает требования фокуса для умений на 50%";
+                        effectIcon.GetComponent<UISprite>().spriteName = "ChargedBullets";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "ProtectiveField":
-                        go.GetComponent<Tooltip>().text = "Protective field\nIncreases armor and restores health";
-                        go.GetComponent<Tooltip>().russianText = "Защитное поле\nУвеличивает броню и восстанавливает здоровье";
-                        go.GetComponent<UISprite>().spriteName = "ProtectiveField";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Protective field\nIncreases armor and restores health";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Защитное поле\nУвеличивает броню и восстанавливает здоровье";
+                        effectIcon.GetComponent<UISprite>().spriteName = "ProtectiveField";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "FirstAid":
-                        go.GetComponent<Tooltip>().text = "First aid\nRestores 30% health each turn";
-                        go.GetComponent<Tooltip>().russianText = "Первая помощь\nВосстанавливает 30% здоровья каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "FirstAid";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "First aid\nRestores 30% health each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Первая помощь\nВосстанавливает 30% здоровья каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "FirstAid";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Stimulator":
-                        go.GetComponent<Tooltip>().text = "Stimulator\nIncreases armor on 5 and restores 15% health each turn";
-                        go.GetComponent<Tooltip>().russianText = "Стимулятор\nУвеличивает броню на 5 и восстанавливает 15% здоровья каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "heart-plus";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Stimulator\nIncreases armor on 5 and restores 15% health each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Стимулятор\nУвеличивает броню на 5 и восстанавливает 15% здоровья каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "heart-plus";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Invincibility":
-                        go.GetComponent<Tooltip>().text = "Invincibility\nInvincible to all damage";
-                        go.GetComponent<Tooltip>().russianText = "Неуязвимость\nнеуязвим для любого урона";
-                        go.GetComponent<UISprite>().spriteName = "Defense";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Invincibility\nInvincible to all damage";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Неуязвимость\nнеуязвим для любого урона";
+                        effectIcon.GetComponent<UISprite>().spriteName = "Defense";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Shock":
-                        go.GetComponent<Tooltip>().text = "Shock\nDecreases movement speed by 2";
-                        go.GetComponent<Tooltip>().russianText = "Шок\nуменьшает скорость бега на 2";
-                        go.GetComponent<UISprite>().spriteName = "walking-boot";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Shock\nDecreases movement speed by 2";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Шок\nуменьшает скорость бега на 2";
+                        effectIcon.GetComponent<UISprite>().spriteName = "walking-boot";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "Stun":
-                        go.GetComponent<Tooltip>().text = "Stun\nThis character is stunned";
-                        go.GetComponent<Tooltip>().russianText = "Оглушение\nЭтот персонаж оглушен";
-                        go.GetComponent<UISprite>().spriteName = "transportation-rings";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Stun\nThis character is stunned";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Оглушение\nЭтот персонаж оглушен";
+                        effectIcon.GetComponent<UISprite>().spriteName = "transportation-rings";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "Dizzy":
-                        go.GetComponent<Tooltip>().text = "Dizzy\nReduces accuracy on 30% and speed on 2";
-                        go.GetComponent<Tooltip>().russianText = "Головокружение\nУменьшает точность на 30% и скорость на 2";
-                        go.GetComponent<UISprite>().spriteName = "transportation-rings";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Dizzy\nReduces accuracy on 30% and speed on 2";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Головокружение\nУменьшает точность на 30% и скорость на 2";
+                        effectIcon.GetComponent<UISprite>().spriteName = "transportation-rings";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "Defense":
-                        go.GetComponent<Tooltip>().text = "Defense\nIncreses armor and dodge chance";
-                        go.GetComponent<Tooltip>().russianText = "Защита\nУвеличивает защиту и уклонение";
-                        go.GetComponent<UISprite>().spriteName = "MobileCover";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Defense\nIncreses armor and dodge chance";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Защита\nУвеличивает защиту и уклонение";
+                        effectIcon.GetComponent<UISprite>().spriteName = "MobileCover";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "EmTrap":
-                        go.GetComponent<Tooltip>().text = "EM Trap\nDecreases speed by 3";
-                        go.GetComponent<Tooltip>().russianText = "ЭМ Ловушка\n Уменьшает скорость на 3";
-                        go.GetComponent<UISprite>().spriteName = "EMTrap";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "EM Trap\nDecreases speed by 3";
+                        effectIcon.GetComponent<Tooltip>().russianText = "ЭМ Ловушка\n Уменьшает скорость на 3";
+                        effectIcon.GetComponent<UISprite>().spriteName = "EMTrap";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     case "AcidSlow":
-                        go.GetComponent<Tooltip>().text = "Acid\n deals 5 damage each turn";
-                        go.GetComponent<Tooltip>().russianText = "Кислота\n  наносит 5 урона каждый ход";
-                        go.GetComponent<UISprite>().spriteName = "flame";
-                        go.GetComponent<UISprite>().color = Color.red;
+                        effectIcon.GetComponent<Tooltip>().text = "Acid\n deals 5 damage each turn";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Кислота\n  наносит 5 урона каждый ход";
+                        effectIcon.GetComponent<UISprite>().spriteName = "flame";
+                        effectIcon.GetComponent<UISprite>().color = Color.red;
                         break;
                     // Unlike the other tooltips, this text reads regenAmount at refresh time, so
                     // it only stays current if RefreshEffects runs again after the amount changes.
                     case "Regen":
-                        go.GetComponent<Tooltip>().text = "Regen\nRegenerates 10 health every turn. Regen remained: "+BattleManager.instance.chosenCharacter.regenAmount;
-                        go.GetComponent<Tooltip>().russianText = "Регенерация\nВосстанавливает 10 здоровья каждый ход. Регенерации осталось: " + BattleManager.instance.chosenCharacter.regenAmount;
-                        go.GetComponent<UISprite>().spriteName = "heart-plus";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Regen\nRegenerates 10 health every turn. Regen remained: "+BattleManager.instance.chosenCharacter.regenAmount;
+                        effectIcon.GetComponent<Tooltip>().russianText = "Регенерация\nВосстанавливает 10 здоровья каждый ход. Регенерации осталось: " + BattleManager.instance.chosenCharacter.regenAmount;
+                        effectIcon.GetComponent<UISprite>().spriteName = "heart-plus";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Regeneration":
-                        go.GetComponent<Tooltip>().text = "Regen\nRegenerates health every turn. ";
-                        go.GetComponent<Tooltip>().russianText = "Регенерация\nВосстанавливает здоровье каждый ход. ";
-                        go.GetComponent<UISprite>().spriteName = "heart-plus";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Regen\nRegenerates health every turn. ";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Регенерация\nВосстанавливает здоровье каждый ход. ";
+                        effectIcon.GetComponent<UISprite>().spriteName = "heart-plus";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "PlantRegeneration":
-                        go.GetComponent<Tooltip>().text = "Regeneration and buff\nRegenerates health every turn. Improves armor on 3, speed on 1 and damage on 5";
-                        go.GetComponent<Tooltip>().russianText = "Регенерация и  бафф\nВосстанавливает здоровье каждый ход. Улучшает броню на 3, скорость на 1 и урон на 5";
-                        go.GetComponent<UISprite>().spriteName = "heart-plus";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Regeneration and buff\nRegenerates health every turn. Improves armor on 3, speed on 1 and damage on 5";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Регенерация и  бафф\nВосстанавливает здоровье каждый ход. Улучшает броню на 3, скорость на 1 и урон на 5";
+                        effectIcon.GetComponent<UISprite>().spriteName = "heart-plus";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Reflexes":
-                        go.GetComponent<Tooltip>().text = "Reflexes\nImproves speed, dodge and gives reflexes ability";
-                        go.GetComponent<Tooltip>().russianText = "Рефлексы\nУлучшает скорость, уклонение и дает умение рефлексов";
-                        go.GetComponent<UISprite>().spriteName = "brainstorm";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Reflexes\nImproves speed, dodge and gives reflexes ability";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Рефлексы\nУлучшает скорость, уклонение и дает умение рефлексов";
+                        effectIcon.GetComponent<UISprite>().spriteName = "brainstorm";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Adrenaline":
-                        go.GetComponent<Tooltip>().text = "Adrenaline\nImproves melee damage on 10 and critical chance on 25% and gives cleave ability";
-                        go.GetComponent<Tooltip>().russianText = "Адреналин\nУвеличивает урон в ближнем бою на 10, шанс крита на 25% и дает умение широкого удара";
-                        go.GetComponent<UISprite>().spriteName = "sword";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Adrenaline\nImproves melee damage on 10 and critical chance on 25% and gives cleave ability";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Адреналин\nУвеличивает урон в ближнем бою на 10, шанс крита на 25% и дает умение широкого удара";
+                        effectIcon.GetComponent<UISprite>().spriteName = "sword";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "Perception":
-                        go.GetComponent<Tooltip>().text = "Perception\nImproves accuracy on 15% critical chance on 25% and gives barrage ability";
-                        go.GetComponent<Tooltip>().russianText = "Восприятие\nУвеличивает точность стрельбы на 15%, шанс крита на 25% и дает умение заградительного огня";
-                        go.GetComponent<UISprite>().spriteName = "Overwatch";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Perception\nImproves accuracy on 15% critical chance on 25% and gives barrage ability";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Восприятие\nУвеличивает точность стрельбы на 15%, шанс крита на 25% и дает умение заградительного огня";
+                        effectIcon.GetComponent<UISprite>().spriteName = "Overwatch";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     case "DamageBuff":
-                        go.GetComponent<Tooltip>().text = "Damage buff\nImproves damage";
-                        go.GetComponent<Tooltip>().russianText = "Увеличение урона\nУвеличивает урон";
-                        go.GetComponent<UISprite>().spriteName = "Overwatch";
-                        go.GetComponent<UISprite>().color = Color.green;
+                        effectIcon.GetComponent<Tooltip>().text = "Damage buff\nImproves damage";
+                        effectIcon.GetComponent<Tooltip>().russianText = "Увеличение урона\nУвеличивает урон";
+                        effectIcon.GetComponent<UISprite>().spriteName = "Overwatch";
+                        effectIcon.GetComponent<UISprite>().color = Color.green;
                         break;
                     // Unknown effects keep the prefab's own sprite and colour and show their raw
                     // name in both languages.
                     default:
-                        go.GetComponent<Tooltip>().text = BattleManager.instance.chosenCharacter.effects[i].name;
-                        go.GetComponent<Tooltip>().russianText = BattleManager.instance.chosenCharacter.effects[i].name;
+                        effectIcon.GetComponent<Tooltip>().text = BattleManager.instance.chosenCharacter.effects[i].name;
+                        effectIcon.GetComponent<Tooltip>().russianText = BattleManager.instance.chosenCharacter.effects[i].name;
                         break;
                 }
                 // Takes the first UILabel found on the icon or its children, so the prefab should
                 // hold only the turn counter label.
-                UILabel turnLabel = go.GetComponentInChildren<UILabel>();
+                UILabel turnLabel = effectIcon.GetComponentInChildren<UILabel>();
                 // A duration of 900 or more is treated as permanent and shows no counter.
                 // Otherwise the remaining turns are addedTurn + duration - currentTurn; e.g. added
                 // on turn 4 with duration 3, on turn 5 the label shows 2.
@@ -283,8 +283,8 @@ public partial class InterfaceManager : MonoBehaviour
     /// </summary>
     public void OnFullScreen(GameObject go)
     {
-        UIToggle value = go.GetComponent<UIToggle>();
-        Screen.fullScreen = value.value;
+        UIToggle toggle = go.GetComponent<UIToggle>();
+        Screen.fullScreen = toggle.value;
     }
     /// <summary>
     /// Only steps through the list and updates the label; the chosen resolution is applied in
@@ -360,9 +360,9 @@ public partial class InterfaceManager : MonoBehaviour
     /// </summary>
     public void OpenOptionsSubPanel(GameObject go)
     {
-        int index = System.Convert.ToInt32(go.name);
+        int subPanelIndex = System.Convert.ToInt32(go.name);
         for (int i = 0; i < optionsSubPanels.Length; i++)
-            optionsSubPanels[i].SetActive(i == index);
+            optionsSubPanels[i].SetActive(i == subPanelIndex);
     }
     public void NextCameraMode()
     {
@@ -424,10 +424,10 @@ public partial class InterfaceManager : MonoBehaviour
     }
     public void OnChangeCharVoices(GameObject go)
     {
-        UIToggle value = go.GetComponent<UIToggle>();
+        UIToggle toggle = go.GetComponent<UIToggle>();
         // Stored in the charVoices field as well as saved, so in-session code reads the field
         // without reloading prefs.
-        charVoices = value.value;
+        charVoices = toggle.value;
         PlayerPrefs.SetInt("CharVoices", charVoices ? 1 : 0);
     }
     public void OnCamSpeed(GameObject go)
@@ -449,15 +449,15 @@ public partial class InterfaceManager : MonoBehaviour
     }
     public void OnSkipCutscenes(GameObject go)
     {
-        UIToggle value = go.GetComponent<UIToggle>();
-        GameManager.instance.skipCutscenes = value.value;
+        UIToggle toggle = go.GetComponent<UIToggle>();
+        GameManager.instance.skipCutscenes = toggle.value;
         // Saved as 1 or 0 since PlayerPrefs stores no booleans.
         PlayerPrefs.SetInt("SkipCutscenes", GameManager.instance.skipCutscenes ?1:0);
     }
     public void OnFreeCamera(GameObject go)
     {
-        UIToggle value = go.GetComponent<UIToggle>();
-        GameCameraMovement.instance.freeCamera = value.value;
+        UIToggle toggle = go.GetComponent<UIToggle>();
+        GameCameraMovement.instance.freeCamera = toggle.value;
         PlayerPrefs.SetInt("FreeCamera", GameCameraMovement.instance.freeCamera ? 1 : 0);
     }
 }

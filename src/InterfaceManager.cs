@@ -711,10 +711,10 @@ public partial class InterfaceManager : MonoBehaviour
 		});
 		// A saved value outside 0 to 1 indexes past the two profile names.
 		this.ppLabel.text = this.postProcProfNames[this.postProcessing];
-		int num = PlayerPrefs.GetInt("CamMove", 0);
+		int savedCameraMode = PlayerPrefs.GetInt("CamMove", 0);
 		// Only shows the saved mode; Start later overwrites this label from the camera's live
 		// setting.
-		this.cameraModeLabel.text = this.cameraModes[num];
+		this.cameraModeLabel.text = this.cameraModes[savedCameraMode];
 		this.charVoices = (PlayerPrefs.GetInt("CharVoices", 1) == 1);
 		this.charVoicesToggle.GetComponent<UIToggle>().value = this.charVoices;
 		// Applies the saved resolution and the fullscreen flag, which defaults to fullscreen. The
@@ -748,22 +748,22 @@ public partial class InterfaceManager : MonoBehaviour
 		case "English":
 			// The mode arrays are indexed by the movement type's integer value, so each one needs
 			// an entry for every mode.
-			this.cameraModeLabel.text = this.cameraModes[(int)GameCameraMovement.instance.cameraMovementType];
+			this.cameraModeLabel.text = this.cameraModes[GameCameraMovement.instance.cameraMovementType];
 			break;
         case "Russian":
-            cameraModeLabel.text = cameraModesRus[(int)GameCameraMovement.instance.cameraMovementType];
+            cameraModeLabel.text = cameraModesRus[GameCameraMovement.instance.cameraMovementType];
             break;
         case "Chinese":
-			this.cameraModeLabel.text = this.cameraModesCN[(int)GameCameraMovement.instance.cameraMovementType];
+			this.cameraModeLabel.text = this.cameraModesCN[GameCameraMovement.instance.cameraMovementType];
 			break;
 		case "French":
-			this.cameraModeLabel.text = this.cameraModesFr[(int)GameCameraMovement.instance.cameraMovementType];
+			this.cameraModeLabel.text = this.cameraModesFr[GameCameraMovement.instance.cameraMovementType];
 			break;
 		case "German":
-			this.cameraModeLabel.text = this.cameraModesGer[(int)GameCameraMovement.instance.cameraMovementType];
+			this.cameraModeLabel.text = this.cameraModesGer[GameCameraMovement.instance.cameraMovementType];
 			break;
 		case "Spanish":
-			this.cameraModeLabel.text = this.cameraModesSp[(int)GameCameraMovement.instance.cameraMovementType];
+			this.cameraModeLabel.text = this.cameraModesSp[GameCameraMovement.instance.cameraMovementType];
 			break;
 		}
 	}
@@ -848,15 +848,15 @@ public partial class InterfaceManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = BattleManager.instance.currentCharacters.IndexOf(BattleManager.instance.chosenCharacter);
+		int characterIndex = BattleManager.instance.currentCharacters.IndexOf(BattleManager.instance.chosenCharacter);
 		// Wraps forward through the squad: with 4 characters, index 3 becomes 0. If the chosen
 		// character is not in the list, IndexOf gives -1 and this picks index 0. An empty list
 		// leaves the index at 0, and the lookup below then fails.
-		num = (int)Mathf.Repeat((float)(num + 1), (float)BattleManager.instance.currentCharacters.Count);
+		characterIndex = (int)Mathf.Repeat((float)(characterIndex + 1), (float)BattleManager.instance.currentCharacters.Count);
 		// The old pick is cleared before the new one is made, so only one character is picked at a
 		// time.
 		BattleManager.instance.ClearPickedCharacter();
-		BattleManager.instance.PickCharacter(BattleManager.instance.currentCharacters[num], true);
+		BattleManager.instance.PickCharacter(BattleManager.instance.currentCharacters[characterIndex], true);
 		// Cleared after picking so no movement preview from the previous soldier stays on screen.
 		BattleManager.instance.ClearPathPreview();
 	}
@@ -867,12 +867,12 @@ public partial class InterfaceManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = BattleManager.instance.currentCharacters.IndexOf(BattleManager.instance.chosenCharacter);
+		int characterIndex = BattleManager.instance.currentCharacters.IndexOf(BattleManager.instance.chosenCharacter);
 		// Wraps backward: with 4 characters, index 0 gives Repeat(-1, 4) = 3, the last soldier. If
 		// the chosen character is missing from the list, -1 becomes -2 and wraps to Count - 2.
-		num = (int)Mathf.Repeat((float)(num - 1), (float)BattleManager.instance.currentCharacters.Count);
+		characterIndex = (int)Mathf.Repeat((float)(characterIndex - 1), (float)BattleManager.instance.currentCharacters.Count);
 		BattleManager.instance.ClearPickedCharacter();
-		BattleManager.instance.PickCharacter(BattleManager.instance.currentCharacters[num], true);
+		BattleManager.instance.PickCharacter(BattleManager.instance.currentCharacters[characterIndex], true);
 		BattleManager.instance.ClearPathPreview();
 	}
 }

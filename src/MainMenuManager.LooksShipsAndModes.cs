@@ -10,7 +10,7 @@ public partial class MainMenuManager : MonoBehaviour
     {
         // Each button is named after the crew slot it edits, so the name gives the index into
         // startCrew, classSprites, models and equipLabels.
-        int i = System.Convert.ToInt32(go.name);
+        int slot = System.Convert.ToInt32(go.name);
         // The order of this list sets the cycle order. The three base classes come first, unlocked
         // classes follow, and Custom is always added last.
         List<PlayerClass> allclasses = new List<PlayerClass>{PlayerClass.Assault, PlayerClass.Soldier, PlayerClass.Support };
@@ -47,17 +47,17 @@ public partial class MainMenuManager : MonoBehaviour
                 }
             }
         }
-        if (startCrew[i].playerClass != PlayerClass.Custom)
+        if (startCrew[slot].playerClass != PlayerClass.Custom)
         {
             // Mathf.Repeat wraps the step back so the first class goes to the last one. With four
             // classes, going back from index 0 gives Repeat(-1, 4) = 3.
-            startCrew[i].playerClass = allclasses[(int)(Mathf.Repeat((allclasses.IndexOf(startCrew[i].playerClass) - 1), allclasses.Count))];
-            if (startCrew[i].playerClass == PlayerClass.Custom)
+            startCrew[slot].playerClass = allclasses[(int)(Mathf.Repeat((allclasses.IndexOf(startCrew[slot].playerClass) - 1), allclasses.Count))];
+            if (startCrew[slot].playerClass == PlayerClass.Custom)
             {
                 // Arriving at Custom from a built-in class selects the first mod class in the
                 // flattened list.
-                startCrew[i].classNameForClass = classnames[0];
-                startCrew[i].modNameForClass = modnames[0];
+                startCrew[slot].classNameForClass = classnames[0];
+                startCrew[slot].modNameForClass = modnames[0];
             }
         }
         else
@@ -65,129 +65,129 @@ public partial class MainMenuManager : MonoBehaviour
             // When the soldier is already Custom, stepping back moves through the mod classes
             // first and leaves Custom only from the first entry. An index of -1, for a name no
             // longer found, also leaves Custom.
-            int aclass = classnames.IndexOf(startCrew[i].classNameForClass);
-            if (aclass > 0)
+            int indexOfClass = classnames.IndexOf(startCrew[slot].classNameForClass);
+            if (indexOfClass > 0)
             {
-                startCrew[i].classNameForClass = classnames[aclass - 1];
-                startCrew[i].modNameForClass = modnames[aclass - 1];
+                startCrew[slot].classNameForClass = classnames[indexOfClass - 1];
+                startCrew[slot].modNameForClass = modnames[indexOfClass - 1];
             }
             else
             {
                 // Count - 2 is the entry just before Custom, which is always last in the list.
                 // This is the class shown when stepping back out of the mod classes.
-                startCrew[i].playerClass = allclasses[allclasses.Count - 2];
-                startCrew[i].classNameForClass =string.Empty;
-                startCrew[i].modNameForClass =string.Empty;
+                startCrew[slot].playerClass = allclasses[allclasses.Count - 2];
+                startCrew[slot].classNameForClass =string.Empty;
+                startCrew[slot].modNameForClass =string.Empty;
             }
         }
 
         // Only the Custom case tints the icon, so the colour is reset here first. Otherwise a tint
         // would carry over to a built-in class.
-        classSprites[i].color = Color.white;
+        classSprites[slot].color = Color.white;
         // Picking a class resets the soldier's loadout. The class gets its starting main weapon,
         // and the secondary weapon, armour and helmet go to id -1 with four Empty equipment slots.
         // Support is the only class that also gets a secondary weapon.
-        switch (startCrew[i].playerClass)
+        switch (startCrew[slot].playerClass)
         {
             case PlayerClass.Soldier:
-                startCrew[i].weaponMain = Character.GetNewWeapon(3);
-                startCrew[i].weaponSecondary = new Weapon(){id = -1 };
-                startCrew[i].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem(){ id = -1};
-                startCrew[i].helmetItem = new Character.ArmorItem(){ id = -1 };
-                classSprites[i].spriteName = "ShooterClass";
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = "Shooter class wields wide range of rifles, and focuses on dealing damage in long range";
-                classSprites[i].gameObject.GetComponent<Tooltip>().spText = "La clase Shooter maneja una amplia gama de rifles y se enfoca en infligir daño a larga distancia";
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = "Стрелок использует широкий арсенал винтовок и специализируется на уроне на дальнем расстоянии";
-                classSprites[i].gameObject.GetComponent<Tooltip>().frText = "La classe des tireurs utilise une large gamme de fusils et se concentre sur les dégâts à longue portée";
-                classSprites[i].gameObject.GetComponent<Tooltip>().geText = "Die Shooter-Klasse verfügt über eine große Auswahl an Gewehren und konzentriert sich darauf, auf große Entfernung Schaden zu verursachen";
-                classSprites[i].gameObject.GetComponent<Tooltip>().chineseText = "射擊類使用各種各樣的步槍，並專注於遠距離造成傷害";
+                startCrew[slot].weaponMain = Character.GetNewWeapon(3);
+                startCrew[slot].weaponSecondary = new Weapon(){id = -1 };
+                startCrew[slot].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem(){ id = -1};
+                startCrew[slot].helmetItem = new Character.ArmorItem(){ id = -1 };
+                classSprites[slot].spriteName = "ShooterClass";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = "Shooter class wields wide range of rifles, and focuses on dealing damage in long range";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().spText = "La clase Shooter maneja una amplia gama de rifles y se enfoca en infligir daño a larga distancia";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = "Стрелок использует широкий арсенал винтовок и специализируется на уроне на дальнем расстоянии";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().frText = "La classe des tireurs utilise une large gamme de fusils et se concentre sur les dégâts à longue portée";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().geText = "Die Shooter-Klasse verfügt über eine große Auswahl an Gewehren und konzentriert sich darauf, auf große Entfernung Schaden zu verursachen";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().chineseText = "射擊類使用各種各樣的步槍，並專注於遠距離造成傷害";
                 break;
             case PlayerClass.Assault:
-                startCrew[i].weaponMain = Character.GetNewWeapon(15);
-                startCrew[i].weaponSecondary = new Weapon() { id = -1 };
-                startCrew[i].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem() { id = -1 };
-                startCrew[i].helmetItem = new Character.ArmorItem() { id = -1 };
-                classSprites[i].spriteName = "BerserkerClass";
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = "Assault class wields shotguns, and focuses on quickly moving on the field, absorbing a lot of damage and dealing heavy damage in close range";
-                classSprites[i].gameObject.GetComponent<Tooltip>().spText = "La clase de asalto empuña escopetas y se enfoca en moverse rápidamente en el campo, absorbiendo mucho daño y causando mucho daño a corta distancia";
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = "Штурмовик использует дробовики и специализируется на быстром перемещении по полю, нанесении урона в ближнем бою";
-                classSprites[i].gameObject.GetComponent<Tooltip>().frText = "La classe d'assaut utilise des fusils de chasse et se concentre sur les déplacements rapides sur le terrain, absorbe beaucoup de dégâts et inflige de lourds dégâts à courte distance.";
-                classSprites[i].gameObject.GetComponent<Tooltip>().geText = "Die Angriffsklasse führt Schrotflinten und konzentriert sich darauf, sich schnell auf dem Spielfeld zu bewegen, viel Schaden zu absorbieren und schweren Schaden aus nächster Nähe zu verursachen";
-                classSprites[i].gameObject.GetComponent<Tooltip>().chineseText = "突擊類使用霰彈槍，專注於快速移動戰場，吸收大量傷害並近距離造成重傷";
+                startCrew[slot].weaponMain = Character.GetNewWeapon(15);
+                startCrew[slot].weaponSecondary = new Weapon() { id = -1 };
+                startCrew[slot].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].helmetItem = new Character.ArmorItem() { id = -1 };
+                classSprites[slot].spriteName = "BerserkerClass";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = "Assault class wields shotguns, and focuses on quickly moving on the field, absorbing a lot of damage and dealing heavy damage in close range";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().spText = "La clase de asalto empuña escopetas y se enfoca en moverse rápidamente en el campo, absorbiendo mucho daño y causando mucho daño a corta distancia";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = "Штурмовик использует дробовики и специализируется на быстром перемещении по полю, нанесении урона в ближнем бою";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().frText = "La classe d'assaut utilise des fusils de chasse et se concentre sur les déplacements rapides sur le terrain, absorbe beaucoup de dégâts et inflige de lourds dégâts à courte distance.";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().geText = "Die Angriffsklasse führt Schrotflinten und konzentriert sich darauf, sich schnell auf dem Spielfeld zu bewegen, viel Schaden zu absorbieren und schweren Schaden aus nächster Nähe zu verursachen";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().chineseText = "突擊類使用霰彈槍，專注於快速移動戰場，吸收大量傷害並近距離造成重傷";
                 break;
             case PlayerClass.Support:
-                startCrew[i].weaponMain = Character.GetNewWeapon(14);
-                startCrew[i].weaponSecondary = Character.GetNewWeapon(0);
-                startCrew[i].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem() { id = -1 };
-                startCrew[i].helmetItem = new Character.ArmorItem() { id = -1 };
-                classSprites[i].spriteName = "SupportClass";
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = "Support class uses huge amount of abilities to heal and support allies, scout territory and control enemies";
-                classSprites[i].gameObject.GetComponent<Tooltip>().spText = "La clase de apoyo usa una gran cantidad de habilidades para sanar y apoyar a los aliados, explorar territorio y controlar enemigos";
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = "Поддержка использует широкий арсенал умений чтобы лечить, поддерживать союзников и контролировать врагов";
-                classSprites[i].gameObject.GetComponent<Tooltip>().frText = "La classe de soutien utilise d'énormes capacités pour soigner et soutenir ses alliés, explorer le territoire et contrôler ses ennemis";
-                classSprites[i].gameObject.GetComponent<Tooltip>().geText = "Die Unterstützungsklasse nutzt eine Vielzahl von Fähigkeiten, um Verbündete zu heilen und zu unterstützen, Territorium zu erkunden und Feinde zu kontrollieren";
-                classSprites[i].gameObject.GetComponent<Tooltip>().chineseText = "支持類使用大量的能力來治療和支持盟友，偵察領土和控制敵人";
+                startCrew[slot].weaponMain = Character.GetNewWeapon(14);
+                startCrew[slot].weaponSecondary = Character.GetNewWeapon(0);
+                startCrew[slot].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].helmetItem = new Character.ArmorItem() { id = -1 };
+                classSprites[slot].spriteName = "SupportClass";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = "Support class uses huge amount of abilities to heal and support allies, scout territory and control enemies";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().spText = "La clase de apoyo usa una gran cantidad de habilidades para sanar y apoyar a los aliados, explorar territorio y controlar enemigos";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = "Поддержка использует широкий арсенал умений чтобы лечить, поддерживать союзников и контролировать врагов";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().frText = "La classe de soutien utilise d'énormes capacités pour soigner et soutenir ses alliés, explorer le territoire et contrôler ses ennemis";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().geText = "Die Unterstützungsklasse nutzt eine Vielzahl von Fähigkeiten, um Verbündete zu heilen und zu unterstützen, Territorium zu erkunden und Feinde zu kontrollieren";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().chineseText = "支持類使用大量的能力來治療和支持盟友，偵察領土和控制敵人";
                 break;
             case PlayerClass.Psionic:
-                startCrew[i].weaponMain = Character.GetNewWeapon(1);
-                startCrew[i].weaponSecondary = new Weapon() { id = -1 };
-                startCrew[i].secondaryEquipment = new List<Equipment> {Equipment.Empty,Equipment.Empty,Equipment.Empty,Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem() { id = -1 };
-                startCrew[i].helmetItem = new Character.ArmorItem() { id = -1 };
-                classSprites[i].spriteName = "PsionicClass";
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = "Psionic class can buff allies and uses psionic abilities to control and destroy enemies";
-                classSprites[i].gameObject.GetComponent<Tooltip>().spText = "La clase psiónica puede mejorar a los aliados y usa habilidades psiónicas para controlar y destruir enemigos.";
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = "Псионик может поддерживать союзников и использовать псионические умения чтобы контролировать и уничтожать врагов";
-                classSprites[i].gameObject.GetComponent<Tooltip>().frText = "La classe psionique peut améliorer ses alliés et utilise ses capacités pour contrôler et détruire ses ennemis.";
-                classSprites[i].gameObject.GetComponent<Tooltip>().geText = "Die psionische Klasse kann Verbündete stärken und nutzt psionische Fähigkeiten, um Feinde zu kontrollieren und zu zerstören";
-                classSprites[i].gameObject.GetComponent<Tooltip>().chineseText = "靈能級可以增強盟友並使用靈能技能來控制和摧毀敵人";
+                startCrew[slot].weaponMain = Character.GetNewWeapon(1);
+                startCrew[slot].weaponSecondary = new Weapon() { id = -1 };
+                startCrew[slot].secondaryEquipment = new List<Equipment> {Equipment.Empty,Equipment.Empty,Equipment.Empty,Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].helmetItem = new Character.ArmorItem() { id = -1 };
+                classSprites[slot].spriteName = "PsionicClass";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = "Psionic class can buff allies and uses psionic abilities to control and destroy enemies";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().spText = "La clase psiónica puede mejorar a los aliados y usa habilidades psiónicas para controlar y destruir enemigos.";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = "Псионик может поддерживать союзников и использовать псионические умения чтобы контролировать и уничтожать врагов";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().frText = "La classe psionique peut améliorer ses alliés et utilise ses capacités pour contrôler et détruire ses ennemis.";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().geText = "Die psionische Klasse kann Verbündete stärken und nutzt psionische Fähigkeiten, um Feinde zu kontrollieren und zu zerstören";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().chineseText = "靈能級可以增強盟友並使用靈能技能來控制和摧毀敵人";
                 break;
             case PlayerClass.Engineer:
-                startCrew[i].weaponMain = Character.GetNewWeapon(11);
-                startCrew[i].weaponSecondary = new Weapon() { id = -1 };
-                startCrew[i].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem() { id = -1 };
-                startCrew[i].helmetItem = new Character.ArmorItem() { id = -1 };
-                classSprites[i].spriteName = "EngineerClass";
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = "Engineer class can construct different drones and assign them to your soldiers";
-                classSprites[i].gameObject.GetComponent<Tooltip>().spText = "La clase de ingeniero puede construir diferentes drones y asignarlos a tus soldados";
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = "Инженер может коструировать различных дронов и назначать их вашим солдатам";
-                classSprites[i].gameObject.GetComponent<Tooltip>().frText = "La classe d'ingénieurs peut construire différents drones et les attribuer à vos soldats";
-                classSprites[i].gameObject.GetComponent<Tooltip>().geText = "Die Ingenieurklasse kann verschiedene Drohnen bauen und sie Ihren Soldaten zuweisen";
-                classSprites[i].gameObject.GetComponent<Tooltip>().chineseText = "工程師班可以構建不同的無人機並將它們分配給你的士兵";
+                startCrew[slot].weaponMain = Character.GetNewWeapon(11);
+                startCrew[slot].weaponSecondary = new Weapon() { id = -1 };
+                startCrew[slot].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].helmetItem = new Character.ArmorItem() { id = -1 };
+                classSprites[slot].spriteName = "EngineerClass";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = "Engineer class can construct different drones and assign them to your soldiers";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().spText = "La clase de ingeniero puede construir diferentes drones y asignarlos a tus soldados";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = "Инженер может коструировать различных дронов и назначать их вашим солдатам";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().frText = "La classe d'ingénieurs peut construire différents drones et les attribuer à vos soldats";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().geText = "Die Ingenieurklasse kann verschiedene Drohnen bauen und sie Ihren Soldaten zuweisen";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().chineseText = "工程師班可以構建不同的無人機並將它們分配給你的士兵";
                 break;
             case PlayerClass.Tinkerer:
-                startCrew[i].weaponMain = Character.GetNewWeapon(14);
-                startCrew[i].weaponSecondary = new Weapon() { id = -1 };
-                startCrew[i].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem() { id = -1 };
-                startCrew[i].helmetItem = new Character.ArmorItem() { id = -1 };
-                classSprites[i].spriteName = "TinkererClass";
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = "Tinkerer class uses different grenades and gadgets to apply different area effects on the battlefield";
-                classSprites[i].gameObject.GetComponent<Tooltip>().spText = "La clase Tinkerer usa diferentes granadas y artilugios para aplicar diferentes efectos de área en el campo de batalla.";
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = "Подрывник использует различные гранаты и гаджеты чтобы создавать различные эффекты на поле боя";
-                classSprites[i].gameObject.GetComponent<Tooltip>().frText = "La classe Tinkerer utilise différents grenades et gadgets pour appliquer différents effets de zone sur le champ de bataille.";
-                classSprites[i].gameObject.GetComponent<Tooltip>().geText = "Die Tüftlerklasse verwendet verschiedene Granaten und Geräte, um verschiedene Flächeneffekte auf dem Schlachtfeld anzuwenden";
-                classSprites[i].gameObject.GetComponent<Tooltip>().chineseText = "Tinkerer類使用不同的手榴彈和小工具在戰場上應用不同的區域效果";
+                startCrew[slot].weaponMain = Character.GetNewWeapon(14);
+                startCrew[slot].weaponSecondary = new Weapon() { id = -1 };
+                startCrew[slot].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].helmetItem = new Character.ArmorItem() { id = -1 };
+                classSprites[slot].spriteName = "TinkererClass";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = "Tinkerer class uses different grenades and gadgets to apply different area effects on the battlefield";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().spText = "La clase Tinkerer usa diferentes granadas y artilugios para aplicar diferentes efectos de área en el campo de batalla.";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = "Подрывник использует различные гранаты и гаджеты чтобы создавать различные эффекты на поле боя";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().frText = "La classe Tinkerer utilise différents grenades et gadgets pour appliquer différents effets de zone sur le champ de bataille.";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().geText = "Die Tüftlerklasse verwendet verschiedene Granaten und Geräte, um verschiedene Flächeneffekte auf dem Schlachtfeld anzuwenden";
+                classSprites[slot].gameObject.GetComponent<Tooltip>().chineseText = "Tinkerer類使用不同的手榴彈和小工具在戰場上應用不同的區域效果";
                 break;
             case PlayerClass.Custom:
                 // If no mod and class match the stored names, both indices stay 0, and the first
                 // class of the first mod is used.
-                int mod = 0;
-                int clasindex =0;
+                int indexInMod = 0;
+                int indexInClass =0;
                 for (int m =0;m<ModImplementationManager.instance.mods.Count;m++)
                 {
-                    if (ModImplementationManager.instance.mods[m].name == startCrew[i].modNameForClass)
+                    if (ModImplementationManager.instance.mods[m].name == startCrew[slot].modNameForClass)
                     {
                         for (int j = 0; j < ModImplementationManager.instance.mods[m].playerClasses.Count; j++)
                         {
-                            if (ModImplementationManager.instance.mods[m].playerClasses[j].name == startCrew[i].classNameForClass)
+                            if (ModImplementationManager.instance.mods[m].playerClasses[j].name == startCrew[slot].classNameForClass)
                             {
-                                mod = m;
-                                clasindex = j;
+                                indexInMod = m;
+                                indexInClass = j;
                             }
                         }
                     }
@@ -195,31 +195,31 @@ public partial class MainMenuManager : MonoBehaviour
                 // A start weapon below weaponsData.Length is a built-in weapon id. Higher values
                 // index into the mod's own weapons, offset by that length. For example, with 20
                 // built-in weapons, startweapon 22 selects customWeapons[2].
-                if (ModImplementationManager.instance.mods[mod].playerClasses[clasindex].startweapon < Character.weaponsData.Length)
+                if (ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].startweapon < Character.weaponsData.Length)
                 {
-                    startCrew[i].weaponMain = Character.GetNewWeapon(ModImplementationManager.instance.mods[mod].playerClasses[clasindex].startweapon);
+                    startCrew[slot].weaponMain = Character.GetNewWeapon(ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].startweapon);
                 }
                 else
                 {
-                    startCrew[i].weaponMain = ModImplementationManager.instance.mods[mod].customWeapons[ModImplementationManager.instance.mods[mod].playerClasses[clasindex].startweapon - Character.weaponsData.Length];
+                    startCrew[slot].weaponMain = ModImplementationManager.instance.mods[indexInMod].customWeapons[ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].startweapon - Character.weaponsData.Length];
                 }
-                startCrew[i].weaponSecondary = new Weapon() { id = -1 };
-                startCrew[i].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
-                startCrew[i].armorItem = new Character.ArmorItem() { id = -1 };
-                startCrew[i].helmetItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].weaponSecondary = new Weapon() { id = -1 };
+                startCrew[slot].secondaryEquipment = new List<Equipment> { Equipment.Empty, Equipment.Empty, Equipment.Empty, Equipment.Empty };
+                startCrew[slot].armorItem = new Character.ArmorItem() { id = -1 };
+                startCrew[slot].helmetItem = new Character.ArmorItem() { id = -1 };
                 // The class's icon and iconColor are indices into the shared tables of icons and
                 // colours offered to mod classes.
-                classSprites[i].spriteName = SteamWorkshopManager.classPossibleIcons[ModImplementationManager.instance.mods[mod].playerClasses[clasindex].icon];
-                classSprites[i].color = SteamWorkshopManager.classPossibleColors[ModImplementationManager.instance.mods[mod].playerClasses[clasindex].iconColor];
+                classSprites[slot].spriteName = SteamWorkshopManager.classPossibleIcons[ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].icon];
+                classSprites[slot].color = SteamWorkshopManager.classPossibleColors[ModImplementationManager.instance.mods[indexInMod].playerClasses[indexInClass].iconColor];
                 // Mod classes have only one name, so it fills both the tooltip text fields set
                 // here.
-                classSprites[i].gameObject.GetComponent<Tooltip>().text = startCrew[i].classNameForClass;
-                classSprites[i].gameObject.GetComponent<Tooltip>().russianText = startCrew[i].classNameForClass;
+                classSprites[slot].gameObject.GetComponent<Tooltip>().text = startCrew[slot].classNameForClass;
+                classSprites[slot].gameObject.GetComponent<Tooltip>().russianText = startCrew[slot].classNameForClass;
                 break;
         }
         // The model is refreshed after the class change so the preview matches the new class.
-        models[i].ActivateSkin(startCrew[i]);
-        if (startCrew[i].playerClass != PlayerClass.Custom)
+        models[slot].ActivateSkin(startCrew[slot]);
+        if (startCrew[slot].playerClass != PlayerClass.Custom)
         {
             switch (Localization.language)
             {
@@ -227,29 +227,29 @@ public partial class MainMenuManager : MonoBehaviour
                     // The label arrays are indexed by the class's enum value, so each array needs
                     // an entry for every built-in class in enum order. A language not listed here
                     // leaves the label unchanged.
-                    equipLabels[i].text = startEquipNames[(int)startCrew[i].playerClass];
+                    equipLabels[slot].text = startEquipNames[(int)startCrew[slot].playerClass];
                     break;
                 case "Russian":
-                    equipLabels[i].text = startEquipNamesRus[(int)startCrew[i].playerClass];
+                    equipLabels[slot].text = startEquipNamesRus[(int)startCrew[slot].playerClass];
                     break;
                 case "Chinese":
-                    equipLabels[i].text = startEquipNamesCN[(int)startCrew[i].playerClass];
+                    equipLabels[slot].text = startEquipNamesCN[(int)startCrew[slot].playerClass];
                     break;
                 case "French":
-                    equipLabels[i].text = startEquipNamesFr[(int)startCrew[i].playerClass];
+                    equipLabels[slot].text = startEquipNamesFr[(int)startCrew[slot].playerClass];
                     break;
                 case "German":
-                    equipLabels[i].text = startEquipNamesGer[(int)startCrew[i].playerClass];
+                    equipLabels[slot].text = startEquipNamesGer[(int)startCrew[slot].playerClass];
                     break;
                 case "Spanish":
-                    equipLabels[i].text = startEquipNamesSP[(int)startCrew[i].playerClass];
+                    equipLabels[slot].text = startEquipNamesSP[(int)startCrew[slot].playerClass];
                     break;
             }
         }
         else
         {
             // Mod classes show their own class name instead of a localised equipment name.
-            equipLabels[i].text = startCrew[i].classNameForClass;
+            equipLabels[slot].text = startCrew[slot].classNameForClass;
         }
     }
 
@@ -260,32 +260,32 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void NextCustomization(GameObject go)
     {
-        int stuff = System.Convert.ToInt32(go.name);
+        int feature = System.Convert.ToInt32(go.name);
         // The number of heads, clothes and voices depends on body type. Type 0 has 7/5/10, type 1
         // has 5/3/4 and type 2 has 3/3/2. The starting values are kept for any other body type.
         int headVariations = 7;
-        int clothes = 5;
-        int voices = 10;
+        int clothesVariations = 5;
+        int voiceVariations = 10;
         switch (startCrew[chosenSoldier].bodyType)
         {
             case 0:
                 headVariations = 7;
-                clothes = 5;
-                voices = 10;
+                clothesVariations = 5;
+                voiceVariations = 10;
                 break;
             case 1:
                 headVariations = 5;
-                clothes = 3;
-                voices = 4;
+                clothesVariations = 3;
+                voiceVariations = 4;
                 break;
             case 2:
                 headVariations = 3;
-                clothes = 3;
-                voices = 2;
+                clothesVariations = 3;
+                voiceVariations = 2;
                 break;
         }
 
-        switch (stuff)
+        switch (feature)
         {
             case 0:
                 // Wraps around, so from the last head, for example 6 of 7, the next step returns
@@ -304,12 +304,12 @@ public partial class MainMenuManager : MonoBehaviour
                 }
                 break;
             case 3:
-                startCrew[chosenSoldier].clothes = (int)Mathf.Repeat(startCrew[chosenSoldier].clothes + 1, clothes);
+                startCrew[chosenSoldier].clothes = (int)Mathf.Repeat(startCrew[chosenSoldier].clothes + 1, clothesVariations);
                 break;
             case 4:
                 // Each body type has its own voice preview array. The voice index wraps inside
                 // that type's count, so each array needs at least that many clips.
-                startCrew[chosenSoldier].voice = (int)Mathf.Repeat(startCrew[chosenSoldier].voice + 1, voices);
+                startCrew[chosenSoldier].voice = (int)Mathf.Repeat(startCrew[chosenSoldier].voice + 1, voiceVariations);
                 switch (startCrew[chosenSoldier].bodyType)
                 {
                     case 0:
@@ -339,29 +339,29 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void PrevCustomization(GameObject go)
     {
-        int stuff = System.Convert.ToInt32(go.name);
+        int feature = System.Convert.ToInt32(go.name);
         int headVariations = 7;
-        int clothes = 5;
-        int voices = 10;
+        int clothesVariations = 5;
+        int voiceVariations = 10;
         switch (startCrew[chosenSoldier].bodyType)
         {
             case 0:
                 headVariations = 7;
-                clothes = 5;
-                voices = 10;
+                clothesVariations = 5;
+                voiceVariations = 10;
                 break;
             case 1:
                 headVariations = 5;
-                clothes = 3;
-                voices = 4;
+                clothesVariations = 3;
+                voiceVariations = 4;
                 break;
             case 2:
                 headVariations = 3;
-                clothes = 3;
-                voices = 2;
+                clothesVariations = 3;
+                voiceVariations = 2;
                 break;
         }
-        switch (stuff)
+        switch (feature)
         {
             case 0:
                 startCrew[chosenSoldier].headVariation = (int)Mathf.Repeat(startCrew[chosenSoldier].headVariation - 1, headVariations);
@@ -377,10 +377,10 @@ public partial class MainMenuManager : MonoBehaviour
                 }
                 break;
             case 3:
-                startCrew[chosenSoldier].clothes = (int)Mathf.Repeat(startCrew[chosenSoldier].clothes - 1, clothes);
+                startCrew[chosenSoldier].clothes = (int)Mathf.Repeat(startCrew[chosenSoldier].clothes - 1, clothesVariations);
                 break;
             case 4:
-                startCrew[chosenSoldier].voice = (int)Mathf.Repeat(startCrew[chosenSoldier].voice - 1, voices);
+                startCrew[chosenSoldier].voice = (int)Mathf.Repeat(startCrew[chosenSoldier].voice - 1, voiceVariations);
                 switch (startCrew[chosenSoldier].bodyType)
                 {
                     case 0:
@@ -588,9 +588,9 @@ public partial class MainMenuManager : MonoBehaviour
         }
         // This object survives the scene load and carries every start setting into the game scene.
         // It must be filled before the loading coroutine starts.
-        GameObject data = new GameObject("Data");
-        DontDestroyOnLoad(data);
-        GameStartData starterData = data.AddComponent<GameStartData>();
+        GameObject gameDataGameObject = new GameObject("Data");
+        DontDestroyOnLoad(gameDataGameObject);
+        GameStartData starterData = gameDataGameObject.AddComponent<GameStartData>();
         starterData.startSquad = startCrew;
         starterData.loading = false;
         starterData.startSystem = startSystems;
@@ -662,14 +662,14 @@ public partial class MainMenuManager : MonoBehaviour
                 string savestring = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
                 // The field order must match the order StartGame writes. A name containing '/'
                 // is rejoined so the later fields keep their places.
-                string[] data = SplitSaveString(savestring);
-                startCrew[i].name = data[0];
-                startCrew[i].playerClass = ((PlayerClass)(Convert.ToInt32(data[1])));
-                startCrew[i].bodyType = Convert.ToInt32(data[2]);
-                startCrew[i].headVariation = Convert.ToInt32(data[3]);
-                startCrew[i].skinColor = Convert.ToInt32(data[4]);
-                startCrew[i].clothes = Convert.ToInt32(data[5]);
-                startCrew[i].glasses = Convert.ToInt32(data[6]);
+                string[] fields = SplitSaveString(savestring);
+                startCrew[i].name = fields[0];
+                startCrew[i].playerClass = ((PlayerClass)(Convert.ToInt32(fields[1])));
+                startCrew[i].bodyType = Convert.ToInt32(fields[2]);
+                startCrew[i].headVariation = Convert.ToInt32(fields[3]);
+                startCrew[i].skinColor = Convert.ToInt32(fields[4]);
+                startCrew[i].clothes = Convert.ToInt32(fields[5]);
+                startCrew[i].glasses = Convert.ToInt32(fields[6]);
             }
         }
 
@@ -685,10 +685,10 @@ public partial class MainMenuManager : MonoBehaviour
         {
             return parts;
         }
-        string[] data = new string[7];
-        data[0] = string.Join("/", parts, 0, parts.Length - 6);
-        Array.Copy(parts, parts.Length - 6, data, 1, 6);
-        return data;
+        string[] fields = new string[7];
+        fields[0] = string.Join("/", parts, 0, parts.Length - 6);
+        Array.Copy(parts, parts.Length - 6, fields, 1, 6);
+        return fields;
     }
 
     public void ChooseFreeMode()
@@ -706,14 +706,14 @@ public partial class MainMenuManager : MonoBehaviour
             for (int i = 0; i < 3; i++)
             {
                 string savestring = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
-                string[] data = SplitSaveString(savestring);
-                startCrew[i].name = data[0];
-                startCrew[i].playerClass = ((PlayerClass)(Convert.ToInt32(data[1])));
-                startCrew[i].bodyType = Convert.ToInt32(data[2]);
-                startCrew[i].headVariation = Convert.ToInt32(data[3]);
-                startCrew[i].skinColor = Convert.ToInt32(data[4]);
-                startCrew[i].clothes = Convert.ToInt32(data[5]);
-                startCrew[i].glasses = Convert.ToInt32(data[6]);
+                string[] fields = SplitSaveString(savestring);
+                startCrew[i].name = fields[0];
+                startCrew[i].playerClass = ((PlayerClass)(Convert.ToInt32(fields[1])));
+                startCrew[i].bodyType = Convert.ToInt32(fields[2]);
+                startCrew[i].headVariation = Convert.ToInt32(fields[3]);
+                startCrew[i].skinColor = Convert.ToInt32(fields[4]);
+                startCrew[i].clothes = Convert.ToInt32(fields[5]);
+                startCrew[i].glasses = Convert.ToInt32(fields[6]);
             }
         }
 

@@ -21,17 +21,17 @@ public partial class MainMenuManager : MonoBehaviour
         {
             for (int i =0; i < 3; i++)
             {
-                string save = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
+                string savestring = FileBasedPrefs.GetString("PrefPlayer" + i, string.Empty);
                 // Field order: name/class/bodyType/headVariation/skinColor/clothes/glasses; a name
                 // containing '/' is rejoined.
-                string[] split = SplitSaveString(save);
-                startCrew[i].name = split[0];
-                startCrew[i].playerClass = (PlayerClass)Convert.ToInt32(split[1]);
-                startCrew[i].bodyType = Convert.ToInt32(split[2]);
-                startCrew[i].headVariation = Convert.ToInt32(split[3]);
-                startCrew[i].skinColor = Convert.ToInt32(split[4]);
-                startCrew[i].clothes = Convert.ToInt32(split[5]);
-                startCrew[i].glasses = Convert.ToInt32(split[6]);
+                string[] fields = SplitSaveString(savestring);
+                startCrew[i].name = fields[0];
+                startCrew[i].playerClass = (PlayerClass)Convert.ToInt32(fields[1]);
+                startCrew[i].bodyType = Convert.ToInt32(fields[2]);
+                startCrew[i].headVariation = Convert.ToInt32(fields[3]);
+                startCrew[i].skinColor = Convert.ToInt32(fields[4]);
+                startCrew[i].clothes = Convert.ToInt32(fields[5]);
+                startCrew[i].glasses = Convert.ToInt32(fields[6]);
             }
         }
         // Moves the shared tooltip far off screen so it does not stay visible over the next panel.
@@ -133,13 +133,13 @@ public partial class MainMenuManager : MonoBehaviour
     /// activation; the bar therefore never shows values above 0.9, and the loop ends there without
     /// touching allowSceneActivation.
     /// </summary>
-    IEnumerator LoadingGame(int level)
+    IEnumerator LoadingGame(int sceneIndex)
     {
-        AsyncOperation sync = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(level);
-        while (sync.progress < 0.9f)
+        AsyncOperation loadOperation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneIndex);
+        while (loadOperation.progress < 0.9f)
         {
             yield return null;
-            loadingProgress.value = sync.progress;
+            loadingProgress.value = loadOperation.progress;
         }
         yield break;
     }
@@ -228,7 +228,7 @@ public partial class MainMenuManager : MonoBehaviour
 
     public void OnMusicVolume(GameObject go)
     {
-        UISlider slid = go.GetComponent<UISlider>();
+        UISlider slider = go.GetComponent<UISlider>();
 
         // Converts the linear slider value to decibels for the mixer: 1 gives 0 dB, 0.5 gives
         // about -6 dB, and the 0.0001 floor turns a zero slider into -80 dB instead of Log10(0),
@@ -238,7 +238,7 @@ public partial class MainMenuManager : MonoBehaviour
 
     public void OnSoundVolume(GameObject go)
     {
-        UISlider slid = go.GetComponent<UISlider>();
+        UISlider slider = go.GetComponent<UISlider>();
 
         // Same linear-to-decibel mapping as music: the 0.0001 floor keeps a muted slider at -80
         // dB.

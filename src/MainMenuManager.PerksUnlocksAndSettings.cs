@@ -11,17 +11,17 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void AddPerk(GameObject go)
     {
-        int item = Convert.ToInt32(go.name);
-        if (startCrew[chosenSoldier].currentSkills.Contains(item))
+        int perkId = Convert.ToInt32(go.name);
+        if (startCrew[chosenSoldier].currentSkills.Contains(perkId))
         {
             return;
         }
         // Free slots: level 3 with 2 perks gives 1, so one more may be added. Zero or negative
         // means none.
-        int num = startCrew[chosenSoldier].level - startCrew[chosenSoldier].currentSkills.Count;
-        if (num > 0)
+        int freeSlots = startCrew[chosenSoldier].level - startCrew[chosenSoldier].currentSkills.Count;
+        if (freeSlots > 0)
         {
-            startCrew[chosenSoldier].currentSkills.Add(item);
+            startCrew[chosenSoldier].currentSkills.Add(perkId);
             RefreshCharacterWindow();
         }
     }
@@ -42,7 +42,7 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void NextClassSurv()
     {
-        List<PlayerClass> list = new List<PlayerClass>
+        List<PlayerClass> availableClasses = new List<PlayerClass>
         {
             PlayerClass.Assault,
             PlayerClass.Soldier,
@@ -50,19 +50,19 @@ public partial class MainMenuManager : MonoBehaviour
         };
         if (currentUnlocks.Contains(Unlock.PsionicClass))
         {
-            list.Add(PlayerClass.Psionic);
+            availableClasses.Add(PlayerClass.Psionic);
         }
         if (currentUnlocks.Contains(Unlock.EngineerClass))
         {
-            list.Add(PlayerClass.Engineer);
+            availableClasses.Add(PlayerClass.Engineer);
         }
         if (currentUnlocks.Contains(Unlock.TinkererClass))
         {
-            list.Add(PlayerClass.Tinkerer);
+            availableClasses.Add(PlayerClass.Tinkerer);
         }
         // Mathf.Repeat wraps the index, so with 4 classes index 3 goes to 0. A class not in the
         // list gives IndexOf -1, so moving forward lands on the first entry.
-        startCrew[chosenSoldier].playerClass = list[(int)Mathf.Repeat(list.IndexOf(startCrew[chosenSoldier].playerClass) + 1, list.Count)];
+        startCrew[chosenSoldier].playerClass = availableClasses[(int)Mathf.Repeat(availableClasses.IndexOf(startCrew[chosenSoldier].playerClass) + 1, availableClasses.Count)];
         RefreshCharacterWindow();
     }
 
@@ -72,7 +72,7 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void PrevClassSurv()
     {
-        List<PlayerClass> list = new List<PlayerClass>
+        List<PlayerClass> availableClasses = new List<PlayerClass>
         {
             PlayerClass.Assault,
             PlayerClass.Soldier,
@@ -80,19 +80,19 @@ public partial class MainMenuManager : MonoBehaviour
         };
         if (currentUnlocks.Contains(Unlock.PsionicClass))
         {
-            list.Add(PlayerClass.Psionic);
+            availableClasses.Add(PlayerClass.Psionic);
         }
         if (currentUnlocks.Contains(Unlock.EngineerClass))
         {
-            list.Add(PlayerClass.Engineer);
+            availableClasses.Add(PlayerClass.Engineer);
         }
         if (currentUnlocks.Contains(Unlock.TinkererClass))
         {
-            list.Add(PlayerClass.Tinkerer);
+            availableClasses.Add(PlayerClass.Tinkerer);
         }
         // Repeat(-1, n) gives n-1, so stepping back from the first class wraps to the last. A
         // class not in the list gives -2, which wraps to the second-to-last entry.
-        startCrew[chosenSoldier].playerClass = list[(int)Mathf.Repeat(list.IndexOf(startCrew[chosenSoldier].playerClass) - 1, list.Count)];
+        startCrew[chosenSoldier].playerClass = availableClasses[(int)Mathf.Repeat(availableClasses.IndexOf(startCrew[chosenSoldier].playerClass) - 1, availableClasses.Count)];
         RefreshCharacterWindow();
     }
 
@@ -103,8 +103,8 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void OnSoftwareCursor(GameObject go)
     {
-        UIToggle component = go.GetComponent<UIToggle>();
-        if (component.value)
+        UIToggle toggle = go.GetComponent<UIToggle>();
+        if (toggle.value)
         {
             Cursor.SetCursor(cursorT, new Vector2(12f, 0f), CursorMode.ForceSoftware);
             PlayerPrefs.SetInt("softCursor", 1);
@@ -121,42 +121,42 @@ public partial class MainMenuManager : MonoBehaviour
     /// </summary>
     public void OnChooseUnlockInShop(GameObject go)
     {
-        int num = Convert.ToInt32(go.name);
-        chosenUnlock = num;
+        int unlockIndex = Convert.ToInt32(go.name);
+        chosenUnlock = unlockIndex;
         buyUnlockWindow.SetActive(true);
-        buyUnlockIcon.spriteName = unlockIcons[num];
+        buyUnlockIcon.spriteName = unlockIcons[unlockIndex];
         string language = Localization.language;
         // A language with no case here leaves the name and description labels as they were.
         switch (language)
         {
             case "English":
-                buyUnlockName.text = unlockNames[num];
-                buyUnlockDescription.text = unlockDescriptions[num];
+                buyUnlockName.text = unlockNames[unlockIndex];
+                buyUnlockDescription.text = unlockDescriptions[unlockIndex];
                 break;
             case "Russian":
-                buyUnlockName.text = unlockNamesRus[num];
+                buyUnlockName.text = unlockNamesRus[unlockIndex];
                 buyUnlockDescription.text = string.Empty;
                 break;
             case "Chinese":
-                buyUnlockName.text = unlockNamesCN[num];
+                buyUnlockName.text = unlockNamesCN[unlockIndex];
                 buyUnlockDescription.text = string.Empty;
                 break;
             case "French":
-                buyUnlockName.text = unlockNamesFr[num];
+                buyUnlockName.text = unlockNamesFr[unlockIndex];
                 buyUnlockDescription.text = string.Empty;
                 break;
             case "German":
-                buyUnlockName.text = unlockNamesGer[num];
+                buyUnlockName.text = unlockNamesGer[unlockIndex];
                 buyUnlockDescription.text = string.Empty;
                 break;
             case "Spanish":
-                buyUnlockName.text = unlockNamesSp[num];
-                buyUnlockDescription.text = unlockDescriptions[num];
+                buyUnlockName.text = unlockNamesSp[unlockIndex];
+                buyUnlockDescription.text = unlockDescriptions[unlockIndex];
                 break;
         }
-        buyUnlockPrice.text = uncloksPrices[num].ToString();
+        buyUnlockPrice.text = uncloksPrices[unlockIndex].ToString();
         // The buy button is hidden when the unlock is already owned.
-        buyUnlockButton.SetActive(!currentUnlocks.Contains((Unlock)num));
+        buyUnlockButton.SetActive(!currentUnlocks.Contains((Unlock)unlockIndex));
         // Panel 15 is the purchase window, and hover highlighting moves to its close button so
         // that Submit input acts on it.
         currentPanel = 15;
@@ -186,12 +186,12 @@ public partial class MainMenuManager : MonoBehaviour
         RefreshUnlocks();
         // Saves the unlock list as ids each followed by "/", for example "0/3/5/". The full list
         // is rewritten on each purchase.
-        string text = string.Empty;
+        string savedUnlocks = string.Empty;
         for (int i = 0; i < currentUnlocks.Count; i++)
         {
-            text = text + (int)currentUnlocks[i] + "/";
+            savedUnlocks = savedUnlocks + (int)currentUnlocks[i] + "/";
         }
-        FileBasedPrefs.SetString("Unlocks", text);
+        FileBasedPrefs.SetString("Unlocks", savedUnlocks);
     }
 
     /// <summary>
@@ -235,9 +235,9 @@ public partial class MainMenuManager : MonoBehaviour
         {
             case "English":
             {
-                string[] array = { "Easy", "Normal", "Hard", "Extreme" };
+                string[] difficultyNames = { "Easy", "Normal", "Hard", "Extreme" };
                 // isHardcore runs from -1 to 2, so adding 1 maps it onto the four names.
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Enabled" : "Disabled");
                 // Pursuit speed is a multiplier shown as a percentage, so 1.5 is shown as "150%".
@@ -249,8 +249,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Russian":
             {
-                string[] array = { "Легко", "Нормально", "Сложно", "Экстремально" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Легко", "Нормально", "Сложно", "Экстремально" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Активно" : "Неактивно");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -261,8 +261,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Chinese":
             {
-                string[] array = { "简单", "正常", "硬", "极端" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "简单", "正常", "硬", "极端" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "活性" : "停用");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -273,8 +273,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "French":
             {
-                string[] array = { "Facile", "Normal", "Difficile", "Extrême" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Facile", "Normal", "Difficile", "Extrême" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Activé" : "Désactivé");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -285,8 +285,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "German":
             {
-                string[] array = { "Einfach", "Normal", "Schwer", "Extrem" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Einfach", "Normal", "Schwer", "Extrem" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Aktiviert" : " deaktiviert");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -297,8 +297,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Spanish":
             {
-                string[] array = { "Fácil", "Normal", "Difícil", "Extremo" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Fácil", "Normal", "Difícil", "Extremo" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Habilitado " : "Deshabilitado");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -378,8 +378,8 @@ public partial class MainMenuManager : MonoBehaviour
         {
             case "English":
             {
-                string[] array = { "Easy", "Normal", "Hard", "Extreme" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Easy", "Normal", "Hard", "Extreme" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Enabled" : "Disabled");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -390,8 +390,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Russian":
             {
-                string[] array = { "Легко", "Нормально", "Сложно", "Экстремально" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Легко", "Нормально", "Сложно", "Экстремально" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Активно" : "Неактивно");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -402,8 +402,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Chinese":
             {
-                string[] array = { "简单", "正常", "硬", "极端" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "简单", "正常", "硬", "极端" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "活性" : "停用");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -414,8 +414,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "French":
             {
-                string[] array = { "Facile", "Normal", "Difficile", "Extrême" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Facile", "Normal", "Difficile", "Extrême" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Activé" : "Désactivé");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -426,8 +426,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "German":
             {
-                string[] array = { "Einfach", "Normal", "Schwer", "Extrem" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Einfach", "Normal", "Schwer", "Extrem" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Aktiviert" : " deaktiviert");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -438,8 +438,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Spanish":
             {
-                string[] array = { "Fácil", "Normal", "Difícil", "Extremo" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Fácil", "Normal", "Difícil", "Extremo" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Habilitado " : "Deshabilitado");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -452,12 +452,12 @@ public partial class MainMenuManager : MonoBehaviour
         // Reward estimate. For Normal (0), permadeath on, pursuit 1 and loot 1, it is
         // 0.45+0+0.5+0.5-0.2 = 1.25, shown as "125%". More difficulty, permadeath and pursuit
         // raise it, and more loot lowers it.
-        var num = (0.45f + isHardcore * 0.5f + (permadeath ? 0.5f : 0.25f) + pursuitSpeed * 0.5f - lootAmount * 0.2f);
+        var rewardEstimate = (0.45f + isHardcore * 0.5f + (permadeath ? 0.5f : 0.25f) + pursuitSpeed * 0.5f - lootAmount * 0.2f);
         // The floor is 30%. Easy (-1) with permadeath off, pursuit 0.5 and loot 2 gives -0.2
         // before this line.
-        num = Mathf.Max(0.3f, num);
+        rewardEstimate = Mathf.Max(0.3f, rewardEstimate);
         // The cast to int truncates, so 1.249 is shown as "124%".
-        gameSettingsLabels[8].text = (int)(num * 100f) + "%";
+        gameSettingsLabels[8].text = (int)(rewardEstimate * 100f) + "%";
     }
 
     /// <summary>
@@ -526,8 +526,8 @@ public partial class MainMenuManager : MonoBehaviour
         {
             case "English":
             {
-                string[] array = { "Easy", "Normal", "Hard", "Extreme" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Easy", "Normal", "Hard", "Extreme" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Enabled" : "Disabled");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -538,8 +538,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Russian":
             {
-                string[] array = { "Легко", "Нормально", "Сложно", "Экстремально" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Легко", "Нормально", "Сложно", "Экстремально" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Активно" : "Неактивно");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -550,8 +550,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Chinese":
             {
-                string[] array = { "简单", "正常", "硬", "极端" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "简单", "正常", "硬", "极端" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "活性" : "停用");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -562,8 +562,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "French":
             {
-                string[] array = { "Facile", "Normal", "Difficile", "Extrême" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Facile", "Normal", "Difficile", "Extrême" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Activé" : "Désactivé");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -574,8 +574,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "German":
             {
-                string[] array = { "Einfach", "Normal", "Schwer", "Extrem" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Einfach", "Normal", "Schwer", "Extrem" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Aktiviert" : " deaktiviert");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -586,8 +586,8 @@ public partial class MainMenuManager : MonoBehaviour
             }
             case "Spanish":
             {
-                string[] array = { "Fácil", "Normal", "Difícil", "Extremo" };
-                gameSettingsLabels[0].text = array[isHardcore + 1];
+                string[] difficultyNames = { "Fácil", "Normal", "Difícil", "Extremo" };
+                gameSettingsLabels[0].text = difficultyNames[isHardcore + 1];
                 gameSettingsLabels[1].text = galaxyMapWidth.ToString();
                 gameSettingsLabels[2].text = (permadeath ? "Habilitado " : "Deshabilitado");
                 gameSettingsLabels[3].text = pursuitSpeed * 100f + "%";
@@ -597,9 +597,9 @@ public partial class MainMenuManager : MonoBehaviour
                 break;
             }
         }
-        var num = (0.45f + isHardcore * 0.5f + (permadeath ? 0.5f : 0.25f) + pursuitSpeed * 0.5f - lootAmount * 0.2f);
-        num = Mathf.Max(0.3f, num);
-        gameSettingsLabels[8].text = (int)(num * 100f) + "%";
+        var rewardEstimate = (0.45f + isHardcore * 0.5f + (permadeath ? 0.5f : 0.25f) + pursuitSpeed * 0.5f - lootAmount * 0.2f);
+        rewardEstimate = Mathf.Max(0.3f, rewardEstimate);
+        gameSettingsLabels[8].text = (int)(rewardEstimate * 100f) + "%";
     }
 
     /// <summary>

@@ -622,19 +622,19 @@ public partial class MainMenuManager : MonoBehaviour
 
         // Unlocks are stored as integer ids joined by '/'. Empty pieces, such as those from a
         // trailing separator, are skipped, so "3/7/" yields two unlocks.
-        string uns = FileBasedPrefs.GetString("Unlocks", string.Empty);
-        if (!string.IsNullOrEmpty(uns))
+        string savedUnlocks = FileBasedPrefs.GetString("Unlocks", string.Empty);
+        if (!string.IsNullOrEmpty(savedUnlocks))
         {
-            string[] newArr = uns.Split('/');
-            for (int i = 0; i < newArr.Length; i++)
+            string[] unlockIds = savedUnlocks.Split('/');
+            for (int i = 0; i < unlockIds.Length; i++)
             {
-                if (!string.IsNullOrEmpty(newArr[i]))
+                if (!string.IsNullOrEmpty(unlockIds[i]))
                 {
                     // Convert.ToInt32 throws on a piece that is not a number, which stops the rest
                     // of the list from loading. Ids are cast to Unlock without a range check, and
                     // duplicates are added again.
-                    int ui = System.Convert.ToInt32(newArr[i]);
-                    Unlock newUnlock = (Unlock)ui;
+                    int unlockId = System.Convert.ToInt32(unlockIds[i]);
+                    Unlock newUnlock = (Unlock)unlockId;
                     currentUnlocks.Add(newUnlock);
                 }
             }
@@ -691,13 +691,13 @@ public partial class MainMenuManager : MonoBehaviour
     /// Exactly one panel is active after this call; an index outside the array deactivates all of
     /// them. Grid navigation is reset to the top-left cell of the new panel.
     /// </summary>
-    public void ActivatePanel(int n)
+    public void ActivatePanel(int panelIndex)
     {
         for (int i = 0; i < panels.Length; i++)
         {
-            panels[i].SetActive(i == n);
+            panels[i].SetActive(i == panelIndex);
         }
-        currentPanel = n;
+        currentPanel = panelIndex;
         gridX = 0;
         gridY = 0;
     }
