@@ -67,9 +67,9 @@ public class ActivatableLaser : TimedDungeonObject {
             effect.SetActive(false);
             
             for (int i = 0; i < BattleManager.instance.areaEffects.Count; i++) {
-                var eff = BattleManager.instance.areaEffects[i];
+                var areaEffect = BattleManager.instance.areaEffects[i];
                 
-                if (eff.effect.name == "Laser Damage") {
+                if (areaEffect.effect.name == "Laser Damage") {
                     
                     // Tells lasers apart by a match within 0.3 units between the first area cell's
                     // position and the first marker's position.

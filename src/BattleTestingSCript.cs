@@ -19,10 +19,10 @@ public class BattleTestingSCript : MonoBehaviour {
     void Start () {
         gameGui.SetActive(false);
         battleGui.SetActive(true);
-        List<Character> list = new List<Character>();
+        List<Character> squad = new List<Character>();
         for (int i = 0; i < soldiers; i++)
-            list.Add(Character.GenerateRandomCharacter());
+            squad.Add(Character.GenerateRandomCharacter());
         bm.difficulty = difficulty;
-        bm.StartBattle(list.ToArray(), 0, true, enemiesType, MissionType.KillEveryone);
+        bm.StartBattle(squad.ToArray(), 0, true, enemiesType, MissionType.KillEveryone);
     }
 }

@@ -28,8 +28,8 @@ public partial class CampaignManager : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 		
 		// Lights and skybox are changed while the screen is black, so the switch is never seen.
-		for (int lightes = 0; lightes < GameManager.instance.lights.Length; lightes++) {
-			GameManager.instance.lights[lightes].SetActive(false);
+		for (int i = 0; i < GameManager.instance.lights.Length; i++) {
+			GameManager.instance.lights[i].SetActive(false);
 		}
 		
 		RenderSettings.skybox = GameManager.instance.skyboxes[1];
@@ -58,10 +58,10 @@ public partial class CampaignManager : MonoBehaviour {
 			dialogLabel.text = "Por fin, un buen descanso. Eso era lo que necesitábamos después de todo lo que hemos pasado.";
 			break;
 		}
-		for (int mods = 0; mods < fixedDialogModels.Length; mods++) {
+		for (int i = 0; i < fixedDialogModels.Length; i++) {
 			// No index equals -1, so this hides every fixed portrait; the speaker is shown instead
 			// through dialogWindowModel wearing the first squad member's skin.
-			fixedDialogModels[mods].SetActive(mods == -1);
+			fixedDialogModels[i].SetActive(i == -1);
 		}
 		dialogWindowModel.gameObject.SetActive(true);
 		dialogWindowModel.ActivateSkin(GameManager.instance.squad[0]);
@@ -92,8 +92,8 @@ public partial class CampaignManager : MonoBehaviour {
 			dialogLabel.text = "Estoy seguro que tendremos suficiente dinero por un tiempo… pero luego de eso, no lo sé…";
 			break;
 		}
-		for (int mods = 0; mods < fixedDialogModels.Length; mods++) {
-			fixedDialogModels[mods].SetActive(mods == -1);
+		for (int i = 0; i < fixedDialogModels.Length; i++) {
+			fixedDialogModels[i].SetActive(i == -1);
 		}
 		dialogWindowModel.gameObject.SetActive(true);
 		dialogWindowModel.ActivateSkin(GameManager.instance.squad[0]);
@@ -124,8 +124,8 @@ public partial class CampaignManager : MonoBehaviour {
 			dialogLabel.text = "¡Qué demonios es esto!";
 			break;
 		}
-		for (int mods = 0; mods < fixedDialogModels.Length; mods++) {
-			fixedDialogModels[mods].SetActive(mods == -1);
+		for (int i = 0; i < fixedDialogModels.Length; i++) {
+			fixedDialogModels[i].SetActive(i == -1);
 		}
 		dialogWindowModel.gameObject.SetActive(true);
 		dialogWindowModel.ActivateSkin(GameManager.instance.squad[0]);
@@ -191,10 +191,10 @@ public partial class CampaignManager : MonoBehaviour {
 			dialogLabel.text = "Este es el mensaje de los antiguos para ti: nadie puede hacerle daño a los sirvientes de la antigua orden y marcharse sin ser castigado. ";
 			break;
 		}
-		for (int mods = 0; mods < fixedDialogModels.Length; mods++) {
+		for (int i = 0; i < fixedDialogModels.Length; i++) {
 			// Only fixed portrait 8 stays on, and the skinned model is hidden below, because this
 			// speaker is not a squad member.
-			fixedDialogModels[mods].SetActive(mods == 8);
+			fixedDialogModels[i].SetActive(i == 8);
 		}
 		dialogWindowModel.gameObject.SetActive(false);
 		dialogName.text = "Vengeance pilot";
@@ -225,8 +225,8 @@ public partial class CampaignManager : MonoBehaviour {
 			dialogLabel.text = "¡Daño critico a la nave! ¡Sujétense muchachos!";
 			break;
 		}
-		for (int mods = 0; mods < fixedDialogModels.Length; mods++) {
-			fixedDialogModels[mods].SetActive(mods == -1);
+		for (int i = 0; i < fixedDialogModels.Length; i++) {
+			fixedDialogModels[i].SetActive(i == -1);
 		}
 		dialogWindowModel.gameObject.SetActive(true);
 		dialogWindowModel.ActivateSkin(GameManager.instance.squad[0]);
@@ -350,33 +350,33 @@ public partial class CampaignManager : MonoBehaviour {
 	{
 		// The cutscene prefab needs a CutscenePlayerModels component, and squad[0] must exist.
 		// Slots beyond the squad size are hidden rather than skinned.
-		CutscenePlayerModels cpm = instantiatedObject.GetComponent<CutscenePlayerModels>();
-		for (int i = 0; i < cpm.player1Models.Length; i++) {
-			cpm.player1Models[i].ActivateSkin(GameManager.instance.squad[0]);
+		CutscenePlayerModels playerModels = instantiatedObject.GetComponent<CutscenePlayerModels>();
+		for (int i = 0; i < playerModels.player1Models.Length; i++) {
+			playerModels.player1Models[i].ActivateSkin(GameManager.instance.squad[0]);
 		}
-		for (int i = 0; i < cpm.player2Models.Length; i++) {
+		for (int i = 0; i < playerModels.player2Models.Length; i++) {
 			if(GameManager.instance.squad.Count > 1)
-				cpm.player2Models[i].ActivateSkin(GameManager.instance.squad[1]);
+				playerModels.player2Models[i].ActivateSkin(GameManager.instance.squad[1]);
 			else 
-				cpm.player2Models[i].gameObject.SetActive(false);
+				playerModels.player2Models[i].gameObject.SetActive(false);
 		}
-		for (int i = 0; i < cpm.player3Models.Length; i++) {
+		for (int i = 0; i < playerModels.player3Models.Length; i++) {
 			if(GameManager.instance.squad.Count > 2)
-				cpm.player3Models[i].ActivateSkin(GameManager.instance.squad[2]);
+				playerModels.player3Models[i].ActivateSkin(GameManager.instance.squad[2]);
 			else 
-				cpm.player3Models[i].gameObject.SetActive(false);
+				playerModels.player3Models[i].gameObject.SetActive(false);
 		}
-		for (int i = 0; i < cpm.player4Models.Length; i++) {
+		for (int i = 0; i < playerModels.player4Models.Length; i++) {
 			if(GameManager.instance.squad.Count > 3)
-				cpm.player4Models[i].ActivateSkin(GameManager.instance.squad[3]);
+				playerModels.player4Models[i].ActivateSkin(GameManager.instance.squad[3]);
 			else 
-				cpm.player4Models[i].gameObject.SetActive(false);
+				playerModels.player4Models[i].gameObject.SetActive(false);
 		}
-		for (int i = 0; i < cpm.player5Models.Length; i++) {
+		for (int i = 0; i < playerModels.player5Models.Length; i++) {
 			if(GameManager.instance.squad.Count > 4)
-				cpm.player5Models[i].ActivateSkin(GameManager.instance.squad[4]);
+				playerModels.player5Models[i].ActivateSkin(GameManager.instance.squad[4]);
 			else 
-				cpm.player5Models[i].gameObject.SetActive(false);
+				playerModels.player5Models[i].gameObject.SetActive(false);
 		}
 	}
 	public void DeactivateGame()

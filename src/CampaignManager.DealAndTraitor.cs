@@ -561,31 +561,31 @@ public partial class CampaignManager : MonoBehaviour
 
         // The cutscene prefab must carry CutscenePlayerModels. Model slots with no matching squad
         // member are hidden rather than left in their default look.
-        var cpm = instantiatedObject.GetComponent<CutscenePlayerModels>();
-        for (var i = 0; i < cpm.player1Models.Length; i++)
+        var playerModels = instantiatedObject.GetComponent<CutscenePlayerModels>();
+        for (var i = 0; i < playerModels.player1Models.Length; i++)
         {
-            cpm.player1Models[i].ActivateSkin(GameManager.instance.squad[0]);
+            playerModels.player1Models[i].ActivateSkin(GameManager.instance.squad[0]);
         }
-        for (var i = 0; i < cpm.player2Models.Length; i++)
+        for (var i = 0; i < playerModels.player2Models.Length; i++)
         {
             if (GameManager.instance.squad.Count > 1)
             {
-                cpm.player2Models[i].ActivateSkin(GameManager.instance.squad[1]);
+                playerModels.player2Models[i].ActivateSkin(GameManager.instance.squad[1]);
             }
             else
             {
-                cpm.player2Models[i].gameObject.SetActive(false);
+                playerModels.player2Models[i].gameObject.SetActive(false);
             }
         }
-        for (var i = 0; i < cpm.player3Models.Length; i++)
+        for (var i = 0; i < playerModels.player3Models.Length; i++)
         {
             if (GameManager.instance.squad.Count > 2)
             {
-                cpm.player3Models[i].ActivateSkin(GameManager.instance.squad[2]);
+                playerModels.player3Models[i].ActivateSkin(GameManager.instance.squad[2]);
             }
             else
             {
-                cpm.player3Models[i].gameObject.SetActive(false);
+                playerModels.player3Models[i].gameObject.SetActive(false);
             }
         }
 
@@ -597,7 +597,7 @@ public partial class CampaignManager : MonoBehaviour
         }
         // player5Models[0] has to exist in the prefab. Only the first traitor model is given the
         // skin.
-        cpm.player5Models[0].ActivateSkin(traitor);
+        playerModels.player5Models[0].ActivateSkin(traitor);
 
         InterfaceManager.instance.blackScreen.PlayReverse();
         

@@ -307,31 +307,31 @@ public partial class CampaignManager : MonoBehaviour {
 		// victory and no battle is loaded, even though the battle prefab above was already
 		// instantiated.
 		if (GameManager.instance.squad.Count > 1) {
-			Character ch1 = null;
-			Character ch2 = null;
+			Character firstOpponent = null;
+			Character secondOpponent = null;
 			// Members at index 2 and then the new index 2 (formerly 3) leave the squad and become
 			// the two opponents. A random character fills in for any missing one. For example, a
 			// squad of 4 keeps members 0 and 1 and fights former members 2 and 3. A squad of 2
 			// fights two generated characters.
 			if (GameManager.instance.squad.Count > 2) {
-				ch1 = GameManager.instance.squad [2];
+				firstOpponent = GameManager.instance.squad [2];
 				GameManager.instance.squad.RemoveAt (2);
 			} else {
-				ch1 = Character.GenerateRandomCharacter ();
+				firstOpponent = Character.GenerateRandomCharacter ();
 			}
 			if (GameManager.instance.squad.Count > 2) {
-				ch2 = GameManager.instance.squad [2];
+				secondOpponent = GameManager.instance.squad [2];
 				GameManager.instance.squad.RemoveAt (2);
 			} else {
-				ch2 = Character.GenerateRandomCharacter ();
+				secondOpponent = Character.GenerateRandomCharacter ();
 			}
 			// Both remaining players get weapon 25 and an id of -1 in the secondary slot. The two
 			// opponents get an id of -1 in the main slot. The weapons are assigned before
 			// StartBattle so the battle starts with this loadout.
 			GameManager.instance.squad [0].weaponMain = Character.GetNewWeapon (25);
 			GameManager.instance.squad [0].weaponSecondary = new Weapon {id = -1};
-			ch1.weaponMain = new Weapon {id = -1};
-			ch2.weaponMain = new Weapon {id = -1};
+			firstOpponent.weaponMain = new Weapon {id = -1};
+			secondOpponent.weaponMain = new Weapon {id = -1};
 			// This check is always true here because the squad cannot shrink below 2 inside this
 			// branch. The guard is kept for parity with the opponent extraction.
 			if (GameManager.instance.squad.Count > 1) {
@@ -345,10 +345,10 @@ public partial class CampaignManager : MonoBehaviour {
 			GameManager.instance.StartBattle (28, new Result[] {}, EnemiesType.Bandits, MissionType.KillEveryone);
 			yield return new WaitForSeconds (1f);
 
-			BattleManager.instance.stageEnemies [0].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(ch1);
-			BattleManager.instance.stageEnemies [0].enemyName = ch1.name;
-			BattleManager.instance.stageEnemies [1].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(ch2);
-			BattleManager.instance.stageEnemies [1].enemyName = ch2.name;
+			BattleManager.instance.stageEnemies [0].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(firstOpponent);
+			BattleManager.instance.stageEnemies [0].enemyName = firstOpponent.name;
+			BattleManager.instance.stageEnemies [1].gameObject.GetComponentInChildren<CharacterModelRandomization>().ActivateSkin(secondOpponent);
+			BattleManager.instance.stageEnemies [1].enemyName = secondOpponent.name;
 			InterfaceManager.instance.blackScreen.PlayReverse();
 			ActivateBattle ();
 		} else {
@@ -373,35 +373,35 @@ public partial class CampaignManager : MonoBehaviour {
 
 		currentLoadedObject = Resources.Load ("StoryCutscenes/19Justice");
 		instantiatedObject = Instantiate (currentLoadedObject, new Vector3 (1000f, 1000f, 1000f), Quaternion.identity) as GameObject;
-		CutscenePlayerModels cpm = instantiatedObject.GetComponent<CutscenePlayerModels>();
+		CutscenePlayerModels playerModels = instantiatedObject.GetComponent<CutscenePlayerModels>();
 
 		// Every model slot beyond the current squad size is hidden rather than skinned, so squads
 		// of one to four members all stage correctly.
-		for (int i = 0; i < cpm.player1Models.Length; ++i) {
-			cpm.player1Models[i].ActivateSkin (GameManager.instance.squad [0]);
+		for (int i = 0; i < playerModels.player1Models.Length; ++i) {
+			playerModels.player1Models[i].ActivateSkin (GameManager.instance.squad [0]);
 		}
-		for (int i = 0; i < cpm.player2Models.Length; ++i) {
+		for (int i = 0; i < playerModels.player2Models.Length; ++i) {
 			if (GameManager.instance.squad.Count > 1) {
-				cpm.player2Models [i].ActivateSkin (GameManager.instance.squad [1]);
+				playerModels.player2Models [i].ActivateSkin (GameManager.instance.squad [1]);
 			} else {
-				cpm.player2Models [i].gameObject.SetActive (false);
+				playerModels.player2Models [i].gameObject.SetActive (false);
 			} 
 		}
-		for (int i = 0; i < cpm.player3Models.Length; ++i) {
+		for (int i = 0; i < playerModels.player3Models.Length; ++i) {
 			if (GameManager.instance.squad.Count > 2) {
-				cpm.player3Models [i].ActivateSkin (GameManager.instance.squad [2]);
+				playerModels.player3Models [i].ActivateSkin (GameManager.instance.squad [2]);
 			} else {
-				cpm.player3Models [i].gameObject.SetActive (false);
+				playerModels.player3Models [i].gameObject.SetActive (false);
 			} 
 		}
-		for (int i = 0; i < cpm.player4Models.Length; ++i) {
+		for (int i = 0; i < playerModels.player4Models.Length; ++i) {
 			if (GameManager.instance.squad.Count > 3) {
-				cpm.player4Models [i].ActivateSkin (GameManager.instance.squad [3]);
+				playerModels.player4Models [i].ActivateSkin (GameManager.instance.squad [3]);
 			} else {
-				cpm.player4Models [i].gameObject.SetActive (false);
+				playerModels.player4Models [i].gameObject.SetActive (false);
 			} 
 		}
-		cpm.player5Models[0].ActivateSkin (traitor);
+		playerModels.player5Models[0].ActivateSkin (traitor);
 
 		InterfaceManager.instance.blackScreen.PlayReverse();
 		// The 14-second wait lets the cutscene's own animation play before a one-second black
@@ -536,33 +536,33 @@ public partial class CampaignManager : MonoBehaviour {
 
 		currentLoadedObject = Resources.Load ("StoryCutscenes/20CrushingADeal");
 		instantiatedObject = Instantiate (currentLoadedObject, new Vector3 (1000f, 1000f, 1000f), Quaternion.identity) as GameObject;
-		CutscenePlayerModels cpm = instantiatedObject.GetComponent<CutscenePlayerModels>();
+		CutscenePlayerModels playerModels = instantiatedObject.GetComponent<CutscenePlayerModels>();
 
-		for (int i = 0; i < cpm.player1Models.Length; ++i) {
-			cpm.player1Models[i].ActivateSkin (GameManager.instance.squad [0]);
+		for (int i = 0; i < playerModels.player1Models.Length; ++i) {
+			playerModels.player1Models[i].ActivateSkin (GameManager.instance.squad [0]);
 		}
-		for (int i = 0; i < cpm.player2Models.Length; ++i) {
+		for (int i = 0; i < playerModels.player2Models.Length; ++i) {
 			if (GameManager.instance.squad.Count > 1) {
-				cpm.player2Models [i].ActivateSkin (GameManager.instance.squad [1]);
+				playerModels.player2Models [i].ActivateSkin (GameManager.instance.squad [1]);
 			} else {
-				cpm.player2Models [i].gameObject.SetActive (false);
+				playerModels.player2Models [i].gameObject.SetActive (false);
 			} 
 		}
-		for (int i = 0; i < cpm.player3Models.Length; ++i) {
+		for (int i = 0; i < playerModels.player3Models.Length; ++i) {
 			if (GameManager.instance.squad.Count > 2) {
-				cpm.player3Models [i].ActivateSkin (GameManager.instance.squad [2]);
+				playerModels.player3Models [i].ActivateSkin (GameManager.instance.squad [2]);
 			} else {
-				cpm.player3Models [i].gameObject.SetActive (false);
+				playerModels.player3Models [i].gameObject.SetActive (false);
 			} 
 		}
-		for (int i = 0; i < cpm.player4Models.Length; ++i) {
+		for (int i = 0; i < playerModels.player4Models.Length; ++i) {
 			if (GameManager.instance.squad.Count > 3) {
-				cpm.player4Models [i].ActivateSkin (GameManager.instance.squad [3]);
+				playerModels.player4Models [i].ActivateSkin (GameManager.instance.squad [3]);
 			} else {
-				cpm.player4Models [i].gameObject.SetActive (false);
+				playerModels.player4Models [i].gameObject.SetActive (false);
 			} 
 		}
-		cpm.player5Models[0].ActivateSkin (traitor);
+		playerModels.player5Models[0].ActivateSkin (traitor);
 
 		InterfaceManager.instance.blackScreen.PlayReverse();
 		yield return new WaitForSeconds (1f);

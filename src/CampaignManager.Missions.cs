@@ -98,18 +98,18 @@ public partial class CampaignManager : MonoBehaviour
 	/// </summary>
 	public void StartCampaignMission(int number)
 	{
-		// If no campaign node carries this number, num stays 0. The call then acts as if node 0
+		// If no campaign node carries this number, missionIndex stays 0. The call then acts as if node 0
 		// was picked.
-		int num = 0;
+		int missionIndex = 0;
 		for (int i = 0; i < campaignNods.Count; i++)
 		{
 			if (campaignNods[i].number == number)
 			{
-				num = i;
+				missionIndex = i;
 				break;
 			}
 		}
-		if (currentOpenedMission != num)
+		if (currentOpenedMission != missionIndex)
 		{
 			GameManager.instance.inAction = false;
 			return;
@@ -117,7 +117,7 @@ public partial class CampaignManager : MonoBehaviour
 		// The node index picks the level requirement. The index together with choices picks the
 		// title and preview. Title and preview always share one index, and StartMission must pick
 		// the same branch.
-		switch (num)
+		switch (missionIndex)
 		{
 		case 0:
 			levelRequirementsLabel.text = levelRequirements[0].ToString();
@@ -144,7 +144,7 @@ public partial class CampaignManager : MonoBehaviour
 			StartMissionEventWindow.PlayForward();
 			// openedId is the campaign index that StartMission switches on later. openedNumber is
 			// the map node number.
-			openedId = num;
+			openedId = missionIndex;
 			openedNumber = number;
 			preview.mainTexture = missionPreviews[0];
 			break;
@@ -167,7 +167,7 @@ public partial class CampaignManager : MonoBehaviour
 			GameCameraMovement.instance.enabled = false;
 			GameManager.instance.inAction = true;
 			StartMissionEventWindow.PlayForward();
-			openedId = num;
+			openedId = missionIndex;
 			openedNumber = number;
 			preview.mainTexture = missionPreviews[1];
 			break;
@@ -193,7 +193,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[2];
 				// This break leaves the switch, so the entries below only run when choices[0] is
@@ -218,7 +218,7 @@ public partial class CampaignManager : MonoBehaviour
 			GameCameraMovement.instance.enabled = false;
 			GameManager.instance.inAction = true;
 			StartMissionEventWindow.PlayForward();
-			openedId = num;
+			openedId = missionIndex;
 			openedNumber = number;
 			preview.mainTexture = missionPreviews[3];
 			break;
@@ -244,7 +244,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[4];
 				break;
@@ -267,7 +267,7 @@ public partial class CampaignManager : MonoBehaviour
 			GameCameraMovement.instance.enabled = false;
 			GameManager.instance.inAction = true;
 			StartMissionEventWindow.PlayForward();
-			openedId = num;
+			openedId = missionIndex;
 			openedNumber = number;
 			preview.mainTexture = missionPreviews[5];
 			break;
@@ -296,7 +296,7 @@ public partial class CampaignManager : MonoBehaviour
 					GameCameraMovement.instance.enabled = false;
 					GameManager.instance.inAction = true;
 					StartMissionEventWindow.PlayForward();
-					openedId = num;
+					openedId = missionIndex;
 					openedNumber = number;
 					preview.mainTexture = missionPreviews[8];
 					break;
@@ -319,7 +319,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[6];
 			}
@@ -343,7 +343,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[7];
 			}
@@ -367,7 +367,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[9];
 			}
@@ -397,7 +397,7 @@ public partial class CampaignManager : MonoBehaviour
 					GameCameraMovement.instance.enabled = false;
 					GameManager.instance.inAction = true;
 					StartMissionEventWindow.PlayForward();
-					openedId = num;
+					openedId = missionIndex;
 					openedNumber = number;
 					preview.mainTexture = missionPreviews[10];
 					break;
@@ -420,7 +420,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[11];
 			}
@@ -444,7 +444,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[13];
 			}
@@ -468,7 +468,7 @@ public partial class CampaignManager : MonoBehaviour
 				GameCameraMovement.instance.enabled = false;
 				GameManager.instance.inAction = true;
 				StartMissionEventWindow.PlayForward();
-				openedId = num;
+				openedId = missionIndex;
 				openedNumber = number;
 				preview.mainTexture = missionPreviews[12];
 			}
@@ -628,12 +628,12 @@ public partial class CampaignManager : MonoBehaviour
 	/// </summary>
 	public int GetCurrentLevel()
 	{
-		int num = 0;
+		int highestLevel = 0;
 		for (int i = 0; i < GameManager.instance.squad.Count; i++)
 		{
-			num = Mathf.Max(GameManager.instance.squad[i].level, num);
+			highestLevel = Mathf.Max(GameManager.instance.squad[i].level, highestLevel);
 		}
-		return num;
+		return highestLevel;
 	}
 	/// <summary>
 	/// Final mission at the exit node. It is offered only in game mode 0 once all six campaign

@@ -784,15 +784,15 @@ public partial class CampaignManager : MonoBehaviour
 	/// indexed, and fields 1–4 must parse as Int32, otherwise Convert throws. The empty string
 	/// splits into a single field.
 	/// </summary>
-	public void AdjustTraitorData(string data)
+	public void AdjustTraitorData(string traitorData)
 	{
-		string[] infos = data.Split('|');
+		string[] fields = traitorData.Split('|');
 		traitor = Character.GenerateEmptyCharacter();
-		traitor.name = infos[0];
-		traitor.bodyType = System.Convert.ToInt32(infos[1]);
-		traitor.headVariation = System.Convert.ToInt32(infos[2]);
-		traitor.skinColor = System.Convert.ToInt32(infos[3]);
-		traitor.glasses = System.Convert.ToInt32(infos[4]);
+		traitor.name = fields[0];
+		traitor.bodyType = System.Convert.ToInt32(fields[1]);
+		traitor.headVariation = System.Convert.ToInt32(fields[2]);
+		traitor.skinColor = System.Convert.ToInt32(fields[3]);
+		traitor.glasses = System.Convert.ToInt32(fields[4]);
 		// Only appearance is restored. The main weapon is set to id -1 rather than being stored.
 		traitor.weaponMain = new Weapon {id = -1};
 	}

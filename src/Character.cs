@@ -1196,32 +1196,32 @@ public class Character
     /// carries the same omissions: germanName and spanishName are not copied, and supportedClasses
     /// is shared, not cloned.
     /// </summary>
-    public static Weapon GetNewWeapon(Weapon oldw)
+    public static Weapon GetNewWeapon(Weapon source)
     {
         return new Weapon()
         {
-            id = oldw.id,
-            animationType = oldw.animationType,
-            name = oldw.name,
-            quality = oldw.quality,
-            basicAccuracyKoefficent = oldw.basicAccuracyKoefficent,
-            maxAmmo = oldw.maxAmmo,
-            turnsNeed = oldw.turnsNeed,
-            basicDamage = oldw.basicDamage,
-            model = oldw.model,
-            bulletNumber = oldw.bulletNumber,
-            muzzleNumber = oldw.muzzleNumber,
-            accuracyToRangeType = oldw.accuracyToRangeType,
-            icon = oldw.icon,
-            projectilesAmount = oldw.projectilesAmount,
-            projectilesCooldown = oldw.projectilesCooldown,
-            rusName = oldw.rusName,
-            mods = oldw.mods,
-            frenchName = oldw.frenchName,
-            chinesename = oldw.chinesename,
-            oneSound = oldw.oneSound,
-            requireFullturns = oldw.requireFullturns,
-            supportedClasses = oldw.supportedClasses
+            id = source.id,
+            animationType = source.animationType,
+            name = source.name,
+            quality = source.quality,
+            basicAccuracyKoefficent = source.basicAccuracyKoefficent,
+            maxAmmo = source.maxAmmo,
+            turnsNeed = source.turnsNeed,
+            basicDamage = source.basicDamage,
+            model = source.model,
+            bulletNumber = source.bulletNumber,
+            muzzleNumber = source.muzzleNumber,
+            accuracyToRangeType = source.accuracyToRangeType,
+            icon = source.icon,
+            projectilesAmount = source.projectilesAmount,
+            projectilesCooldown = source.projectilesCooldown,
+            rusName = source.rusName,
+            mods = source.mods,
+            frenchName = source.frenchName,
+            chinesename = source.chinesename,
+            oneSound = source.oneSound,
+            requireFullturns = source.requireFullturns,
+            supportedClasses = source.supportedClasses
         };
     }
 
@@ -1236,7 +1236,7 @@ public class Character
 
     public void AddExperience(int expAdd)
     {
-        // Level 10 is the top reachable level: the loop below never raises level past exps.Length
+        // Level 10 is the top reachable level: the loop below never raises level past levelThresholds.Length
         // - 1. Experience gained at the cap is dropped, not banked.
         if(level == 10)
         {
@@ -1244,27 +1244,27 @@ public class Character
         }
         // Dumb and Smart each shift the multiplier by 0.2, so with both traits they cancel back to
         // 1.0. The result is truncated toward zero, so 99 exp with Dumb gives (int)79.2 = 79.
-        float mod = 1f;
+        float expMultiplier = 1f;
         if(traits.Contains(Trait.Dumb))
         {
-            mod -= 0.2f;
+            expMultiplier -= 0.2f;
         }
         if(traits.Contains(Trait.Smart))
         {
-            mod += 0.2f;
+            expMultiplier += 0.2f;
         }
         // When the product is negative, truncation toward zero can lower experience. The level
         // loop then does nothing.
-        experience += (int)((expAdd) * mod);
-        int[] exps = new int[]{0,150,350,500,700,900,1200,1500,2000,2500,3500};
+        experience += (int)((expAdd) * expMultiplier);
+        int[] levelThresholds = new int[]{0,150,350,500,700,900,1200,1500,2000,2500,3500};
 
         // Each level's threshold is consumed from experience, so experience holds progress inside
         // the current level, not a lifetime total. Example: level 1 with 140 exp gaining 400 gives
         // 540; 540 >= 150 goes to level 2 with 390; 390 >= 350 goes to level 3 with 40; 40 < 500
-        // stops. The length bound stops the loop at level 10, since exps has 11 entries.
-        while(level < exps.Length - 1 && experience >= exps[level])
+        // stops. The length bound stops the loop at level 10, since levelThresholds has 11 entries.
+        while(level < levelThresholds.Length - 1 && experience >= levelThresholds[level])
         {
-            experience -= exps[level];
+            experience -= levelThresholds[level];
             level++;
         }
         // This runs after every award while the character stays at level 7, not just on the award

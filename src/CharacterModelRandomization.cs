@@ -23,11 +23,11 @@ public class CharacterModelRandomization : UnityEngine.MonoBehaviour {
 
 	#region ActivateSkin
 	/// <summary>
-	/// Shows the character with the weapon model taken from Character.weaponsData[main] instead of
-	/// the equipped main weapon. A negative main shows no weapon. Unlike the other overload, helmet
+	/// Shows the character with the weapon model taken from Character.weaponsData[mainWeaponId] instead of
+	/// the equipped main weapon. A negative mainWeaponId shows no weapon. Unlike the other overload, helmet
 	/// sizing here runs after activation, and glasses are not hidden under helmet 1.
 	/// </summary>
-	public void ActivateSkin(Character character, int main ) {
+	public void ActivateSkin(Character character, int mainWeaponId ) {
 
 		// An item id below zero means the slot is empty. The value -1 then matches no index in the
 		// loops below, so every model in that group stays hidden.
@@ -46,8 +46,8 @@ public class CharacterModelRandomization : UnityEngine.MonoBehaviour {
 		}
 
 		int currentWeapon = 0;
-		if( main >= 0 ){
-			currentWeapon = Character.weaponsData[ main ].model;
+		if( mainWeaponId >= 0 ){
+			currentWeapon = Character.weaponsData[ mainWeaponId ].model;
 		}else {
 			currentWeapon = -1; //unarmor
 		}

@@ -97,7 +97,7 @@ public class ConquestManager : MonoBehaviour
 		GameManager.instance.travelDist = 16;
 
 		//with 36% tolerance
-		for (int p = 0; p < 5; p++) {
+		for (int pass = 0; pass < 5; pass++) {
 			for (int k = 0; k < coordsPool.Count; k++) {
 				for (int m = 0; m < coordsPool.Count; m++) {
 					// With travelDist 16 the threshold is 5.76. Thinning never takes the pool
@@ -131,18 +131,18 @@ public class ConquestManager : MonoBehaviour
 
 		//configure nods
 		for (int i = 0, max=coordsPool.Count; i < max; i++) {
-			// Points are taken in random order, but i, the node name and nb.number always equal
+			// Points are taken in random order, but i, the node name and nodeButton.number always equal
 			// the index in both currentNods and nodsButtons. Every other list relies on this.
 			int randomX = Random.Range (0, coordsPool.Count); 
 			Vector3 nodCoord = coordsPool[randomX];
 			coordsPool.RemoveAt (randomX);
 			GameManager.instance.currentNods.Add(new Nod(){coords=nodCoord, type=NodType.Normal, WasHere=false});
-			GameObject n = Instantiate (NodePrefab, nodCoord, Quaternion.identity) as GameObject;
-			n.transform.parent = GameManager.instance.nodsParent.transform;
-			n.name = i.ToString ();
-			NodeButton nb = n.GetComponent<NodeButton> ();
-			GameManager.instance.nodsButtons.Add (nb);
-			nb.number = i;
+			GameObject nodeObject = Instantiate (NodePrefab, nodCoord, Quaternion.identity) as GameObject;
+			nodeObject.transform.parent = GameManager.instance.nodsParent.transform;
+			nodeObject.name = i.ToString ();
+			NodeButton nodeButton = nodeObject.GetComponent<NodeButton> ();
+			GameManager.instance.nodsButtons.Add (nodeButton);
+			nodeButton.number = i;
 
 
 		}
@@ -151,26 +151,26 @@ public class ConquestManager : MonoBehaviour
 		// 99 is beyond the coordinate range of -40 to 40, so any node replaces it. The leftmost
 		// node becomes the ally base and the rightmost the enemy base.
 		float minX=99;
-		int minNum=0;
+		int leftmostNod=0;
 		for (int i=0;i<GameManager.instance.currentNods.Count;i++)
 		{
 			if (GameManager.instance.currentNods [i].coords.x < minX) {
 				minX = GameManager.instance.currentNods [i].coords.x;
-				minNum = i;
+				leftmostNod = i;
 			}
 		}
 
 		float maxX = -99;
-		int maxNum = 0;
+		int rightmostNod = 0;
 		for (int i=0;i<GameManager.instance.currentNods.Count;i++)
 		{
 			if (GameManager.instance.currentNods [i].coords.x > maxX) {
 				maxX = GameManager.instance.currentNods [i].coords.x;
-				maxNum = i;
+				rightmostNod = i;
 			}
 		}
-		enemyBaseNumber = maxNum;
-		GameManager.instance.currentNods [maxNum].type =NodType.Exit;
+		enemyBaseNumber = rightmostNod;
+		GameManager.instance.currentNods [rightmostNod].type =NodType.Exit;
 
 
 
@@ -181,10 +181,10 @@ public class ConquestManager : MonoBehaviour
 			GameManager.instance.travelDist = 32;
 		}
 		//generate trade points
-		for (int ts = 0; ts < 3; ts++) {
+		for (int post = 0; post < 3; post++) {
 			// The three trade posts are anchored at z = -15, 0 and 15, each with x randomly -10, 0
 			// or 10. The nearest Normal node within 20 units of the anchor becomes the post.
-			Vector3 tradePostPosition = new Vector3 (Random.Range (-1, 2) * 10, 0, -15 + ts * 15);
+			Vector3 tradePostPosition = new Vector3 (Random.Range (-1, 2) * 10, 0, -15 + post * 15);
 			List<int> possiblePoints = new List<int> ();
 			for (int n = 0; n < GameManager.instance.currentNods.Count; n++) {
 				if (Vector3.Distance(tradePostPosition, GameManager.instance.currentNods[n].coords)<20) {
@@ -196,33 +196,33 @@ public class ConquestManager : MonoBehaviour
 				}
 			}
 
-			float mindist = 999;
-			int minN = 0;
+			float nearestDistance = 999;
+			int nearestNod = 0;
 
 			for (int n = 0; n < possiblePoints.Count; n++) {
-				if (Vector3.Distance(GameManager.instance.currentNods[possiblePoints[n]].coords, tradePostPosition)<mindist) {
-					mindist = Vector3.Distance(GameManager.instance.currentNods[possiblePoints[n]].coords, tradePostPosition);
-					minN =  possiblePoints[n];
+				if (Vector3.Distance(GameManager.instance.currentNods[possiblePoints[n]].coords, tradePostPosition)<nearestDistance) {
+					nearestDistance = Vector3.Distance(GameManager.instance.currentNods[possiblePoints[n]].coords, tradePostPosition);
+					nearestNod =  possiblePoints[n];
 				}
 
 			}
-			GameManager.instance.currentNods [minN].type = NodType.TradePost;
+			GameManager.instance.currentNods [nearestNod].type = NodType.TradePost;
 			switch (Localization.language) {
 			case "English":
-				GameManager.instance.nodsButtons [minN].tooltipText = "Space station";
+				GameManager.instance.nodsButtons [nearestNod].tooltipText = "Space station";
 				break;
 			case "Russian":
-				GameManager.instance.nodsButtons [minN].tooltipText = "Космическая станция";
+				GameManager.instance.nodsButtons [nearestNod].tooltipText = "Космическая станция";
 				break;
 			}
 		
 
-			GameManager.instance.currentNods [minN].stationType = 7;
-			GameObject st = Instantiate (GameManager.instance.stationRandomizationPrefabs [7], GameManager.instance.nodsButtons [minN].transform) as GameObject;
-			StationContentRandomization cr = st.GetComponent<StationContentRandomization> ();
-			cr.RandomizeObjects ();
-			cr.type = GameManager.instance.currentNods [minN].stationType;
-			GameManager.instance.ranomizedStations.Add (cr);
+			GameManager.instance.currentNods [nearestNod].stationType = 7;
+			GameObject station = Instantiate (GameManager.instance.stationRandomizationPrefabs [7], GameManager.instance.nodsButtons [nearestNod].transform) as GameObject;
+			StationContentRandomization stationContent = station.GetComponent<StationContentRandomization> ();
+			stationContent.RandomizeObjects ();
+			stationContent.type = GameManager.instance.currentNods [nearestNod].stationType;
+			GameManager.instance.ranomizedStations.Add (stationContent);
 		}
 
 		//discover neigbor (close) nodes
@@ -234,22 +234,22 @@ public class ConquestManager : MonoBehaviour
 						// node of the pair reuses the first node's objects, so neigboursNods,
 						// neigboursSprites and travelSprites stay index-aligned.
 						if (!GameManager.instance.currentNods[k].neigboursNods.Contains(i)) {
-							GameObject go = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.pathPrefab);
-							LineRenderer lrn = go.GetComponent<LineRenderer> ();
-							lrn.positionCount = 2;
-							lrn.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
-							lrn.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
+							GameObject pathObject = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.pathPrefab);
+							LineRenderer line = pathObject.GetComponent<LineRenderer> ();
+							line.positionCount = 2;
+							line.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
+							line.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
 							GameManager.instance.currentNods [i].neigboursNods.Add(k);
-							GameManager.instance.currentNods [i].neigboursSprites.Add (go);
-							go.gameObject.SetActive (false);
+							GameManager.instance.currentNods [i].neigboursSprites.Add (pathObject);
+							pathObject.gameObject.SetActive (false);
 
-							GameObject go2 = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.travelPrefab);
-							lrn = go2.GetComponent<LineRenderer> ();
-							lrn.positionCount = 2;
-							lrn.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
-							lrn.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
-							GameManager.instance.currentNods [i].travelSprites.Add (go2);
-							go2.gameObject.SetActive (false);
+							GameObject travelObject = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.travelPrefab);
+							line = travelObject.GetComponent<LineRenderer> ();
+							line.positionCount = 2;
+							line.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
+							line.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
+							GameManager.instance.currentNods [i].travelSprites.Add (travelObject);
+							travelObject.gameObject.SetActive (false);
 						} else {
 							GameManager.instance.currentNods [i].neigboursNods.Add (k);
 							GameManager.instance.currentNods [i].neigboursSprites.Add (GameManager.instance.currentNods[k].neigboursSprites[GameManager.instance.currentNods[k].neigboursNods.IndexOf(i)]);
@@ -267,19 +267,19 @@ public class ConquestManager : MonoBehaviour
 			GameManager.instance.currentNods [i].eventHere = GameManager.instance.engEvents.eventsPool [0];
 		}
 
-		GameManager.instance.currentPosition = minNum; 
-		allyBaseNumber = minNum;
+		GameManager.instance.currentPosition = leftmostNod; 
+		allyBaseNumber = leftmostNod;
 		GameManager.instance.currentNods [GameManager.instance.currentPosition].WasHere = true;
 		// The start node becomes a trade post after the three generated ones are placed, so it is
 		// never picked as one of them.
 		GameManager.instance.currentNods [GameManager.instance.currentPosition].type = NodType.TradePost;
 
 		GameManager.instance.currentNods [GameManager.instance.currentPosition].stationType = 7;
-		GameObject s = Instantiate (GameManager.instance.stationRandomizationPrefabs [GameManager.instance.currentNods [GameManager.instance.currentPosition].stationType], GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform) as GameObject;
-		StationContentRandomization c = s.GetComponent<StationContentRandomization> ();
-		c.RandomizeObjects ();
-		c.type = GameManager.instance.currentNods [GameManager.instance.currentPosition].stationType;
-		GameManager.instance.ranomizedStations.Add (c);
+		GameObject startStation = Instantiate (GameManager.instance.stationRandomizationPrefabs [GameManager.instance.currentNods [GameManager.instance.currentPosition].stationType], GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform) as GameObject;
+		StationContentRandomization startStationContent = startStation.GetComponent<StationContentRandomization> ();
+		startStationContent.RandomizeObjects ();
+		startStationContent.type = GameManager.instance.currentNods [GameManager.instance.currentPosition].stationType;
+		GameManager.instance.ranomizedStations.Add (startStationContent);
 
 		GameManager.instance.nodsButtons [GameManager.instance.currentPosition].hereSprite.SetActive (true);
 		GameManager.instance.nodsButtons [GameManager.instance.currentPosition].rotationObject.SetActive (true);
@@ -302,11 +302,11 @@ public class ConquestManager : MonoBehaviour
 
 
 
-		int random = Random.Range (0, GameManager.instance.randomNebulas.Length);
-		GameManager.instance.skyboxes [0] = GameManager.instance.randomNebulas [random];
+		int nebulaIndex = Random.Range (0, GameManager.instance.randomNebulas.Length);
+		GameManager.instance.skyboxes [0] = GameManager.instance.randomNebulas [nebulaIndex];
 		RenderSettings.skybox = GameManager.instance.skyboxes [0];
 		// The skybox index is saved so that LoadGame restores the same nebula.
-		FileBasedPrefs.SetInt ("skybox", random);
+		FileBasedPrefs.SetInt ("skybox", nebulaIndex);
 
 		GameManager.instance.SaveGame ();
 
@@ -338,15 +338,15 @@ public class ConquestManager : MonoBehaviour
 			alliedForcesInNods.Add (0);
 			enemyForcesInNods.Add (0);
 
-			float rand = Random.Range (0, 100f);
+			float roll = Random.Range (0, 100f);
 			// The node type odds are 85% Normal and 5% each for BonusMoney, BonusTroops and
 			// BonusDefense.
-			if (rand < 85) {
+			if (roll < 85) {
 				nodTypes.Add (ConquestNodType.Normal);
-			} else if (rand < 90) {
+			} else if (roll < 90) {
 				nodTypes.Add (ConquestNodType.BonusMoney);
 				GameManager.instance.nodsButtons [i].previewIcon [0].SetActive (true);
-			} else if (rand < 95) {
+			} else if (roll < 95) {
 				nodTypes.Add (ConquestNodType.BonusTroops);
 				GameManager.instance.nodsButtons [i].previewIcon [1].SetActive (true);
 			} else {
@@ -409,7 +409,7 @@ public class ConquestManager : MonoBehaviour
 	{
 	}
 
-	public void CreateTerritory(Vector3[] points, LineRenderer lr){
+	public void CreateTerritory(Vector3[] points, LineRenderer border){
 		
 		Vector3 center = Vector3.zero;
 		for (int i = 0; i < points.Length; i++) {
@@ -480,11 +480,11 @@ public class ConquestManager : MonoBehaviour
 
 		if (smooth && smoothReach>0) {
 			for (int k = 0; k < smoothIterations; k++) {
-				Vector3[] dyn = thirdLine.ToArray ();
-				for (int i = 1; i < dyn.Length - 1; i++) {
-					if (thirdLine.IndexOf (dyn [i]) > 0) {
-						thirdLine.Insert (thirdLine.IndexOf (dyn [i]) - 1, (dyn [i - 1] + dyn [i]) / 2);
-						thirdLine.Insert (thirdLine.IndexOf (dyn [i]) + 1, (dyn [i + 1] + dyn [i]) / 2);
+				Vector3[] snapshot = thirdLine.ToArray ();
+				for (int i = 1; i < snapshot.Length - 1; i++) {
+					if (thirdLine.IndexOf (snapshot [i]) > 0) {
+						thirdLine.Insert (thirdLine.IndexOf (snapshot [i]) - 1, (snapshot [i - 1] + snapshot [i]) / 2);
+						thirdLine.Insert (thirdLine.IndexOf (snapshot [i]) + 1, (snapshot [i + 1] + snapshot [i]) / 2);
 					}
 				}
 
@@ -518,10 +518,10 @@ public class ConquestManager : MonoBehaviour
 		}
 
 
-		lr.positionCount = thirdLine.Count;
+		border.positionCount = thirdLine.Count;
 
 		for (int i = 0; i < thirdLine.Count; i++) {
-			lr.SetPosition (i, thirdLine [i]);
+			border.SetPosition (i, thirdLine [i]);
 		}
 	}
 	#endregion
@@ -530,11 +530,11 @@ public class ConquestManager : MonoBehaviour
 
 
 
-	public void Travel (int number){
-		StartCoroutine (TravelRoutine (number));
+	public void Travel (int destination){
+		StartCoroutine (TravelRoutine (destination));
 	}
 
-	IEnumerator TravelRoutine(int n)
+	IEnumerator TravelRoutine(int destination)
 	{
 		GameManager.instance.inAction = true;
 		// The wait of one frame lets the click that triggered the travel finish before inAction
@@ -564,31 +564,31 @@ public class ConquestManager : MonoBehaviour
 
 			GameManager.instance.gameSpaceship.transform.position = GameManager.instance.nodsButtons [GameManager.instance.currentPosition].rotationPoint.transform.position;
 
-			GameManager.instance.gameSpaceship.transform.LookAt(GameManager.instance.nodsButtons [n].rotationPoint.transform);
+			GameManager.instance.gameSpaceship.transform.LookAt(GameManager.instance.nodsButtons [destination].rotationPoint.transform);
 
-			GameManager.instance.nodsButtons [n].hereSprite.SetActive (true);
+			GameManager.instance.nodsButtons [destination].hereSprite.SetActive (true);
 
 
 			GameManager.instance.currentFuel--;
 			GameManager.instance.fuelLabel.text = GameManager.instance.currentFuel.ToString ();
 
 			GameManager.instance.gameSpaceship.SetActive (true);
-			iTween.MoveTo (GameManager.instance.gameSpaceship, new Hashtable () { { "position", GameManager.instance.nodsButtons [n].rotationPoint.transform }, { "easetype", iTween.EaseType.linear }, { "time", 0.9f } });
+			iTween.MoveTo (GameManager.instance.gameSpaceship, new Hashtable () { { "position", GameManager.instance.nodsButtons [destination].rotationPoint.transform }, { "easetype", iTween.EaseType.linear }, { "time", 0.9f } });
 			// The wait of 1 second is a little longer than the 0.9 second tween, so the ship
 			// reaches the node before it is hidden.
 			yield return new WaitForSeconds (1f);
 			GameManager.instance.gameSpaceship.SetActive (false);
-			GameManager.instance.nodsButtons [n].rotationObject.SetActive (true);
+			GameManager.instance.nodsButtons [destination].rotationObject.SetActive (true);
 		} else {
-			GameObject go = Instantiate (BattleManager.instance.interfaceEffects[10], GameManager.instance.nodsButtons [GameManager.instance.currentPosition].rotationObject.transform.position,Quaternion.identity) as GameObject;
-			go.SetActive (true);
+			GameObject teleportEffect = Instantiate (BattleManager.instance.interfaceEffects[10], GameManager.instance.nodsButtons [GameManager.instance.currentPosition].rotationObject.transform.position,Quaternion.identity) as GameObject;
+			teleportEffect.SetActive (true);
 			GameManager.instance.nodsButtons [GameManager.instance.currentPosition].rotationObject.SetActive (false);
 			GameManager.instance.nodsButtons [GameManager.instance.currentPosition].hereSprite.SetActive (false);
-			GameManager.instance.nodsButtons [n].hereSprite.SetActive (true);
+			GameManager.instance.nodsButtons [destination].hereSprite.SetActive (true);
 			yield return new WaitForSeconds (0.5f);
-			GameManager.instance.nodsButtons [n].rotationObject.SetActive (true);
-			go = Instantiate (BattleManager.instance.interfaceEffects [10], GameManager.instance.nodsButtons [n].rotationObject.transform.position, Quaternion.identity) as GameObject;
-			go.SetActive (true);
+			GameManager.instance.nodsButtons [destination].rotationObject.SetActive (true);
+			teleportEffect = Instantiate (BattleManager.instance.interfaceEffects [10], GameManager.instance.nodsButtons [destination].rotationObject.transform.position, Quaternion.identity) as GameObject;
+			teleportEffect.SetActive (true);
 		}
 		// Income is paid before conquest is resolved, so nodes lost on this jump still pay. Each
 		// allied node gives 1 credit and a BonusMoney node gives 2. For example, 10 allied nodes
@@ -616,7 +616,7 @@ public class ConquestManager : MonoBehaviour
 
 		// The position is updated only after the conquest step, so DecideAttackDirection's
 		// player-position check above used the node the ship left.
-		GameManager.instance.currentPosition = n;
+		GameManager.instance.currentPosition = destination;
 
 
 		concreteDifficulty += 0.05f;
@@ -659,12 +659,12 @@ public class ConquestManager : MonoBehaviour
 				GameManager.instance.StartEvent (GameManager.instance.currentNods [GameManager.instance.currentPosition].eventHere);
 				break;
 			case 3:
-				int forcesDiff2 = enemyForcesInNods [GameManager.instance.currentPosition] - alliedForcesInNods [GameManager.instance.currentPosition];
-				float distt = Vector3.Distance (GameManager.instance.nodsButtons [enemyBaseNumber].transform.position, GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform.position);
+				int hostileForcesDiff = enemyForcesInNods [GameManager.instance.currentPosition] - alliedForcesInNods [GameManager.instance.currentPosition];
+				float distanceToEnemyBase = Vector3.Distance (GameManager.instance.nodsButtons [enemyBaseNumber].transform.position, GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform.position);
 				// Nodes near the enemy base are harder: 20 / distance, capped at 2. At distance 10
 				// this adds 2, and at distance 40 it adds 0.5.
-				float bonusdiff = Mathf.Clamp (20 / distt, 0, 2);
-				GameManager.instance.currentDifficulty = Mathf.Clamp(concreteDifficulty+bonusdiff+forcesDiff2*0.5f+2,1,7);
+				float baseProximityBonus = Mathf.Clamp (20 / distanceToEnemyBase, 0, 2);
+				GameManager.instance.currentDifficulty = Mathf.Clamp(concreteDifficulty+baseProximityBonus+hostileForcesDiff*0.5f+2,1,7);
 				switch (Localization.language) {
 				case "Russian":
 					// enemyFaction is 0..4, so the enemy event pools need at least five entries.
@@ -728,10 +728,10 @@ public class ConquestManager : MonoBehaviour
 					GameManager.instance.StartEvent (GameManager.instance.currentNods [GameManager.instance.currentPosition].eventHere);
 					break;
 				case 3:
-					int forcesDiff2 = enemyForcesInNods [GameManager.instance.currentPosition] - alliedForcesInNods [GameManager.instance.currentPosition];
-					float distt = Vector3.Distance (GameManager.instance.nodsButtons [enemyBaseNumber].transform.position, GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform.position);
-					float bonusdiff = Mathf.Clamp (20 / distt, 0, 2);
-					GameManager.instance.currentDifficulty = Mathf.Clamp(concreteDifficulty+bonusdiff+forcesDiff2*0.5f+2,1,7);
+					int hostileForcesDiff = enemyForcesInNods [GameManager.instance.currentPosition] - alliedForcesInNods [GameManager.instance.currentPosition];
+					float distanceToEnemyBase = Vector3.Distance (GameManager.instance.nodsButtons [enemyBaseNumber].transform.position, GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform.position);
+					float baseProximityBonus = Mathf.Clamp (20 / distanceToEnemyBase, 0, 2);
+					GameManager.instance.currentDifficulty = Mathf.Clamp(concreteDifficulty+baseProximityBonus+hostileForcesDiff*0.5f+2,1,7);
 					switch (Localization.language) {
 					case "Russian":
 						GameManager.instance.currentNods [GameManager.instance.currentPosition].eventHere = eventsEnemyRus.eventsPool[(int)enemyFaction];
@@ -779,16 +779,16 @@ public class ConquestManager : MonoBehaviour
 		for (int i = 0; i < nodsLeadership.Count; i++) {
 			if (nodsLeadership[i]==0) {
 				int pos = i;
-				int t = 0;
+				int steps = 0;
 				// A side's forces follow the chain of destinations through its own nodes. They
 				// pile up on the first node the side does not own, or where the chain ends with
 				// -1. That node is the front.
 				while (nodsAttackDestinations [pos] >= 0 && nodsLeadership[pos]==0) {
 					pos = nodsAttackDestinations [pos];
-					t += 1;
+					steps += 1;
 					// The chain can loop (a -> b -> a), so the walk stops after 100 steps. The
 					// units then land wherever the walk stopped.
-					if (t >= 100) {
+					if (steps >= 100) {
 						break;
 					}
 				}
@@ -800,11 +800,11 @@ public class ConquestManager : MonoBehaviour
 			}
 			if (nodsLeadership[i]==3) {
 				int pos = i;
-				int t = 0;
+				int steps = 0;
 				while (nodsAttackDestinations [pos] >= 0 && nodsLeadership[pos]==3) {
 					pos = nodsAttackDestinations [pos];
-					t += 1;
-					if (t >= 100) {
+					steps += 1;
+					if (steps >= 100) {
 						break;
 					}
 				}
@@ -970,9 +970,9 @@ public class ConquestManager : MonoBehaviour
 								GameManager.instance.nodsButtons [i].standartMeshes [3].SetActive (false);
 								DecideAttackDirection (i, enemyBaseNumber);
 
-								GameObject ctrlE = Instantiate (allyControlEffect, GameManager.instance.nodsButtons [i].transform.position, Quaternion.Euler (-90, 0, 0)) as GameObject;
-								DestroyAfter da = ctrlE.AddComponent<DestroyAfter> ();
-								da.timeD = 2;
+								GameObject controlEffect = Instantiate (allyControlEffect, GameManager.instance.nodsButtons [i].transform.position, Quaternion.Euler (-90, 0, 0)) as GameObject;
+								DestroyAfter destroyAfter = controlEffect.AddComponent<DestroyAfter> ();
+								destroyAfter.timeD = 2;
 							
 								// Capturing the enemy base ends the campaign with a victory.
 								if (i == enemyBaseNumber) {
@@ -999,9 +999,9 @@ public class ConquestManager : MonoBehaviour
 								GameManager.instance.nodsButtons [i].standartMeshes [1].SetActive (false);
 								GameManager.instance.nodsButtons [i].standartMeshes [3].SetActive (true);
 
-								GameObject ctrlE = Instantiate (enemyControlEffect, GameManager.instance.nodsButtons [i].transform.position, Quaternion.Euler (-90, 0, 0)) as GameObject;
-								DestroyAfter da = ctrlE.AddComponent<DestroyAfter> ();
-								da.timeD = 2;
+								GameObject controlEffect = Instantiate (enemyControlEffect, GameManager.instance.nodsButtons [i].transform.position, Quaternion.Euler (-90, 0, 0)) as GameObject;
+								DestroyAfter destroyAfter = controlEffect.AddComponent<DestroyAfter> ();
+								destroyAfter.timeD = 2;
 
 								// Losing the ally base ends the campaign with a defeat.
 								if (i == allyBaseNumber) {
@@ -1030,48 +1030,48 @@ public class ConquestManager : MonoBehaviour
 
 	}
 
-	void DecideAttackDirection (int i, int enemy)
+	void DecideAttackDirection (int nod, int targetBase)
 	{
 		// When allies aim at the enemy base, a node holding more than 3 enemy units may stop
 		// advancing, with a 10% chance per unit. For example, 5 units gives a 50% chance and 10 or
 		// more always hold. -1 means "no destination".
-		if (enemy == enemyBaseNumber && enemyForcesInNods [i] > 3 && Random.Range (0, 100f) < 10 * enemyForcesInNods [i]) {
-			nodsAttackDestinations [i] = -1;
+		if (targetBase == enemyBaseNumber && enemyForcesInNods [nod] > 3 && Random.Range (0, 100f) < 10 * enemyForcesInNods [nod]) {
+			nodsAttackDestinations [nod] = -1;
 			return;
 		}
 
-		if (enemy == allyBaseNumber) {
-			if (alliedForcesInNods [i] > 3 && Random.Range (0, 100f) < 10 * alliedForcesInNods [i]) {
-				nodsAttackDestinations [i] = -1;
+		if (targetBase == allyBaseNumber) {
+			if (alliedForcesInNods [nod] > 3 && Random.Range (0, 100f) < 10 * alliedForcesInNods [nod]) {
+				nodsAttackDestinations [nod] = -1;
 				return;
 			}
 			// An enemy node standing on the player's node does not move on. During Travel this
 			// check sees the position before the jump, because currentPosition is updated only
 			// after CalculateConquest.
-			if (i == GameManager.instance.currentPosition) {
-				nodsAttackDestinations [i] = -1;
+			if (nod == GameManager.instance.currentPosition) {
+				nodsAttackDestinations [nod] = -1;
 				return;
 			}
 		}
 
 		List<int> possibleAttackPositions = new List<int> ();//U konkretnoy nody est vozmoznosti atakovat
 		List<float> scorePossibility = new List<float> ();
-		for (int n = 0; n < GameManager.instance.currentNods [i].neigboursNods.Count; n++) {
+		for (int n = 0; n < GameManager.instance.currentNods [nod].neigboursNods.Count; n++) {
 			// Only neighbours within 16 units can be attacked, even when travelDist is 32 for the
 			// Explorer ship, so conquest fronts keep the short-range graph.
-			if (Vector3.Distance (GameManager.instance.nodsButtons [i].transform.position, GameManager.instance.nodsButtons [GameManager.instance.currentNods [i].neigboursNods [n]].transform.position) <= 16) {
-				possibleAttackPositions.Add (GameManager.instance.currentNods [i].neigboursNods [n]);
+			if (Vector3.Distance (GameManager.instance.nodsButtons [nod].transform.position, GameManager.instance.nodsButtons [GameManager.instance.currentNods [nod].neigboursNods [n]].transform.position) <= 16) {
+				possibleAttackPositions.Add (GameManager.instance.currentNods [nod].neigboursNods [n]);
 				scorePossibility.Add (0f);
 			}
 		}
 
 
-		float mindist = 999;
+		float minDistance = 999;
 		int minLocation = 0;
 		for (int n = 0; n < possibleAttackPositions.Count; n++) {
-			if (Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[enemy].transform.position)<mindist){
+			if (Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[targetBase].transform.position)<minDistance){
 				minLocation = n;
-				mindist = Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[enemy].transform.position); //search for min distance to target base
+				minDistance = Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[targetBase].transform.position); //search for min distance to target base
 			}
 		}
 		// The neighbour closest to the target base gets 0.5. A neutral neighbour (+1.1) still
@@ -1084,23 +1084,23 @@ public class ConquestManager : MonoBehaviour
 				// neutral space before pushing straight at the base.
 				scorePossibility [n] += 1.1f; //score for conquest opportunity
 			}
-			if (nodsAttackDestinations [possibleAttackPositions [n]] == i) {
+			if (nodsAttackDestinations [possibleAttackPositions [n]] == nod) {
 				// The -0.6 discourages two nodes from picking each other as targets, which would
 				// make them send forces back and forth.
 				scorePossibility [n] -= 0.6f;
 			}
-			int going = 0;
-			if (enemy == allyBaseNumber) {
-				going = 0;
+			int opponentLeadership = 0;
+			if (targetBase == allyBaseNumber) {
+				opponentLeadership = 0;
 			} else {
-				going = 3;
+				opponentLeadership = 3;
 			}
 
-			if (possibleAttackPositions [n] == enemy) {
+			if (possibleAttackPositions [n] == targetBase) {
 				bool enemyFound = false;
-				for (int an = 0; an < possibleAttackPositions.Count; an++) {
-					if (nodsLeadership [possibleAttackPositions [an]] == going) {
-						scorePossibility [an] += 1;
+				for (int other = 0; other < possibleAttackPositions.Count; other++) {
+					if (nodsLeadership [possibleAttackPositions [other]] == opponentLeadership) {
+						scorePossibility [other] += 1;
 						enemyFound = true;
 					}
 				}
@@ -1112,28 +1112,28 @@ public class ConquestManager : MonoBehaviour
 			}
 		}
 
-		mindist = 999;
+		minDistance = 999;
 		for (int n = 0; n < possibleAttackPositions.Count; n++) {
-			if (Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[i].transform.position)<mindist){
+			if (Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[nod].transform.position)<minDistance){
 				minLocation = n;
-				mindist = Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[i].transform.position);
+				minDistance = Vector3.Distance(GameManager.instance.nodsButtons[possibleAttackPositions[n]].transform.position, GameManager.instance.nodsButtons[nod].transform.position);
 			}
 		}
 		// This is a second 0.5 bonus, for the neighbour closest to the attacking node itself. One
 		// neighbour can collect both distance bonuses, for 1.0 in total.
 		scorePossibility[minLocation] += 0.5f;
 		//global search for scorePossibility max
-		int n_m = 0;
+		int bestIndex = 0;
 		float scoreMax = 0;
 		for (int n = 0; n < scorePossibility.Count; n++) {
 			if (scorePossibility [n] > scoreMax) {
 				scoreMax = scorePossibility [n];
-				n_m = n;
+				bestIndex = n;
 			}
 		}
 		// Scores start at zero and only a strictly higher score replaces the pick. When every
 		// score is zero or below, the first neighbour in the list becomes the destination.
-		nodsAttackDestinations [i] = possibleAttackPositions [n_m];
+		nodsAttackDestinations [nod] = possibleAttackPositions [bestIndex];
 	}
 
 	public void WinBattle ()
@@ -1147,9 +1147,9 @@ public class ConquestManager : MonoBehaviour
 		GameManager.instance.nodsButtons [GameManager.instance.currentPosition].standartMeshes [1].SetActive (false);
 		GameManager.instance.nodsButtons [GameManager.instance.currentPosition].standartMeshes [3].SetActive (false);
 
-		GameObject ctrlE = Instantiate (allyControlEffect, GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform.position, Quaternion.Euler (-90, 0, 0)) as GameObject;
-		DestroyAfter da = ctrlE.AddComponent<DestroyAfter> ();
-		da.timeD = 2;
+		GameObject controlEffect = Instantiate (allyControlEffect, GameManager.instance.nodsButtons [GameManager.instance.currentPosition].transform.position, Quaternion.Euler (-90, 0, 0)) as GameObject;
+		DestroyAfter destroyAfter = controlEffect.AddComponent<DestroyAfter> ();
+		destroyAfter.timeD = 2;
 		CalculateForces ();
 		AssignNodsTooltips ();
 		RefreshTerritoryRenderers ();
@@ -1237,22 +1237,22 @@ public class ConquestManager : MonoBehaviour
 				string[] nodData = nodsWhole [i].Split ('|');
 				string[] coordsEl = nodData [0].Split (':');
 				Vector3 coords = new Vector3 ((float)System.Convert.ToDouble (coordsEl [0]), 0, (float)System.Convert.ToDouble (coordsEl [1]));
-				NodType nt = (NodType)System.Convert.ToInt32 (nodData [1]);
-				GameManager.instance.currentNods.Add (new Nod () {WasHere = false, coords = coords, type = nt, eventHere = null });
-				GameObject n = Instantiate (NodePrefab, coords, Quaternion.identity) as GameObject;
-				n.transform.parent = GameManager.instance.nodsParent.transform;
+				NodType nodType = (NodType)System.Convert.ToInt32 (nodData [1]);
+				GameManager.instance.currentNods.Add (new Nod () {WasHere = false, coords = coords, type = nodType, eventHere = null });
+				GameObject nodeObject = Instantiate (NodePrefab, coords, Quaternion.identity) as GameObject;
+				nodeObject.transform.parent = GameManager.instance.nodsParent.transform;
 				// The name and number use the split index. Indices stay aligned with currentNods
 				// only because the only empty element is the trailing one.
-				n.name = i.ToString ();
-				NodeButton nb = n.GetComponent<NodeButton> ();
-				GameManager.instance.nodsButtons.Add (nb);
-				nb.number = i;
+				nodeObject.name = i.ToString ();
+				NodeButton nodeButton = nodeObject.GetComponent<NodeButton> ();
+				GameManager.instance.nodsButtons.Add (nodeButton);
+				nodeButton.number = i;
 
-				if (nt == NodType.Exit) {
+				if (nodType == NodType.Exit) {
 					enemyBaseNumber = i;
 				}
 				// The ally base is the leftmost trade post, the node the conquest began on.
-				if (nt == NodType.TradePost && (GameManager.instance.currentNods [allyBaseNumber].type != NodType.TradePost || coords.x < GameManager.instance.currentNods [allyBaseNumber].coords.x)) {
+				if (nodType == NodType.TradePost && (GameManager.instance.currentNods [allyBaseNumber].type != NodType.TradePost || coords.x < GameManager.instance.currentNods [allyBaseNumber].coords.x)) {
 					allyBaseNumber = i;
 				}
 			}
@@ -1268,22 +1268,22 @@ public class ConquestManager : MonoBehaviour
 				if (i != k) {
 					if (Vector3.Distance (GameManager.instance.currentNods [i].coords, GameManager.instance.currentNods [k].coords) <= GameManager.instance.travelDist) {
 						if (!GameManager.instance.currentNods[k].neigboursNods.Contains(i)) {
-							GameObject go = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.pathPrefab);
-							LineRenderer lrn = go.GetComponent<LineRenderer> ();
-							lrn.positionCount = 2;
-							lrn.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
-							lrn.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
+							GameObject pathObject = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.pathPrefab);
+							LineRenderer line = pathObject.GetComponent<LineRenderer> ();
+							line.positionCount = 2;
+							line.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
+							line.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
 							GameManager.instance.currentNods [i].neigboursNods.Add(k);
-							GameManager.instance.currentNods [i].neigboursSprites.Add (go);
-							go.gameObject.SetActive (false);
+							GameManager.instance.currentNods [i].neigboursSprites.Add (pathObject);
+							pathObject.gameObject.SetActive (false);
 
-							GameObject go2 = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.travelPrefab);
-							lrn = go2.GetComponent<LineRenderer> ();
-							lrn.positionCount = 2;
-							lrn.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
-							lrn.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
-							GameManager.instance.currentNods [i].travelSprites.Add (go2);
-							go2.gameObject.SetActive (false);
+							GameObject travelObject = NGUITools.AddChild (GameManager.instance.nodsButtons [k].gameObject, GameManager.instance.travelPrefab);
+							line = travelObject.GetComponent<LineRenderer> ();
+							line.positionCount = 2;
+							line.SetPosition (0, GameManager.instance.nodsButtons [i].transform.position);
+							line.SetPosition (1, GameManager.instance.nodsButtons [k].transform.position);
+							GameManager.instance.currentNods [i].travelSprites.Add (travelObject);
+							travelObject.gameObject.SetActive (false);
 						} else {
 							GameManager.instance.currentNods [i].neigboursNods.Add (k);
 							GameManager.instance.currentNods [i].neigboursSprites.Add (GameManager.instance.currentNods[k].neigboursSprites[GameManager.instance.currentNods[k].neigboursNods.IndexOf(i)]);
@@ -1320,10 +1320,10 @@ public class ConquestManager : MonoBehaviour
 		GameManager.instance.energyLabel.text = GameManager.instance.currentEnergy.ToString ()+"/"+GameManager.instance.GetMaxEnergy();
 
 
-		string pString = FileBasedPrefs.GetString ("Followers", string.Empty);
+		string followersString = FileBasedPrefs.GetString ("Followers", string.Empty);
 		// Squad members are read from keys Player0 to Player5. Loading stops at the first missing
 		// key.
-		string[] pWhole = pString.Split (':');
+		string[] followersWhole = followersString.Split (':');
 		GameManager.instance.squad.Clear ();
 		for (int i = 0; i < 6; i++) {
 			if (FileBasedPrefs.HasKey ("Player" + i)) {
@@ -1342,13 +1342,13 @@ public class ConquestManager : MonoBehaviour
 				}
 				// Character ids are not saved, so a new random id is drawn on every load.
 				newPlayer.id = Random.Range(0,99999);
-				string data = pDataWhole [9];
-				if (data == "-1") {
+				string mainWeaponData = pDataWhole [9];
+				if (mainWeaponData == "-1") {
 					newPlayer.weaponMain = new Weapon () { id = -1 };
-				} else if (data.Length <= 2) {
-					newPlayer.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (data));
+				} else if (mainWeaponData.Length <= 2) {
+					newPlayer.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (mainWeaponData));
 				} else {
-					string[] weapSplit = data.Split ('|');
+					string[] weapSplit = mainWeaponData.Split ('|');
 					newPlayer.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (weapSplit [0]));
 					// The id and the trailing empty element are not mods, so there are Length - 2
 					// mod slots. For example, "12|3|5|" gives 2 mods. An empty slot is stored as
@@ -1363,13 +1363,13 @@ public class ConquestManager : MonoBehaviour
 					}
 					newPlayer.weaponMain.mods = GameManager.instance.ModsToString (modIDs);
 				}
-				string data2 = pDataWhole [10];
-				if (data2 == "-1" || data2 == string.Empty) {
+				string secondaryWeaponData = pDataWhole [10];
+				if (secondaryWeaponData == "-1" || secondaryWeaponData == string.Empty) {
 					newPlayer.weaponSecondary = new Weapon () { id = -1 };
-				} else if (data2.Length <= 2) {
-					newPlayer.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (data2));
+				} else if (secondaryWeaponData.Length <= 2) {
+					newPlayer.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (secondaryWeaponData));
 				} else {
-					string[] weapSplit = data2.Split ('|');
+					string[] weapSplit = secondaryWeaponData.Split ('|');
 					newPlayer.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (weapSplit [0]));
 					int[] modIDs = new int[weapSplit.Length - 2];
 					for (int k = 0; k < weapSplit.Length - 2; k++) {
@@ -1385,12 +1385,12 @@ public class ConquestManager : MonoBehaviour
 				int armorID = -1;
 				string armorMods = "-1";
 				int armorArche = 0;
-				string[] aIDWhole = pDataWhole [11].Split ('|');
-				armorID = System.Convert.ToInt32 (aIDWhole [0]);
-				armorMods = aIDWhole [1];
+				string[] armorFields = pDataWhole [11].Split ('|');
+				armorID = System.Convert.ToInt32 (armorFields [0]);
+				armorMods = armorFields [1];
 				// Older armor entries have no archetype field, so the archetype defaults to 0.
-				if (aIDWhole.Length > 2) {
-					armorArche = System.Convert.ToInt32 (aIDWhole [2]);
+				if (armorFields.Length > 2) {
+					armorArche = System.Convert.ToInt32 (armorFields [2]);
 				}
 				Character.ArmorItem newArmor = new Character.ArmorItem () { id = -1 };
 				if (armorID >= 0) {
@@ -1404,15 +1404,15 @@ public class ConquestManager : MonoBehaviour
 				newPlayer.currentSkills = new List<int> ();
 				for (int k = 0; k < newEqs.Length; k++) {
 					if (!string.IsNullOrEmpty (newEqs [k])) {
-						Equipment e = (Equipment)System.Convert.ToInt32 (newEqs [k]);
-						newPlayer.secondaryEquipment.Add (e);
+						Equipment equipment = (Equipment)System.Convert.ToInt32 (newEqs [k]);
+						newPlayer.secondaryEquipment.Add (equipment);
 					}
 				}
 				string[] newSkills = pDataWhole [13].Split ('|');
 				for (int k = 0; k < newSkills.Length; k++) {
 					if (!string.IsNullOrEmpty (newSkills [k])) {
-						int e = System.Convert.ToInt32 (newSkills [k]);
-						newPlayer.currentSkills.Add (e);
+						int skill = System.Convert.ToInt32 (newSkills [k]);
+						newPlayer.currentSkills.Add (skill);
 					}
 				}
 
@@ -1476,13 +1476,13 @@ public class ConquestManager : MonoBehaviour
 					newPlayer.clothes = System.Convert.ToInt32 (pDataWhole [8]);
 				}
 				newPlayer.id = Random.Range(0,99999);
-				string data = pDataWhole [9];
-				if (data == "-1") {
+				string mainWeaponData = pDataWhole [9];
+				if (mainWeaponData == "-1") {
 					newPlayer.weaponMain = new Weapon () { id = -1 };
-				} else if (data.Length <= 2) {
-					newPlayer.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (data));
+				} else if (mainWeaponData.Length <= 2) {
+					newPlayer.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (mainWeaponData));
 				} else {
-					string[] weapSplit = data.Split ('|');
+					string[] weapSplit = mainWeaponData.Split ('|');
 					newPlayer.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (weapSplit [0]));
 					int[] modIDs = new int[weapSplit.Length - 2];
 					for (int k = 0; k < weapSplit.Length - 2; k++) {
@@ -1494,13 +1494,13 @@ public class ConquestManager : MonoBehaviour
 					}
 					newPlayer.weaponMain.mods = GameManager.instance.ModsToString (modIDs);
 				}
-				string data2 = pDataWhole [10];
-				if (data2 == "-1" || data2 == string.Empty) {
+				string secondaryWeaponData = pDataWhole [10];
+				if (secondaryWeaponData == "-1" || secondaryWeaponData == string.Empty) {
 					newPlayer.weaponSecondary = new Weapon () { id = -1 };
-				} else if (data2.Length <= 2) {
-					newPlayer.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (data2));
+				} else if (secondaryWeaponData.Length <= 2) {
+					newPlayer.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (secondaryWeaponData));
 				} else {
-					string[] weapSplit = data2.Split ('|');
+					string[] weapSplit = secondaryWeaponData.Split ('|');
 					newPlayer.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (weapSplit [0]));
 					int[] modIDs = new int[weapSplit.Length - 2];
 					for (int k = 0; k < weapSplit.Length - 2; k++) {
@@ -1516,11 +1516,11 @@ public class ConquestManager : MonoBehaviour
 				int armorID = -1;
 				string armorMods = "-1";
 				int armorArche = 0;
-				string[] aIDWhole = pDataWhole [11].Split ('|');
-				armorID = System.Convert.ToInt32 (aIDWhole [0]);
-				armorMods = aIDWhole [1];
-				if (aIDWhole.Length > 2) {
-					armorArche = System.Convert.ToInt32 (aIDWhole [2]);
+				string[] armorFields = pDataWhole [11].Split ('|');
+				armorID = System.Convert.ToInt32 (armorFields [0]);
+				armorMods = armorFields [1];
+				if (armorFields.Length > 2) {
+					armorArche = System.Convert.ToInt32 (armorFields [2]);
 				}
 				Character.ArmorItem newArmor = new Character.ArmorItem () { id = -1 };
 				if (armorID >= 0) {
@@ -1534,15 +1534,15 @@ public class ConquestManager : MonoBehaviour
 				newPlayer.currentSkills = new List<int> ();
 				for (int k = 0; k < newEqs.Length; k++) {
 					if (!string.IsNullOrEmpty (newEqs [k])) {
-						Equipment e = (Equipment)System.Convert.ToInt32 (newEqs [k]);
-						newPlayer.secondaryEquipment.Add (e);
+						Equipment equipment = (Equipment)System.Convert.ToInt32 (newEqs [k]);
+						newPlayer.secondaryEquipment.Add (equipment);
 					}
 				}
 				string[] newSkills = pDataWhole [13].Split ('|');
 				for (int k = 0; k < newSkills.Length; k++) {
 					if (!string.IsNullOrEmpty (newSkills [k])) {
-						int e = System.Convert.ToInt32 (newSkills [k]);
-						newPlayer.currentSkills.Add (e);
+						int skill = System.Convert.ToInt32 (newSkills [k]);
+						newPlayer.currentSkills.Add (skill);
 					}
 				}
 
@@ -1580,23 +1580,23 @@ public class ConquestManager : MonoBehaviour
 		for (int i = 0; i < wholeSystems.Length; i++) {
 			if (wholeSystems [i] != string.Empty) {
 				string[] systemSplit = wholeSystems [i].Split ('|');
-				GameManager.ShipSystem ss = new GameManager.ShipSystem ();
-				GameManager.ShipSystemType sat = (GameManager.ShipSystemType)System.Convert.ToInt32 (systemSplit [0]);
+				GameManager.ShipSystem newSystem = new GameManager.ShipSystem ();
+				GameManager.ShipSystemType systemType = (GameManager.ShipSystemType)System.Convert.ToInt32 (systemSplit [0]);
 				for (int k = 0; k < GameManager.instance.systemsDatabase.Length; k++) {
-					if (GameManager.instance.systemsDatabase [k].type == sat) {
-						ss.type = sat;
-						ss.turnsToBuild = GameManager.instance.systemsDatabase [k].turnsToBuild;
-						ss.addonsAmount = GameManager.instance.systemsDatabase [k].addonsAmount;
-						ss.canBeActivated = GameManager.instance.systemsDatabase [k].canBeActivated;
+					if (GameManager.instance.systemsDatabase [k].type == systemType) {
+						newSystem.type = systemType;
+						newSystem.turnsToBuild = GameManager.instance.systemsDatabase [k].turnsToBuild;
+						newSystem.addonsAmount = GameManager.instance.systemsDatabase [k].addonsAmount;
+						newSystem.canBeActivated = GameManager.instance.systemsDatabase [k].canBeActivated;
 						break;
 					}
 				}
-				ss.constructedPlace = System.Convert.ToInt32 (systemSplit [1]);
-				ss.currentBuildTurn = System.Convert.ToInt32 (systemSplit [2]);
-				ss.isActivated = System.Convert.ToInt32 (systemSplit [3]) == 1;
-				ss.addon1 = System.Convert.ToInt32 (systemSplit [4]) == 1;
-				ss.addon2 = System.Convert.ToInt32 (systemSplit [5]) == 1;
-				GameManager.instance.systems.Add (ss);
+				newSystem.constructedPlace = System.Convert.ToInt32 (systemSplit [1]);
+				newSystem.currentBuildTurn = System.Convert.ToInt32 (systemSplit [2]);
+				newSystem.isActivated = System.Convert.ToInt32 (systemSplit [3]) == 1;
+				newSystem.addon1 = System.Convert.ToInt32 (systemSplit [4]) == 1;
+				newSystem.addon2 = System.Convert.ToInt32 (systemSplit [5]) == 1;
+				GameManager.instance.systems.Add (newSystem);
 			}
 		}
 		GameManager.instance.AdditionalSystemUnlocked = (FileBasedPrefs.GetInt ("AddSysUnl", 0) == 1);
@@ -1638,8 +1638,8 @@ public class ConquestManager : MonoBehaviour
 						newItem.Icon = Character.weaponsData [newItem.dataId].icon;
 						break;
 					case GameManager.InvItemType.armor:
-						Character.ArmorItem item = Character.GetArmor (newItem.dataId, newItem.isHelmet, newItem.armorArchetype);
-						newItem.name = item.name;
+						Character.ArmorItem armor = Character.GetArmor (newItem.dataId, newItem.isHelmet, newItem.armorArchetype);
+						newItem.name = armor.name;
 						newItem.Icon = Character.GetArmor (newItem.dataId, newItem.isHelmet, newItem.armorArchetype).icon;
 						if (!newItem.isHelmet) {
 							newItem.mods = "-1";
@@ -1680,22 +1680,22 @@ public class ConquestManager : MonoBehaviour
 				// entry only stores the seed and does not rebuild the contents.
 				if (stationSplit.Length == 2) {
 					GameObject station = Instantiate (GameManager.instance.stationRandomizationPrefabs [stationType], GameManager.instance.nodsButtons [tradeNodes [i]].transform) as GameObject;
-					StationContentRandomization scr = station.GetComponent<StationContentRandomization> ();
+					StationContentRandomization stationContent = station.GetComponent<StationContentRandomization> ();
 		
-					scr.SetObjectsFromSeed (seed);
-					scr.type = stationType;
+					stationContent.SetObjectsFromSeed (seed);
+					stationContent.type = stationType;
 					GameManager.instance.currentNods [tradeNodes [i]].stationType = stationType;
-					GameManager.instance.ranomizedStations.Add (scr);
+					GameManager.instance.ranomizedStations.Add (stationContent);
 
 
 				} else {
 					int nodNum = System.Convert.ToInt32 (stationSplit [2]);
 					GameObject station = Instantiate (GameManager.instance.stationRandomizationPrefabs [stationType], GameManager.instance.nodsButtons [nodNum].transform) as GameObject;
-					StationContentRandomization scr = station.GetComponent<StationContentRandomization> ();
-					scr.seed = seed;
-					scr.type = stationType;
+					StationContentRandomization stationContent = station.GetComponent<StationContentRandomization> ();
+					stationContent.seed = seed;
+					stationContent.type = stationType;
 					GameManager.instance.currentNods [nodNum].stationType = stationType;
-					GameManager.instance.ranomizedStations.Add (scr);
+					GameManager.instance.ranomizedStations.Add (stationContent);
 				}
 
 
@@ -1727,11 +1727,11 @@ public class ConquestManager : MonoBehaviour
 					if (!finished && nodNum > 0 && nodNum < GameManager.instance.currentNods.Count) {
 						GameManager.instance.currentNods [nodNum].WasHere = false;
 					}
-					Quest q = new Quest ();
-					q.description = GameManager.instance.questsDatabase [id].description;
-					q.descriptionRus = GameManager.instance.questsDatabase [id].descriptionRus;
-					q.name = GameManager.instance.questsDatabase [id].name;
-					q.nameRus = GameManager.instance.questsDatabase [id].nameRus;
+					Quest quest = new Quest ();
+					quest.description = GameManager.instance.questsDatabase [id].description;
+					quest.descriptionRus = GameManager.instance.questsDatabase [id].descriptionRus;
+					quest.name = GameManager.instance.questsDatabase [id].name;
+					quest.nameRus = GameManager.instance.questsDatabase [id].nameRus;
 					// The saved station type is replaced by the database value minus one for the
 					// matching below.
 					stationType = GameManager.instance.questsDatabase [id].stationType - 1;
@@ -1739,38 +1739,38 @@ public class ConquestManager : MonoBehaviour
 					switch (Localization.language) {
 					case "English":
 						GameManager.instance.currentNods [nodNum].eventHere = GameManager.instance.questEvents.eventsPool [id];
-						GameManager.instance.nodsButtons [nodNum].tooltipText += q.name+"\n";
+						GameManager.instance.nodsButtons [nodNum].tooltipText += quest.name+"\n";
 						break;
 					case "Russian":
 						GameManager.instance.currentNods [nodNum].eventHere = GameManager.instance.questEventsRus.eventsPool [id];
-						GameManager.instance.nodsButtons [nodNum].tooltipText += q.nameRus+"\n";
+						GameManager.instance.nodsButtons [nodNum].tooltipText += quest.nameRus+"\n";
 						break;
 					case "French":
 						GameManager.instance.currentNods [nodNum].eventHere = GameManager.instance.questEvents.eventsPool [id];
-						GameManager.instance.nodsButtons [nodNum].tooltipText += q.name+"\n";
+						GameManager.instance.nodsButtons [nodNum].tooltipText += quest.name+"\n";
 						break;
 					case "Chinese":
 						GameManager.instance.currentNods [nodNum].eventHere = GameManager.instance.questEvents.eventsPool [id];
-						GameManager.instance.nodsButtons [nodNum].tooltipText += q.name+"\n";
+						GameManager.instance.nodsButtons [nodNum].tooltipText += quest.name+"\n";
 						break;
 					}
 
-					q.id = id;
-					q.isFinished = finished;
-					q.lockedDialogue = GameManager.instance.questsDatabase [id].lockedDialogue;
-					q.moneyRewards = GameManager.instance.questsDatabase [id].moneyRewards;
-					q.npc = GameManager.instance.questsDatabase [id].npc;
-					q.nodNumber = nodNum;
-					q.unlockedDialogue = GameManager.instance.questsDatabase [id].unlockedDialogue;
+					quest.id = id;
+					quest.isFinished = finished;
+					quest.lockedDialogue = GameManager.instance.questsDatabase [id].lockedDialogue;
+					quest.moneyRewards = GameManager.instance.questsDatabase [id].moneyRewards;
+					quest.npc = GameManager.instance.questsDatabase [id].npc;
+					quest.nodNumber = nodNum;
+					quest.unlockedDialogue = GameManager.instance.questsDatabase [id].unlockedDialogue;
 
 
-					q.npc.allDialogue [q.lockedDialogue].availableYet = false;
+					quest.npc.allDialogue [quest.lockedDialogue].availableYet = false;
 
-					q.npc.questEffect.SetActive (false);
-					q.stationType = GameManager.instance.questsDatabase [id].stationType;
-					if (q.isFinished) {
-						q.npc.allDialogue [q.unlockedDialogue].availableYet = true;
-						q.npc.questEffectDone.SetActive (true);
+					quest.npc.questEffect.SetActive (false);
+					quest.stationType = GameManager.instance.questsDatabase [id].stationType;
+					if (quest.isFinished) {
+						quest.npc.allDialogue [quest.unlockedDialogue].availableYet = true;
+						quest.npc.questEffectDone.SetActive (true);
 					} else {
 						GameManager.instance.nodsButtons [nodNum].questIcon.SetActive (true);
 					}
@@ -1778,31 +1778,31 @@ public class ConquestManager : MonoBehaviour
 					for (int k = 0; k < GameManager.instance.nodsButtons.Count; k++) {
 						// A finished quest marks the trade post where its NPC appears, based on
 						// the station's seed.
-						if (GameManager.instance.currentNods [k].type == NodType.TradePost && GameManager.instance.currentNods [k].stationType == stationType && q.isFinished) {
-							StationContentRandomization sc = GameManager.instance.nodsButtons [k].GetComponentInChildren<StationContentRandomization> ();
-							for (int l = 0; l < sc.randomizableObjects.Length; l++) {
-								if (sc.randomizableObjects [l] == q.npc.gameObject) {
-									if (sc.isObjectActive (sc.seed, l)) {
+						if (GameManager.instance.currentNods [k].type == NodType.TradePost && GameManager.instance.currentNods [k].stationType == stationType && quest.isFinished) {
+							StationContentRandomization stationContent = GameManager.instance.nodsButtons [k].GetComponentInChildren<StationContentRandomization> ();
+							for (int l = 0; l < stationContent.randomizableObjects.Length; l++) {
+								if (stationContent.randomizableObjects [l] == quest.npc.gameObject) {
+									if (stationContent.isObjectActive (stationContent.seed, l)) {
 										GameManager.instance.nodsButtons [k].questAnswerIcon.SetActive (true);
 										switch (Localization.language) {
 										case "English":
-											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (q.name)) {
-												GameManager.instance.nodsButtons [k].tooltipText += q.name + "\n";
+											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (quest.name)) {
+												GameManager.instance.nodsButtons [k].tooltipText += quest.name + "\n";
 											}
 											break;
 										case "Russian":
-											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (q.nameRus)) {
-												GameManager.instance.nodsButtons [k].tooltipText += q.nameRus + "\n";
+											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (quest.nameRus)) {
+												GameManager.instance.nodsButtons [k].tooltipText += quest.nameRus + "\n";
 											}
 											break;
 										case "French":
-											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (q.name)) {
-												GameManager.instance.nodsButtons [k].tooltipText += q.name + "\n";
+											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (quest.name)) {
+												GameManager.instance.nodsButtons [k].tooltipText += quest.name + "\n";
 											}
 											break;
 										case "Chinese":
-											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (q.name)) {
-												GameManager.instance.nodsButtons [k].tooltipText += q.name + "\n";
+											if (!GameManager.instance.nodsButtons [k].tooltipText.Contains (quest.name)) {
+												GameManager.instance.nodsButtons [k].tooltipText += quest.name + "\n";
 											}
 											break;
 										}
@@ -1816,22 +1816,22 @@ public class ConquestManager : MonoBehaviour
 
 
 
-					GameManager.instance.currentQuests.Add (q);
+					GameManager.instance.currentQuests.Add (quest);
 				}
 			}
 			InterfaceManager.instance.RefreshQuests ();
 		}
 
-		string qString2 = FileBasedPrefs.GetString ("QuestsCompleted", string.Empty);
-		if (!string.IsNullOrEmpty (qString2)) //CHECKS FOR COMPLETED QUESTS SAVED
+		string completedQuestsString = FileBasedPrefs.GetString ("QuestsCompleted", string.Empty);
+		if (!string.IsNullOrEmpty (completedQuestsString)) //CHECKS FOR COMPLETED QUESTS SAVED
 		{
-			string[] qWhole = qString2.Split ('/');
+			string[] qWhole = completedQuestsString.Split ('/');
 			for (int i = 0; i < qWhole.Length; i++) {
 				if (!string.IsNullOrEmpty (qWhole [i])) {
 					GameManager.instance.completedQuestsSaved.Add (System.Convert.ToInt32 (qWhole [i]));
-					int q_ind = GameManager.instance.completedQuestsSaved [GameManager.instance.completedQuestsSaved.Count - 1];
-					GameManager.instance.questsDatabase[q_ind].npc.questEffect.SetActive(false);
-					GameManager.instance.questsDatabase[q_ind].npc.allDialogue[GameManager.instance.questsDatabase[q_ind].lockedDialogue].availableYet = false;
+					int questId = GameManager.instance.completedQuestsSaved [GameManager.instance.completedQuestsSaved.Count - 1];
+					GameManager.instance.questsDatabase[questId].npc.questEffect.SetActive(false);
+					GameManager.instance.questsDatabase[questId].npc.allDialogue[GameManager.instance.questsDatabase[questId].lockedDialogue].availableYet = false;
 				}
 			}
 		}
@@ -1948,58 +1948,58 @@ public class ConquestManager : MonoBehaviour
 				if (cyborgDataSplit [8] != "-1|" && cyborgDataSplit[8] != "-1") {
 					string[] weaponSplit = cyborgDataSplit [8].Split ('|');
 					CyborgCreatorManager.instance.robotData.weaponMain = Character.GetNewWeapon (System.Convert.ToInt32 (weaponSplit [0]));
-					List<int> modsL = new List<int> ();
-					for (int ws = 1; ws < weaponSplit.Length - 1; ws++) {
-						modsL.Add (System.Convert.ToInt32 (weaponSplit [ws]));
+					List<int> modIds = new List<int> ();
+					for (int field = 1; field < weaponSplit.Length - 1; field++) {
+						modIds.Add (System.Convert.ToInt32 (weaponSplit [field]));
 					}
-					CyborgCreatorManager.instance.robotData.weaponMain.mods = GameManager.instance.ModsToString (modsL.ToArray ());
+					CyborgCreatorManager.instance.robotData.weaponMain.mods = GameManager.instance.ModsToString (modIds.ToArray ());
 				}
 				if (cyborgDataSplit [9] != "-1|" && cyborgDataSplit[9] != "-1") {
 					string[] weaponSplit = cyborgDataSplit [9].Split ('|');
 					CyborgCreatorManager.instance.robotData.weaponSecondary = Character.GetNewWeapon (System.Convert.ToInt32 (weaponSplit [0]));
-					List<int> modsL = new List<int> ();
-					for (int ws = 1; ws < weaponSplit.Length - 1; ws++) {
-						modsL.Add (System.Convert.ToInt32 (weaponSplit [ws]));
+					List<int> modIds = new List<int> ();
+					for (int field = 1; field < weaponSplit.Length - 1; field++) {
+						modIds.Add (System.Convert.ToInt32 (weaponSplit [field]));
 					}
-					CyborgCreatorManager.instance.robotData.weaponSecondary.mods = GameManager.instance.ModsToString (modsL.ToArray ());
+					CyborgCreatorManager.instance.robotData.weaponSecondary.mods = GameManager.instance.ModsToString (modIds.ToArray ());
 				}
 				if (cyborgDataSplit [10] != "-1") {
 					CyborgCreatorManager.instance.robotData.armorItem = Character.GetArmor (System.Convert.ToInt32 (cyborgDataSplit [10]), false, 0);
 				}
 			}
 		}
-		int ga = FileBasedPrefs.GetInt ("skybox", 0);
-		GameManager.instance.skyboxes [0] = GameManager.instance.randomNebulas [ga];
+		int nebulaIndex = FileBasedPrefs.GetInt ("skybox", 0);
+		GameManager.instance.skyboxes [0] = GameManager.instance.randomNebulas [nebulaIndex];
 		RenderSettings.skybox = GameManager.instance.skyboxes [0];
 		GameManager.instance.permadeath = FileBasedPrefs.GetInt ("pmd", 1) == 1;
 		GameManager.instance.lootAmount = FileBasedPrefs.GetFloat ("lootAmnt", 1);
 
 
-		string ListNodsleadership = FileBasedPrefs.GetString ("nodsLeadership", string.Empty);
-		string[] nodsLeadershipString = ListNodsleadership.Split ('/');
+		string leadershipSave = FileBasedPrefs.GetString ("nodsLeadership", string.Empty);
+		string[] leadershipFields = leadershipSave.Split ('/');
 		nodsLeadership = new List<int> ();
-		for (int i = 0; i < nodsLeadershipString.Length; i++) {
-			if (nodsLeadershipString [i] != string.Empty) {
-				nodsLeadership.Add (System.Convert.ToInt32 (nodsLeadershipString [i]));
+		for (int i = 0; i < leadershipFields.Length; i++) {
+			if (leadershipFields [i] != string.Empty) {
+				nodsLeadership.Add (System.Convert.ToInt32 (leadershipFields [i]));
 			}
 		}
 
-		string ListNodConquer = FileBasedPrefs.GetString ("nodsConquer", string.Empty);
-		string[] nodsConquerString = ListNodConquer.Split ('/');
+		string conquerSave = FileBasedPrefs.GetString ("nodsConquer", string.Empty);
+		string[] conquerFields = conquerSave.Split ('/');
 		nodsConquestStatus = new List<float> ();
-		for (int i = 0; i < nodsConquerString.Length; i++) {
-			if (nodsConquerString [i] != string.Empty) {
-				nodsConquestStatus.Add ((float)System.Convert.ToDouble (nodsConquerString [i]));
+		for (int i = 0; i < conquerFields.Length; i++) {
+			if (conquerFields [i] != string.Empty) {
+				nodsConquestStatus.Add ((float)System.Convert.ToDouble (conquerFields [i]));
 			}
 		}
 
-		string ListNodTypes = FileBasedPrefs.GetString ("nodsTypes", string.Empty);
-		string[] nodsTypesString = ListNodTypes.Split ('/');
+		string typesSave = FileBasedPrefs.GetString ("nodsTypes", string.Empty);
+		string[] typesFields = typesSave.Split ('/');
 		nodTypes = new List<ConquestNodType> ();
-		for (int i = 0; i < nodsTypesString.Length; i++) {
-			if (nodsTypesString [i] != string.Empty) {
-				nodTypes.Add ((ConquestNodType)System.Convert.ToInt32 (nodsTypesString [i]));
-				switch ((ConquestNodType)System.Convert.ToInt32 (nodsTypesString [i])) {
+		for (int i = 0; i < typesFields.Length; i++) {
+			if (typesFields [i] != string.Empty) {
+				nodTypes.Add ((ConquestNodType)System.Convert.ToInt32 (typesFields [i]));
+				switch ((ConquestNodType)System.Convert.ToInt32 (typesFields [i])) {
 				case ConquestNodType.BonusMoney:
 					// The icon index nodTypes.Count - 1 is the node index, because entries are
 					// added in node order.
@@ -2045,25 +2045,25 @@ public class ConquestManager : MonoBehaviour
 
 	public void SaveGame ()
 	{
-		string ListNodsleadership = string.Empty;
+		string leadershipSave = string.Empty;
 		// Each value is followed by "/", including the last one, which is the format LoadGame's
 		// split expects.
 		for (int i = 0; i < nodsLeadership.Count; i++) {
-			ListNodsleadership += nodsLeadership [i] + "/";
+			leadershipSave += nodsLeadership [i] + "/";
 		}
-		FileBasedPrefs.SetString ("nodsLeadership", ListNodsleadership);
+		FileBasedPrefs.SetString ("nodsLeadership", leadershipSave);
 
-		string ListNodConquer = string.Empty;
+		string conquerSave = string.Empty;
 		for (int i = 0; i < nodsConquestStatus.Count; i++) {
-			ListNodConquer += nodsConquestStatus [i] + "/";
+			conquerSave += nodsConquestStatus [i] + "/";
 		}
-		FileBasedPrefs.SetString ("nodsConquer", ListNodConquer);
+		FileBasedPrefs.SetString ("nodsConquer", conquerSave);
 
-		string ListNodTypes = string.Empty;
+		string typesSave = string.Empty;
 		for (int i = 0; i < nodTypes.Count; i++) {
-			ListNodTypes += (int)nodTypes[i] + "/";
+			typesSave += (int)nodTypes[i] + "/";
 		}
-		FileBasedPrefs.SetString ("nodsTypes", ListNodTypes);
+		FileBasedPrefs.SetString ("nodsTypes", typesSave);
 
 
 

@@ -432,9 +432,9 @@ public class CyborgCreatorManager : MonoBehaviour
                     // Inventory
                     if (itemId < GameManager.instance.inventory.Count)
                     {                               // If not ...
-                        GameManager.InventoryItem temp = GameManager.instance.inventory[itemId];    // ... move these two items...
+                        GameManager.InventoryItem swap = GameManager.instance.inventory[itemId];    // ... move these two items...
                         GameManager.instance.inventory[itemId] = GameManager.instance.inventory[draggedId];
-                        GameManager.instance.inventory[draggedId] = temp;                           // ...to new position
+                        GameManager.instance.inventory[draggedId] = swap;                           // ...to new position
                         RefreshInventory();
                     }
                     else

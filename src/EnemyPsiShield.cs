@@ -61,8 +61,8 @@ public class EnemyPsiShield : EnemyAbility {
 				break;
 			}
 		}
-		int rand = Random.Range (0, allies.Count);
-		StartCoroutine (Shield (allies [rand]));
+		int allyIndex = Random.Range (0, allies.Count);
+		StartCoroutine (Shield (allies [allyIndex]));
 	}
 
 	IEnumerator Shield(EnemyAi target){
@@ -71,22 +71,22 @@ public class EnemyPsiShield : EnemyAbility {
 		BattleManager.instance.FocusCameraBetweenTwoObjects (owner.currentCell, target.currentCell);
 		owner.currentMuzzleFire.Play ();
 		yield return new WaitForSeconds (0.5f);
-		GameObject proj = Instantiate (shieldBeam, transform.position + new Vector3 (0, 0.5f, 0), Quaternion.identity) as GameObject;
-		LineRenderer lr = proj.GetComponent<LineRenderer> ();
-		LineRenderer lr2 = proj.GetComponentInChildren<LineRenderer> ();
-		lr.positionCount = 2;
-		lr.SetPosition (0, transform.position + new Vector3 (0, 0.5f, 0));
-		lr.SetPosition (1, target.currentCell.worldPosition + new Vector3 (0, 0.5f, 0));
-		lr2.positionCount = 2;
-		lr2.SetPosition (0, transform.position + new Vector3 (0, 0.5f, 0));
-		lr2.SetPosition (1, target.currentCell.worldPosition + new Vector3 (0, 0.5f, 0));
+		GameObject beam = Instantiate (shieldBeam, transform.position + new Vector3 (0, 0.5f, 0), Quaternion.identity) as GameObject;
+		LineRenderer beamLine = beam.GetComponent<LineRenderer> ();
+		LineRenderer innerBeamLine = beam.GetComponentInChildren<LineRenderer> ();
+		beamLine.positionCount = 2;
+		beamLine.SetPosition (0, transform.position + new Vector3 (0, 0.5f, 0));
+		beamLine.SetPosition (1, target.currentCell.worldPosition + new Vector3 (0, 0.5f, 0));
+		innerBeamLine.positionCount = 2;
+		innerBeamLine.SetPosition (0, transform.position + new Vector3 (0, 0.5f, 0));
+		innerBeamLine.SetPosition (1, target.currentCell.worldPosition + new Vector3 (0, 0.5f, 0));
 		yield return new WaitForSeconds (0.3f);
-		Destroy (proj);
-		GameObject sh = Instantiate (shield, target.currentCell.worldPosition + new Vector3 (0, 0.5f, 0), Quaternion.identity) as GameObject;
-		sh.transform.parent = target.tr;
+		Destroy (beam);
+		GameObject shieldObject = Instantiate (shield, target.currentCell.worldPosition + new Vector3 (0, 0.5f, 0), Quaternion.identity) as GameObject;
+		shieldObject.transform.parent = target.tr;
 		// The name "PsiShield" is the tag checked above to detect an existing shield, so it must
 		// stay in step with those checks.
-		Effect shieldEffect = new Effect (){armorAdd = 9, name = "PsiShield", duration = 2, associatedSpecEffect = sh};
+		Effect shieldEffect = new Effect (){armorAdd = 9, name = "PsiShield", duration = 2, associatedSpecEffect = shieldObject};
 		target.AddEffect (shieldEffect);
 		yield return new WaitForSeconds (0.5f);
 		BattleManager.instance.FreeCamera ();

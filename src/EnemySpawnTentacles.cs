@@ -39,19 +39,19 @@ public class EnemySpawnTentacles : MonoBehaviour {
         {
             if (neigbourCells.Count > 0)
             {
-                int ran = UnityEngine.Random.Range(0, neigbourCells.Count);
-                GameObject newEnemy = Instantiate(TentaclePrefab, neigbourCells[ran].worldPosition, Quaternion.identity);
+                int cellIndex = UnityEngine.Random.Range(0, neigbourCells.Count);
+                GameObject newEnemy = Instantiate(TentaclePrefab, neigbourCells[cellIndex].worldPosition, Quaternion.identity);
 
                 // Marks the cell as occupied and links it to the new unit, so pathing and
                 // targeting see the tentacle straight away.
-                neigbourCells[ran].content = CellContent.Enemy;
+                neigbourCells[cellIndex].content = CellContent.Enemy;
 
                 EnemyAi ai = newEnemy.GetComponent<EnemyAi>();
-                neigbourCells[ran].unit = ai;
-                ai.currentCell = neigbourCells[ran];
+                neigbourCells[cellIndex].unit = ai;
+                ai.currentCell = neigbourCells[cellIndex];
                 BattleManager.instance.stageEnemies.Add(ai);
                 // Removing the used cell stops two tentacles from being placed on the same cell.
-                neigbourCells.RemoveAt(ran);
+                neigbourCells.RemoveAt(cellIndex);
                 // The tentacle shares this object's parent, so it sits alongside this object in
                 // the hierarchy.
                 newEnemy.transform.parent = transform.parent;

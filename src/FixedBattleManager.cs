@@ -62,44 +62,44 @@ public class FixedBattleManager : BattleManager
         fBattlePrefabs[number].model.SetActive(true);
         int width = fBattlePrefabs[number].width;
         int length = fBattlePrefabs[number].length;
-        CellGo[] temps = new CellGo[fBattlePrefabs[number].fixedCellsParent.transform.childCount];
-        for (int i = 0; i < temps.Length; i++)
+        CellGo[] cellObjects = new CellGo[fBattlePrefabs[number].fixedCellsParent.transform.childCount];
+        for (int i = 0; i < cellObjects.Length; i++)
         {
-            temps[i] = fBattlePrefabs[number].fixedCellsParent.transform.GetChild(i).GetComponent<CellGo>();
+            cellObjects[i] = fBattlePrefabs[number].fixedCellsParent.transform.GetChild(i).GetComponent<CellGo>();
             // Rounding to whole units keeps the grid index math stable against small placement
             // offsets.
-            temps[i].transform.position = new Vector3(Mathf.RoundToInt(temps[i].transform.position.x), Mathf.RoundToInt(temps[i].transform.position.y), Mathf.RoundToInt(temps[i].transform.position.z));
+            cellObjects[i].transform.position = new Vector3(Mathf.RoundToInt(cellObjects[i].transform.position.x), Mathf.RoundToInt(cellObjects[i].transform.position.y), Mathf.RoundToInt(cellObjects[i].transform.position.z));
         }
         cells = new Cell[width,length];
         distanceCells = new DistanceCell[width, length];
         cellsGos = new CellGo[width,length];
-        List<CellGo> sortedT = new List<CellGo>();
-        for (int i = 0; i < temps.Length; i++)
+        List<CellGo> sortedCells = new List<CellGo>();
+        for (int i = 0; i < cellObjects.Length; i++)
         {
             // Placeholders only reserve indexes so cells can be written in grid order below.
-            sortedT.Add(new CellGo());
+            sortedCells.Add(new CellGo());
         }
-        for (int i = 0; i < temps.Length; i++)
+        for (int i = 0; i < cellObjects.Length; i++)
         {
             // Cell pitch is 2 world units: a cell 4 units right of fixedStartPosition gets x index
             // 2. The cast truncates, so positions were rounded above first.
-            int xT = (int)((temps[i].transform.position.x - fBattlePrefabs[number].fixedStartPosition.x) / 2);
-            int yT = (int)((temps[i].transform.position.z - fBattlePrefabs[number].fixedStartPosition.z) / 2 );
+            int gridX = (int)((cellObjects[i].transform.position.x - fBattlePrefabs[number].fixedStartPosition.x) / 2);
+            int gridY = (int)((cellObjects[i].transform.position.z - fBattlePrefabs[number].fixedStartPosition.z) / 2 );
             // Slots are row-major by x, so the child count must equal width * length and every
             // cell must map to a distinct slot; a stray or duplicate cell overwrites a slot or
             // falls outside the list.
-            sortedT[xT * length + yT] = temps[i];
+            sortedCells[gridX * length + gridY] = cellObjects[i];
         }
-        temps = sortedT.ToArray();
-        for (int i = 0; i < temps.Length; i++)
+        cellObjects = sortedCells.ToArray();
+        for (int i = 0; i < cellObjects.Length; i++)
         {
             int x = i / length;
             int y = i % length;
-            temps[i].AdjustWorldPosition();
-            temps[i].cell.x = x;
-            temps[i].cell.y = y;
-            cells[x, y] = temps[i].cell;
-            cellsGos[x, y] = temps[i];
+            cellObjects[i].AdjustWorldPosition();
+            cellObjects[i].cell.x = x;
+            cellObjects[i].cell.y = y;
+            cells[x, y] = cellObjects[i].cell;
+            cellsGos[x, y] = cellObjects[i];
             distanceCells[x, y] = new DistanceCell { x = cells[x, y].x, y = cells[x, y].y };
         }
         // With width 10, length 6 and start (0,0,0), the fog center is (10,6) and its size is 20,

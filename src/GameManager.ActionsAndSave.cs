@@ -46,10 +46,10 @@ public partial class GameManager : MonoBehaviour {
             deep = 1;
             hoveredAction = 0;
             actionEventWindow.PlayForward();
-            float cc = currentAction.successChance;
-            // successChance is a percentage: with cc = 70, a roll in [0, 70) succeeds, so 0 never
+            float successChance = currentAction.successChance;
+            // successChance is a percentage: with successChance = 70, a roll in [0, 70) succeeds, so 0 never
             // succeeds and 100 or more always does.
-            if (UnityEngine.Random.Range(0f, 100f) < cc)
+            if (UnityEngine.Random.Range(0f, 100f) < successChance)
             {
                 isSucceded = true;
                
@@ -77,28 +77,28 @@ public partial class GameManager : MonoBehaviour {
                                 // Follow-up labels come from the table for the current language,
                                 // with the same variation clamping as the main text; an unlisted
                                 // language leaves the label unchanged.
-                                int vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, engEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = engEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[vtt];
+                                int engVariation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, engEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = engEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[engVariation];
                                 break;
                             case "Russian":
-                                int vtt1 = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, rusEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = rusEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[vtt1];
+                                int rusVariation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, rusEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = rusEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[rusVariation];
                                 break;
                             case "Chinese":
-                                int vtt2 = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, cnEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = cnEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[vtt2];
+                                int cnVariation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, cnEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = cnEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[cnVariation];
                                 break;
                             case "French":
-                                int vtt3 = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, frEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = frEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[vtt3];
+                                int frVariation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, frEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = frEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[frVariation];
                                 break;
                             case "German":
-                                int vtt4 = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, geEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = geEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[vtt4];
+                                int geVariation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, geEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = geEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[geVariation];
                                 break;
                             case "Spanish":
-                                int vtt5 = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, spEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = spEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[vtt5];
+                                int spVariation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, spEvents.secondaryActions[currentAction.successActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = spEvents.secondaryActions[currentAction.successActions[ii]].baseTexts[spVariation];
                                 break;
                             default:
                                 
@@ -132,31 +132,31 @@ public partial class GameManager : MonoBehaviour {
                     if (ii < currentAction.failActions.Length)
                     {
                         actActionButtons[ii].SetActive(true);
-                        int vtt;
+                        int variation;
                         switch (Localization.language) {
                             case "English":
-                                vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, engEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = engEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[vtt];
+                                variation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, engEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = engEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[variation];
                                 break;
                             case "Russian":
-                                vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, rusEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = rusEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[vtt];
+                                variation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, rusEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = rusEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[variation];
                                 break;
                             case "Chinese":
-                                vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, cnEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = cnEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[vtt];
+                                variation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, cnEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = cnEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[variation];
                                 break;
                             case "French":
-                                vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, frEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = frEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[vtt];
+                                variation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, frEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = frEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[variation];
                                 break;
                             case "German":
-                                vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, geEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = geEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[vtt];
+                                variation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, geEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = geEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[variation];
                                 break;
                             case "Spanish":
-                                vtt = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, spEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
-                                actActionLabels[ii].text = spEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[vtt];
+                                variation = Mathf.Min(currentNods[currentPosition].eventHere.currentVariation, spEvents.secondaryActions[currentAction.failActions[ii]].baseTexts.Length - 1);
+                                actActionLabels[ii].text = spEvents.secondaryActions[currentAction.failActions[ii]].baseTexts[variation];
                                 break;
                         }
                     }
@@ -439,12 +439,12 @@ public partial class GameManager : MonoBehaviour {
         }
         FileBasedPrefs.SetString("Nods", saveNods);
 
-        string helperString = string.Empty;
+        string travelHistoryString = string.Empty;
         for (int i = 0; i < TravelHistory.Count; i++)
         {
-            helperString += TravelHistory[i][0] + "|" + TravelHistory[i][1] + "/";
+            travelHistoryString += TravelHistory[i][0] + "|" + TravelHistory[i][1] + "/";
         }
-        FileBasedPrefs.SetString("TravelHistory", helperString);
+        FileBasedPrefs.SetString("TravelHistory", travelHistoryString);
 
         FileBasedPrefs.SetString("Followers", (System.Math.Round(followerShip.position.x, 2) + ":" + System.Math.Round(followerShip.position.z, 2)));
 
@@ -454,67 +454,67 @@ public partial class GameManager : MonoBehaviour {
         {
             if (i < squad.Count)
             {
-                string char1 = string.Empty;
+                string characterRecord = string.Empty;
                 // Slashes are stripped from names because / separates the fields of a character
                 // record.
-                char1 += squad[i].name.Replace("/", string.Empty) + "/";
-                char1 += squad[i].level + "/";
-                char1 += ((int)squad[i].playerClass).ToString() + "/";
-                char1 += squad[i].experience + "/";
+                characterRecord += squad[i].name.Replace("/", string.Empty) + "/";
+                characterRecord += squad[i].level + "/";
+                characterRecord += ((int)squad[i].playerClass).ToString() + "/";
+                characterRecord += squad[i].experience + "/";
 
-                char1 += squad[i].bodyType + "/";
-                char1 += squad[i].headVariation + "/";
-                char1 += squad[i].glasses + "/";
-                char1 += squad[i].skinColor + "/";
-                char1 += squad[i].clothes + "/";
+                characterRecord += squad[i].bodyType + "/";
+                characterRecord += squad[i].headVariation + "/";
+                characterRecord += squad[i].glasses + "/";
+                characterRecord += squad[i].skinColor + "/";
+                characterRecord += squad[i].clothes + "/";
 
-                string weaponS1 = squad[i].weaponMain.id.ToString();
+                string mainWeaponRecord = squad[i].weaponMain.id.ToString();
                 // Mods are written only for a real weapon; an id below 0 stores the bare id with
                 // no trailing |.
                 if (squad[i].weaponMain.id >= 0)
                 {
-                    weaponS1 += "|";
+                    mainWeaponRecord += "|";
                     // ModsFromString is called again on every pass, so the mod string is parsed
                     // twice per mod.
                     for (int j = 0; j < ModsFromString(squad[i].weaponMain.mods).Length; j++)
                     {
-                        weaponS1 += ModsFromString(squad[i].weaponMain.mods)[j] + "|";
+                        mainWeaponRecord += ModsFromString(squad[i].weaponMain.mods)[j] + "|";
                     }
                 }
-                char1 += weaponS1 + "/";
+                characterRecord += mainWeaponRecord + "/";
 
-                string weaponS2 = squad[i].weaponSecondary.id.ToString();
+                string secondaryWeaponRecord = squad[i].weaponSecondary.id.ToString();
                 if (squad[i].weaponSecondary.id >= 0)
                 {
-                    weaponS2 += "|";
+                    secondaryWeaponRecord += "|";
                     for (int j = 0; j < ModsFromString(squad[i].weaponSecondary.mods).Length; j++)
                     {
-                        weaponS2 += ModsFromString(squad[i].weaponSecondary.mods)[j] + "|";
+                        secondaryWeaponRecord += ModsFromString(squad[i].weaponSecondary.mods)[j] + "|";
                     }
                 }
-                char1 += weaponS2 + "/";
+                characterRecord += secondaryWeaponRecord + "/";
                 // Armor stores mods as the raw value while weapons store the parsed list; the
                 // helmet stores only id and archetype.
-                char1 += squad[i].armorItem.id + "|" + squad[i].armorItem.mods + "|" + squad[i].armorItem.archetype + "/";
+                characterRecord += squad[i].armorItem.id + "|" + squad[i].armorItem.mods + "|" + squad[i].armorItem.archetype + "/";
                 for (int j = 0; j < squad[i].secondaryEquipment.Count; j++)
                 {
-                    char1 += ((int)squad[i].secondaryEquipment[j]) + "|";
+                    characterRecord += ((int)squad[i].secondaryEquipment[j]) + "|";
                 }
-                char1 += "/";
+                characterRecord += "/";
                 for (int j = 0; j < squad[i].currentSkills.Count; j++)
                 {
-                    char1 += squad[i].currentSkills[j] + "|";
+                    characterRecord += squad[i].currentSkills[j] + "|";
                 }
-                char1 += "/";
-                char1 += squad[i].helmetItem.id + "|" + squad[i].helmetItem.archetype + "/";
+                characterRecord += "/";
+                characterRecord += squad[i].helmetItem.id + "|" + squad[i].helmetItem.archetype + "/";
                 for (int j = 0; j < squad[i].traits.Count; j++)
                 {
-                    char1 += ((int)squad[i].traits[j]) + "|";
+                    characterRecord += ((int)squad[i].traits[j]) + "|";
                 }
-                char1 += "/";
-                char1 += squad[i].voice;
+                characterRecord += "/";
+                characterRecord += squad[i].voice;
 
-                FileBasedPrefs.SetString("Player" + i, char1);
+                FileBasedPrefs.SetString("Player" + i, characterRecord);
             }
             else {
                 FileBasedPrefs.DeleteKey("Player" + i);
@@ -526,60 +526,60 @@ public partial class GameManager : MonoBehaviour {
         {
             if (i < reserve.Count)
             {
-                string char1 = string.Empty;
-                char1 += reserve[i].name.Replace("/", string.Empty) + "/";
-                char1 += reserve[i].level + "/";
-                char1 += ((int)reserve[i].playerClass).ToString() + "/";
-                char1 += reserve[i].experience + "/";
+                string characterRecord = string.Empty;
+                characterRecord += reserve[i].name.Replace("/", string.Empty) + "/";
+                characterRecord += reserve[i].level + "/";
+                characterRecord += ((int)reserve[i].playerClass).ToString() + "/";
+                characterRecord += reserve[i].experience + "/";
 
-                char1 += reserve[i].bodyType + "/";
-                char1 += reserve[i].headVariation + "/";
-                char1 += reserve[i].glasses + "/";
-                char1 += reserve[i].skinColor + "/";
-                char1 += reserve[i].clothes + "/";
+                characterRecord += reserve[i].bodyType + "/";
+                characterRecord += reserve[i].headVariation + "/";
+                characterRecord += reserve[i].glasses + "/";
+                characterRecord += reserve[i].skinColor + "/";
+                characterRecord += reserve[i].clothes + "/";
 
-                string weaponS1 = reserve[i].weaponMain.id.ToString();
+                string mainWeaponRecord = reserve[i].weaponMain.id.ToString();
                 if (reserve[i].weaponMain.id >= 0)
                 {
-                    weaponS1 += "|";
+                    mainWeaponRecord += "|";
                     for (int j = 0; j < ModsFromString(reserve[i].weaponMain.mods).Length; j++)
                     {
-                        weaponS1 += ModsFromString(reserve[i].weaponMain.mods)[j] + "|";
+                        mainWeaponRecord += ModsFromString(reserve[i].weaponMain.mods)[j] + "|";
                     }
                 }
-                char1 += weaponS1 + "/";
+                characterRecord += mainWeaponRecord + "/";
 
-                string weaponS2 = reserve[i].weaponSecondary.id.ToString();
+                string secondaryWeaponRecord = reserve[i].weaponSecondary.id.ToString();
                 if (reserve[i].weaponSecondary.id >= 0)
                 {
-                    weaponS2 += "|";
+                    secondaryWeaponRecord += "|";
                     for (int j = 0; j < ModsFromString(reserve[i].weaponSecondary.mods).Length; j++)
                     {
-                        weaponS2 += ModsFromString(reserve[i].weaponSecondary.mods)[j] + "|";
+                        secondaryWeaponRecord += ModsFromString(reserve[i].weaponSecondary.mods)[j] + "|";
                     }
                 }
-                char1 += weaponS2 + "/";
-                char1 += reserve[i].armorItem.id + "|" + reserve[i].armorItem.mods + "|" + reserve[i].armorItem.archetype + "/";
+                characterRecord += secondaryWeaponRecord + "/";
+                characterRecord += reserve[i].armorItem.id + "|" + reserve[i].armorItem.mods + "|" + reserve[i].armorItem.archetype + "/";
                 for (int j = 0; j < reserve[i].secondaryEquipment.Count; j++)
                 {
-                    char1 += ((int)reserve[i].secondaryEquipment[j]) + "|";
+                    characterRecord += ((int)reserve[i].secondaryEquipment[j]) + "|";
                 }
-                char1 += "/";
+                characterRecord += "/";
                 for (int j = 0; j < reserve[i].currentSkills.Count; j++)
                 {
-                    char1 += reserve[i].currentSkills[j] + "|";
+                    characterRecord += reserve[i].currentSkills[j] + "|";
                 }
-                char1 += "/";
-                char1 += reserve[i].helmetItem.id + "|" + reserve[i].helmetItem.archetype + "/";
+                characterRecord += "/";
+                characterRecord += reserve[i].helmetItem.id + "|" + reserve[i].helmetItem.archetype + "/";
                 for (int j = 0; j < reserve[i].traits.Count; j++)
                 {
-                    char1 += ((int)reserve[i].traits[j]) + "|";
+                    characterRecord += ((int)reserve[i].traits[j]) + "|";
                 }
-                char1 += "/";
+                characterRecord += "/";
                 
-                char1 += reserve[i].voice;
+                characterRecord += reserve[i].voice;
 
-                FileBasedPrefs.SetString("Reserve" + i, char1);
+                FileBasedPrefs.SetString("Reserve" + i, characterRecord);
             }
             else {
                 FileBasedPrefs.DeleteKey("Reserve" + i);
@@ -589,78 +589,78 @@ public partial class GameManager : MonoBehaviour {
         FileBasedPrefs.SetInt("ShipHealth", shipHealth);
         FileBasedPrefs.SetInt("ShipMaxHealth", shipMaxHealth);
 
-        string ships = string.Empty;
+        string systemsString = string.Empty;
         for (int i = 0; i < systems.Count; i++)
         {
-            ships += ((int)systems[i].type) + "|" + systems[i].constructedPlace + "|" + systems[i].currentBuildTurn
+            systemsString += ((int)systems[i].type) + "|" + systems[i].constructedPlace + "|" + systems[i].currentBuildTurn
                 + "|" + (systems[i].isActivated ? "1" : "0")
                 + "|" + (systems[i].addon1 ? "1" : "0")
                 + "|" + (systems[i].addon2 ? "1" : "0") + "/";
         }
-        FileBasedPrefs.SetString("ShipSystems2", ships);
+        FileBasedPrefs.SetString("ShipSystems2", systemsString);
 
         FileBasedPrefs.SetInt("ShipType", (int)shipType);
 
         FileBasedPrefs.SetInt("AddSysUnl", AdditionalSystemUnlocked ? 1 : 0);
 
-        string invnt = string.Empty;
+        string inventoryString = string.Empty;
         for (int i = 0; i < inventory.Count; i++)
         {
             if (inventory[i].type == InvItemType.weapon)
             {
                 // Weapons store a literal 0 in the helmet flag slot so every inventory record
                 // keeps type|id|flag at the start.
-                string data = ((int)inventory[i].type) + "|" + inventory[i].dataId + "|" + (0) + "|";
+                string itemRecord = ((int)inventory[i].type) + "|" + inventory[i].dataId + "|" + (0) + "|";
                 for (int j = 0; j < ModsFromString(inventory[i].mods).Length; j++)
                 {
-                    data += ModsFromString(inventory[i].mods)[j] + "|";
+                    itemRecord += ModsFromString(inventory[i].mods)[j] + "|";
                 }
-                data += "/";
-                invnt += data;
+                itemRecord += "/";
+                inventoryString += itemRecord;
             }
             else if (inventory[i].type == InvItemType.armor && !inventory[i].isHelmet){
                 // Body armor records carry mods before the archetype, while helmets and other
                 // items skip mods, so field count depends on type and helmet flag.
-                invnt += ((int)inventory[i].type) + "|" + inventory[i].dataId + "|" + (inventory[i].isHelmet ? "1" : "0") + "|" + inventory[i].mods + "|" + inventory[i].armorArchetype + "/";
+                inventoryString += ((int)inventory[i].type) + "|" + inventory[i].dataId + "|" + (inventory[i].isHelmet ? "1" : "0") + "|" + inventory[i].mods + "|" + inventory[i].armorArchetype + "/";
             } else {
-                invnt += ((int)inventory[i].type) + "|" + inventory[i].dataId + "|" + (inventory[i].isHelmet ? "1" : "0") + "|" + inventory[i].armorArchetype + "/";
+                inventoryString += ((int)inventory[i].type) + "|" + inventory[i].dataId + "|" + (inventory[i].isHelmet ? "1" : "0") + "|" + inventory[i].armorArchetype + "/";
             }
         }
-        FileBasedPrefs.SetString("Inventory", invnt);
+        FileBasedPrefs.SetString("Inventory", inventoryString);
 
-        string qts = string.Empty;
+        string questsString = string.Empty;
         for (int i = 0; i < currentQuests.Count; i++)
         {
-            qts += currentQuests[i].id + "|" + (currentQuests[i].isFinished ? "1" : "0") + "|" + currentQuests[i].nodNumber + "/";
+            questsString += currentQuests[i].id + "|" + (currentQuests[i].isFinished ? "1" : "0") + "|" + currentQuests[i].nodNumber + "/";
         }
-        FileBasedPrefs.SetString("Quests", qts);
+        FileBasedPrefs.SetString("Quests", questsString);
 
-        string qcm = string.Empty;
+        string completedQuestsString = string.Empty;
         for (int i = 0; i < completedQuestsSaved.Count; i++)
         {
-            qcm += completedQuestsSaved[i] + "/";
+            completedQuestsString += completedQuestsSaved[i] + "/";
         }
-        FileBasedPrefs.SetString("QuestsCompleted", qcm);
+        FileBasedPrefs.SetString("QuestsCompleted", completedQuestsString);
 
-        string stns = string.Empty;
+        string stationsString = string.Empty;
         for (int i = 0; i < currentNods.Count; i++)
         {
             if ((currentNods[i]).type == NodType.TradePost)
             {
                 // A trade post with no randomization component saves type and seed 0 so its entry
                 // still records the node index.
-                StationContentRandomization sctr = nodsButtons[i].GetComponentInChildren<StationContentRandomization>();
-                if (sctr != null)
+                StationContentRandomization stationContent = nodsButtons[i].GetComponentInChildren<StationContentRandomization>();
+                if (stationContent != null)
                 {
-                    stns += (sctr.type + "|" + sctr.seed + "|" + i + "/");
+                    stationsString += (stationContent.type + "|" + stationContent.seed + "|" + i + "/");
                 }
                 else {
-                    stns += ((0) + "|" + (0) + "|" + i + "/");
+                    stationsString += ((0) + "|" + (0) + "|" + i + "/");
                 }
             }
         }
 
-        FileBasedPrefs.SetString("Stations", stns);
+        FileBasedPrefs.SetString("Stations", stationsString);
 
         FileBasedPrefs.SetString("Scores", enemiesKilled + "/" + battlesWon + "/" + soldiersLost + "/" + eventsCompleted);
 
@@ -668,35 +668,35 @@ public partial class GameManager : MonoBehaviour {
         // so both writes produce one value.
         if (shipType == ShipType.Research)
         {
-            string rscInf = string.Empty;
+            string researchData = string.Empty;
             for (int i = 0; i < ResearchManager.instance.researched.Length; i++)
             {
-                rscInf += (ResearchManager.instance.researched[i] ? "1" : "0") + "|";
+                researchData += (ResearchManager.instance.researched[i] ? "1" : "0") + "|";
             }
-            rscInf += ResearchManager.instance.currentReseacrhed + "|" + ResearchManager.instance.currentResProgress;
-            FileBasedPrefs.SetString("ResearchData", rscInf);
+            researchData += ResearchManager.instance.currentReseacrhed + "|" + ResearchManager.instance.currentResProgress;
+            FileBasedPrefs.SetString("ResearchData", researchData);
         }
 
         //campaign
         if (gameMode == GameMode.Campaign)
         {
-            string cmpgnInfo = string.Empty;
+            string campaignString = string.Empty;
             for (int i = 0; i < CampaignManager.instance.campaignNods.Count; i++)
             {
-                cmpgnInfo += CampaignManager.instance.campaignNods[i].number + "/";
+                campaignString += CampaignManager.instance.campaignNods[i].number + "/";
             }
-            cmpgnInfo += CampaignManager.instance.currentOpenedMission + "/";
+            campaignString += CampaignManager.instance.currentOpenedMission + "/";
 
             // Exactly three campaign choices are written; the traitor data is appended only when
             // non-empty, so loaders must accept either field count.
-            cmpgnInfo += CampaignManager.instance.choices[0] + "/" + CampaignManager.instance.choices[1] + "/" + CampaignManager.instance.choices[2];
-            string helprs = CampaignManager.instance.GetTraitorData();
-            if (helprs != string.Empty)
+            campaignString += CampaignManager.instance.choices[0] + "/" + CampaignManager.instance.choices[1] + "/" + CampaignManager.instance.choices[2];
+            string traitorData = CampaignManager.instance.GetTraitorData();
+            if (traitorData != string.Empty)
             {
-                cmpgnInfo += "/" + helprs;
+                campaignString += "/" + traitorData;
             }
 
-            FileBasedPrefs.SetString("Campaign", cmpgnInfo);
+            FileBasedPrefs.SetString("Campaign", campaignString);
         }
 
         FileBasedPrefs.SetInt("SaveVersion", saveVersion);
@@ -711,39 +711,39 @@ public partial class GameManager : MonoBehaviour {
         }
         FileBasedPrefs.SetString("ImpantCrafts", craftsSaved);
 
-        string robotDataS = string.Empty;
+        string cyborgData = string.Empty;
         if (shipType == ShipType.Drone)
         {
-            robotDataS += (CyborgCreatorManager.instance.haveRobot ? "1" : "0") + "/";
-            robotDataS += CyborgCreatorManager.instance.robotBuildingProgress + "/";
-            robotDataS += CyborgCreatorManager.instance.currentImprovementType + "/" + CyborgCreatorManager.instance.currentImprovementProgress + "/";
-            robotDataS += CyborgCreatorManager.instance.currentcarcass + "/"
+            cyborgData += (CyborgCreatorManager.instance.haveRobot ? "1" : "0") + "/";
+            cyborgData += CyborgCreatorManager.instance.robotBuildingProgress + "/";
+            cyborgData += CyborgCreatorManager.instance.currentImprovementType + "/" + CyborgCreatorManager.instance.currentImprovementProgress + "/";
+            cyborgData += CyborgCreatorManager.instance.currentcarcass + "/"
                 + CyborgCreatorManager.instance.rockets + "/"
                 + CyborgCreatorManager.instance.aimed + "/"
                 + CyborgCreatorManager.instance.repair + "/";
             // Without robotData only the status fields are written, ending after the repair value.
             if (CyborgCreatorManager.instance.robotData != null) {
-                robotDataS += CyborgCreatorManager.instance.robotData.weaponMain.id + "|";
+                cyborgData += CyborgCreatorManager.instance.robotData.weaponMain.id + "|";
                 if (CyborgCreatorManager.instance.robotData.weaponMain.id >= 0)
                 {
                     for (int i = 0; i < ModsFromString(CyborgCreatorManager.instance.robotData.weaponMain.mods).Length; i++)
                     {
-                        robotDataS += ModsFromString(CyborgCreatorManager.instance.robotData.weaponMain.mods)[i] + "|";
+                        cyborgData += ModsFromString(CyborgCreatorManager.instance.robotData.weaponMain.mods)[i] + "|";
                     }
                 }
 
-                robotDataS += "/" + CyborgCreatorManager.instance.robotData.weaponSecondary.id + "|";
+                cyborgData += "/" + CyborgCreatorManager.instance.robotData.weaponSecondary.id + "|";
                 if (CyborgCreatorManager.instance.robotData.weaponSecondary.id >= 0)
                 {
                     for (int i = 0; i < ModsFromString(CyborgCreatorManager.instance.robotData.weaponSecondary.mods).Length; i++)
                     {
-                        robotDataS += ModsFromString(CyborgCreatorManager.instance.robotData.weaponSecondary.mods)[i] + "|";
+                        cyborgData += ModsFromString(CyborgCreatorManager.instance.robotData.weaponSecondary.mods)[i] + "|";
                     }
                 }
-                robotDataS += "/" + CyborgCreatorManager.instance.robotData.armorItem.id + "|" + CyborgCreatorManager.instance.robotData.armorItem.archetype + "/";
+                cyborgData += "/" + CyborgCreatorManager.instance.robotData.armorItem.id + "|" + CyborgCreatorManager.instance.robotData.armorItem.archetype + "/";
             }
         }
-        FileBasedPrefs.SetString("CyborgData", robotDataS);
+        FileBasedPrefs.SetString("CyborgData", cyborgData);
 
         FileBasedPrefs.SetInt("pmd", permadeath ? 1 : 0);
 
@@ -751,16 +751,16 @@ public partial class GameManager : MonoBehaviour {
 
         FileBasedPrefs.SetFloat("lootAmnt", lootAmount);
         
-        string facsSaved = string.Empty;
+        string factionsData = string.Empty;
         // Faction data is written only when factions are on, so a save without them keeps whatever
         // fctnsD held from before.
         if (factions)
         {
             for (int i = 0; i < createdFactions.Count; i++)
             {
-                facsSaved += createdFactions[i] + "|" + createdFactionsCoords[i].x + "|" + createdFactionsCoords[i].z + "/";
+                factionsData += createdFactions[i] + "|" + createdFactionsCoords[i].x + "|" + createdFactionsCoords[i].z + "/";
             }
-            FileBasedPrefs.SetString("fctnsD", facsSaved);
+            FileBasedPrefs.SetString("fctnsD", factionsData);
         }
 
         if (gameMode == GameMode.Conquest)
@@ -771,13 +771,13 @@ public partial class GameManager : MonoBehaviour {
         //saving only if we have research module
         if (shipType == ShipType.Research)
         {
-            string rscInf = string.Empty;
+            string researchData = string.Empty;
             for (int i = 0; i < ResearchManager.instance.researched.Length; i++)
             {
-                rscInf += (ResearchManager.instance.researched[i] ? "1" : "0") + "|";
+                researchData += (ResearchManager.instance.researched[i] ? "1" : "0") + "|";
             }
-            rscInf += ResearchManager.instance.currentReseacrhed + "|" + ResearchManager.instance.currentResProgress;
-            FileBasedPrefs.SetString("ResearchData", rscInf);
+            researchData += ResearchManager.instance.currentReseacrhed + "|" + ResearchManager.instance.currentResProgress;
+            FileBasedPrefs.SetString("ResearchData", researchData);
         }
     }
 }

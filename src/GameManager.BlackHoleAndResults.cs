@@ -4,7 +4,7 @@ using UnityEngine;
 
 public partial class GameManager : MonoBehaviour 
 {
-	IEnumerator GetToBlackHole(int number)
+	IEnumerator GetToBlackHole(int destination)
 	{
 		gameSpaceship.SetActive (true);
 		nodsButtons [currentPosition].rotationObject.SetActive (false);
@@ -19,7 +19,7 @@ public partial class GameManager : MonoBehaviour
 		// teleported.
 		yield return new WaitForSeconds (0.5f);
 		gameSpaceship.SetActive (false);
-		currentPosition = number;
+		currentPosition = destination;
 		// Camera sits 5 units left of and 10 units behind the new node at a fixed height of 17, so
 		// this must run after currentPosition is updated.
 		cameraScript.transform.position = new Vector3 (instance.nodsButtons [instance.currentPosition].transform.position.x - 5f, 17, instance.nodsButtons [instance.currentPosition].transform.position.z - 10f);
@@ -70,11 +70,11 @@ public partial class GameManager : MonoBehaviour
 			// Links go only to other black holes, never back to the current one.
 			if (currentNods [i].type == NodType.BlackHole && i != currentPosition) {
 				GameObject lineGo = Instantiate (blackHoleLine.gameObject, Vector3.zero, Quaternion.identity);
-				LineRenderer lr = lineGo.GetComponent<LineRenderer> ();
-				blackHolesLines.Add (lr);
-				lr.positionCount = 2;
-				lr.SetPosition (0, nodsButtons [currentPosition].transform.position);
-				lr.SetPosition (1, nodsButtons [i].transform.position);
+				LineRenderer line = lineGo.GetComponent<LineRenderer> ();
+				blackHolesLines.Add (line);
+				line.positionCount = 2;
+				line.SetPosition (0, nodsButtons [currentPosition].transform.position);
+				line.SetPosition (1, nodsButtons [i].transform.position);
 			}
 		}
 	}
@@ -137,28 +137,28 @@ public partial class GameManager : MonoBehaviour
 	/// energy stays within 0..GetMaxEnergy() and hull within 0..shipMaxHealth; the line shows the
 	/// amount as given.
 	/// </summary>
-	public void AddResult(Result r, UILabel target)
+	public void AddResult(Result result, UILabel target)
 	{
-		switch (r.type) 
+		switch (result.type) 
 		{
 			case Result.ResultType.Credits:
-				currentMoney = Mathf.Max (0, currentMoney + r.amount);
+				currentMoney = Mathf.Max (0, currentMoney + result.amount);
 				creditsLabel.text = currentMoney.ToString ();
 				break;
 			case Result.ResultType.Fuel:
-				currentFuel = Mathf.Max (0, currentFuel + r.amount);
+				currentFuel = Mathf.Max (0, currentFuel + result.amount);
 				fuelLabel.text = currentFuel.ToString ();
 				break;
 			case Result.ResultType.Energy:
-				currentEnergy = Mathf.Clamp (currentEnergy + r.amount, 0, GetMaxEnergy ());
+				currentEnergy = Mathf.Clamp (currentEnergy + result.amount, 0, GetMaxEnergy ());
 				energyLabel.text = currentEnergy + "/" + GetMaxEnergy ();
 				break;
 			case Result.ResultType.Hull:
-				shipHealth = Mathf.Clamp (shipHealth + r.amount, 0, shipMaxHealth);
+				shipHealth = Mathf.Clamp (shipHealth + result.amount, 0, shipMaxHealth);
 				RefreshShipSystems ();
 				break;
 			case Result.ResultType.Quest:
-				CompleteQuest (r.amount);
+				CompleteQuest (result.amount);
 				break;
 		}
 		// The words follow the order of Result.ResultType; an unlisted language gets English.
@@ -187,9 +187,9 @@ public partial class GameManager : MonoBehaviour
 		// An empty label, such as the fresh status line a dialogue adds, gets no leading line break.
 		if (!string.IsNullOrEmpty (target.text))
 			target.text += "\n";
-		if (r.type == Result.ResultType.Quest)
-			target.text += words [(int)r.type];
+		if (result.type == Result.ResultType.Quest)
+			target.text += words [(int)result.type];
 		else
-			target.text += (r.amount > 0 ? "+" : string.Empty) + r.amount + " " + words [(int)r.type];
+			target.text += (result.amount > 0 ? "+" : string.Empty) + result.amount + " " + words [(int)result.type];
 	}
 }

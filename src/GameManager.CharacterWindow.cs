@@ -74,13 +74,13 @@ public partial class GameManager : MonoBehaviour
 		// the last match wins. If none match, both indices stay 0 and mod 0, class 0 is used
 		// below.
 		if (squadOrReserve[chosenSoldier].playerClass == PlayerClass.Custom)
-			for (int t=0;t<ModImplementationManager.instance.mods.Count;t++)
-			if (ModImplementationManager.instance.mods[t].name == squadOrReserve[chosenSoldier].modNameForClass)
-				for (int v=0;v<ModImplementationManager.instance.mods[t].playerClasses.Count;v++)
-					if (ModImplementationManager.instance.mods[t].playerClasses[v].name == squadOrReserve[chosenSoldier].classNameForClass)
+			for (int modIndex=0;modIndex<ModImplementationManager.instance.mods.Count;modIndex++)
+			if (ModImplementationManager.instance.mods[modIndex].name == squadOrReserve[chosenSoldier].modNameForClass)
+				for (int classIndex=0;classIndex<ModImplementationManager.instance.mods[modIndex].playerClasses.Count;classIndex++)
+					if (ModImplementationManager.instance.mods[modIndex].playerClasses[classIndex].name == squadOrReserve[chosenSoldier].classNameForClass)
 					{
-						resourceModCustom = t;
-						classModCustom = v;
+						resourceModCustom = modIndex;
+						classModCustom = classIndex;
 					}
 		
 		// Sets the resource label and the "Level N Class" description in the current language.

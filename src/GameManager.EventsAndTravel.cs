@@ -11,13 +11,13 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     private void AssignEvents()
     {
-        List<BaseEvent> EventsList = new List<BaseEvent>();
+        List<BaseEvent> allEvents = new List<BaseEvent>();
         //Список событий обычных планет
         List<BaseEvent> planetEvents = new List<BaseEvent>();
         //Недружественные планеты
         List<BaseEvent> factionedPlanetEvents = new List<BaseEvent>();
         //Список событий погони
-        List<BaseEvent> FollowerEvents = new List<BaseEvent>();
+        List<BaseEvent> chaseEvents = new List<BaseEvent>();
         //Список шлюзов
         List<BaseEvent> gateEvents = new List<BaseEvent>();
 
@@ -25,7 +25,7 @@ public partial class GameManager : MonoBehaviour
         // the same event at the same index.
         switch(Localization.language){
             case "English":
-                EventsList = engEvents.eventsPool;
+                allEvents = engEvents.eventsPool;
 
                 // Repeats act as weights. Of these 7 entries, index 31 is picked 3/7 of the time,
                 // index 52 2/7, and 44 and 49 1/7 each.
@@ -49,12 +49,12 @@ public partial class GameManager : MonoBehaviour
 
                 // Index 60 is 5 of the 6 entries, so it is picked 5/6 of the time and index 61
                 // 1/6.
-                FollowerEvents.Add(engEvents.eventsPool[60]);
-                FollowerEvents.Add(engEvents.eventsPool[60]);
-                FollowerEvents.Add(engEvents.eventsPool[60]);
-                FollowerEvents.Add(engEvents.eventsPool[60]);
-                FollowerEvents.Add(engEvents.eventsPool[60]);
-                FollowerEvents.Add(engEvents.eventsPool[61]);
+                chaseEvents.Add(engEvents.eventsPool[60]);
+                chaseEvents.Add(engEvents.eventsPool[60]);
+                chaseEvents.Add(engEvents.eventsPool[60]);
+                chaseEvents.Add(engEvents.eventsPool[60]);
+                chaseEvents.Add(engEvents.eventsPool[60]);
+                chaseEvents.Add(engEvents.eventsPool[61]);
 
                 // Index 30 is weighted 3/6, index 26 2/6 and index 62 1/6.
                 gateEvents.Add(engEvents.eventsPool[30]);
@@ -65,7 +65,7 @@ public partial class GameManager : MonoBehaviour
                 gateEvents.Add(engEvents.eventsPool[62]);
             break;
                 case "Russian":
-                EventsList = rusEvents.eventsPool;
+                allEvents = rusEvents.eventsPool;
 
                 planetEvents.Add(rusEvents.eventsPool[31]);
                 planetEvents.Add(rusEvents.eventsPool[31]);
@@ -84,12 +84,12 @@ public partial class GameManager : MonoBehaviour
                 factionedPlanetEvents.Add(rusEvents.eventsPool[48]);//Медики
                 factionedPlanetEvents.Add(rusEvents.eventsPool[51]);//Охотники
 
-                FollowerEvents.Add(rusEvents.eventsPool[60]);
-                FollowerEvents.Add(rusEvents.eventsPool[60]);
-                FollowerEvents.Add(rusEvents.eventsPool[60]);
-                FollowerEvents.Add(rusEvents.eventsPool[60]);
-                FollowerEvents.Add(rusEvents.eventsPool[60]);
-                FollowerEvents.Add(rusEvents.eventsPool[61]);
+                chaseEvents.Add(rusEvents.eventsPool[60]);
+                chaseEvents.Add(rusEvents.eventsPool[60]);
+                chaseEvents.Add(rusEvents.eventsPool[60]);
+                chaseEvents.Add(rusEvents.eventsPool[60]);
+                chaseEvents.Add(rusEvents.eventsPool[60]);
+                chaseEvents.Add(rusEvents.eventsPool[61]);
 
                 gateEvents.Add(rusEvents.eventsPool[30]);
                 gateEvents.Add(rusEvents.eventsPool[30]);
@@ -99,7 +99,7 @@ public partial class GameManager : MonoBehaviour
                 gateEvents.Add(rusEvents.eventsPool[62]);
             break;
                 case "French":
-                EventsList = frEvents.eventsPool;
+                allEvents = frEvents.eventsPool;
 
                 planetEvents.Add(frEvents.eventsPool[31]);
                 planetEvents.Add(frEvents.eventsPool[31]);
@@ -118,12 +118,12 @@ public partial class GameManager : MonoBehaviour
                 factionedPlanetEvents.Add(frEvents.eventsPool[48]);//Медики
                 factionedPlanetEvents.Add(frEvents.eventsPool[51]);//Охотники
 
-                FollowerEvents.Add(frEvents.eventsPool[60]);
-                FollowerEvents.Add(frEvents.eventsPool[60]);
-                FollowerEvents.Add(frEvents.eventsPool[60]);
-                FollowerEvents.Add(frEvents.eventsPool[60]);
-                FollowerEvents.Add(frEvents.eventsPool[60]);
-                FollowerEvents.Add(frEvents.eventsPool[61]);
+                chaseEvents.Add(frEvents.eventsPool[60]);
+                chaseEvents.Add(frEvents.eventsPool[60]);
+                chaseEvents.Add(frEvents.eventsPool[60]);
+                chaseEvents.Add(frEvents.eventsPool[60]);
+                chaseEvents.Add(frEvents.eventsPool[60]);
+                chaseEvents.Add(frEvents.eventsPool[61]);
 
                 gateEvents.Add(frEvents.eventsPool[30]);
                 gateEvents.Add(frEvents.eventsPool[30]);
@@ -133,7 +133,7 @@ public partial class GameManager : MonoBehaviour
                 gateEvents.Add(frEvents.eventsPool[62]);
             break;
                 case "German":
-                EventsList = geEvents.eventsPool;
+                allEvents = geEvents.eventsPool;
 
                 planetEvents.Add(geEvents.eventsPool[31]);
                 planetEvents.Add(geEvents.eventsPool[31]);
@@ -152,12 +152,12 @@ public partial class GameManager : MonoBehaviour
                 factionedPlanetEvents.Add(geEvents.eventsPool[48]);//Медики
                 factionedPlanetEvents.Add(geEvents.eventsPool[51]);//Охотники
 
-                FollowerEvents.Add(geEvents.eventsPool[60]);
-                FollowerEvents.Add(geEvents.eventsPool[60]);
-                FollowerEvents.Add(geEvents.eventsPool[60]);
-                FollowerEvents.Add(geEvents.eventsPool[60]);
-                FollowerEvents.Add(geEvents.eventsPool[60]);
-                FollowerEvents.Add(geEvents.eventsPool[61]);
+                chaseEvents.Add(geEvents.eventsPool[60]);
+                chaseEvents.Add(geEvents.eventsPool[60]);
+                chaseEvents.Add(geEvents.eventsPool[60]);
+                chaseEvents.Add(geEvents.eventsPool[60]);
+                chaseEvents.Add(geEvents.eventsPool[60]);
+                chaseEvents.Add(geEvents.eventsPool[61]);
 
                 gateEvents.Add(geEvents.eventsPool[30]);
                 gateEvents.Add(geEvents.eventsPool[30]);
@@ -167,7 +167,7 @@ public partial class GameManager : MonoBehaviour
                 gateEvents.Add(geEvents.eventsPool[62]);
             break;
             case "Chinese":
-                EventsList = cnEvents.eventsPool;
+                allEvents = cnEvents.eventsPool;
 
                 planetEvents.Add(cnEvents.eventsPool[31]);
                 planetEvents.Add(cnEvents.eventsPool[31]);
@@ -186,12 +186,12 @@ public partial class GameManager : MonoBehaviour
                 factionedPlanetEvents.Add(cnEvents.eventsPool[48]);//Медики
                 factionedPlanetEvents.Add(cnEvents.eventsPool[51]);//Охотники
 
-                FollowerEvents.Add(cnEvents.eventsPool[60]);
-                FollowerEvents.Add(cnEvents.eventsPool[60]);
-                FollowerEvents.Add(cnEvents.eventsPool[60]);
-                FollowerEvents.Add(cnEvents.eventsPool[60]);
-                FollowerEvents.Add(cnEvents.eventsPool[60]);
-                FollowerEvents.Add(cnEvents.eventsPool[61]);
+                chaseEvents.Add(cnEvents.eventsPool[60]);
+                chaseEvents.Add(cnEvents.eventsPool[60]);
+                chaseEvents.Add(cnEvents.eventsPool[60]);
+                chaseEvents.Add(cnEvents.eventsPool[60]);
+                chaseEvents.Add(cnEvents.eventsPool[60]);
+                chaseEvents.Add(cnEvents.eventsPool[61]);
 
                 gateEvents.Add(cnEvents.eventsPool[30]);
                 gateEvents.Add(cnEvents.eventsPool[30]);
@@ -201,7 +201,7 @@ public partial class GameManager : MonoBehaviour
                 gateEvents.Add(cnEvents.eventsPool[62]);
             break;
             case "Spanish":
-                EventsList = spEvents.eventsPool;
+                allEvents = spEvents.eventsPool;
 
                 planetEvents.Add(spEvents.eventsPool[31]);
                 planetEvents.Add(spEvents.eventsPool[31]);
@@ -220,12 +220,12 @@ public partial class GameManager : MonoBehaviour
                 factionedPlanetEvents.Add(spEvents.eventsPool[48]);//Медики
                 factionedPlanetEvents.Add(spEvents.eventsPool[51]);//Охотники
 
-                FollowerEvents.Add(spEvents.eventsPool[60]);
-                FollowerEvents.Add(spEvents.eventsPool[60]);
-                FollowerEvents.Add(spEvents.eventsPool[60]);
-                FollowerEvents.Add(spEvents.eventsPool[60]);
-                FollowerEvents.Add(spEvents.eventsPool[60]);
-                FollowerEvents.Add(spEvents.eventsPool[61]);
+                chaseEvents.Add(spEvents.eventsPool[60]);
+                chaseEvents.Add(spEvents.eventsPool[60]);
+                chaseEvents.Add(spEvents.eventsPool[60]);
+                chaseEvents.Add(spEvents.eventsPool[60]);
+                chaseEvents.Add(spEvents.eventsPool[60]);
+                chaseEvents.Add(spEvents.eventsPool[61]);
 
                 gateEvents.Add(spEvents.eventsPool[30]);
                 gateEvents.Add(spEvents.eventsPool[30]);
@@ -259,7 +259,7 @@ public partial class GameManager : MonoBehaviour
                                     break;
                                     case 1:
                                     //Ассасины
-                                        currentNods[i].eventHere = FollowerEvents[UnityEngine.Random.Range(0,FollowerEvents.Count)];
+                                        currentNods[i].eventHere = chaseEvents[UnityEngine.Random.Range(0,chaseEvents.Count)];
                                     break;
                                     case 2://Банда!
                                         // Code 2 clears hasFaction, so this node falls through to
@@ -293,19 +293,19 @@ public partial class GameManager : MonoBehaviour
                     // Rejection sampling: pick a random event, then keep it with a chance of
                     // baseChance percent. Range(0,100) yields 0..99, so a baseChance of 100 always
                     // accepts and 0 never does.
-                    int iter = 1000;
+                    int triesLeft = 1000;
                     while(true){
-                        int temp = UnityEngine.Random.Range(0, EventsList.Count);
-                        if(UnityEngine.Random.Range(0,100)< EventsList[temp].baseChance){
-                            currentNods[i].eventHere = EventsList[temp];
+                        int eventIndex = UnityEngine.Random.Range(0, allEvents.Count);
+                        if(UnityEngine.Random.Range(0,100)< allEvents[eventIndex].baseChance){
+                            currentNods[i].eventHere = allEvents[eventIndex];
                             currentNods[i].eventHere.currentVariation = UnityEngine.Random.Range(0,currentNods[i].eventHere.mainTexts.Length);
                             break;
                         }
-                        iter--;
-                        // iter starts at 1000 and the loop exits once it drops below 0, so there
+                        triesLeft--;
+                        // triesLeft starts at 1000 and the loop exits once it drops below 0, so there
                         // are at most 1001 tries. If all are rejected, the node keeps whatever
                         // eventHere it already had.
-                        if(iter <0){
+                        if(triesLeft <0){
                             break;
                         }
                     }
@@ -316,14 +316,14 @@ public partial class GameManager : MonoBehaviour
                     // The chosen index is stored on the node, so GotoStationRoutine and
                     // OnStationButton can reopen the same station type later.
                     currentNods[i].stationType = UnityEngine.Random.Range(0,stationRandomizationPrefabs.Length-1);
-                    GameObject stationRand = Instantiate(stationRandomizationPrefabs[currentNods[i].stationType],nodsButtons[i].transform);
-                    StationContentRandomization toCompare = stationRand.GetComponent<StationContentRandomization>();
-                    toCompare.RandomizeObjects();
-                    toCompare.type = currentNods[i].stationType;
+                    GameObject stationObject = Instantiate(stationRandomizationPrefabs[currentNods[i].stationType],nodsButtons[i].transform);
+                    StationContentRandomization stationContent = stationObject.GetComponent<StationContentRandomization>();
+                    stationContent.RandomizeObjects();
+                    stationContent.type = currentNods[i].stationType;
                     // The randomized station is kept in ranomizedStations, and it is also parented
                     // under the node button so it can be found with GetComponentInChildren on
                     // arrival.
-                    ranomizedStations.Add(toCompare);
+                    ranomizedStations.Add(stationContent);
                 }
                 if(currentNods[i].type == NodType.Exit){
                     switch(Localization.language){
@@ -391,10 +391,10 @@ public partial class GameManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Moves the ship to node n and runs one turn. It then resolves the destination, either
+    /// Moves the ship to node destination and runs one turn. It then resolves the destination, either
     /// normally or as a catch by the pursuer.
     /// </summary>
-    IEnumerator TravelRoutine(int n){
+    IEnumerator TravelRoutine(int destination){
         // Leaving a black hole removes the link lines drawn on arrival.
         if(inBlackHole){
             for(int i = 0; i < blackHolesLines.Count;i++){
@@ -429,11 +429,11 @@ public partial class GameManager : MonoBehaviour
             nodsButtons[currentPosition].rotationObject.SetActive(false);
 
             nodsButtons[currentPosition].hereSprite.SetActive(false);
-            nodsButtons[n].hereSprite.SetActive(true);
+            nodsButtons[destination].hereSprite.SetActive(true);
             
             yield return new WaitForSeconds(0.5f);
-            nodsButtons[n].rotationObject.SetActive(true);
-            effect = Instantiate(BattleManager.instance.interfaceEffects[10],nodsButtons[n].rotationObject.transform.position, Quaternion.identity);
+            nodsButtons[destination].rotationObject.SetActive(true);
+            effect = Instantiate(BattleManager.instance.interfaceEffects[10],nodsButtons[destination].rotationObject.transform.position, Quaternion.identity);
                 effect.SetActive(true);
             currentEnergy -= 3;
 
@@ -444,29 +444,29 @@ public partial class GameManager : MonoBehaviour
             // The ship model is snapped to the departure point and aimed at the destination before
             // the tween. This keeps the flight straight and facing forward.
             gameSpaceship.transform.position = nodsButtons[currentPosition].rotationPoint.transform.position;
-            gameSpaceship.transform.LookAt(nodsButtons[n].rotationPoint.transform);
+            gameSpaceship.transform.LookAt(nodsButtons[destination].rotationPoint.transform);
 
-            nodsButtons[n].hereSprite.SetActive(true);
+            nodsButtons[destination].hereSprite.SetActive(true);
             
 
             currentFuel--;
             fuelLabel.text = currentFuel.ToString();
             gameSpaceship.SetActive(true);
-            iTween.MoveTo(gameSpaceship, new Hashtable(){{"position",nodsButtons[n].rotationPoint.transform},{"easetype",iTween.EaseType.linear},{"time",0.9f}});
+            iTween.MoveTo(gameSpaceship, new Hashtable(){{"position",nodsButtons[destination].rotationPoint.transform},{"easetype",iTween.EaseType.linear},{"time",0.9f}});
             // The wait is slightly longer than the 0.9 s tween, so the ship is hidden only after
             // it arrives.
             yield return new WaitForSeconds(1f);
             gameSpaceship.SetActive(false);
-            nodsButtons[n].rotationObject.SetActive(true);
+            nodsButtons[destination].rotationObject.SetActive(true);
         }
         // PassTime runs before currentPosition changes, so its faction-proximity effects use the
         // node being left.
         PassTime();
-        TravelHistory.Add(new int[2]{currentPosition,n});
-        // n must be in the departure node's neigboursNods. The travel sprite is looked up by n's
+        TravelHistory.Add(new int[2]{currentPosition,destination});
+        // destination must be in the departure node's neigboursNods. The travel sprite is looked up by destination's
         // position in that list.
-        currentNods[currentPosition].travelSprites[currentNods[currentPosition].neigboursNods.IndexOf(n)].SetActive(true);
-        currentPosition = n;
+        currentNods[currentPosition].travelSprites[currentNods[currentPosition].neigboursNods.IndexOf(destination)].SetActive(true);
+        currentPosition = destination;
         // More than 100 units between the pursuer and the destination means the ship got away, and
         // the node plays out normally. Otherwise the else branch applies pursuit damage or a
         // pursuit event.
@@ -476,8 +476,8 @@ public partial class GameManager : MonoBehaviour
                 case NodType.BlackHole:
                     for(int i = 0; i < currentNods.Count; i++){
                         if(currentNods[i].type == NodType.BlackHole && i != currentPosition){
-                            GameObject TempLine = Instantiate(blackHoleLine.gameObject, Vector3.zero, Quaternion.identity);
-                            LineRenderer line = TempLine.GetComponent<LineRenderer>();
+                            GameObject lineObject = Instantiate(blackHoleLine.gameObject, Vector3.zero, Quaternion.identity);
+                            LineRenderer line = lineObject.GetComponent<LineRenderer>();
                             blackHolesLines.Add(line);
                             line.positionCount = 2;
                             line.SetPosition(0,nodsButtons[currentPosition].transform.position);
@@ -514,8 +514,8 @@ public partial class GameManager : MonoBehaviour
                     // discarded.
                     station.weaponMerchantassortiment = new List<InventoryItem>();
                     for(int j = 0; j < UnityEngine.Random.Range(12,15);j++){
-                        InventoryItem temp = GetRandomItem(-1);
-                        station.weaponMerchantassortiment.Add(temp);
+                        InventoryItem item = GetRandomItem(-1);
+                        station.weaponMerchantassortiment.Add(item);
                     }
                 
                 
@@ -679,9 +679,9 @@ public partial class GameManager : MonoBehaviour
 
                     // The system is copied out, changed and written back, so the change sticks
                     // even if ShipSystem is a value type.
-                    ShipSystem temp =systems[i];
-                    temp.currentBuildTurn++;
-                    systems[i] = temp;
+                    ShipSystem system =systems[i];
+                    system.currentBuildTurn++;
+                    systems[i] = system;
                     
                     if (systems[i].currentBuildTurn == systems[i].turnsToBuild){
                         shipFlashing.SetActive(true);
@@ -708,9 +708,9 @@ public partial class GameManager : MonoBehaviour
                         // A radar starts switched off once it finishes building, so it only drains
                         // energy after the player turns it on.
                         if (systems[i].type == ShipSystemType.Radar){
-                            ShipSystem temp2 = systems[i];
-                            temp2.isActivated = false;
-                            systems[i] = temp2;
+                            ShipSystem radar = systems[i];
+                            radar.isActivated = false;
+                            systems[i] = radar;
                         }
                     }
                 }

@@ -16,24 +16,24 @@ public partial class GameManager : MonoBehaviour
 		// Nodes are stored as "x:z|type|eventName" records joined by '/'. Empty records, such as
 		// the one after a trailing '/', are skipped.
 		string nodsString = FileBasedPrefs.GetString("Nods", string.Empty);
-		string[] querryInfo = nodsString.Split('/');
-		for (int i = 0; i < querryInfo.Length; i++)
+		string[] nodRecords = nodsString.Split('/');
+		for (int i = 0; i < nodRecords.Length; i++)
 		{
-			if (!string.IsNullOrEmpty(querryInfo[i]))
+			if (!string.IsNullOrEmpty(nodRecords[i]))
 			{
-				string[] nodInfo = querryInfo[i].Split('|');
-				string[] coord = nodInfo[0].Split(':');
-				Vector3 nodCoord = new Vector3((float)System.Convert.ToDouble(coord[0]), 0, (float)System.Convert.ToDouble(coord[1]));
+				string[] nodInfo = nodRecords[i].Split('|');
+				string[] coordFields = nodInfo[0].Split(':');
+				Vector3 nodCoord = new Vector3((float)System.Convert.ToDouble(coordFields[0]), 0, (float)System.Convert.ToDouble(coordFields[1]));
 				NodType nodeType = (NodType)System.Convert.ToInt32(nodInfo[1]);
 				// The event is looked up by name in the English pool, and its index is then used
 				// in the pool for the current language. This only works while all language pools
 				// keep the same order and length. An unknown name falls back to index 0.
-				int eventN = 0;
+				int eventIndex = 0;
 				for (int n = 0; n < engEvents.eventsPool.Count; n++)
 				{
 					if (engEvents.eventsPool[n].name == nodInfo[2])
 					{
-						eventN = n;
+						eventIndex = n;
 						break;
 					}
 				}
@@ -44,27 +44,27 @@ public partial class GameManager : MonoBehaviour
 				{
 				case "English":
 					currentNods.Add(new Nod()
-						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = engEvents.eventsPool[eventN] });
+						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = engEvents.eventsPool[eventIndex] });
 					break;
 				case "Russian":
 					currentNods.Add(new Nod()
-						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = rusEvents.eventsPool[eventN] });
+						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = rusEvents.eventsPool[eventIndex] });
 					break;
 				case "Chinese":
 					currentNods.Add(new Nod()
-						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = cnEvents.eventsPool[eventN] });
+						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = cnEvents.eventsPool[eventIndex] });
 					break;
 				case "French":
 					currentNods.Add(new Nod()
-						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = frEvents.eventsPool[eventN] });
+						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = frEvents.eventsPool[eventIndex] });
 					break;
 				case "German":
 					currentNods.Add(new Nod()
-						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = geEvents.eventsPool[eventN] });
+						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = geEvents.eventsPool[eventIndex] });
 					break;
 				case "Spanish":
 					currentNods.Add(new Nod()
-						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = spEvents.eventsPool[eventN] });
+						{ WasHere = false, coords = nodCoord, type = nodeType, eventHere = spEvents.eventsPool[eventIndex] });
 					break;
 				}
 
@@ -175,20 +175,20 @@ public partial class GameManager : MonoBehaviour
 							// The lines are parented to the later button n but drawn between world
 							// positions, so the parent only decides ownership and destruction.
 							GameObject path = NGUITools.AddChild(nodsButtons[n].gameObject, pathPrefab);
-							LineRenderer rend = path.GetComponent<LineRenderer>();
-							rend.positionCount = 2;
-							rend.SetPosition(0, nodsButtons[i].transform.position);
-							rend.SetPosition(1, nodsButtons[n].transform.position);
+							LineRenderer line = path.GetComponent<LineRenderer>();
+							line.positionCount = 2;
+							line.SetPosition(0, nodsButtons[i].transform.position);
+							line.SetPosition(1, nodsButtons[n].transform.position);
 							currentNods[i].neigboursNods.Add(n);
 							currentNods[i].neigboursSprites.Add(path);
 							path.gameObject.SetActive(false);
 
 
 							GameObject travelPath = NGUITools.AddChild(nodsButtons[n].gameObject, travelPrefab);
-							rend = travelPath.GetComponent<LineRenderer>();
-							rend.positionCount = 2;
-							rend.SetPosition(0, nodsButtons[i].transform.position);
-							rend.SetPosition(1, nodsButtons[n].transform.position);
+							line = travelPath.GetComponent<LineRenderer>();
+							line.positionCount = 2;
+							line.SetPosition(0, nodsButtons[i].transform.position);
+							line.SetPosition(1, nodsButtons[n].transform.position);
 							currentNods[i].travelSprites.Add(travelPath);
 
 							travelPath.gameObject.SetActive(false);
@@ -230,9 +230,9 @@ public partial class GameManager : MonoBehaviour
 			// the loop runs. The count still falls within 12 to 14.
 			for (int z = 0; z < Random.Range(12, 15); z++)
 			{
-				InventoryItem newOne = GetRandomItem(-1);
+				InventoryItem item = GetRandomItem(-1);
 
-				station.weaponMerchantassortiment.Add(newOne);
+				station.weaponMerchantassortiment.Add(item);
 
 			}
 		}
@@ -249,18 +249,18 @@ public partial class GameManager : MonoBehaviour
 			if (!string.IsNullOrEmpty(histInfo[i]))
 			{
 				string[] travelInfo = histInfo[i].Split('|');
-				int nodNumber = System.Convert.ToInt32(travelInfo[0]);
-				int nodNumb2 = System.Convert.ToInt32(travelInfo[1]);
-				TravelHistory.Add(new int[] { nodNumber, nodNumb2 });
-				currentNods[nodNumber].travelSprites[currentNods[nodNumber].neigboursNods.IndexOf(nodNumb2)].SetActive(true);
+				int fromNod = System.Convert.ToInt32(travelInfo[0]);
+				int toNod = System.Convert.ToInt32(travelInfo[1]);
+				TravelHistory.Add(new int[] { fromNod, toNod });
+				currentNods[fromNod].travelSprites[currentNods[fromNod].neigboursNods.IndexOf(toNod)].SetActive(true);
 				// Only the origin is marked visited here. The current node was marked above.
-				currentNods[nodNumber].WasHere = true;
+				currentNods[fromNod].WasHere = true;
 			}
 		}
 
 		string followersInfo = FileBasedPrefs.GetString("Followers", string.Empty);
-		string[] fInfo = followersInfo.Split(':');
-		followerShip.position = new Vector3((float)System.Convert.ToDouble(fInfo[0]), 0, (float)System.Convert.ToDouble(fInfo[1]));
+		string[] followerCoords = followersInfo.Split(':');
+		followerShip.position = new Vector3((float)System.Convert.ToDouble(followerCoords[0]), 0, (float)System.Convert.ToDouble(followerCoords[1]));
 
 		squad.Clear();
 		// Squad slots Player0 to Player5 are read in order, and the first missing key ends the
@@ -293,8 +293,8 @@ public partial class GameManager : MonoBehaviour
 				// between soldiers.
 				newChar.id = Random.Range(0, 99999);
 
-				string weaponInf = charInfo[9];
-				if (weaponInf == "-1")
+				string mainWeaponField = charInfo[9];
+				if (mainWeaponField == "-1")
 				{
 					newChar.weaponMain = new Weapon() { id = -1 };
 				}
@@ -302,96 +302,96 @@ public partial class GameManager : MonoBehaviour
 				{
 					// A field of one or two characters is a bare weapon id with no mods. Longer
 					// fields are "id|mod|...|" with a trailing '|'.
-					if (weaponInf.Length <= 2)
+					if (mainWeaponField.Length <= 2)
 					{
-						newChar.weaponMain = Character.GetNewWeapon(System.Convert.ToInt32(weaponInf));
+						newChar.weaponMain = Character.GetNewWeapon(System.Convert.ToInt32(mainWeaponField));
 					}
 					else
 					{
-						string[] weaponInfo = weaponInf.Split('|');
-						int weaponID = System.Convert.ToInt32(weaponInfo[0]);
+						string[] weaponFields = mainWeaponField.Split('|');
+						int weaponID = System.Convert.ToInt32(weaponFields[0]);
 						newChar.weaponMain = Character.GetNewWeapon(weaponID);
 						// Length - 2 drops the id and the empty item left by the trailing '|'. For
-						// example, "12|3||" splits into ["12","3","",""], which gives arr = [3,
+						// example, "12|3||" splits into ["12","3","",""], which gives modIds = [3,
 						// -1]. An empty mod slot becomes -1.
-						int[] arr = new int[weaponInfo.Length - 2];
-						for (int jj = 0; (jj < weaponInfo.Length - 2); jj++)
+						int[] modIds = new int[weaponFields.Length - 2];
+						for (int jj = 0; (jj < weaponFields.Length - 2); jj++)
 						{
-							if (weaponInfo[jj + 1] != string.Empty)
+							if (weaponFields[jj + 1] != string.Empty)
 							{
-								arr[jj] = System.Convert.ToInt32(weaponInfo[jj + 1]);
+								modIds[jj] = System.Convert.ToInt32(weaponFields[jj + 1]);
 							}
 							else
 							{
-								arr[jj] = -1;
+								modIds[jj] = -1;
 							}
 						}
-						newChar.weaponMain.mods = ModsToString(arr);
+						newChar.weaponMain.mods = ModsToString(modIds);
 
 					}
 				}
 
-				string weaponInfSec = charInfo[10];
+				string secondaryWeaponField = charInfo[10];
 				// Unlike the main weapon, an empty secondary field also counts as no weapon.
-				if (weaponInfSec == "-1" || weaponInfSec == string.Empty)
+				if (secondaryWeaponField == "-1" || secondaryWeaponField == string.Empty)
 				{
 					newChar.weaponSecondary = new Weapon() { id = -1 };
 				}
 				else
 				{
-					if (weaponInfSec.Length <= 2)
+					if (secondaryWeaponField.Length <= 2)
 					{
-						newChar.weaponSecondary = Character.GetNewWeapon(System.Convert.ToInt32(weaponInfSec));
+						newChar.weaponSecondary = Character.GetNewWeapon(System.Convert.ToInt32(secondaryWeaponField));
 					}
 					else
 					{
-						string[] weaponInfo = weaponInfSec.Split('|');
-						int weaponID = System.Convert.ToInt32(weaponInfo[0]);
+						string[] weaponFields = secondaryWeaponField.Split('|');
+						int weaponID = System.Convert.ToInt32(weaponFields[0]);
 						newChar.weaponSecondary = Character.GetNewWeapon(weaponID);
-						int[] arr = new int[weaponInfo.Length - 2];
-						for (int jj = 0; (jj < weaponInfo.Length - 2); jj++)
+						int[] modIds = new int[weaponFields.Length - 2];
+						for (int jj = 0; (jj < weaponFields.Length - 2); jj++)
 						{
-							if (weaponInfo[jj + 1] != string.Empty)
+							if (weaponFields[jj + 1] != string.Empty)
 							{
-								arr[jj] = System.Convert.ToInt32(weaponInfo[jj + 1]);
+								modIds[jj] = System.Convert.ToInt32(weaponFields[jj + 1]);
 							}
 							else
 							{
-								arr[jj] = -1;
+								modIds[jj] = -1;
 							}
 						}
-						newChar.weaponSecondary.mods = ModsToString(arr);
+						newChar.weaponSecondary.mods = ModsToString(modIds);
 					}
 				}
 
 				int armorNumber = -1;
-				string ArmorMods = "-1";
-				int ArArchetype = 0;
+				string armorMods = "-1";
+				int armorArchetype = 0;
 				// Armor is "id|mods" with an optional third archetype field. At least two fields
-				// are required, and armorInf[1] throws otherwise. The mods text is kept as stored.
-				string[] armorInf = charInfo[11].Split('|');
-				armorNumber = System.Convert.ToInt32(armorInf[0]);
-				ArmorMods = armorInf[1];
-				if (armorInf.Length > 2)
+				// are required, and armorFields[1] throws otherwise. The mods text is kept as stored.
+				string[] armorFields = charInfo[11].Split('|');
+				armorNumber = System.Convert.ToInt32(armorFields[0]);
+				armorMods = armorFields[1];
+				if (armorFields.Length > 2)
 				{
-					ArArchetype = System.Convert.ToInt32(armorInf[2]);
+					armorArchetype = System.Convert.ToInt32(armorFields[2]);
 				}
-				Character.ArmorItem neww = new Character.ArmorItem() { id = -1 };
+				Character.ArmorItem armor = new Character.ArmorItem() { id = -1 };
 				if (armorNumber >= 0)
 				{
-					neww = Character.GetArmor(armorNumber, false, ArArchetype);
-					neww.mods = ArmorMods;
+					armor = Character.GetArmor(armorNumber, false, armorArchetype);
+					armor.mods = armorMods;
 				}
-				newChar.armorItem = neww;
+				newChar.armorItem = armor;
 
-				string[] SecEquips = charInfo[12].Split('|');
+				string[] equipmentFields = charInfo[12].Split('|');
 				newChar.secondaryEquipment = new List<Equipment>();
 				newChar.currentSkills = new List<int>();
-				for (int k = 0; k < SecEquips.Length; k++)
+				for (int k = 0; k < equipmentFields.Length; k++)
 				{
-					if (!string.IsNullOrEmpty(SecEquips[k]))
+					if (!string.IsNullOrEmpty(equipmentFields[k]))
 					{
-						Equipment newEquip = (Equipment)System.Convert.ToInt32(SecEquips[k]);
+						Equipment newEquip = (Equipment)System.Convert.ToInt32(equipmentFields[k]);
 						newChar.secondaryEquipment.Add(newEquip);
 					}
 				}
@@ -410,31 +410,31 @@ public partial class GameManager : MonoBehaviour
 				// The helmet field comes from later saves and may be absent. "-1" and single-digit
 				// values go through the plain-id branch with archetype 0. Longer values must be
 				// "id|archetype".
-				Character.ArmorItem neww2 = new Character.ArmorItem() { id = -1 };
+				Character.ArmorItem helmet = new Character.ArmorItem() { id = -1 };
 				if (charInfo.Length > 14 && charInfo[14] != string.Empty)
 				{
 					// A bare two-digit helmet id with no '|' still enters this branch, and
-					// armInfo[1] then throws.
+					// helmetFields[1] then throws.
 					if (charInfo[14] != "-1" && charInfo[14].Length > 1)
 					{
-						string[] armInfo = charInfo[14].Split('|');
-						int hmtID = System.Convert.ToInt32(armInfo[0]);
-						if (hmtID >= 0)
+						string[] helmetFields = charInfo[14].Split('|');
+						int helmetId = System.Convert.ToInt32(helmetFields[0]);
+						if (helmetId >= 0)
 						{
-							int archetyp = System.Convert.ToInt32(armInfo[1]);
-							neww2 = Character.GetArmor(hmtID, true, archetyp);
+							int helmetArchetype = System.Convert.ToInt32(helmetFields[1]);
+							helmet = Character.GetArmor(helmetId, true, helmetArchetype);
 						}
 					}
 					else
 					{
-						int hmtID = System.Convert.ToInt32(charInfo[14]);
-						if (hmtID >= 0)
+						int helmetId = System.Convert.ToInt32(charInfo[14]);
+						if (helmetId >= 0)
 						{
-							neww2 = Character.GetArmor(hmtID, true, 0);
+							helmet = Character.GetArmor(helmetId, true, 0);
 						}
 					}
 				}
-				newChar.helmetItem = neww2;
+				newChar.helmetItem = helmet;
 
 
 				newChar.traits = new List<Trait>();
@@ -492,102 +492,102 @@ public partial class GameManager : MonoBehaviour
 				// between soldiers.
 				newChar.id = Random.Range(0, 99999);
 
-				string weaponInf = charInfo[9];
-				if (weaponInf == "-1")
+				string mainWeaponField = charInfo[9];
+				if (mainWeaponField == "-1")
 				{
 					newChar.weaponMain = new Weapon() { id = -1 };
 				}
 				else
 				{
-					if (weaponInf.Length <= 2)
+					if (mainWeaponField.Length <= 2)
 					{
-						newChar.weaponMain = Character.GetNewWeapon(System.Convert.ToInt32(weaponInf));
+						newChar.weaponMain = Character.GetNewWeapon(System.Convert.ToInt32(mainWeaponField));
 					}
 					else
 					{
-						string[] weaponInfo = weaponInf.Split('|');
-						int weaponID = System.Convert.ToInt32(weaponInfo[0]);
+						string[] weaponFields = mainWeaponField.Split('|');
+						int weaponID = System.Convert.ToInt32(weaponFields[0]);
 						newChar.weaponMain = Character.GetNewWeapon(weaponID);
-						// Same layout as the squad: "id|mod|...|". For example, "12|3||" gives arr
+						// Same layout as the squad: "id|mod|...|". For example, "12|3||" gives modIds
 						// = [3, -1].
-						int[] arr = new int[weaponInfo.Length - 2];
-						for (int jj = 0; (jj < weaponInfo.Length - 2); jj++)
+						int[] modIds = new int[weaponFields.Length - 2];
+						for (int jj = 0; (jj < weaponFields.Length - 2); jj++)
 						{
-							if (weaponInfo[jj + 1] != string.Empty)
+							if (weaponFields[jj + 1] != string.Empty)
 							{
-								arr[jj] = System.Convert.ToInt32(weaponInfo[jj + 1]);
+								modIds[jj] = System.Convert.ToInt32(weaponFields[jj + 1]);
 							}
 							else
 							{
-								arr[jj] = -1;
+								modIds[jj] = -1;
 							}
 						}
-						newChar.weaponMain.mods = ModsToString(arr);
+						newChar.weaponMain.mods = ModsToString(modIds);
 
 					}
 				}
 
-				string weaponInfSec = charInfo[10];
+				string secondaryWeaponField = charInfo[10];
 				// An empty secondary field also counts as no weapon.
-				if (weaponInfSec == "-1" || weaponInfSec == string.Empty)
+				if (secondaryWeaponField == "-1" || secondaryWeaponField == string.Empty)
 				{
 					newChar.weaponSecondary = new Weapon() { id = -1 };
 				}
 				else
 				{
-					if (weaponInfSec.Length <= 2)
+					if (secondaryWeaponField.Length <= 2)
 					{
-						newChar.weaponSecondary = Character.GetNewWeapon(System.Convert.ToInt32(weaponInfSec));
+						newChar.weaponSecondary = Character.GetNewWeapon(System.Convert.ToInt32(secondaryWeaponField));
 					}
 					else
 					{
-						string[] weaponInfo = weaponInfSec.Split('|');
-						int weaponID = System.Convert.ToInt32(weaponInfo[0]);
+						string[] weaponFields = secondaryWeaponField.Split('|');
+						int weaponID = System.Convert.ToInt32(weaponFields[0]);
 						newChar.weaponSecondary = Character.GetNewWeapon(weaponID);
-						int[] arr = new int[weaponInfo.Length - 2];
-						for (int jj = 0; (jj < weaponInfo.Length - 2); jj++)
+						int[] modIds = new int[weaponFields.Length - 2];
+						for (int jj = 0; (jj < weaponFields.Length - 2); jj++)
 						{
-							if (weaponInfo[jj + 1] != string.Empty)
+							if (weaponFields[jj + 1] != string.Empty)
 							{
-								arr[jj] = System.Convert.ToInt32(weaponInfo[jj + 1]);
+								modIds[jj] = System.Convert.ToInt32(weaponFields[jj + 1]);
 							}
 							else
 							{
-								arr[jj] = -1;
+								modIds[jj] = -1;
 							}
 						}
-						newChar.weaponSecondary.mods = ModsToString(arr);
+						newChar.weaponSecondary.mods = ModsToString(modIds);
 					}
 				}
 
 				int armorNumber = -1;
-				string ArmorMods = "-1";
-				int ArArchetype = 0;
+				string armorMods = "-1";
+				int armorArchetype = 0;
 				// Armor is "id|mods" with an optional archetype, and at least two fields are
 				// required.
-				string[] armorInf = charInfo[11].Split('|');
-				armorNumber = System.Convert.ToInt32(armorInf[0]);
-				ArmorMods = armorInf[1];
-				if (armorInf.Length > 2)
+				string[] armorFields = charInfo[11].Split('|');
+				armorNumber = System.Convert.ToInt32(armorFields[0]);
+				armorMods = armorFields[1];
+				if (armorFields.Length > 2)
 				{
-					ArArchetype = System.Convert.ToInt32(armorInf[2]);
+					armorArchetype = System.Convert.ToInt32(armorFields[2]);
 				}
-				Character.ArmorItem neww = new Character.ArmorItem() { id = -1 };
+				Character.ArmorItem armor = new Character.ArmorItem() { id = -1 };
 				if (armorNumber >= 0)
 				{
-					neww = Character.GetArmor(armorNumber, false, ArArchetype);
-					neww.mods = ArmorMods;
+					armor = Character.GetArmor(armorNumber, false, armorArchetype);
+					armor.mods = armorMods;
 				}
-				newChar.armorItem = neww;
+				newChar.armorItem = armor;
 
-				string[] SecEquips = charInfo[12].Split('|');
+				string[] equipmentFields = charInfo[12].Split('|');
 				newChar.secondaryEquipment = new List<Equipment>();
 				newChar.currentSkills = new List<int>();
-				for (int k = 0; k < SecEquips.Length; k++)
+				for (int k = 0; k < equipmentFields.Length; k++)
 				{
-					if (!string.IsNullOrEmpty(SecEquips[k]))
+					if (!string.IsNullOrEmpty(equipmentFields[k]))
 					{
-						Equipment newEquip = (Equipment)System.Convert.ToInt32(SecEquips[k]);
+						Equipment newEquip = (Equipment)System.Convert.ToInt32(equipmentFields[k]);
 						newChar.secondaryEquipment.Add(newEquip);
 					}
 				}
@@ -603,31 +603,31 @@ public partial class GameManager : MonoBehaviour
 					}
 				}
 
-				Character.ArmorItem neww2 = new Character.ArmorItem() { id = -1 };
+				Character.ArmorItem helmet = new Character.ArmorItem() { id = -1 };
 				// Optional helmet field. Values "-1" or one character are bare ids, and longer
 				// values are "id|archetype".
 				if (charInfo.Length > 14 && charInfo[14] != string.Empty)
 				{
 					if (charInfo[14] != "-1" && charInfo[14].Length > 1)
 					{
-						string[] armInfo = charInfo[14].Split('|');
-						int hmtID = System.Convert.ToInt32(armInfo[0]);
-						if (hmtID >= 0)
+						string[] helmetFields = charInfo[14].Split('|');
+						int helmetId = System.Convert.ToInt32(helmetFields[0]);
+						if (helmetId >= 0)
 						{
-							int archetyp = System.Convert.ToInt32(armInfo[1]);
-							neww2 = Character.GetArmor(hmtID, true, archetyp);
+							int helmetArchetype = System.Convert.ToInt32(helmetFields[1]);
+							helmet = Character.GetArmor(helmetId, true, helmetArchetype);
 						}
 					}
 					else
 					{
-						int hmtID = System.Convert.ToInt32(charInfo[14]);
-						if (hmtID >= 0)
+						int helmetId = System.Convert.ToInt32(charInfo[14]);
+						if (helmetId >= 0)
 						{
-							neww2 = Character.GetArmor(hmtID, true, 0);
+							helmet = Character.GetArmor(helmetId, true, 0);
 						}
 					}
 				}
-				newChar.helmetItem = neww2;
+				newChar.helmetItem = helmet;
 
 				// Traits and voice are optional trailing fields.
 				newChar.traits = new List<Trait>();
@@ -662,32 +662,32 @@ public partial class GameManager : MonoBehaviour
 		// Ship systems are "type|place|buildTurn|activated|addon1|addon2". The static values are
 		// copied from the first systemsDatabase entry of the same type. An unknown type keeps the
 		// ShipSystem defaults.
-		string[] shipSys = FileBasedPrefs.GetString("ShipSystems2", string.Empty).Split('/');
-		for (int i = 0; i < shipSys.Length; i++)
+		string[] systemRecords = FileBasedPrefs.GetString("ShipSystems2", string.Empty).Split('/');
+		for (int i = 0; i < systemRecords.Length; i++)
 		{
-			if (shipSys[i] != string.Empty)
+			if (systemRecords[i] != string.Empty)
 			{
-				string[] shipsysinfo = shipSys[i].Split('|');
-				ShipSystem ss = new ShipSystem();
-				ShipSystemType tip = (ShipSystemType)System.Convert.ToInt32(shipsysinfo[0]);
+				string[] systemFields = systemRecords[i].Split('|');
+				ShipSystem newSystem = new ShipSystem();
+				ShipSystemType systemType = (ShipSystemType)System.Convert.ToInt32(systemFields[0]);
 				for (int j = 0; j < systemsDatabase.Length; j++)
 				{
-					if (systemsDatabase[j].type == tip)
+					if (systemsDatabase[j].type == systemType)
 					{
-						ss.type = tip;
-						ss.turnsToBuild = systemsDatabase[j].turnsToBuild;
-						ss.addonsAmount = systemsDatabase[j].addonsAmount;
-						ss.canBeActivated = systemsDatabase[j].canBeActivated;
+						newSystem.type = systemType;
+						newSystem.turnsToBuild = systemsDatabase[j].turnsToBuild;
+						newSystem.addonsAmount = systemsDatabase[j].addonsAmount;
+						newSystem.canBeActivated = systemsDatabase[j].canBeActivated;
 						break;
 					}
 				}
-				ss.constructedPlace = System.Convert.ToInt32(shipsysinfo[1]);
-				ss.currentBuildTurn = System.Convert.ToInt32(shipsysinfo[2]);
-				ss.isActivated = System.Convert.ToInt32(shipsysinfo[3]) == 1;
-				ss.addon1 = System.Convert.ToInt32(shipsysinfo[4]) == 1;
-				ss.addon2 = System.Convert.ToInt32(shipsysinfo[5]) == 1;
+				newSystem.constructedPlace = System.Convert.ToInt32(systemFields[1]);
+				newSystem.currentBuildTurn = System.Convert.ToInt32(systemFields[2]);
+				newSystem.isActivated = System.Convert.ToInt32(systemFields[3]) == 1;
+				newSystem.addon1 = System.Convert.ToInt32(systemFields[4]) == 1;
+				newSystem.addon2 = System.Convert.ToInt32(systemFields[5]) == 1;
 				// systems is not cleared first, so loading into a populated manager appends to it.
-				systems.Add(ss);
+				systems.Add(newSystem);
 
 			}
 		}
@@ -695,48 +695,48 @@ public partial class GameManager : MonoBehaviour
 		// Runs after AdditionalSystemUnlocked is set, so the refresh sees the unlocked state.
 		RefreshShipSystems();
 
-		string savedInventory2 = FileBasedPrefs.GetString("Inventory", string.Empty);
-		if (!string.IsNullOrEmpty(savedInventory2))
+		string savedInventory = FileBasedPrefs.GetString("Inventory", string.Empty);
+		if (!string.IsNullOrEmpty(savedInventory))
 		{
-			string[] invStrings = savedInventory2.Split('/');
+			string[] invStrings = savedInventory.Split('/');
 			for (int h = 0; h < invStrings.Length; h++)
 			{
 				if (!string.IsNullOrEmpty(invStrings[h]))
 				{
 					// Inventory records are "type|dataId|isHelmet", followed by type-specific
 					// fields.
-					string[] itemInf = invStrings[h].Split('|');
+					string[] itemFields = invStrings[h].Split('|');
 					InventoryItem newItem = new InventoryItem();
-					newItem.type = (InvItemType)System.Convert.ToInt32(itemInf[0]);
-					newItem.dataId = System.Convert.ToInt32(itemInf[1]);
-					newItem.isHelmet = itemInf[2] == "1";
+					newItem.type = (InvItemType)System.Convert.ToInt32(itemFields[0]);
+					newItem.dataId = System.Convert.ToInt32(itemFields[1]);
+					newItem.isHelmet = itemFields[2] == "1";
 
 					// Weapon mods start at index 3 and end with a trailing '|'. For example,
 					// "0|5|0|2|7|" gives an array of length 6 - 4 = 2, which is [2, 7]. Empty mod
 					// fields stay 0 here, not -1 as in soldier records.
-					if (itemInf.Length > 3 && newItem.type == InvItemType.weapon)
+					if (itemFields.Length > 3 && newItem.type == InvItemType.weapon)
 					{
 						newItem.mods = Character.weaponsData[newItem.dataId].mods;
-						int[] mods = new int[itemInf.Length - 4];
-						for (int jj = 3; jj < (itemInf.Length - 1); jj++)
+						int[] mods = new int[itemFields.Length - 4];
+						for (int jj = 3; jj < (itemFields.Length - 1); jj++)
 						{
-							if (itemInf[jj] != string.Empty)
+							if (itemFields[jj] != string.Empty)
 							{
-								mods[jj - 3] = System.Convert.ToInt32(itemInf[jj]);
+								mods[jj - 3] = System.Convert.ToInt32(itemFields[jj]);
 							}
 						}
 						newItem.mods = ModsToString(mods);
 					}
 					// Body armor keeps its archetype at index 4, after its mods text at index 3, which
 					// is read in the switch below. A helmet has no mods, so its archetype is at index 3.
-					if (itemInf.Length > 4 && newItem.type == InvItemType.armor && !newItem.isHelmet)
+					if (itemFields.Length > 4 && newItem.type == InvItemType.armor && !newItem.isHelmet)
 					{
-						newItem.armorArchetype = System.Convert.ToInt32(itemInf[4]);
+						newItem.armorArchetype = System.Convert.ToInt32(itemFields[4]);
 					}
-					if (itemInf.Length > 3 && newItem.type == InvItemType.armor && newItem.isHelmet)
+					if (itemFields.Length > 3 && newItem.type == InvItemType.armor && newItem.isHelmet)
 					{
-						Debug.Log(itemInf[3]);
-						newItem.armorArchetype = System.Convert.ToInt32(itemInf[3]);
+						Debug.Log(itemFields[3]);
+						newItem.armorArchetype = System.Convert.ToInt32(itemFields[3]);
 					}
 
 					switch (newItem.type)
@@ -746,17 +746,17 @@ public partial class GameManager : MonoBehaviour
 						newItem.Icon = Character.weaponsData[newItem.dataId].icon;
 						break;
 					case InvItemType.armor:
-						Character.ArmorItem arm = Character.GetArmor(newItem.dataId, newItem.isHelmet, newItem.armorArchetype);					
-						newItem.name = arm.name;
+						Character.ArmorItem armor = Character.GetArmor(newItem.dataId, newItem.isHelmet, newItem.armorArchetype);					
+						newItem.name = armor.name;
 						newItem.Icon = Character.GetArmor(newItem.dataId, newItem.isHelmet, newItem.armorArchetype).icon;
 						if (!newItem.isHelmet)
 						{
 
 							// Body armor without a saved mods field gets "-1".
 							newItem.mods = "-1";
-							if (itemInf.Length > 3 && itemInf[3] != string.Empty)
+							if (itemFields.Length > 3 && itemFields[3] != string.Empty)
 							{
-								newItem.mods = itemInf[3];
+								newItem.mods = itemFields[3];
 							}
 						}
 
@@ -785,12 +785,12 @@ public partial class GameManager : MonoBehaviour
 		string[] stationsData = stationsString.Split('/');
 		// A two-field station record has no node of its own. It is matched by position to the i-th
 		// trade post in node order, so the saved station order must follow that node order.
-		List<int> allSattions = new List<int>();
+		List<int> tradePostNods = new List<int>();
 		for (int y = 0; y < currentNods.Count; y++)
 		{
 			if (currentNods[y].type == NodType.TradePost)
 			{
-				allSattions.Add(y);
+				tradePostNods.Add(y);
 			}
 		}
 
@@ -799,52 +799,52 @@ public partial class GameManager : MonoBehaviour
 			if (!string.IsNullOrEmpty(stationsData[i]))
 			{
 				string[] stationInfo = stationsData[i].Split('|');
-				int sType = System.Convert.ToInt32(stationInfo[0]);
-				int sSeed = System.Convert.ToInt32(stationInfo[1]);
+				int stationType = System.Convert.ToInt32(stationInfo[0]);
+				int seed = System.Convert.ToInt32(stationInfo[1]);
 				// The older form has no node field: content is applied from the seed at once. The
 				// newer form stores the node and only sets the seed without calling
 				// SetObjectsFromSeed.
 				if (stationInfo.Length == 2)
 				{
-					GameObject newSTation = Instantiate(stationRandomizationPrefabs[sType], nodsButtons[allSattions[i]].transform) as GameObject;
-					StationContentRandomization scr = newSTation.GetComponent<StationContentRandomization>();
-					scr.SetObjectsFromSeed(sSeed);
-					scr.type = sType;
-					currentNods[allSattions[i]].stationType = sType;
-					ranomizedStations.Add(scr);
+					GameObject stationObject = Instantiate(stationRandomizationPrefabs[stationType], nodsButtons[tradePostNods[i]].transform) as GameObject;
+					StationContentRandomization stationContent = stationObject.GetComponent<StationContentRandomization>();
+					stationContent.SetObjectsFromSeed(seed);
+					stationContent.type = stationType;
+					currentNods[tradePostNods[i]].stationType = stationType;
+					ranomizedStations.Add(stationContent);
 				}
 				else
 				{
-					int nodN = System.Convert.ToInt32(stationInfo[2]);//nod!
-					GameObject newSTation = Instantiate(stationRandomizationPrefabs[sType], nodsButtons[nodN].transform) as GameObject;
-					StationContentRandomization scr = newSTation.GetComponent<StationContentRandomization>();
-					scr.seed = sSeed;
-					scr.type = sType;
-					currentNods[nodN].stationType = sType;
-					ranomizedStations.Add(scr);
+					int nod = System.Convert.ToInt32(stationInfo[2]);//nod!
+					GameObject stationObject = Instantiate(stationRandomizationPrefabs[stationType], nodsButtons[nod].transform) as GameObject;
+					StationContentRandomization stationContent = stationObject.GetComponent<StationContentRandomization>();
+					stationContent.seed = seed;
+					stationContent.type = stationType;
+					currentNods[nod].stationType = stationType;
+					ranomizedStations.Add(stationContent);
 				}
-				// The tooltip is always written to allSattions[i], even for records that name
+				// The tooltip is always written to tradePostNods[i], even for records that name
 				// their node explicitly, so both forms expect the i-th record to belong to the
 				// i-th trade post.
 				switch (Localization.language)
 				{
 				case "English":
-					nodsButtons[allSattions[i]].tooltipText = "Space station\n";
+					nodsButtons[tradePostNods[i]].tooltipText = "Space station\n";
 					break;
 				case "Russian":
-					nodsButtons[allSattions[i]].tooltipText = "Космическая станция\n";
+					nodsButtons[tradePostNods[i]].tooltipText = "Космическая станция\n";
 					break;
 				case "Chinese":
-					nodsButtons[allSattions[i]].tooltipText = "空间站\n";
+					nodsButtons[tradePostNods[i]].tooltipText = "空间站\n";
 					break;
 				case "French":
-					nodsButtons[allSattions[i]].tooltipText = "station spatiale\n";
+					nodsButtons[tradePostNods[i]].tooltipText = "station spatiale\n";
 					break;
 				case "German":
-					nodsButtons[allSattions[i]].tooltipText = "Raumstation\n";
+					nodsButtons[tradePostNods[i]].tooltipText = "Raumstation\n";
 					break;
 				case "Spanish":
-					nodsButtons[allSattions[i]].tooltipText = "Estación espacial\n";
+					nodsButtons[tradePostNods[i]].tooltipText = "Estación espacial\n";
 					break;
 				}
 
@@ -853,24 +853,24 @@ public partial class GameManager : MonoBehaviour
 
 
 
-		string savedQInventory = FileBasedPrefs.GetString("Quests", string.Empty);
-		if (!string.IsNullOrEmpty(savedQInventory))
+		string savedQuests = FileBasedPrefs.GetString("Quests", string.Empty);
+		if (!string.IsNullOrEmpty(savedQuests))
 		{
-			string[] qInvStrings = savedQInventory.Split('/');
-			for (int h = 0; h < qInvStrings.Length; h++)
+			string[] questRecords = savedQuests.Split('/');
+			for (int h = 0; h < questRecords.Length; h++)
 			{
-				if (!string.IsNullOrEmpty(qInvStrings[h]))
+				if (!string.IsNullOrEmpty(questRecords[h]))
 				{
 					// Quest records are "id|finished|node", with an optional station type. The
 					// saved station type is overwritten from the database a few lines below.
-					string[] itemInf = qInvStrings[h].Split('|');
-					int qId = System.Convert.ToInt32(itemInf[0]);
-					bool isFinished = itemInf[1] == "1" ? true : false;
-					int qNod = System.Convert.ToInt32(itemInf[2]);
+					string[] questFields = questRecords[h].Split('|');
+					int qId = System.Convert.ToInt32(questFields[0]);
+					bool isFinished = questFields[1] == "1" ? true : false;
+					int qNod = System.Convert.ToInt32(questFields[2]);
 					int qStationType = 0;
-					if (itemInf.Length > 3)
+					if (questFields.Length > 3)
 					{
-						qStationType = System.Convert.ToInt32(itemInf[3]);
+						qStationType = System.Convert.ToInt32(questFields[3]);
 					}
 					else
 					{
@@ -970,10 +970,10 @@ public partial class GameManager : MonoBehaviour
 						// the quest name from being listed twice in a tooltip.
 						if (currentNods[nn].type == NodType.TradePost && currentNods[nn].stationType == qStationType && isFinished)
 						{
-							StationContentRandomization scr = nodsButtons[nn].GetComponentInChildren<StationContentRandomization>();
-							for (int j = 0; j < scr.randomizableObjects.Length; j++)
+							StationContentRandomization stationContent = nodsButtons[nn].GetComponentInChildren<StationContentRandomization>();
+							for (int j = 0; j < stationContent.randomizableObjects.Length; j++)
 							{
-								if (scr.randomizableObjects[j] == newQuest.npc.gameObject && scr.isObjectActive(scr.seed, j))
+								if (stationContent.randomizableObjects[j] == newQuest.npc.gameObject && stationContent.isObjectActive(stationContent.seed, j))
 								{
 									nodsButtons[nn].questAnswerIcon.SetActive(true);
 
@@ -1031,15 +1031,15 @@ public partial class GameManager : MonoBehaviour
 
 		// Completed quests only switch off their NPC marker and locked dialogue. They do not
 		// become active quests.
-		string savedQInventory2 = FileBasedPrefs.GetString("QuestsCompleted", string.Empty);
-		if (!string.IsNullOrEmpty(savedQInventory2))
+		string savedCompletedQuests = FileBasedPrefs.GetString("QuestsCompleted", string.Empty);
+		if (!string.IsNullOrEmpty(savedCompletedQuests))
 		{
-			string[] qInvStrings = savedQInventory2.Split('/');
-			for (int h = 0; h < qInvStrings.Length; h++)
+			string[] completedRecords = savedCompletedQuests.Split('/');
+			for (int h = 0; h < completedRecords.Length; h++)
 			{
-				if (!string.IsNullOrEmpty(qInvStrings[h]))
+				if (!string.IsNullOrEmpty(completedRecords[h]))
 				{
-					completedQuestsSaved.Add(System.Convert.ToInt32(qInvStrings[h]));
+					completedQuestsSaved.Add(System.Convert.ToInt32(completedRecords[h]));
 					int qId = completedQuestsSaved[completedQuestsSaved.Count - 1];
 					questsDatabase[qId].npc.questEffect.SetActive(false);
 					questsDatabase[qId].npc.allDialogue[questsDatabase[qId].lockedDialogue].availableYet = false;
@@ -1068,26 +1068,26 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 		{
-			string campInfo2 = FileBasedPrefs.GetString("Campaign", string.Empty);
-			if (campInfo2 != string.Empty)
+			string campaignString = FileBasedPrefs.GetString("Campaign", string.Empty);
+			if (campaignString != string.Empty)
 			{
-				string[] campInfo = campInfo2.Split('/');
+				string[] campaignFields = campaignString.Split('/');
 				// The campaign record holds six node indices, then the opened mission clamped to 0
 				// to 8, three choices, and optional traitor data.
 				for (int z = 0; z < 6; z++)
 				{
-					int nodN = System.Convert.ToInt32(campInfo[z]);
-					currentNods[nodN].type = NodType.Campaign;
-					CampaignManager.instance.campaignNods.Add(nodsButtons[nodN]);
+					int nod = System.Convert.ToInt32(campaignFields[z]);
+					currentNods[nod].type = NodType.Campaign;
+					CampaignManager.instance.campaignNods.Add(nodsButtons[nod]);
 				}
 
-				CampaignManager.instance.currentOpenedMission = Mathf.Clamp(System.Convert.ToInt32(campInfo[6]), 0, 8);
-				CampaignManager.instance.choices[0] = System.Convert.ToInt32(campInfo[7]);
-				CampaignManager.instance.choices[1] = System.Convert.ToInt32(campInfo[8]);
-				CampaignManager.instance.choices[2] = System.Convert.ToInt32(campInfo[9]);
-				if (campInfo.Length > 10)
+				CampaignManager.instance.currentOpenedMission = Mathf.Clamp(System.Convert.ToInt32(campaignFields[6]), 0, 8);
+				CampaignManager.instance.choices[0] = System.Convert.ToInt32(campaignFields[7]);
+				CampaignManager.instance.choices[1] = System.Convert.ToInt32(campaignFields[8]);
+				CampaignManager.instance.choices[2] = System.Convert.ToInt32(campaignFields[9]);
+				if (campaignFields.Length > 10)
 				{
-					CampaignManager.instance.AdjustTraitorData(campInfo[10]);
+					CampaignManager.instance.AdjustTraitorData(campaignFields[10]);
 				}
 				CampaignManager.instance.RefreshCampaignNods();
 			}
@@ -1201,32 +1201,32 @@ public partial class GameManager : MonoBehaviour
 		// so researched must hold at most eight flags.
 		if (shipType == ShipType.Research)
 		{
-			string rData = FileBasedPrefs.GetString("ResearchData", "0|0|0|0|0|0|0|0|-1|0");
-			string[] rInfo = rData.Split('|');
+			string researchData = FileBasedPrefs.GetString("ResearchData", "0|0|0|0|0|0|0|0|-1|0");
+			string[] researchFields = researchData.Split('|');
 			for (int h = 0; h < ResearchManager.instance.researched.Length; h++)
 			{
-				ResearchManager.instance.researched[h] = rInfo[h] == "1" ? true : false;
+				ResearchManager.instance.researched[h] = researchFields[h] == "1" ? true : false;
 			}
-			ResearchManager.instance.currentReseacrhed = System.Convert.ToInt32(rInfo[8]);
-			ResearchManager.instance.currentResProgress = System.Convert.ToInt32(rInfo[9]);
+			ResearchManager.instance.currentReseacrhed = System.Convert.ToInt32(researchFields[8]);
+			ResearchManager.instance.currentResProgress = System.Convert.ToInt32(researchFields[9]);
 		}
 
 		string implCraftData = FileBasedPrefs.GetString("ImpantCrafts", string.Empty);
 		if (implCraftData != string.Empty)
 		{
-			string[] ordersdata = implCraftData.Split('/');
-			for (int k = 0; k < ordersdata.Length; k++)
+			string[] orderRecords = implCraftData.Split('/');
+			for (int k = 0; k < orderRecords.Length; k++)
 			{
-				if (ordersdata[k] != string.Empty)
+				if (orderRecords[k] != string.Empty)
 				{
 
-					string[] itemnfo = ordersdata[k].Split('|');
-					int orderNum = System.Convert.ToInt32(itemnfo[0]);
+					string[] orderFields = orderRecords[k].Split('|');
+					int orderNum = System.Convert.ToInt32(orderFields[0]);
 					ImplantCraftManager.instance.orders.Add(orderNum);
 					// The completion time comes from the current requirements table, not from the
 					// save.
 					ImplantCraftManager.instance.completionsTimes.Add(ImplantCraftManager.instance.timeRequirements[orderNum]);
-					ImplantCraftManager.instance.progresses.Add(System.Convert.ToInt32(itemnfo[1]));
+					ImplantCraftManager.instance.progresses.Add(System.Convert.ToInt32(orderFields[1]));
 				}
 			}
 		}
@@ -1236,16 +1236,16 @@ public partial class GameManager : MonoBehaviour
 		// "id|mods|". Field 10 is armor as "id", or as "id|archetype".
 		if (cyborgData != string.Empty && shipType == ShipType.Drone)
 		{
-			string[] info = cyborgData.Split('/');
-			CyborgCreatorManager.instance.haveRobot = info[0] == "1" ? true : false;
-			CyborgCreatorManager.instance.robotBuildingProgress = System.Convert.ToInt32(info[1]);
-			CyborgCreatorManager.instance.currentImprovementType = System.Convert.ToInt32(info[2]);
-			CyborgCreatorManager.instance.currentImprovementProgress = System.Convert.ToInt32(info[3]);
-			CyborgCreatorManager.instance.currentcarcass = System.Convert.ToInt32(info[4]);
-			CyborgCreatorManager.instance.rockets = System.Convert.ToInt32(info[5]);
-			CyborgCreatorManager.instance.aimed = System.Convert.ToInt32(info[6]);
-			CyborgCreatorManager.instance.repair = System.Convert.ToInt32(info[7]);
-			if (info[8] != string.Empty)
+			string[] cyborgFields = cyborgData.Split('/');
+			CyborgCreatorManager.instance.haveRobot = cyborgFields[0] == "1" ? true : false;
+			CyborgCreatorManager.instance.robotBuildingProgress = System.Convert.ToInt32(cyborgFields[1]);
+			CyborgCreatorManager.instance.currentImprovementType = System.Convert.ToInt32(cyborgFields[2]);
+			CyborgCreatorManager.instance.currentImprovementProgress = System.Convert.ToInt32(cyborgFields[3]);
+			CyborgCreatorManager.instance.currentcarcass = System.Convert.ToInt32(cyborgFields[4]);
+			CyborgCreatorManager.instance.rockets = System.Convert.ToInt32(cyborgFields[5]);
+			CyborgCreatorManager.instance.aimed = System.Convert.ToInt32(cyborgFields[6]);
+			CyborgCreatorManager.instance.repair = System.Convert.ToInt32(cyborgFields[7]);
+			if (cyborgFields[8] != string.Empty)
 			{
 				CyborgCreatorManager.instance.robotData = new Character()
 				{
@@ -1264,9 +1264,9 @@ public partial class GameManager : MonoBehaviour
 					weaponSecondary = new Weapon() { id = -1 },
 				};
 
-				if (info[8] != "-1|" && info[8] != "-1")
+				if (cyborgFields[8] != "-1|" && cyborgFields[8] != "-1")
 				{
-					string[] weaponInfo = info[8].Split('|');
+					string[] weaponInfo = cyborgFields[8].Split('|');
 					CyborgCreatorManager.instance.robotData.weaponMain = Character.GetNewWeapon(System.Convert.ToInt32(weaponInfo[0]));
 					List<int> modIndicies = new List<int>();
 					// g stops before the last item to skip the empty item after the trailing '|'.
@@ -1277,9 +1277,9 @@ public partial class GameManager : MonoBehaviour
 					CyborgCreatorManager.instance.robotData.weaponMain.mods = ModsToString(modIndicies.ToArray());
 				}
 
-				if (info[9] != "-1|" && info[9] != "-1")
+				if (cyborgFields[9] != "-1|" && cyborgFields[9] != "-1")
 				{
-					string[] weaponInfo = info[9].Split('|');
+					string[] weaponInfo = cyborgFields[9].Split('|');
 					CyborgCreatorManager.instance.robotData.weaponSecondary = Character.GetNewWeapon(System.Convert.ToInt32(weaponInfo[0]));
 					List<int> modIndicies = new List<int>();
 					for (int g = 1; (g < weaponInfo.Length - 1); g++)
@@ -1288,11 +1288,11 @@ public partial class GameManager : MonoBehaviour
 					}
 					CyborgCreatorManager.instance.robotData.weaponSecondary.mods = ModsToString(modIndicies.ToArray());
 				}
-				if (info[10] != "-1")
+				if (cyborgFields[10] != "-1")
 				{
-					if (info[10].Contains("|"))
+					if (cyborgFields[10].Contains("|"))
 					{
-						string[] armorInfo = info[10].Split('|');
+						string[] armorInfo = cyborgFields[10].Split('|');
 						if (armorInfo.Length > 1)
 						{
 							CyborgCreatorManager.instance.robotData.armorItem = Character.GetArmor(System.Convert.ToInt32(armorInfo[0]), false, System.Convert.ToInt32(armorInfo[1]));
@@ -1304,7 +1304,7 @@ public partial class GameManager : MonoBehaviour
 					}
 					else
 					{
-						CyborgCreatorManager.instance.robotData.armorItem = Character.GetArmor(System.Convert.ToInt32(info[10]), false, 0);
+						CyborgCreatorManager.instance.robotData.armorItem = Character.GetArmor(System.Convert.ToInt32(cyborgFields[10]), false, 0);
 					}
 				}
 
@@ -1335,16 +1335,16 @@ public partial class GameManager : MonoBehaviour
 			{
 				if (zoneData[wz] != string.Empty)
 				{
-					string[] fData = zoneData[wz].Split('|');
-					int fNumber = System.Convert.ToInt32(fData[0]);
-					createdFactions.Add(fNumber);
-					float xCoord = (float)System.Convert.ToDouble(fData[1]);
-					float yCoord = (float)System.Convert.ToDouble(fData[2]);
+					string[] factionFields = zoneData[wz].Split('|');
+					int faction = System.Convert.ToInt32(factionFields[0]);
+					createdFactions.Add(faction);
+					float xCoord = (float)System.Convert.ToDouble(factionFields[1]);
+					float yCoord = (float)System.Convert.ToDouble(factionFields[2]);
 					Vector3 place = new Vector3(xCoord, 0, yCoord);
 					createdFactionsCoords.Add(place);
 					// Faction zones are rotated -90 degrees on x so they lie flat on the map
 					// plane. Each zone is parented under nodsParent together with the nodes.
-					GameObject fz = Instantiate(factionsZonesPrefabs[fNumber], place, Quaternion.Euler(-90, 0, 0), nodsParent.transform) as GameObject;
+					GameObject factionZone = Instantiate(factionsZonesPrefabs[faction], place, Quaternion.Euler(-90, 0, 0), nodsParent.transform) as GameObject;
 				}
 			}
 		}
@@ -1353,14 +1353,14 @@ public partial class GameManager : MonoBehaviour
 		// new.
 		if (shipType == ShipType.Research)
 		{
-			string rData = FileBasedPrefs.GetString("ResearchData", "0|0|0|0|0|0|0|0|-1|0");
-			string[] rInfo = rData.Split('|');
+			string researchData = FileBasedPrefs.GetString("ResearchData", "0|0|0|0|0|0|0|0|-1|0");
+			string[] researchFields = researchData.Split('|');
 			for (int h = 0; h < ResearchManager.instance.researched.Length; h++)
 			{
-				ResearchManager.instance.researched[h] = rInfo[h] == "1" ? true : false;
+				ResearchManager.instance.researched[h] = researchFields[h] == "1" ? true : false;
 			}
-			ResearchManager.instance.currentReseacrhed = System.Convert.ToInt32(rInfo[8]);
-			ResearchManager.instance.currentResProgress = System.Convert.ToInt32(rInfo[9]);
+			ResearchManager.instance.currentReseacrhed = System.Convert.ToInt32(researchFields[8]);
+			ResearchManager.instance.currentResProgress = System.Convert.ToInt32(researchFields[9]);
 		}
 
 		// Puts the camera above the current node, offset 5 along x and 10 along z at a height of

@@ -8,28 +8,28 @@ public partial class GameManager : MonoBehaviour {
 	/// force a category. Any other value returns a blank item.
 	/// </summary>
 	public InventoryItem GetRandomItem(int type = -1){
-		int dif=0;
+		int tier=0;
 		// Difficulty is bucketed into four tiers: below 1.5 is tier 0, below 2.7 is tier 1, below
 		// 4 is tier 2, and anything higher is tier 3. For example, 3.1 falls in tier 2.
 		if(currentDifficulty<1.5f){
-			dif=0;
+			tier=0;
 		}else if(currentDifficulty<2.7f){
-			dif=1;
+			tier=1;
 		}else if(currentDifficulty<4){
-			dif=2;
+			tier=2;
 		}else{
-			dif=3;
+			tier=3;
 		}
 		InventoryItem newItem = new InventoryItem ();
 		//equipment chance - 40%
 		//armor chance - 30%
 		//weapons chance - 30%
-		float dice = UnityEngine.Random.Range(0f,100f);
+		float roll = UnityEngine.Random.Range(0f,100f);
 
 		if(type<0){
-			if(dice<40){
+			if(roll<40){
 				type=0;
-			}else if(dice<70){
+			}else if(roll<70){
 				type=1;
 			}else{
 				type=2;
@@ -40,9 +40,9 @@ public partial class GameManager : MonoBehaviour {
 		case 0:
 			//EQUIPMENT
 			{
-				// Every tier below replaces this list, because dif is always 0 to 3.
+				// Every tier below replaces this list, because tier is always 0 to 3.
 				List<int> pool = new List<int>(){Equipment.SmallHealthImplant.GetHashCode(),Equipment.SmallAccuracyImplant.GetHashCode(),Equipment.SmallDodgeImplant.GetHashCode(),Equipment.SmallCritImplant.GetHashCode(),Equipment.SmallArmorImplant.GetHashCode(),Equipment.SmallResourceImplant.GetHashCode()};
-				switch(dif){
+				switch(tier){
 				case 0:
 					pool=new List<int>(){Equipment.SmallHealthImplant.GetHashCode(),Equipment.SmallAccuracyImplant.GetHashCode(),Equipment.SmallDodgeImplant.GetHashCode(),Equipment.SmallCritImplant.GetHashCode(),Equipment.SmallResourceImplant.GetHashCode()};
 					if(currentUnlocks.Contains(Unlock.ArmorImplant)){
@@ -112,11 +112,11 @@ public partial class GameManager : MonoBehaviour {
 			//ARMOR
 			{
 				// 30% of armor drops are helmets. Helmets and body armor use separate id pools.
-				bool head = UnityEngine.Random.Range(0f,100f)<30;
+				bool isHelmet = UnityEngine.Random.Range(0f,100f)<30;
 
 				List<int> pool = new List<int>();
-				if(!head){
-					switch(dif){
+				if(!isHelmet){
+					switch(tier){
 					case 0:
 						pool.Add(0);
 						break;
@@ -164,7 +164,7 @@ public partial class GameManager : MonoBehaviour {
 						break;
 					}
 				}else{
-					switch (dif) {
+					switch (tier) {
 					case 0:
 						pool.Add (0);
 						pool.Add (1);
@@ -187,26 +187,26 @@ public partial class GameManager : MonoBehaviour {
 				}
 
 				int id = pool[UnityEngine.Random.Range(0,pool.Count)];
-				if(head){
+				if(isHelmet){
 					// Keeps the id between 0 and the table length.
 					id=Mathf.Clamp(id,0,Character.helmetsData.Length);
 				}else{
 					id=Mathf.Clamp(id,0,Character.armorData.Length);
 				}
-				int mod = 0;
+				int archetype = 0;
 				// Half of the drops get archetype 0. The rest get 1 to 7, because the integer
 				// upper bound is exclusive.
 				if(UnityEngine.Random.Range(0f,100f)<50){
-					mod=0;
+					archetype=0;
 				}else{
-					mod= UnityEngine.Random.Range(1,8);
+					archetype= UnityEngine.Random.Range(1,8);
 				}
 				newItem.type = InvItemType.armor;
 				newItem.dataId = id;
-				newItem.armorArchetype = mod;
-				newItem.isHelmet = head;
-				newItem.Icon = Character.GetArmor(id,head,mod).icon;
-				newItem.name = Character.GetArmor(id,head,mod).name;
+				newItem.armorArchetype = archetype;
+				newItem.isHelmet = isHelmet;
+				newItem.Icon = Character.GetArmor(id,isHelmet,archetype).icon;
+				newItem.name = Character.GetArmor(id,isHelmet,archetype).name;
 				// Armor starts with a single "-1" mod entry, while weapons start with four "-1/"
 				// slots.
 				newItem.mods="-1";
@@ -220,7 +220,7 @@ public partial class GameManager : MonoBehaviour {
 				// 46.5. The doubled check is then 93, and the 2.5x check is 116.25, which beats
 				// any roll, so those weapons always enter the pool.
 				float specialWeaponsChance = 10 + currentDifficulty*5.5f + lootAmount * 20;//more special weapons
-				switch(dif){
+				switch(tier){
 				case 0:
 					pool.Add(Weapon.Standard_Rifle.GetHashCode());
 					pool.Add(Weapon.Standard_Shotgun.GetHashCode());
@@ -394,9 +394,9 @@ public partial class GameManager : MonoBehaviour {
 	public void OnShipAssignClick(GameObject go){
 		// The slot number comes from the clicked object's name, so button names must be plain
 		// integers. An occupied slot ignores the click.
-		int num = System.Convert.ToInt32(go.name);
+		int slot = System.Convert.ToInt32(go.name);
 		for (int i = 0; i < systems.Count; i++) {
-			if (systems [i].constructedPlace == num) {
+			if (systems [i].constructedPlace == slot) {
 				return;
 			}
 		}
@@ -404,16 +404,16 @@ public partial class GameManager : MonoBehaviour {
 		// Slot 0 can always be built on. Any other slot must appear in some row i of
 		// constructedPlacesAvailability, and the system at place i must be finished. Row 6 also
 		// requires AdditionalSystemUnlocked.
-		if (num != 0) {
-			bool CanConstruct = false;
+		if (slot != 0) {
+			bool canConstruct = false;
 			for (int i = 0; i < constructedPlacesAvailability.Length; i++) {
 				for (int j = 0; j < constructedPlacesAvailability [i].Length; j++) {
-					if (constructedPlacesAvailability [i] [j] == num) {
+					if (constructedPlacesAvailability [i] [j] == slot) {
 						if ((!(i == 6)) || (AdditionalSystemUnlocked)) {
 							for (int k = 0; k < systems.Count; k++) {
 								if (systems [k].constructedPlace == i) {
 									if (systems [k].currentBuildTurn == systems [k].turnsToBuild) {
-										CanConstruct = true;
+										canConstruct = true;
 									}
 								}
 							}
@@ -421,20 +421,20 @@ public partial class GameManager : MonoBehaviour {
 					}
 				}
 			}
-			if (!CanConstruct) {
+			if (!canConstruct) {
 				return;
 			}
 		}
 
 		// Capacity is one builder plus one for each finished ConstructionStation. Every system
-		// still under construction occupies a builder. For example, with two finished stations n
-		// is 3, so a fourth simultaneous build is refused once three are in progress.
+		// still under construction occupies a builder. For example, with two finished stations
+		// builderCapacity is 3, so a fourth simultaneous build is refused once three are in progress.
 		int busyBuilders = 0;
-		int n = 1;
+		int builderCapacity = 1;
 		for (int i = 0; i < systems.Count; i++) {
 			if (systems [i].type == GameManager.ShipSystemType.ConstructionStation) {
 				if (systems [i].turnsToBuild == systems [i].currentBuildTurn) {
-					n++;
+					builderCapacity++;
 				}
 			}
 		}
@@ -443,7 +443,7 @@ public partial class GameManager : MonoBehaviour {
 				busyBuilders++;
 			}
 		}
-		if (busyBuilders >= n) {
+		if (busyBuilders >= builderCapacity) {
 			switch(Localization.language){
 			case "English":
 				shipServiceMessages.Add ("Need more construction systems!", Color.red, 0);
@@ -471,7 +471,7 @@ public partial class GameManager : MonoBehaviour {
 		RefreshAvailableSystems ();
 		// OnInstallSystem reads this spot, so it must be set before a system button can be
 		// clicked.
-		chosenSpotToBuild = num;
+		chosenSpotToBuild = slot;
 	}
 
 	void RefreshAvailableSystems(){
@@ -484,14 +484,14 @@ public partial class GameManager : MonoBehaviour {
 				// Only one AdvancedGenerator is allowed. One that is still under construction also
 				// hides the option.
 				if(systemsDatabase[i].type==ShipSystemType.AdvancedGenerator) {
-					bool has=false;
+					bool hasAdvancedGenerator=false;
 					for(int j=0;j<systems.Count;j++){
 						if(systems[j].type==ShipSystemType.AdvancedGenerator){
-							has=true;
+							hasAdvancedGenerator=true;
 						}
 					}
 
-					if(has){
+					if(hasAdvancedGenerator){
 						continue;
 					}
 				}
@@ -506,19 +506,19 @@ public partial class GameManager : MonoBehaviour {
 					newButton.transform.localPosition = new Vector3 (-260 + Mathf.Repeat (110 * createdAvailableSystemsButtons.Count, 660), 190-120*(createdAvailableSystemsButtons.Count/6), 0);
 					createdAvailableSystemsButtons.Add (newButton);
 					newButton.transform.Find ("icon").GetComponent<UISprite> ().spriteName = shipSystemsIconsNames [(int)systemsDatabase [i].type];
-					Tooltip tp = newButton.GetComponent<Tooltip>();
-					tp.text = shipSystemsTooltips[(int)systemsDatabase[i].type];
-					tp.text+= "\n" +"Construction time: "+systemsDatabase[i].turnsToBuild;
-					tp.russianText = shipSystemsTooltipsRus[(int)systemsDatabase[i].type];
-					tp.russianText+= "\n" +"Время строительства: "+systemsDatabase[i].turnsToBuild;
-					tp.chineseText = shipSystemsTooltipsCN[(int)systemsDatabase[i].type];
-					tp.chineseText+= "\n" +"施工: "+systemsDatabase[i].turnsToBuild;
-					tp.frText = shipSystemsTooltipsFr[(int)systemsDatabase[i].type];
-					tp.frText+= "\n" +"Construction: "+systemsDatabase[i].turnsToBuild;
-					tp.geText = shipSystemsTooltipsGe[(int)systemsDatabase[i].type];
-					tp.geText+= "\n" +"Konstruktion: "+systemsDatabase[i].turnsToBuild;
-					tp.spText = shipSystemsTooltipsSp[(int)systemsDatabase[i].type];
-					tp.spText+= "\n" +"Konstruktion: "+systemsDatabase[i].turnsToBuild;
+					Tooltip tooltip = newButton.GetComponent<Tooltip>();
+					tooltip.text = shipSystemsTooltips[(int)systemsDatabase[i].type];
+					tooltip.text+= "\n" +"Construction time: "+systemsDatabase[i].turnsToBuild;
+					tooltip.russianText = shipSystemsTooltipsRus[(int)systemsDatabase[i].type];
+					tooltip.russianText+= "\n" +"Время строительства: "+systemsDatabase[i].turnsToBuild;
+					tooltip.chineseText = shipSystemsTooltipsCN[(int)systemsDatabase[i].type];
+					tooltip.chineseText+= "\n" +"施工: "+systemsDatabase[i].turnsToBuild;
+					tooltip.frText = shipSystemsTooltipsFr[(int)systemsDatabase[i].type];
+					tooltip.frText+= "\n" +"Construction: "+systemsDatabase[i].turnsToBuild;
+					tooltip.geText = shipSystemsTooltipsGe[(int)systemsDatabase[i].type];
+					tooltip.geText+= "\n" +"Konstruktion: "+systemsDatabase[i].turnsToBuild;
+					tooltip.spText = shipSystemsTooltipsSp[(int)systemsDatabase[i].type];
+					tooltip.spText+= "\n" +"Konstruktion: "+systemsDatabase[i].turnsToBuild;
 
 				}
 			}
@@ -530,15 +530,15 @@ public partial class GameManager : MonoBehaviour {
 	}	
 
 	public void OnActivateSystem(GameObject go){
-		int num = System.Convert.ToInt32(go.name);
+		int slot = System.Convert.ToInt32(go.name);
 		for (int i = 0; i < systems.Count; i++) {		
-			if (systems [i].constructedPlace == num) {
-				ShipSystem s = systems [i];
+			if (systems [i].constructedPlace == slot) {
+				ShipSystem system = systems [i];
 				// The modified copy is written back into the list, so the toggle persists even
 				// when ShipSystem is a value type.
-				s.isActivated = !s.isActivated;
-				systems [i] = s;
-				if (s.isActivated) {
+				system.isActivated = !system.isActivated;
+				systems [i] = system;
+				if (system.isActivated) {
 					// Interface sound 16 plays when the system is switched on and 17 when it is
 					// switched off.
 					GameCameraMovement.instance.gameObject.GetComponent<AudioSource>().PlayOneShot(interfaceSounds[16]);
@@ -551,9 +551,9 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	public void OnUninstallSystem(GameObject go){
-		int num = System.Convert.ToInt32(go.name);
+		int slot = System.Convert.ToInt32(go.name);
 		for (int i = 0; i < systems.Count; i++) {		
-			if (systems [i].constructedPlace == num) {
+			if (systems [i].constructedPlace == slot) {
 				systems.RemoveAt (i);
 			}
 		}
@@ -561,17 +561,17 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	public void OnInstallSystem(GameObject go){
-		int num = System.Convert.ToInt32(go.name);
+		int databaseIndex = System.Convert.ToInt32(go.name);
 		// A new system starts at build turn 0, so it holds a builder until it is finished.
 		ShipSystem newSystem = new ShipSystem ();
-		newSystem.type = systemsDatabase [num].type;
-		newSystem.turnsToBuild = systemsDatabase [num].turnsToBuild;
+		newSystem.type = systemsDatabase [databaseIndex].type;
+		newSystem.turnsToBuild = systemsDatabase [databaseIndex].turnsToBuild;
 		newSystem.currentBuildTurn = 0;
-		newSystem.addonsAmount = systemsDatabase [num].addonsAmount;
-		newSystem.canBeActivated = systemsDatabase [num].canBeActivated;
+		newSystem.addonsAmount = systemsDatabase [databaseIndex].addonsAmount;
+		newSystem.canBeActivated = systemsDatabase [databaseIndex].canBeActivated;
 		newSystem.constructedPlace = chosenSpotToBuild;
 		// New systems start switched on only if they can be activated at all.
-		newSystem.isActivated = systemsDatabase [num].canBeActivated;
+		newSystem.isActivated = systemsDatabase [databaseIndex].canBeActivated;
 		newSystem.requiredShipType = -1;
 		newSystem.addon1 = false;
 		newSystem.addon2 = false;
@@ -584,15 +584,15 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	public void OnAddon1(GameObject go){
-		int num = System.Convert.ToInt32(go.name);
+		int slot = System.Convert.ToInt32(go.name);
 		for (int i = 0; i < systems.Count; i++) {		
-			if (systems [i].constructedPlace == num) {
+			if (systems [i].constructedPlace == slot) {
 				// Each addon can be bought once per system for 5 energy. The energy label is
 				// refreshed right away.
 				if (!systems [i].addon1 && currentEnergy>=5) {
-					ShipSystem s = systems [i];
-					s.addon1 = true;
-					systems [i] = s;
+					ShipSystem system = systems [i];
+					system.addon1 = true;
+					systems [i] = system;
 					currentEnergy -= 5;
 					energyLabel.text = currentEnergy + "/" + GetMaxEnergy ();
 					RefreshShipSystems ();
@@ -604,14 +604,14 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	public void OnAddon2(GameObject go){
-		int num = System.Convert.ToInt32(go.name);
+		int slot = System.Convert.ToInt32(go.name);
 		for (int i = 0; i < systems.Count; i++) {		
-			if (systems [i].constructedPlace == num) {
+			if (systems [i].constructedPlace == slot) {
 				// Same rule as the first addon: one purchase for 5 energy.
 				if (!systems [i].addon2 && currentEnergy>=5) {
-					ShipSystem s = systems [i];
-					s.addon2 = true;
-					systems [i] = s;
+					ShipSystem system = systems [i];
+					system.addon2 = true;
+					systems [i] = system;
 					currentEnergy -= 5;
 					energyLabel.text = currentEnergy + "/" + GetMaxEnergy ();
 					RefreshShipSystems ();

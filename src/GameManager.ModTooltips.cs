@@ -133,44 +133,44 @@ public partial class GameManager : MonoBehaviour {
 			// The bonus array is read at indexes 0 to 7 below, so GetModsBonuses must return at
 			// least eight entries or indexing throws. Index order is damage, accuracy, bullets
 			// fired, ammo capacity, turns needed, health, speed, dodge.
-			int[] modsBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
+			int[] engBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
 			// Damage is the one bonus shown whenever it is non-zero. A positive value gets an
 			// explicit "+", and a negative value already prints its own minus sign.
-			if (modsBonuses[0] != 0)
+			if (engBonuses[0] != 0)
 			{
-				text = text + "\n" + ((modsBonuses[0] > 0) ? "+" : string.Empty) + modsBonuses[0] + " to damage ";
+				text = text + "\n" + ((engBonuses[0] > 0) ? "+" : string.Empty) + engBonuses[0] + " to damage ";
 			}
 			// Every bonus from index 1 on is shown only when positive, so zero and negative values
 			// add no line.
-			if (modsBonuses[1] > 0)
+			if (engBonuses[1] > 0)
 			{
-				text = text + "\n+" + modsBonuses[1] + " to accuracy ";
+				text = text + "\n+" + engBonuses[1] + " to accuracy ";
 			}
-			if (modsBonuses[2] > 0)
+			if (engBonuses[2] > 0)
 			{
-				text = text + "\n+" + modsBonuses[2] + " to bullets fired ";
+				text = text + "\n+" + engBonuses[2] + " to bullets fired ";
 			}
-			if (modsBonuses[3] > 0)
+			if (engBonuses[3] > 0)
 			{
-				text = text + "\n+" + modsBonuses[3] + " to ammo capacity ";
+				text = text + "\n+" + engBonuses[3] + " to ammo capacity ";
 			}
-			if (modsBonuses[4] > 0)
+			if (engBonuses[4] > 0)
 			{
 				// A positive value at index 4 is shown with a leading minus because it lowers the
 				// number of turns needed.
-				text = text + "\n-" + modsBonuses[4] + " to turns needed ";
+				text = text + "\n-" + engBonuses[4] + " to turns needed ";
 			}
-			if (modsBonuses[5] > 0)
+			if (engBonuses[5] > 0)
 			{
-				text = text + "\n+" + modsBonuses[5] + " to health ";
+				text = text + "\n+" + engBonuses[5] + " to health ";
 			}
-			if (modsBonuses[6] > 0)
+			if (engBonuses[6] > 0)
 			{
-				text = text + "\n+" + modsBonuses[6] + " to speed ";
+				text = text + "\n+" + engBonuses[6] + " to speed ";
 			}
-			if (modsBonuses[7] > 0)
+			if (engBonuses[7] > 0)
 			{
-				text = text + "\n+" + modsBonuses[7] + " to dodge ";
+				text = text + "\n+" + engBonuses[7] + " to dodge ";
 			}
 			// Closes the bonus colour first and then the italic block opened after the name, so
 			// the tags nest correctly.
@@ -272,40 +272,40 @@ public partial class GameManager : MonoBehaviour {
 			// Bonus colour block for the Russian text. It is closed with [-] alone because no
 			// italic tag was opened.
 			text += "[00ff00]";
-			int[] modsBonuses2 = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
+			int[] rusBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
 			// Unlike the other languages, the damage bonus here is shown only when positive, so a
 			// negative damage bonus adds no line.
-			if (modsBonuses2[0] > 0)
+			if (rusBonuses[0] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[0] + " к урону ";
+				text = text + "\n+" + rusBonuses[0] + " к урону ";
 			}
-			if (modsBonuses2[1] > 0)
+			if (rusBonuses[1] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[1] + " к точности ";
+				text = text + "\n+" + rusBonuses[1] + " к точности ";
 			}
-			if (modsBonuses2[2] > 0)
+			if (rusBonuses[2] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[2] + " к пулям ";
+				text = text + "\n+" + rusBonuses[2] + " к пулям ";
 			}
-			if (modsBonuses2[3] > 0)
+			if (rusBonuses[3] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[3] + " к боезапасу ";
+				text = text + "\n+" + rusBonuses[3] + " к боезапасу ";
 			}
-			if (modsBonuses2[4] > 0)
+			if (rusBonuses[4] > 0)
 			{
-				text = text + "\n-" + modsBonuses2[4] + " к ходам для выстрела ";
+				text = text + "\n-" + rusBonuses[4] + " к ходам для выстрела ";
 			}
-			if (modsBonuses2[5] > 0)
+			if (rusBonuses[5] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[5] + " к здоровью ";
+				text = text + "\n+" + rusBonuses[5] + " к здоровью ";
 			}
-			if (modsBonuses2[6] > 0)
+			if (rusBonuses[6] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[6] + " к скорости ";
+				text = text + "\n+" + rusBonuses[6] + " к скорости ";
 			}
-			if (modsBonuses2[7] > 0)
+			if (rusBonuses[7] > 0)
 			{
-				text = text + "\n+" + modsBonuses2[7] + " к уклонению ";
+				text = text + "\n+" + rusBonuses[7] + " к уклонению ";
 			}
 			// Only the colour tag is closed because this branch never opened [i].
 			text += "[-]";
@@ -421,38 +421,38 @@ public partial class GameManager : MonoBehaviour {
 			// Bonus block for the French text. The conditions match the English branch: damage is
 			// shown whenever it is non-zero, and every other bonus only when positive.
 			text += "[00ff00]";
-			int[] modsBonuses3 = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
-			if (modsBonuses3[0] != 0)
+			int[] frBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
+			if (frBonuses[0] != 0)
 			{
-				text = text + "\n" + ((modsBonuses3[0] > 0) ? "+" : string.Empty) + modsBonuses3[0] + " aux dégâts";
+				text = text + "\n" + ((frBonuses[0] > 0) ? "+" : string.Empty) + frBonuses[0] + " aux dégâts";
 			}
-			if (modsBonuses3[1] > 0)
+			if (frBonuses[1] > 0)
 			{
-				text = text + "\n+" + modsBonuses3[1] + " à la précision ";
+				text = text + "\n+" + frBonuses[1] + " à la précision ";
 			}
-			if (modsBonuses3[2] > 0)
+			if (frBonuses[2] > 0)
 			{
-				text = text + "\n+" + modsBonuses3[2] + " aux balles tirées";
+				text = text + "\n+" + frBonuses[2] + " aux balles tirées";
 			}
-			if (modsBonuses3[3] > 0)
+			if (frBonuses[3] > 0)
 			{
-				text = text + "\n+" + modsBonuses3[3] + " à la capacité en munitions";
+				text = text + "\n+" + frBonuses[3] + " à la capacité en munitions";
 			}
-			if (modsBonuses3[4] > 0)
+			if (frBonuses[4] > 0)
 			{
-				text = text + "\n-" + modsBonuses3[4] + " par tours nécessaires ";
+				text = text + "\n-" + frBonuses[4] + " par tours nécessaires ";
 			}
-			if (modsBonuses3[5] > 0)
+			if (frBonuses[5] > 0)
 			{
-				text = text + "\n+" + modsBonuses3[5] + " à la santé";
+				text = text + "\n+" + frBonuses[5] + " à la santé";
 			}
-			if (modsBonuses3[6] > 0)
+			if (frBonuses[6] > 0)
 			{
-				text = text + "\n+" + modsBonuses3[6] + " à la vitesse";
+				text = text + "\n+" + frBonuses[6] + " à la vitesse";
 			}
-			if (modsBonuses3[7] > 0)
+			if (frBonuses[7] > 0)
 			{
-				text = text + "\n+" + modsBonuses3[7] + " à esquiver";
+				text = text + "\n+" + frBonuses[7] + " à esquiver";
 			}
 			text += "[-][/i]";
 			break;
@@ -567,38 +567,38 @@ public partial class GameManager : MonoBehaviour {
 			// Bonus block for the German text. It reuses the English bonus wording with the same
 			// sign rules.
 			text += "[00ff00]";
-			int[] modsBonuses4 = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
-			if (modsBonuses4[0] != 0)
+			int[] geBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
+			if (geBonuses[0] != 0)
 			{
-				text = text + "\n" + ((modsBonuses4[0] > 0) ? "+" : string.Empty) + modsBonuses4[0] + " to damage ";
+				text = text + "\n" + ((geBonuses[0] > 0) ? "+" : string.Empty) + geBonuses[0] + " to damage ";
 			}
-			if (modsBonuses4[1] > 0)
+			if (geBonuses[1] > 0)
 			{
-				text = text + "\n+" + modsBonuses4[1] + " to accuracy ";
+				text = text + "\n+" + geBonuses[1] + " to accuracy ";
 			}
-			if (modsBonuses4[2] > 0)
+			if (geBonuses[2] > 0)
 			{
-				text = text + "\n+" + modsBonuses4[2] + " to bullets fired ";
+				text = text + "\n+" + geBonuses[2] + " to bullets fired ";
 			}
-			if (modsBonuses4[3] > 0)
+			if (geBonuses[3] > 0)
 			{
-				text = text + "\n+" + modsBonuses4[3] + " to ammo capacity ";
+				text = text + "\n+" + geBonuses[3] + " to ammo capacity ";
 			}
-			if (modsBonuses4[4] > 0)
+			if (geBonuses[4] > 0)
 			{
-				text = text + "\n-" + modsBonuses4[4] + " to turns needed ";
+				text = text + "\n-" + geBonuses[4] + " to turns needed ";
 			}
-			if (modsBonuses4[5] > 0)
+			if (geBonuses[5] > 0)
 			{
-				text = text + "\n+" + modsBonuses4[5] + " to health ";
+				text = text + "\n+" + geBonuses[5] + " to health ";
 			}
-			if (modsBonuses4[6] > 0)
+			if (geBonuses[6] > 0)
 			{
-				text = text + "\n+" + modsBonuses4[6] + " to speed ";
+				text = text + "\n+" + geBonuses[6] + " to speed ";
 			}
-			if (modsBonuses4[7] > 0)
+			if (geBonuses[7] > 0)
 			{
-				text = text + "\n+" + modsBonuses4[7] + " to dodge ";
+				text = text + "\n+" + geBonuses[7] + " to dodge ";
 			}
 			text += "[-][/i]";
 			break;
@@ -704,38 +704,38 @@ public partial class GameManager : MonoBehaviour {
 			// Bonus block for the Chinese text, using the same index order and sign rules as the
 			// English branch.
 			text += "[00ff00]";
-			int[] modsBonuses5 = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
-			if (modsBonuses5[0] != 0)
+			int[] cnBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
+			if (cnBonuses[0] != 0)
 			{
-				text = text + "\n" + ((modsBonuses5[0] > 0) ? "+" : string.Empty) + modsBonuses5[0] + " 损伤 ";
+				text = text + "\n" + ((cnBonuses[0] > 0) ? "+" : string.Empty) + cnBonuses[0] + " 损伤 ";
 			}
-			if (modsBonuses5[1] > 0)
+			if (cnBonuses[1] > 0)
 			{
-				text = text + "\n+" + modsBonuses5[1] + " 准确性 ";
+				text = text + "\n+" + cnBonuses[1] + " 准确性 ";
 			}
-			if (modsBonuses5[2] > 0)
+			if (cnBonuses[2] > 0)
 			{
-				text = text + "\n+" + modsBonuses5[2] + " 子弹 ";
+				text = text + "\n+" + cnBonuses[2] + " 子弹 ";
 			}
-			if (modsBonuses5[3] > 0)
+			if (cnBonuses[3] > 0)
 			{
-				text = text + "\n+" + modsBonuses5[3] + " 弹药 ";
+				text = text + "\n+" + cnBonuses[3] + " 弹药 ";
 			}
-			if (modsBonuses5[4] > 0)
+			if (cnBonuses[4] > 0)
 			{
-				text = text + "\n-" + modsBonuses5[4] + " 圈";
+				text = text + "\n-" + cnBonuses[4] + " 圈";
 			}
-			if (modsBonuses5[5] > 0)
+			if (cnBonuses[5] > 0)
 			{
-				text = text + "\n+" + modsBonuses5[5] + " 健康 ";
+				text = text + "\n+" + cnBonuses[5] + " 健康 ";
 			}
-			if (modsBonuses5[6] > 0)
+			if (cnBonuses[6] > 0)
 			{
-				text = text + "\n+" + modsBonuses5[6] + " 速度 ";
+				text = text + "\n+" + cnBonuses[6] + " 速度 ";
 			}
-			if (modsBonuses5[7] > 0)
+			if (cnBonuses[7] > 0)
 			{
-				text = text + "\n+" + modsBonuses5[7] + " 躲闪机会 ";
+				text = text + "\n+" + cnBonuses[7] + " 躲闪机会 ";
 			}
 			text += "[-][/i]";
 			break;
@@ -840,38 +840,38 @@ public partial class GameManager : MonoBehaviour {
 			// Bonus block for the Spanish text, following the same sign rules as the English
 			// branch.
 			text += "[00ff00]";
-			int[] modsBonuses6 = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
-			if (modsBonuses6[0] != 0)
+			int[] spBonuses = WeaponsModManager.instance.GetModsBonuses(ModsFromString(weapon.mods));
+			if (spBonuses[0] != 0)
 			{
-				text = text + "\n" + ((modsBonuses6[0] > 0) ? "+" : string.Empty) + modsBonuses6[0] + " al daño ";
+				text = text + "\n" + ((spBonuses[0] > 0) ? "+" : string.Empty) + spBonuses[0] + " al daño ";
 			}
-			if (modsBonuses6[1] > 0)
+			if (spBonuses[1] > 0)
 			{
-				text = text + "\n+" + modsBonuses6[1] + " a precisión ";
+				text = text + "\n+" + spBonuses[1] + " a precisión ";
 			}
-			if (modsBonuses6[2] > 0)
+			if (spBonuses[2] > 0)
 			{
-				text = text + "\n+" + modsBonuses6[2] + " a las balas ";
+				text = text + "\n+" + spBonuses[2] + " a las balas ";
 			}
-			if (modsBonuses6[3] > 0)
+			if (spBonuses[3] > 0)
 			{
-				text = text + "\n+" + modsBonuses6[3] + " a munición ";
+				text = text + "\n+" + spBonuses[3] + " a munición ";
 			}
-			if (modsBonuses6[4] > 0)
+			if (spBonuses[4] > 0)
 			{
-				text = text + "\n-" + modsBonuses6[4] + " a turnos necesarios ";
+				text = text + "\n-" + spBonuses[4] + " a turnos necesarios ";
 			}
-			if (modsBonuses6[5] > 0)
+			if (spBonuses[5] > 0)
 			{
-				text = text + "\n+" + modsBonuses6[5] + " a la salud ";
+				text = text + "\n+" + spBonuses[5] + " a la salud ";
 			}
-			if (modsBonuses6[6] > 0)
+			if (spBonuses[6] > 0)
 			{
-				text = text + "\n+" + modsBonuses6[6] + " a la velocidad ";
+				text = text + "\n+" + spBonuses[6] + " a la velocidad ";
 			}
-			if (modsBonuses6[7] > 0)
+			if (spBonuses[7] > 0)
 			{
-				text = text + "\n+" + modsBonuses6[7] + " para esquivar ";
+				text = text + "\n+" + spBonuses[7] + " para esquivar ";
 			}
 			text += "[-][/i]";
 			break;

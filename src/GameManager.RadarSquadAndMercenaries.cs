@@ -59,7 +59,7 @@ public partial class GameManager : MonoBehaviour {
 	public void OnContactQuest(GameObject go) {
 		// The button's GameObject name must be the quest index as digits; any other name makes
 		// Convert.ToInt32 throw.
-		int  n = Convert.ToInt32(go.name);
+		int  questIndex = Convert.ToInt32(go.name);
 
 		// Both taking and returning cost 5 energy, so below 5 nothing happens beyond the warning,
 		// and currentEnergy never goes negative here.
@@ -103,12 +103,12 @@ public partial class GameManager : MonoBehaviour {
 
 		// Dialogue slot 0 marks the quest as offerable and slot 4 as ready to hand in; both checks
 		// run independently, so one click could in principle take and return the same quest.
-		if (questsDatabase[n].npc.allDialogue[0].availableYet) {
+		if (questsDatabase[questIndex].npc.allDialogue[0].availableYet) {
 		
 			// Hard cap of 8 active quests; at the cap no energy is spent and only the status
 			// message is shown.
 			if (currentQuests.Count < 8) {
-				TakeQuest(n);
+				TakeQuest(questIndex);
 				currentEnergy -=5;
 			} else {
 				switch (Localization.language) {
@@ -161,8 +161,8 @@ public partial class GameManager : MonoBehaviour {
 			RefreshRadarQuests();
 		}
 
-		if (questsDatabase[n].npc.allDialogue[4].availableYet) {
-			ReturnQuest(n);
+		if (questsDatabase[questIndex].npc.allDialogue[4].availableYet) {
+			ReturnQuest(questIndex);
 			RefreshRadarQuests();
 			currentEnergy -= 5;
 		}
@@ -230,12 +230,12 @@ public partial class GameManager : MonoBehaviour {
 
 	///<summary>Выбрать члена отряда</summary> 
 	public void OnPickSquadMember (GameObject go) {
-		int n = Convert.ToInt32(go.name);
+		int memberIndex = Convert.ToInt32(go.name);
 		
-		if (n < squad.Count) {
+		if (memberIndex < squad.Count) {
 		
 			inSquad = true;
-			chosenSoldier = n;
+			chosenSoldier = memberIndex;
 			RefreshSquadManagent();
 			RefreshCharacterWindow();
 		
@@ -252,12 +252,12 @@ public partial class GameManager : MonoBehaviour {
 
 	///<summary>Выбор члена резерва</summary> 
 	public void OnPickReservedMember (GameObject go) {
-		int n = Convert.ToInt32(go.name);
+		int memberIndex = Convert.ToInt32(go.name);
 
-		if (n < reserve.Count) {
+		if (memberIndex < reserve.Count) {
 		
 			inSquad = false;
-			chosenSoldier = n;
+			chosenSoldier = memberIndex;
 			RefreshSquadManagent();
 			RefreshCharacterWindow();
 		
@@ -294,12 +294,12 @@ public partial class GameManager : MonoBehaviour {
 		else if ((reserve.Count == 3) && inSquad) {
 			// Swap with a full reserve: the oldest reserve member (index 0) goes to the end of the
 			// squad, so squad size stays the same.
-			Character ch = reserve[0];
+			Character movedMember = reserve[0];
 			reserve.RemoveAt(0);
 			reserve.Add(squad[chosenSoldier]);
 			squad.RemoveAt(chosenSoldier);
 			chosenSoldier = 0;
-			squad.Add(ch);
+			squad.Add(movedMember);
 			RefreshSquadManagent();
 			RefreshCharacterWindow();
 		}
@@ -330,11 +330,11 @@ public partial class GameManager : MonoBehaviour {
 		else if ((squad.Count == squadCapacity()) && (inSquad == false)) {
 			// Swap with a full squad: the first squad member is pushed to the reserve so both list
 			// sizes stay the same.
-			Character ch = squad[0];
+			Character movedMember = squad[0];
 			squad.RemoveAt(0);
 			squad.Add(reserve[chosenSoldier]);
 			reserve.RemoveAt(chosenSoldier);
-			reserve.Add(ch);
+			reserve.Add(movedMember);
 			chosenSoldier = 0;
 		
 			if (reserve.Count == 0) {
@@ -553,189 +553,189 @@ public partial class GameManager : MonoBehaviour {
 		techMercButtons.Clear();
 
 		for (int j = 0; j < 4; j++) {
-			Character ch = Character.GenerateRandomCharacter();
+			Character mercenary = Character.GenerateRandomCharacter();
 			// Random.Range with ints excludes the upper bound, so levels are 1 to 3.
-			ch.level = UnityEngine.Random.Range(1,4);
-			techMercenaries.Add(ch);
-			GameObject go = NGUITools.AddChild(mercenariesParent,mercenaryPrefab);
+			mercenary.level = UnityEngine.Random.Range(1,4);
+			techMercenaries.Add(mercenary);
+			GameObject offerButton = NGUITools.AddChild(mercenariesParent,mercenaryPrefab);
 			// Rows are stacked 133 units apart starting at +133, e.g. row 2 sits at -133.
-			go.transform.localPosition = new Vector3(0,133 - 133*j,0);
-			techMercButtons.Add(go);
-			go.transform.Find("name").GetComponent<UILabel>().text = ch.name;
+			offerButton.transform.localPosition = new Vector3(0,133 - 133*j,0);
+			techMercButtons.Add(offerButton);
+			offerButton.transform.Find("name").GetComponent<UILabel>().text = mercenary.name;
 
 			switch (Localization.language) {
 			
 			case "English":
-				switch (ch.playerClass) {					
+				switch (mercenary.playerClass) {					
 					case PlayerClass.Assault:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Assault";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Assault";
 					break;			
 					case PlayerClass.Soldier:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Shooter";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Shooter";
 					break;			
 					case PlayerClass.Support:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Support";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Support";
 					break;			
 					case PlayerClass.Psionic:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Psionic";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Psionic";
 					break;			
 					case PlayerClass.Engineer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Engineer";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Engineer";
 					break;			
 					case PlayerClass.Tinkerer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Tinkerer";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Tinkerer";
 					break;
 				}
 				break;
 			
 			case "Spanish":
-				switch (ch.playerClass) {					
+				switch (mercenary.playerClass) {					
 					case PlayerClass.Assault:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + ch.level + " Asalto";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + mercenary.level + " Asalto";
 					break;			
 					case PlayerClass.Soldier:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + ch.level + " Tirador";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + mercenary.level + " Tirador";
 					break;			
 					case PlayerClass.Support:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + ch.level + " Soporte";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + mercenary.level + " Soporte";
 					break;			
 					case PlayerClass.Psionic:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + ch.level + " Psiónico";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + mercenary.level + " Psiónico";
 					break;			
 					case PlayerClass.Engineer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + ch.level + " Ingeniero";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + mercenary.level + " Ingeniero";
 					break;			
 					case PlayerClass.Tinkerer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + ch.level + " Metalúrgico";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Nivel " + mercenary.level + " Metalúrgico";
 					break;
 				}
 				break;
 
 			case "Chinese":
-				switch (ch.playerClass) {					
+				switch (mercenary.playerClass) {					
 					case PlayerClass.Assault:
-						go.transform.Find("description").GetComponent<UILabel>().text = "水平 " + ch.level + " 突击";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "水平 " + mercenary.level + " 突击";
 					break;			
 					case PlayerClass.Soldier:
-						go.transform.Find("description").GetComponent<UILabel>().text = "水平 " + ch.level + " 射手";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "水平 " + mercenary.level + " 射手";
 					break;			
 					case PlayerClass.Support:
-						go.transform.Find("description").GetComponent<UILabel>().text = "水平 " + ch.level + " 支持";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "水平 " + mercenary.level + " 支持";
 					break;			
 					case PlayerClass.Psionic:
-						go.transform.Find("description").GetComponent<UILabel>().text = "水平 " + ch.level + " 心灵";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "水平 " + mercenary.level + " 心灵";
 					break;			
 					case PlayerClass.Engineer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "水平 " + ch.level + " 工程师";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "水平 " + mercenary.level + " 工程师";
 					break;			
 					case PlayerClass.Tinkerer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "水平 " + ch.level + " 修补匠";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "水平 " + mercenary.level + " 修补匠";
 					break;
 				}
 				break;
 
 			case "Russian":
-				switch (ch.playerClass) {					
+				switch (mercenary.playerClass) {					
 					case PlayerClass.Assault:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + ch.level + " Штурмовик";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + mercenary.level + " Штурмовик";
 					break;		
 					case PlayerClass.Soldier:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + ch.level + " Стрелок";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + mercenary.level + " Стрелок";
 					break;		
 					case PlayerClass.Support:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + ch.level + " Поддержка";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + mercenary.level + " Поддержка";
 					break;		
 					case PlayerClass.Psionic:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + ch.level + " Псионик";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + mercenary.level + " Псионик";
 					break;		
 					case PlayerClass.Engineer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + ch.level + " Инженер";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + mercenary.level + " Инженер";
 					break;		
 					case PlayerClass.Tinkerer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + ch.level + " Подрывник";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Уровень " + mercenary.level + " Подрывник";
 					break;
 				}
 				break;
 			case "French":
-				switch (ch.playerClass) {					
+				switch (mercenary.playerClass) {					
 					case PlayerClass.Assault:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + ch.level + " Assaut";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + mercenary.level + " Assaut";
 					break;			
 					case PlayerClass.Soldier:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + ch.level + " Tireur";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + mercenary.level + " Tireur";
 					break;			
 					case PlayerClass.Support:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + ch.level + " Support";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + mercenary.level + " Support";
 					break;			
 					case PlayerClass.Psionic:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + ch.level + " Psionique";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + mercenary.level + " Psionique";
 					break;			
 					case PlayerClass.Engineer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + ch.level + " Ingénieur";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + mercenary.level + " Ingénieur";
 					break;			
 					case PlayerClass.Tinkerer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + ch.level + " Bricoleur";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Niveau " + mercenary.level + " Bricoleur";
 					break;
 				}
 				break;
 			
 			case "German":
-				switch (ch.playerClass) {					
+				switch (mercenary.playerClass) {					
 					case PlayerClass.Assault:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Ingenieur";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Ingenieur";
 					break;			
 					case PlayerClass.Soldier:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Schütze";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Schütze";
 					break;			
 					case PlayerClass.Support:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Unterstützer";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Unterstützer";
 					break;			
 					case PlayerClass.Psionic:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Psioniker";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Psioniker";
 					break;			
 					case PlayerClass.Engineer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Ingenieur";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Ingenieur";
 					break;			
 					case PlayerClass.Tinkerer:
-						go.transform.Find("description").GetComponent<UILabel>().text = "Level " + ch.level + " Bastler";
+						offerButton.transform.Find("description").GetComponent<UILabel>().text = "Level " + mercenary.level + " Bastler";
 					break;
 				}
 				break;
 			}
 
-			go.SetActive(true);
+			offerButton.SetActive(true);
 			// The name is the index into techMercenaries that HireMercTech reads back.
-			go.name = j.ToString();
+			offerButton.name = j.ToString();
 			// Price is 10 + 20 per level, e.g. a level 3 mercenary costs 70 credits.
-			int reward = 10 + ch.level*20;
-			go.transform.Find("reward").GetComponent<UILabel>().text = reward.ToString();
+			int price = 10 + mercenary.level*20;
+			offerButton.transform.Find("reward").GetComponent<UILabel>().text = price.ToString();
 		}
 	}
 	//Наём наёмника
 	public void HireMercTech (GameObject go) {
-		int n = Convert.ToInt32(go.name);
+		int mercIndex = Convert.ToInt32(go.name);
 		// Must use the same formula as the label in RefreshTM so the shown and charged price
 		// agree.
-		int reward = 10 + techMercenaries[n].level*20;
+		int price = 10 + techMercenaries[mercIndex].level*20;
 		
-		if (currentMoney >= reward) {
+		if (currentMoney >= price) {
 			// Hiring fills the squad first and the reserve (max 3) only when the squad is at
 			// capacity; with both full no credits are taken.
 			if ((squad.Count < squadCapacity()) || (reserve.Count < 3)) {
-				currentMoney -= reward;
+				currentMoney -= price;
 				creditsLabel.text = currentMoney.ToString();
 				
 				if (squad.Count < squadCapacity()) {
-					squad.Add(techMercenaries[n]);
+					squad.Add(techMercenaries[mercIndex]);
 				} else if (reserve.Count < 3) {
-					reserve.Add(techMercenaries[n]);
+					reserve.Add(techMercenaries[mercIndex]);
 				}
 			}
 		}
 
 		// The offer button is hidden even when hiring failed, so that mercenary cannot be tried
 		// again until the list is refreshed.
-		techMercButtons[n].SetActive(false);
+		techMercButtons[mercIndex].SetActive(false);
 	}
 
 	public void CloseMercsWindow () {

@@ -555,14 +555,14 @@ public partial class GameManager : MonoBehaviour
             case InvItemType.weapon:
                 if (item.dataId < Character.weaponsData.Length)
                 {
-                    var weaponsDatum = Character.weaponsData[item.dataId];
+                    var weapon = Character.weaponsData[item.dataId];
                     var weaponTooltip = GetTooltip(InvItemType.weapon, item.dataId, false,
                         item.mods);
                     // Weapon example: quality 2 while buying gives 5 + 3*25 = 80, and 64 with
                     // research. Selling the same weapon gives 2 + 3*10 = 32, and 38 with the 1.2
                     // factor.
                     int weaponPrice = (int) (priceFactor * ((isBuying ? 5 : 2) +
-                                             (weaponsDatum.quality + 1) * (isBuying ? 25 : 10)));
+                                             (weapon.quality + 1) * (isBuying ? 25 : 10)));
                     wChosenItemPrice.text = weaponPrice.ToString();
                     wChosenItemDesc.text = weaponTooltip;
                 }
@@ -617,9 +617,9 @@ public partial class GameManager : MonoBehaviour
             case InvItemType.weapon:
                 if (inventoryItem.dataId < Character.weaponsData.Length)
                 {
-                    var weaponsDatum = Character.weaponsData[inventoryItem.dataId];
+                    var weapon = Character.weaponsData[inventoryItem.dataId];
                     basePrice = (isBuying ? 5 : 2) +
-                           (weaponsDatum.quality + 1) * (isBuying ? 25 : 10);
+                           (weapon.quality + 1) * (isBuying ? 25 : 10);
                 }
                 else
                 {
@@ -711,8 +711,8 @@ public partial class GameManager : MonoBehaviour
             case InvItemType.weapon:
                 if (inventoryItem.dataId < Character.weaponsData.Length)
                 {
-                    var weaponsDatum = Character.weaponsData[inventoryItem.dataId];
-                    basePrice = 2 + (weaponsDatum.quality + 1) * 10;
+                    var weapon = Character.weaponsData[inventoryItem.dataId];
+                    basePrice = 2 + (weapon.quality + 1) * 10;
                 }
                 else
                     basePrice = ModImplementationManager.instance.mods[inventoryItem.modNumber].weapCredCosts[

@@ -67,7 +67,7 @@ public partial class GameManager : MonoBehaviour {
 		// The button's GameObject name must be a whole number, 0 to 5, that picks the attribute; a
 		// non-numeric name makes Convert.ToInt32 throw, and any other number changes nothing but
 		// still refreshes the preview.
-		int number = Convert.ToInt32 (go.name);
+		int attribute = Convert.ToInt32 (go.name);
 		int maxHead = 7;
 		int maxClothes = 5;
 		int maxVoice = 10;
@@ -97,7 +97,7 @@ public partial class GameManager : MonoBehaviour {
 			break;
 		}
 
-		switch (number) {
+		switch (attribute) {
 		case 0:  //Head
 			// Mathf.Repeat wraps around, so with maxHead 7 a head of 6 steps to 0.
 			squadOrReserve [chosenSoldier].headVariation = (int)Mathf.Repeat ((squadOrReserve [chosenSoldier].headVariation + 1), maxHead);
@@ -138,7 +138,7 @@ public partial class GameManager : MonoBehaviour {
 		modelPreview.ActivateSkin (squadOrReserve [chosenSoldier]);
 	}
 	public void PrevCustomization(GameObject go){
-		int number = Convert.ToInt32 (go.name);
+		int attribute = Convert.ToInt32 (go.name);
 		int maxHead = 7;
 		int maxClothes = 5;
 		int maxVoice = 10;
@@ -165,7 +165,7 @@ public partial class GameManager : MonoBehaviour {
 			}
 			break;
 		}
-		switch (number) {
+		switch (attribute) {
 		case 0: //Head
 			// Wrapping backwards, a head of 0 with maxHead 7 becomes 6.
 			squadOrReserve [chosenSoldier].headVariation = (int)Mathf.Repeat ((squadOrReserve [chosenSoldier].headVariation - 1), maxHead);
@@ -204,10 +204,10 @@ public partial class GameManager : MonoBehaviour {
 		modelPreview.ActivateSkin (squadOrReserve [chosenSoldier]);
 	}
 
-	public void OnChangeName(GameObject stringg)
+	public void OnChangeName(GameObject inputObject)
 	{
 		// The name is copied from the input's current value on each call.
-		squadOrReserve [chosenSoldier].name = stringg.GetComponent<UIInput> ().value;
+		squadOrReserve [chosenSoldier].name = inputObject.GetComponent<UIInput> ().value;
 	}
 
 	public void OnReturnToMainCharPanel(){

@@ -62,8 +62,8 @@ public partial class GameManager : MonoBehaviour
         }
         // One perk per level. For example, level 3 with 2 perks leaves 1 free point, and the perk
         // is added only while free points remain.
-        int n = squadOrReserve[chosenSoldier].level - squadOrReserve[chosenSoldier].currentSkills.Count;
-        if (n > 0)
+        int freePoints = squadOrReserve[chosenSoldier].level - squadOrReserve[chosenSoldier].currentSkills.Count;
+        if (freePoints > 0)
         {
             squadOrReserve[chosenSoldier].currentSkills.Add(perkId);
             RefreshCharacterWindow();
@@ -99,8 +99,8 @@ public partial class GameManager : MonoBehaviour
 
         for (int i = 0; i < squad.Count; i++)
         {
-            int n = squad[i].level - squad[i].currentSkills.Count;
-            if (n > 0)
+            int freePoints = squad[i].level - squad[i].currentSkills.Count;
+            if (freePoints > 0)
             {
                 flashing = true;
                 break;
@@ -109,8 +109,8 @@ public partial class GameManager : MonoBehaviour
 
         for (int i = 0; i < reserve.Count; i++)
         {
-            int n = reserve[i].level - reserve[i].currentSkills.Count;
-            if (n > 0)
+            int freePoints = reserve[i].level - reserve[i].currentSkills.Count;
+            if (freePoints > 0)
             {
                 flashing = true;
                 break;
@@ -217,7 +217,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void OnInventoryItemClick(GameObject go)
     {        
-        int i = Convert.ToInt32(go.name);
+        int cell = Convert.ToInt32(go.name);
         if (isDragging)
         {            
             isDragging = false;
@@ -232,11 +232,11 @@ public partial class GameManager : MonoBehaviour
                 case 0:
                     // Dropping on a filled cell swaps the two items. Dropping on an empty cell
                     // past the end moves the item to the end of the list.
-                    if (i < inventory.Count)
+                    if (cell < inventory.Count)
                     {
-                        InventoryItem tmp = inventory[i];
-                        inventory[i] = inventory[draggedId];
-                        inventory[draggedId] = tmp;
+                        InventoryItem swap = inventory[cell];
+                        inventory[cell] = inventory[draggedId];
+                        inventory[draggedId] = swap;
                         RefreshInventory();                        
                     }
                     else
@@ -286,15 +286,15 @@ public partial class GameManager : MonoBehaviour
                             // can later be resolved through that mod's customWeapons. If several
                             // mods share the name, the last match wins. If none matches, mod 0 is
                             // used.
-                            int j = 0;
+                            int modIndex = 0;
                             for (int n = 0; n < ModImplementationManager.instance.mods.Count; n++)
                             {
                                 if (ModImplementationManager.instance.mods[n].name == squadOrReserve[chosenSoldier].modNameForClass)
                                 {
-                                    j = n;
+                                    modIndex = n;
                                 }
                             }
-                            inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponMain.icon, dataId = squadOrReserve[chosenSoldier].weaponMain.id, mods = squadOrReserve[chosenSoldier].weaponMain.mods, modNumber = j });
+                            inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponMain.icon, dataId = squadOrReserve[chosenSoldier].weaponMain.id, mods = squadOrReserve[chosenSoldier].weaponMain.mods, modNumber = modIndex });
                         }
                         // An id of -1 marks an empty weapon slot. The equip and drag checks below
                         // test id >= 0.
@@ -446,11 +446,11 @@ public partial class GameManager : MonoBehaviour
         else
         {
             // A click on an empty cell while not dragging is ignored.
-            if (i < inventory.Count)
+            if (cell < inventory.Count)
             {                
                 isDragging = true;
-                draggedTransform.gameObject.GetComponent<UISprite>().spriteName = inventory[i].Icon;
-                draggedId = i;
+                draggedTransform.gameObject.GetComponent<UISprite>().spriteName = inventory[cell].Icon;
+                draggedId = cell;
                 draggedFrom = 0;
             }
         }
@@ -462,7 +462,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void OnEquipButtonClick(GameObject go)
     {
-        int i = Convert.ToInt32(go.name);
+        int slot = Convert.ToInt32(go.name);
         if (isDragging)
         {
             isDragging = false;
@@ -472,13 +472,13 @@ public partial class GameManager : MonoBehaviour
                 case 0:
                     // Only equipment items fit these slots. Any item that is already in the slot
                     // goes back to the inventory first, so nothing is lost.
-                    if (inventory[draggedId].type == InvItemType.secondaryEquip && i < squadOrReserve[chosenSoldier].secondaryEquipment.Count)
+                    if (inventory[draggedId].type == InvItemType.secondaryEquip && slot < squadOrReserve[chosenSoldier].secondaryEquipment.Count)
                     {
-                        if (squadOrReserve[chosenSoldier].secondaryEquipment[i] != Equipment.Empty)
+                        if (squadOrReserve[chosenSoldier].secondaryEquipment[slot] != Equipment.Empty)
                         {
-                            inventory.Add(new InventoryItem { type = InvItemType.secondaryEquip, dataId = (int)squadOrReserve[chosenSoldier].secondaryEquipment[i], Icon = (squadOrReserve[chosenSoldier].secondaryEquipment[i]).ToString() });
+                            inventory.Add(new InventoryItem { type = InvItemType.secondaryEquip, dataId = (int)squadOrReserve[chosenSoldier].secondaryEquipment[slot], Icon = (squadOrReserve[chosenSoldier].secondaryEquipment[slot]).ToString() });
                         }
-                        squadOrReserve[chosenSoldier].secondaryEquipment[i] = (Equipment)inventory[draggedId].dataId;
+                        squadOrReserve[chosenSoldier].secondaryEquipment[slot] = (Equipment)inventory[draggedId].dataId;
                         // Removal comes after reading dataId, since draggedId is only valid before
                         // the list shifts.
                         inventory.RemoveAt(draggedId);
@@ -494,9 +494,9 @@ public partial class GameManager : MonoBehaviour
                 case 4:
                     // Dragging between two equipment slots swaps their contents. This includes
                     // Empty, so an item can be moved into a free slot.
-                    Equipment tmp = squadOrReserve[chosenSoldier].secondaryEquipment[i];
-                    squadOrReserve[chosenSoldier].secondaryEquipment[i] = squadOrReserve[chosenSoldier].secondaryEquipment[draggedId];
-                    squadOrReserve[chosenSoldier].secondaryEquipment[draggedId] = tmp;
+                    Equipment swap = squadOrReserve[chosenSoldier].secondaryEquipment[slot];
+                    squadOrReserve[chosenSoldier].secondaryEquipment[slot] = squadOrReserve[chosenSoldier].secondaryEquipment[draggedId];
+                    squadOrReserve[chosenSoldier].secondaryEquipment[draggedId] = swap;
                     RefreshCharacterWindow();
                     break;
                 case 5:
@@ -507,11 +507,11 @@ public partial class GameManager : MonoBehaviour
         }
         else
         {
-            if (i < squadOrReserve[chosenSoldier].secondaryEquipment.Count && squadOrReserve[chosenSoldier].secondaryEquipment[i] != Equipment.Empty)
+            if (slot < squadOrReserve[chosenSoldier].secondaryEquipment.Count && squadOrReserve[chosenSoldier].secondaryEquipment[slot] != Equipment.Empty)
             {                
                 isDragging = true;
-                draggedTransform.gameObject.GetComponent<UISprite>().spriteName = (squadOrReserve[chosenSoldier].secondaryEquipment[i]).ToString();
-                draggedId = i;
+                draggedTransform.gameObject.GetComponent<UISprite>().spriteName = (squadOrReserve[chosenSoldier].secondaryEquipment[slot]).ToString();
+                draggedId = slot;
                 draggedFrom = 4;
             }
         }

@@ -16,13 +16,13 @@ public partial class GameManager : MonoBehaviour {
 	void Start () {
 		string savedUnlocks = FileBasedPrefs.GetString("Unlocks", string.Empty);
 		if (!string.IsNullOrEmpty (savedUnlocks)) {
-			string[] lKind = savedUnlocks.Split (new char[] { '/' });
-			for (int i = 0; i < lKind.Length; i++) {
-				if (!string.IsNullOrEmpty (lKind [i])) {
+			string[] unlockFields = savedUnlocks.Split (new char[] { '/' });
+			for (int i = 0; i < unlockFields.Length; i++) {
+				if (!string.IsNullOrEmpty (unlockFields [i])) {
 					// Unlocks are stored as enum integers joined by '/'. Empty pieces, such as the
 					// one after a trailing slash, are skipped.
-					Unlock un = (Unlock)Convert.ToInt32 (lKind [i]);
-					currentUnlocks.Add (un);
+					Unlock unlock = (Unlock)Convert.ToInt32 (unlockFields [i]);
+					currentUnlocks.Add (unlock);
 				}
 			}
 		}
@@ -35,9 +35,9 @@ public partial class GameManager : MonoBehaviour {
 	}
 	IEnumerator TestEvents () {
 		yield return new WaitForSeconds (5f);
-		ShipSystem buff = systemsDatabase [6];
-		buff.currentBuildTurn = 4;
-		systems.Add (buff);
+		ShipSystem testSystem = systemsDatabase [6];
+		testSystem.currentBuildTurn = 4;
+		systems.Add (testSystem);
 		for (int i = 0; i < geEvents.eventsPool.Count; i++) {
 			currentNods [currentPosition].eventHere = geEvents.eventsPool [i];
 			StartEvent (currentNods [currentPosition].eventHere);
@@ -347,24 +347,24 @@ public partial class GameManager : MonoBehaviour {
 	/// is dropped, so "3/5/" gives [3,5]. A string without the trailing slash loses its last value.
 	/// </summary>
 	public int[] ModsFromString (string mods) {
-		string[] lKind = mods.Split (new char[] { '/' });
-		int[] returnedMods = new int[lKind.Length - 1];
+		string[] modFields = mods.Split (new char[] { '/' });
+		int[] returnedMods = new int[modFields.Length - 1];
 		for (int i = 0; i < returnedMods.Length; i++) {
-			returnedMods [i] = Convert.ToInt32 (lKind [i]);
+			returnedMods [i] = Convert.ToInt32 (modFields [i]);
 		}
 		return returnedMods;
 	}
-	public string ModsToString (int[] modsA) {
-		string returned = string.Empty;
-		for (int i = 0; i < modsA.Length; i++) {
-			returned += modsA [i] + "/";
+	public string ModsToString (int[] mods) {
+		string modsString = string.Empty;
+		for (int i = 0; i < mods.Length; i++) {
+			modsString += mods [i] + "/";
 		}
-		return returned;
+		return modsString;
 	}
-	public string InsertMods(string original, int value, int number) {
+	public string InsertMods(string original, int value, int slot) {
 		int[] mods = ModsFromString (original);
-		// number must be below the count of parsed values, or this throws.
-		mods [number] = value;
+		// slot must be below the count of parsed values, or this throws.
+		mods [slot] = value;
 		return ModsToString (mods);
 	}
 	public void RefreshInterface () {
@@ -383,11 +383,11 @@ public partial class GameManager : MonoBehaviour {
 				if (UnityEngine.Random.Range (0f, 100f) < 50) {
 					// Zones are kept 5 units inside the map's z range. Each of the four tries has
 					// a 50% chance, so 0 to 4 zones appear.
-					Vector3 ffCoords = new Vector3 (UnityEngine.Random.Range (-70f, 70f), 0f, UnityEngine.Random.Range (-galaxyMapWidth + 5f, galaxyMapWidth - 5f));
-                    int ffControl = UnityEngine.Random.Range(0, 5);
-					GameObject faction = Instantiate (factionsZonesPrefabs[ffControl], ffCoords, Quaternion.Euler (-90, 0, 0), nodsParent.transform);
-					createdFactions.Add (ffControl);
-					createdFactionsCoords.Add (ffCoords);
+					Vector3 factionCoords = new Vector3 (UnityEngine.Random.Range (-70f, 70f), 0f, UnityEngine.Random.Range (-galaxyMapWidth + 5f, galaxyMapWidth - 5f));
+                    int faction = UnityEngine.Random.Range(0, 5);
+					GameObject factionZone = Instantiate (factionsZonesPrefabs[faction], factionCoords, Quaternion.Euler (-90, 0, 0), nodsParent.transform);
+					createdFactions.Add (faction);
+					createdFactionsCoords.Add (factionCoords);
 				}
 			}
 		}
@@ -406,11 +406,11 @@ public partial class GameManager : MonoBehaviour {
 			cameraScript.maxY = 30;
 			cameraScript.minY = -45;
 		}
-		int rNeb = UnityEngine.Random.Range (0, randomNebulas.Length);
-		skyboxes [0] = randomNebulas [rNeb];
+		int nebulaIndex = UnityEngine.Random.Range (0, randomNebulas.Length);
+		skyboxes [0] = randomNebulas [nebulaIndex];
 		RenderSettings.skybox = skyboxes [0];
 		// The nebula index is saved so a loaded game can restore the same skybox.
-		FileBasedPrefs.SetInt("skybox", rNeb);
+		FileBasedPrefs.SetInt("skybox", nebulaIndex);
 	}
 	void GenerateNods() {
 		currentNods.Clear ();
@@ -479,8 +479,8 @@ public partial class GameManager : MonoBehaviour {
 		}
 		// The count is copied first because the loop below drains freeLocations, so nods end up in
 		// random order with number j matching their list index.
-		int num = freeLocations.Count;
-		for (int j = 0; j < num; j++) {
+		int locationCount = freeLocations.Count;
+		for (int j = 0; j < locationCount; j++) {
 			int randomLocationId = UnityEngine.Random.Range (0, freeLocations.Count);
 			Vector3 secondCoords = freeLocations[randomLocationId];
 			freeLocations.RemoveAt (randomLocationId);
@@ -499,26 +499,26 @@ public partial class GameManager : MonoBehaviour {
 			// Land points are spread evenly along x from -100. With 9 points the step is about
 			// 22.2, giving -100, -77.8 and so on up to about 77.8.
 			Vector3 newLandPoint = new Vector3 (-100 + i * (200f / landPoints), 0, 0);
-			List<int> NodId = new List<int> ();
+			List<int> nearbyNods = new List<int> ();
 			for (int j = 0; j < currentNods.Count; j++) {
 				if (Vector3.Distance (newLandPoint, currentNods [j].coords) < filterDist && currentNods [j].type == NodType.Normal) {
-					NodId.Add (j);
+					nearbyNods.Add (j);
 				}
 			}
 			// If no Normal nod lies within filterDist of a land point, Campaign falls back to nod
-			// 0. Any other mode indexes an empty NodId list and throws.
+			// 0. Any other mode indexes an empty nearbyNods list and throws.
 			int randomNodId = 0;
 			if (gameMode == GameMode.Campaign) {
 				float distanceFromLP = 999;
-				for (int j = 0; j < NodId.Count; j++) {
-					if (Vector3.Distance (instance.currentNods [NodId [j]].coords, newLandPoint) < distanceFromLP) {
-						distanceFromLP = Vector3.Distance (instance.currentNods [NodId [j]].coords, newLandPoint);
-						randomNodId = NodId [j];
+				for (int j = 0; j < nearbyNods.Count; j++) {
+					if (Vector3.Distance (instance.currentNods [nearbyNods [j]].coords, newLandPoint) < distanceFromLP) {
+						distanceFromLP = Vector3.Distance (instance.currentNods [nearbyNods [j]].coords, newLandPoint);
+						randomNodId = nearbyNods [j];
 					}
 				}	
 			}
 			else {
-				randomNodId = NodId [UnityEngine.Random.Range (0, NodId.Count)];
+				randomNodId = nearbyNods [UnityEngine.Random.Range (0, nearbyNods.Count)];
 			}
 			currentNods [randomNodId].type = NodType.TradePost;
 			switch (Localization.language) {
@@ -545,20 +545,20 @@ public partial class GameManager : MonoBehaviour {
 
 		// Starting at 99 (and -99 below) assumes nod x stays inside roughly ±100, which the ranges
 		// above keep. A nod beyond that is never picked, and start or end falls back to nod 0.
-		float bottomx = 99;
+		float leftmostX = 99;
 		int startLoc = 0;
 		for (int i = 0; i < currentNods.Count; i++) {
-			if (currentNods [i].coords.x < bottomx) {
-				bottomx = currentNods [i].coords.x;
+			if (currentNods [i].coords.x < leftmostX) {
+				leftmostX = currentNods [i].coords.x;
 				startLoc = i;
 			}
 		}
 
-		float endx = -99;
+		float rightmostX = -99;
 		int endLoc = 0;
 		for (int i = 0; i < currentNods.Count; i++) {
-			if (currentNods [i].coords.x > endx) {
-				endx = currentNods [i].coords.x;
+			if (currentNods [i].coords.x > rightmostX) {
+				rightmostX = currentNods [i].coords.x;
 				endLoc = i;
 			}
 		}
@@ -571,12 +571,12 @@ public partial class GameManager : MonoBehaviour {
 			for (int i = 0; i < 6; i++) {
 				// Story points sit at x = -75, -50, -25, 0, 25, 50, each taking the nearest Normal
 				// nod. If none is left, randomNewNodId stays -1 and the index throws.
-				Vector3 campLec = new Vector3 (-75 + i * (50 / 2f), 0, 0);
+				Vector3 storyPoint = new Vector3 (-75 + i * (50 / 2f), 0, 0);
 				float distanceFromLP = 999;
 				int randomNewNodId = -1;
 				for (int j = 0; j < currentNods.Count; j++) {
-					if (Vector3.Distance (campLec, currentNods [j].coords) < distanceFromLP && currentNods [j].type == NodType.Normal) {
-						distanceFromLP = Vector3.Distance (campLec, currentNods [j].coords);
+					if (Vector3.Distance (storyPoint, currentNods [j].coords) < distanceFromLP && currentNods [j].type == NodType.Normal) {
+						distanceFromLP = Vector3.Distance (storyPoint, currentNods [j].coords);
 						randomNewNodId = j;
 					}
 				}	
@@ -649,19 +649,19 @@ public partial class GameManager : MonoBehaviour {
 				if (k != j && Vector3.Distance (currentNods [k].coords, currentNods [j].coords) <= travelDist) {
 					if(!currentNods[j].neigboursNods.Contains(k)){
 						GameObject path = NGUITools.AddChild (nodsButtons [j].gameObject, pathPrefab);
-						LineRenderer lr = path.GetComponent<LineRenderer> ();
-						lr.positionCount = 2;
-						lr.SetPosition (0, nodsButtons [k].transform.position);
-						lr.SetPosition (1, nodsButtons [j].transform.position);
+						LineRenderer line = path.GetComponent<LineRenderer> ();
+						line.positionCount = 2;
+						line.SetPosition (0, nodsButtons [k].transform.position);
+						line.SetPosition (1, nodsButtons [j].transform.position);
 						currentNods [k].neigboursNods.Add (j);
 						currentNods [k].neigboursSprites.Add (path);
 						path.gameObject.SetActive (false);
 
 						GameObject travelPath = NGUITools.AddChild (nodsButtons [j].gameObject, travelPrefab);
-						lr = travelPath.GetComponent<LineRenderer> ();
-						lr.positionCount = 2;
-						lr.SetPosition (0, nodsButtons [k].transform.position);
-						lr.SetPosition (1, nodsButtons [j].transform.position);
+						line = travelPath.GetComponent<LineRenderer> ();
+						line.positionCount = 2;
+						line.SetPosition (0, nodsButtons [k].transform.position);
+						line.SetPosition (1, nodsButtons [j].transform.position);
 						currentNods [k].travelSprites.Add (travelPath);
 						travelPath.gameObject.SetActive (false);
 					}else {

@@ -295,9 +295,9 @@ public partial class GameManager : MonoBehaviour
 
         for (int i = 0; i < content.randomizableObjects.Length; i++)
         {
-            Collider col = content.randomizableObjects[i].GetComponent<Collider>();
-            if(col != null)
-                col.enabled = true;
+            Collider objectCollider = content.randomizableObjects[i].GetComponent<Collider>();
+            if(objectCollider != null)
+                objectCollider.enabled = true;
         }
 
         mainButtonsPanel.SetActive(false);
@@ -310,13 +310,13 @@ public partial class GameManager : MonoBehaviour
         // The button's GameObject name must be a plain integer from 0 to 3 (weapon shop, ship
         // service, tavern, return). Any other numeric name does nothing, and a non-numeric name
         // makes Convert throw.
-        int convertedNumber = System.Convert.ToInt32(go.name);
+        int buttonKind = System.Convert.ToInt32(go.name);
 
         // The bounds check only uses weaponShopSButtons.Length, so the other three arrays must be
         // at least that long.
         if (quickNumber >= 0 && quickNumber < weaponShopSButtons.Length)
         {
-            switch (convertedNumber)
+            switch (buttonKind)
             {
                 case 0:
                     weaponShopSButtons[quickNumber].OnMouseEnter();
@@ -338,11 +338,11 @@ public partial class GameManager : MonoBehaviour
 
     public void ExitStationQuickButton(GameObject go)
     {
-        int convertedNumber = System.Convert.ToInt32(go.name);
+        int buttonKind = System.Convert.ToInt32(go.name);
 
         if (quickNumber >= 0 && quickNumber < weaponShopSButtons.Length)
         {
-            switch (convertedNumber)
+            switch (buttonKind)
             {
                 case 0:
                     weaponShopSButtons[quickNumber].OnMouseExit();
@@ -366,11 +366,11 @@ public partial class GameManager : MonoBehaviour
     {
         equipTooltips[0].body.localPosition = new Vector3(-2000, -2000, 0);
 
-        int convertedNumber = System.Convert.ToInt32(go.name);
+        int buttonKind = System.Convert.ToInt32(go.name);
 
         if (quickNumber >= 0 && quickNumber < weaponShopSButtons.Length)
         {
-            switch (convertedNumber)
+            switch (buttonKind)
             {
                 case 0:
                     weaponShopSButtons[quickNumber].OnMouseDown();
@@ -418,7 +418,7 @@ public partial class GameManager : MonoBehaviour
 
             // Maps each battle type to its intro animation model. Types with no entry here, for
             // example 0 and 10 and up, play no intro.
-            int savedM = -1;
+            int introModel = -1;
 
             switch(type)
             {
@@ -427,27 +427,27 @@ public partial class GameManager : MonoBehaviour
                 case 4:
                 case 7:
                 case 9:
-                    savedM = 21;
+                    introModel = 21;
                     break;
                 case 6:
                 case 11:
-                    savedM = 20;
+                    introModel = 20;
                     break;
                 case 3:
-                    savedM = 37;
+                    introModel = 37;
                     break;
                 case 5:
                 case 8:
-                    savedM = 38;
+                    introModel = 38;
                     break;
                 default:
                     break;
             }
 
-            if (savedM >= 0)
+            if (introModel >= 0)
             {
-                premadeModels[savedM].SetActive(true);
-                premadeModels[savedM].GetComponent<Animation>().Play();
+                premadeModels[introModel].SetActive(true);
+                premadeModels[introModel].GetComponent<Animation>().Play();
 
                 BattleManager.instance.blackScreen.PlayReverse();
                 // 2.7 s of intro animation is shown between fades. The model is hidden only after
@@ -457,7 +457,7 @@ public partial class GameManager : MonoBehaviour
                 BattleManager.instance.blackScreen.PlayForward();
                 yield return new WaitForSeconds(1f);
 
-                premadeModels[savedM].SetActive(false);
+                premadeModels[introModel].SetActive(false);
             }
         }
 
@@ -504,8 +504,8 @@ public partial class GameManager : MonoBehaviour
                 // The survival map is instantiated fresh on each call and written into
                 // fBattlePrefabs[0]. The battle relies on that prefab having a child named
                 // "Cells".
-                UnityEngine.Object clone = Resources.Load("SurvivalMap");
-                CampaignManager.instance.fbm.fBattlePrefabs[0].model = Instantiate(clone, Vector3.zero, Quaternion.identity) as GameObject;
+                UnityEngine.Object survivalMapPrefab = Resources.Load("SurvivalMap");
+                CampaignManager.instance.fbm.fBattlePrefabs[0].model = Instantiate(survivalMapPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 CampaignManager.instance.fbm.fBattlePrefabs[0].fixedCellsParent = CampaignManager.instance.fbm.fBattlePrefabs[0].model.transform.Find("Cells").gameObject;
                 BattleManager.instance.StartBattle(squad.ToArray(), 0, true, EnemiesType.Police, mission);
                 break;
@@ -694,7 +694,7 @@ public partial class GameManager : MonoBehaviour
         {
             for(int i = 0; i < BattleManager.instance.traitsAssignedChars.Count; i++)
             {
-                Character a = null;
+                Character character = null;
 
                 for (int x = 0; x < squad.Count; x++)
                 {
@@ -703,157 +703,157 @@ public partial class GameManager : MonoBehaviour
                     // last match wins.
                     if (squad[x].traits.Count < 4 && !deadIds.Contains(squad[x].id) && squad[x].id == BattleManager.instance.traitsAssignedChars[i])
                     {
-                        a = squad[x];
+                        character = squad[x];
                     }
                 }
 
                 // This flag is reassigned on every pass, so only the last entry in
                 // traitsAssignedChars decides it. When more than one character is listed, it is
                 // true even if no squad member matched.
-                gainedTraits = a != null || BattleManager.instance.traitsAssignedChars.Count > 1;
+                gainedTraits = character != null || BattleManager.instance.traitsAssignedChars.Count > 1;
 
-                if (a != null)
+                if (character != null)
                 {
                     List<Trait> traits = new List<Trait>();
                  
                     if (BattleManager.instance.isTraitsPositive[i])
                     {
-                        if(!a.traits.Contains(Trait.SharpSight))
+                        if(!character.traits.Contains(Trait.SharpSight))
                             traits.Add(Trait.SharpSight);
 
-                        if(!a.traits.Contains(Trait.Agile))
+                        if(!character.traits.Contains(Trait.Agile))
                             traits.Add(Trait.Agile);
 
-                        if(!a.traits.Contains(Trait.Resilient))
+                        if(!character.traits.Contains(Trait.Resilient))
                             traits.Add(Trait.Resilient);
 
-                        if(!a.traits.Contains(Trait.Steady))
+                        if(!character.traits.Contains(Trait.Steady))
                             traits.Add(Trait.Steady);
 
-                        if(!a.traits.Contains(Trait.Quick))
+                        if(!character.traits.Contains(Trait.Quick))
                             traits.Add(Trait.Quick);
 
-                        if(!a.traits.Contains(Trait.ThickSkin))
+                        if(!character.traits.Contains(Trait.ThickSkin))
                             traits.Add(Trait.ThickSkin);
                          
-                        if(!a.traits.Contains(Trait.Focused))
+                        if(!character.traits.Contains(Trait.Focused))
                             traits.Add(Trait.Focused);
 
-                        if(!a.traits.Contains(Trait.Tenacious) && a.playerClass == PlayerClass.Soldier)
+                        if(!character.traits.Contains(Trait.Tenacious) && character.playerClass == PlayerClass.Soldier)
                             traits.Add(Trait.Tenacious);
 
-                        if(!a.traits.Contains(Trait.ExperiencedHealer) && a.playerClass == PlayerClass.Support)
+                        if(!character.traits.Contains(Trait.ExperiencedHealer) && character.playerClass == PlayerClass.Support)
                             traits.Add(Trait.ExperiencedHealer);
 
-                        if(!a.traits.Contains(Trait.ExperiencedGrenadier) && a.playerClass == PlayerClass.Soldier)
+                        if(!character.traits.Contains(Trait.ExperiencedGrenadier) && character.playerClass == PlayerClass.Soldier)
                             traits.Add(Trait.ExperiencedGrenadier);
 
-                        if (!a.traits.Contains(Trait.ShotgunMaster))
+                        if (!character.traits.Contains(Trait.ShotgunMaster))
                         {
-                            if (a.weaponMain.id == 7 || a.weaponMain.id == 8 || a.weaponMain.id == 15 || a.weaponMain.id == 19)
+                            if (character.weaponMain.id == 7 || character.weaponMain.id == 8 || character.weaponMain.id == 15 || character.weaponMain.id == 19)
                                 traits.Add(Trait.ShotgunMaster);
                         }
 
-                        if (!a.traits.Contains(Trait.RifleMaster))
+                        if (!character.traits.Contains(Trait.RifleMaster))
                         {
-                            if (a.weaponMain.id == 3 || a.weaponMain.id == 4 || a.weaponMain.id == 5 || a.weaponMain.id == 23)
+                            if (character.weaponMain.id == 3 || character.weaponMain.id == 4 || character.weaponMain.id == 5 || character.weaponMain.id == 23)
                                 traits.Add(Trait.RifleMaster);
                         }
 
-                        if (!a.traits.Contains(Trait.PistolMaster))
+                        if (!character.traits.Contains(Trait.PistolMaster))
                         {
-                            if (a.weaponMain.id == 0 || a.weaponMain.id == 1 || a.weaponMain.id == 2 || a.weaponMain.id == 14)
+                            if (character.weaponMain.id == 0 || character.weaponMain.id == 1 || character.weaponMain.id == 2 || character.weaponMain.id == 14)
                                 traits.Add(Trait.PistolMaster);
                         }
 
-                        if (!a.traits.Contains(Trait.HeavyMaster))
+                        if (!character.traits.Contains(Trait.HeavyMaster))
                         {
-                            if (a.weaponMain.id == 18 || a.weaponMain.id == 20 || a.weaponMain.id == 21 || a.weaponMain.id == 22)
+                            if (character.weaponMain.id == 18 || character.weaponMain.id == 20 || character.weaponMain.id == 21 || character.weaponMain.id == 22)
                                 traits.Add(Trait.HeavyMaster);
                         }
 
-                        if (!a.traits.Contains(Trait.RobotKiller))
+                        if (!character.traits.Contains(Trait.RobotKiller))
                             traits.Add(Trait.RobotKiller);
 
-                        if (!a.traits.Contains(Trait.SwarmKiller))
+                        if (!character.traits.Contains(Trait.SwarmKiller))
                             traits.Add(Trait.SwarmKiller);
 
-                        if (!a.traits.Contains(Trait.Smart))
+                        if (!character.traits.Contains(Trait.Smart))
                             traits.Add(Trait.Smart);
 
-                        if (!a.traits.Contains(Trait.Daredevil))
+                        if (!character.traits.Contains(Trait.Daredevil))
                             traits.Add(Trait.Daredevil);
 
-                        if (!a.traits.Contains(Trait.Perceptive))
+                        if (!character.traits.Contains(Trait.Perceptive))
                             traits.Add(Trait.Perceptive);
 
-                        if (!a.traits.Contains(Trait.Impulsive))
+                        if (!character.traits.Contains(Trait.Impulsive))
                             traits.Add(Trait.Impulsive);
                     }
                     else
                     {
-                        if (!a.traits.Contains(Trait.InjuredEye))
+                        if (!character.traits.Contains(Trait.InjuredEye))
                             traits.Add(Trait.InjuredEye);
 
-                        if (!a.traits.Contains(Trait.InjuredLeg))
+                        if (!character.traits.Contains(Trait.InjuredLeg))
                             traits.Add(Trait.InjuredLeg);
 
-                        if (!a.traits.Contains(Trait.Clumsy))
+                        if (!character.traits.Contains(Trait.Clumsy))
                             traits.Add(Trait.Clumsy);
 
-                        if (!a.traits.Contains(Trait.Sickly))
+                        if (!character.traits.Contains(Trait.Sickly))
                             traits.Add(Trait.Sickly);
 
-                        if (!a.traits.Contains(Trait.Unlucky))
+                        if (!character.traits.Contains(Trait.Unlucky))
                             traits.Add(Trait.Unlucky);
 
-                        if (!a.traits.Contains(Trait.WeakInSpirit))
+                        if (!character.traits.Contains(Trait.WeakInSpirit))
                             traits.Add(Trait.WeakInSpirit);
 
-                        if (!a.traits.Contains(Trait.Dumb))
+                        if (!character.traits.Contains(Trait.Dumb))
                             traits.Add(Trait.Dumb);
 
-                        if (!a.traits.Contains(Trait.Maniac))
+                        if (!character.traits.Contains(Trait.Maniac))
                             traits.Add(Trait.Maniac);
 
-                        if (!a.traits.Contains(Trait.Masochist))
+                        if (!character.traits.Contains(Trait.Masochist))
                             traits.Add(Trait.Masochist);
                     }
 
-                    // Random.Range with int arguments excludes the upper bound, so rnd is a valid
+                    // Random.Range with int arguments excludes the upper bound, so traitIndex is a valid
                     // index while traits is non-empty. The negative list always has all nine
                     // entries when a character has fewer than 4 traits, but the positive list
                     // narrows as traits are earned.
-                    int rnd = UnityEngine.Random.Range(0, traits.Count);
+                    int traitIndex = UnityEngine.Random.Range(0, traits.Count);
                     // The trait is only described for the languages listed here. Any other
                     // language still gets the trait added below, just with no line in the message.
                     switch(Localization.language)
 	                   {
 		                  case "English":
-                            gainedTraitsMessage += "\n" + a.name + " has developed a new trait:"+traitsNames[(int)traits[rnd]];
+                            gainedTraitsMessage += "\n" + character.name + " has developed a new trait:"+traitsNames[(int)traits[traitIndex]];
 		                  break;
                         case "Russian":
-                            gainedTraitsMessage += "\n" + a.name + " выработал новую черту характера:"+traitsNamesRus[(int)traits[rnd]];
+                            gainedTraitsMessage += "\n" + character.name + " выработал новую черту характера:"+traitsNamesRus[(int)traits[traitIndex]];
 		                  break;
                         case "Chinese":
                             // The Chinese line uses the English trait name table, because no
                             // Chinese name table is referenced here.
-                            gainedTraitsMessage += "\n" + a.name + " 士兵已经开发出一种新特质:" + traitsNames[(int)traits[rnd]];
+                            gainedTraitsMessage += "\n" + character.name + " 士兵已经开发出一种新特质:" + traitsNames[(int)traits[traitIndex]];
                           break;
                         case "French":
-                            gainedTraitsMessage += "\n" + a.name + " a nouveau trait:"+traitsNamesFr[(int)traits[rnd]];
+                            gainedTraitsMessage += "\n" + character.name + " a nouveau trait:"+traitsNamesFr[(int)traits[traitIndex]];
 		                  break;
                         case "German":
-                            gainedTraitsMessage += "\n" + a.name + " hat eine neue Eigenschaft:"+traitsNamesGer[(int)traits[rnd]];
+                            gainedTraitsMessage += "\n" + character.name + " hat eine neue Eigenschaft:"+traitsNamesGer[(int)traits[traitIndex]];
                           break;
                         case "Spanish":
-                            gainedTraitsMessage += "\n" + a.name + " ha desarrollado un nuevo rasgo:"+traitsNamesSP[(int)traits[rnd]];
+                            gainedTraitsMessage += "\n" + character.name + " ha desarrollado un nuevo rasgo:"+traitsNamesSP[(int)traits[traitIndex]];
 		                  break;
 	                    }
 
                     // The chosen trait is added after the message is built. That way the name and
-                    // the stored trait always come from the same rnd.
-                    a.traits.Add(traits[rnd]);
+                    // the stored trait always come from the same traitIndex.
+                    character.traits.Add(traits[traitIndex]);
                     
                 }
             }
@@ -980,14 +980,14 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows only panel n and hides the rest. Passing -1 (or any index out of range) hides every
+    /// Shows only panel panelIndex and hides the rest. Passing -1 (or any index out of range) hides every
     /// panel.
     /// </summary>
-    public void ActivatePanel(int n)
+    public void ActivatePanel(int panelIndex)
     {
         for (int i = 0; i < panels.Length; i++)
         {
-            panels[i].SetActive(i == n);
+            panels[i].SetActive(i == panelIndex);
         }
 
     }

@@ -37,7 +37,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public int GetMaxEnergy()
     {
-        int newenerg = 40;
+        int maxEnergy = 40;
 
         for (int i = 0; i < systems.Count; i++)
         {
@@ -47,10 +47,10 @@ public partial class GameManager : MonoBehaviour
                 // construction adds nothing, and neither does its addon.
                 if (systems[i].turnsToBuild == systems[i].currentBuildTurn)
                 {
-                    newenerg += 20;
+                    maxEnergy += 20;
                     if (systems[i].addon1)
                     {
-                        newenerg += 5;
+                        maxEnergy += 5;
                     }
                 }
             }
@@ -58,15 +58,15 @@ public partial class GameManager : MonoBehaviour
             {
                 if (systems[i].turnsToBuild == systems[i].currentBuildTurn)
                 {
-                    newenerg += 30;
+                    maxEnergy += 30;
                     if (systems[i].addon1)
                     {
-                        newenerg += 5;
+                        maxEnergy += 5;
                     }
                 }
             }
         }
-        return newenerg;
+        return maxEnergy;
     }
     /// <summary>
     /// Each purchase buys exactly one unit of fuel for 3 credits. With fewer than 3 credits nothing
@@ -141,10 +141,10 @@ public partial class GameManager : MonoBehaviour
         // The stored format is four '/'-separated flags, one per story ending. Writing it back
         // leaves a trailing '/', which adds an empty fifth element when split, and only the first
         // four are read. When nothing is stored, the default gives four zeros.
-        string[] arcsS = FileBasedPrefs.GetString("arcs", "0/0/0/0").Split(new char[] { '/' });
+        string[] arcFields = FileBasedPrefs.GetString("arcs", "0/0/0/0").Split(new char[] { '/' });
         for (int i = 0; i < 4; i++)
         {
-            arcs[i] = arcsS[i] == "1";
+            arcs[i] = arcFields[i] == "1";
         }
 
         if (gameMode==GameManager.GameMode.Campaign)
@@ -186,14 +186,14 @@ public partial class GameManager : MonoBehaviour
             {
                 SteamManager.Instance.GetAchievement(14);
             }
-            string s = string.Empty;
+            string arcsString = string.Empty;
             for (int i = 0; i < 4; i++)
             {
                 // Flags are rebuilt from arcs, which already holds the earlier values, so endings
                 // reached before are never cleared.
-                s += arcs[i] ? "1/" : "0/";
+                arcsString += arcs[i] ? "1/" : "0/";
             }
-            FileBasedPrefs.SetString("arcs", s);
+            FileBasedPrefs.SetString("arcs", arcsString);
         }
 
         if (gameMode == GameMode.FreeMode)
@@ -221,14 +221,14 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Places quest n on a random Normal node that has no quest icon yet, searching outward from the
+    /// Places quest questId on a random Normal node that has no quest icon yet, searching outward from the
     /// current node.
     /// </summary>
-    public void TakeQuest(int n)
+    public void TakeQuest(int questId)
     {
         List<int> closeNodes = new List<int>();
         float lineRange = 30;
-        int ii=0;
+        int passes=0;
         // The search radius starts at 30 and grows by 30 each pass until at least one node is
         // found. After 100 passes the last radius tried is 3000, and if no node qualifies the
         // quest is not given.
@@ -247,8 +247,8 @@ public partial class GameManager : MonoBehaviour
                 }
             }
             lineRange += 30;
-            ii++;
-            if (ii >= 100)
+            passes++;
+            if (passes >= 100)
             {
                 break;
             }
@@ -257,106 +257,106 @@ public partial class GameManager : MonoBehaviour
         {
             return;
         }
-        int rand = Random.Range(0, closeNodes.Count);
+        int chosen = Random.Range(0, closeNodes.Count);
 
-        nodsButtons[closeNodes[rand]].questIcon.SetActive(true);
+        nodsButtons[closeNodes[chosen]].questIcon.SetActive(true);
         // Preview icons are hidden so that only the quest icon shows on the chosen node.
-        for (int i = 0; i < nodsButtons[closeNodes[rand]].previewIcon.Length; i++)
+        for (int i = 0; i < nodsButtons[closeNodes[chosen]].previewIcon.Length; i++)
         {
-            nodsButtons[closeNodes[rand]].previewIcon[i].SetActive(false);
+            nodsButtons[closeNodes[chosen]].previewIcon[i].SetActive(false);
         }
-        Quest newquest = new Quest();
+        Quest newQuest = new Quest();
 
         // The event pool and the quest name follow the active language. Several languages reuse
         // the English description, while Russian uses its own.
         switch (Localization.language)
         {
             case "English":
-                currentNods[closeNodes[rand]].eventHere = questEvents.eventsPool[n];
-                newquest.description = questsDatabase[n].description;
-                newquest.name = questsDatabase[n].name;
+                currentNods[closeNodes[chosen]].eventHere = questEvents.eventsPool[questId];
+                newQuest.description = questsDatabase[questId].description;
+                newQuest.name = questsDatabase[questId].name;
                 statusMessage.Add("New quest added!", Color.yellow, 1);
                 statusMessage.transform.parent.GetComponent<AudioSource>().Play();
-                nodsButtons[closeNodes[rand]].tooltipText = newquest.name + "\n";
+                nodsButtons[closeNodes[chosen]].tooltipText = newQuest.name + "\n";
                 break;
             case "Russian":
-                currentNods[closeNodes[rand]].eventHere = questEventsRus.eventsPool[n];
-                newquest.descriptionRus = questsDatabase[n].descriptionRus;
-                newquest.name = questsDatabase[n].nameRus;
-                newquest.nameRus = questsDatabase[n].nameRus;
+                currentNods[closeNodes[chosen]].eventHere = questEventsRus.eventsPool[questId];
+                newQuest.descriptionRus = questsDatabase[questId].descriptionRus;
+                newQuest.name = questsDatabase[questId].nameRus;
+                newQuest.nameRus = questsDatabase[questId].nameRus;
                 statusMessage.Add("Новый квест добавлен!", Color.yellow, 1);
                 statusMessage.transform.parent.GetComponent<AudioSource>().Play();
-                nodsButtons[closeNodes[rand]].tooltipText = newquest.nameRus + "\n";
+                nodsButtons[closeNodes[chosen]].tooltipText = newQuest.nameRus + "\n";
                 break;
             case "Chinese":
-                currentNods[closeNodes[rand]].eventHere = cnQuestEvents.eventsPool[n];
-                newquest.description = questsDatabase[n].description;
-                newquest.name = questsDatabase[n].nameChinese;
-                newquest.nameChinese = questsDatabase[n].nameChinese;
+                currentNods[closeNodes[chosen]].eventHere = cnQuestEvents.eventsPool[questId];
+                newQuest.description = questsDatabase[questId].description;
+                newQuest.name = questsDatabase[questId].nameChinese;
+                newQuest.nameChinese = questsDatabase[questId].nameChinese;
                 statusMessage.Add("已添加新任务!", Color.yellow, 1);
                 statusMessage.transform.parent.GetComponent<AudioSource>().Play();
-                nodsButtons[closeNodes[rand]].tooltipText = newquest.name + "\n";
+                nodsButtons[closeNodes[chosen]].tooltipText = newQuest.name + "\n";
                 break;
 			case "French":
-				currentNods[closeNodes[rand]].eventHere = frQuestEvents.eventsPool[n];
-				newquest.description = questsDatabase[n].description;
-				newquest.name = questsDatabase[n].nameFr;
-				newquest.nameFr = questsDatabase[n].nameFr;
+				currentNods[closeNodes[chosen]].eventHere = frQuestEvents.eventsPool[questId];
+				newQuest.description = questsDatabase[questId].description;
+				newQuest.name = questsDatabase[questId].nameFr;
+				newQuest.nameFr = questsDatabase[questId].nameFr;
 				statusMessage.Add("nouvelle quête ajoutée!", Color.yellow, 1);
 				statusMessage.transform.parent.GetComponent<AudioSource>().Play();
-				nodsButtons[closeNodes[rand]].tooltipText = newquest.nameFr + "\n";
+				nodsButtons[closeNodes[chosen]].tooltipText = newQuest.nameFr + "\n";
 				break;
 
 			case "German":
-				currentNods[closeNodes[rand]].eventHere = geQuestEvents.eventsPool[n];
-				newquest.description = questsDatabase[n].description;
-				newquest.name = questsDatabase[n].nameGer;
-				newquest.nameGer = questsDatabase[n].nameGer;
+				currentNods[closeNodes[chosen]].eventHere = geQuestEvents.eventsPool[questId];
+				newQuest.description = questsDatabase[questId].description;
+				newQuest.name = questsDatabase[questId].nameGer;
+				newQuest.nameGer = questsDatabase[questId].nameGer;
 				statusMessage.Add("Neue Quest hinzugefügt", Color.yellow, 1);
 				statusMessage.transform.parent.GetComponent<AudioSource>().Play();
-				nodsButtons[closeNodes[rand]].tooltipText = newquest.nameGer + "\n";
+				nodsButtons[closeNodes[chosen]].tooltipText = newQuest.nameGer + "\n";
 				break;
 
 			case "Spanish":
-				currentNods[closeNodes[rand]].eventHere = spQuestEvents.eventsPool[n];
-				newquest.description = questsDatabase[n].description;
-				newquest.name = questsDatabase[n].nameSp;
-				newquest.nameSp = questsDatabase[n].nameSp;
+				currentNods[closeNodes[chosen]].eventHere = spQuestEvents.eventsPool[questId];
+				newQuest.description = questsDatabase[questId].description;
+				newQuest.name = questsDatabase[questId].nameSp;
+				newQuest.nameSp = questsDatabase[questId].nameSp;
 				statusMessage.Add("Nueva búsqueda añadida!", Color.yellow, 1);
 				statusMessage.transform.parent.GetComponent<AudioSource>().Play();
-				nodsButtons[closeNodes[rand]].tooltipText = newquest.name + "\n";
+				nodsButtons[closeNodes[chosen]].tooltipText = newQuest.name + "\n";
 				break;
         }
 
         // The node is marked unvisited so its quest event fires when the player arrives.
-        currentNods[closeNodes[rand]].WasHere = false;
-        newquest.id = questsDatabase[n].id;
-        newquest.isFinished = false;
-        newquest.lockedDialogue = questsDatabase[n].lockedDialogue;
-        newquest.moneyRewards = questsDatabase[n].moneyRewards;
-        newquest.npc = questsDatabase[n].npc;
-        newquest.nodNumber = closeNodes[rand];
-        newquest.unlockedDialogue = questsDatabase[n].unlockedDialogue;
+        currentNods[closeNodes[chosen]].WasHere = false;
+        newQuest.id = questsDatabase[questId].id;
+        newQuest.isFinished = false;
+        newQuest.lockedDialogue = questsDatabase[questId].lockedDialogue;
+        newQuest.moneyRewards = questsDatabase[questId].moneyRewards;
+        newQuest.npc = questsDatabase[questId].npc;
+        newQuest.nodNumber = closeNodes[chosen];
+        newQuest.unlockedDialogue = questsDatabase[questId].unlockedDialogue;
 
         // The NPC's locked dialogue is turned off while the quest is active. CancelQuest turns it
         // back on.
-        newquest.npc.allDialogue[newquest.lockedDialogue].availableYet = false;
-        newquest.stationType = questsDatabase[n].stationType;
+        newQuest.npc.allDialogue[newQuest.lockedDialogue].availableYet = false;
+        newQuest.stationType = questsDatabase[questId].stationType;
 
-        currentQuests.Add(newquest);
-        newquest.npc.questEffect.SetActive(false);
+        currentQuests.Add(newQuest);
+        newQuest.npc.questEffect.SetActive(false);
         InterfaceManager.instance.RefreshQuests();
     }
     /// <summary>
-    /// Marks the quest with the same id as database entry n as finished, then flags the stations
+    /// Marks the quest with the same id as database entry questId as finished, then flags the stations
     /// where its NPC is active so the player can hand it in.
     /// </summary>
-    public void CompleteQuest(int n)
+    public void CompleteQuest(int questId)
     {
         int myQuest = 0;
         for (int i = 0; i < currentQuests.Count; i++)
         {
-            if (currentQuests[i].id == questsDatabase[n].id)
+            if (currentQuests[i].id == questsDatabase[questId].id)
             {
                 myQuest = i;
                 break;
@@ -366,10 +366,10 @@ public partial class GameManager : MonoBehaviour
         nodsButtons[currentQuests[myQuest].nodNumber].tooltipText = string.Empty;
         // The list entry is read, changed and written back, so isFinished is stored whether Quest
         // is a class or a struct.
-        Quest qu = currentQuests[myQuest];
-        qu.npc.questEffectDone.SetActive(true);
-        qu.isFinished = true;
-        currentQuests[myQuest] = qu;
+        Quest quest = currentQuests[myQuest];
+        quest.npc.questEffectDone.SetActive(true);
+        quest.isFinished = true;
+        currentQuests[myQuest] = quest;
         currentQuests[myQuest].npc.allDialogue[currentQuests[myQuest].unlockedDialogue].availableYet = true;
         InterfaceManager.instance.RefreshQuests();
 
@@ -378,17 +378,17 @@ public partial class GameManager : MonoBehaviour
         {
             if (currentNods[i].type == NodType.TradePost)
             {
-                StationContentRandomization my = nodsButtons[i].GetComponentInChildren<StationContentRandomization>();
+                StationContentRandomization stationContent = nodsButtons[i].GetComponentInChildren<StationContentRandomization>();
                 // A quest's stationType is one higher than the matching station type, hence the
                 // minus one.
-                if (my.type == qu.stationType - 1)
+                if (stationContent.type == quest.stationType - 1)
                 {
-                    for (int j = 0; j < my.randomizableObjects.Length; j++)
+                    for (int j = 0; j < stationContent.randomizableObjects.Length; j++)
                     {
                         // Only an NPC object that is actually active under this station's seed
                         // counts, because a station that contains the object but has it switched
                         // off cannot take the quest.
-                        if (my.randomizableObjects[j] == currentQuests[myQuest].npc.gameObject && my.isObjectActive(my.seed, j))
+                        if (stationContent.randomizableObjects[j] == currentQuests[myQuest].npc.gameObject && stationContent.isObjectActive(stationContent.seed, j))
                         {
                             nodsButtons[i].questAnswerIcon.SetActive(true);
                             switch (Localization.language)
@@ -435,14 +435,14 @@ public partial class GameManager : MonoBehaviour
     /// Undoes a quest: restores the NPC's offer, clears the quest marker and puts an ordinary
     /// random event back on the quest node.
     /// </summary>
-    public void CancelQuest(int n)
+    public void CancelQuest(int questIndex)
     {
-        currentQuests[n].npc.allDialogue[currentQuests[n].lockedDialogue].availableYet = true;
-        currentQuests[n].npc.allDialogue[currentQuests[n].unlockedDialogue].availableYet = false;
-        currentQuests[n].npc.questEffect.SetActive(true);
-        currentQuests[n].npc.questEffectDone.SetActive(false);
-        nodsButtons[currentQuests[n].nodNumber].questIcon.SetActive(false);
-        nodsButtons[currentQuests[n].nodNumber].tooltipText = string.Empty;
+        currentQuests[questIndex].npc.allDialogue[currentQuests[questIndex].lockedDialogue].availableYet = true;
+        currentQuests[questIndex].npc.allDialogue[currentQuests[questIndex].unlockedDialogue].availableYet = false;
+        currentQuests[questIndex].npc.questEffect.SetActive(true);
+        currentQuests[questIndex].npc.questEffectDone.SetActive(false);
+        nodsButtons[currentQuests[questIndex].nodNumber].questIcon.SetActive(false);
+        nodsButtons[currentQuests[questIndex].nodNumber].tooltipText = string.Empty;
         List<BaseEvent> pool = new List<BaseEvent>();
         switch (Localization.language)
         {
@@ -465,10 +465,10 @@ public partial class GameManager : MonoBehaviour
 				pool = spEvents.eventsPool;
 				break;
         }
-        currentNods[currentQuests[n].nodNumber].eventHere = pool[UnityEngine.Random.Range(0, pool.Count)];
+        currentNods[currentQuests[questIndex].nodNumber].eventHere = pool[UnityEngine.Random.Range(0, pool.Count)];
         // The variation is chosen within the new event's own text count, so it always falls inside
         // mainTexts.
-        currentNods[currentQuests[n].nodNumber].eventHere.currentVariation = UnityEngine.Random.Range(0, currentNods[currentQuests[n].nodNumber].eventHere.mainTexts.Length);
+        currentNods[currentQuests[questIndex].nodNumber].eventHere.currentVariation = UnityEngine.Random.Range(0, currentNods[currentQuests[questIndex].nodNumber].eventHere.mainTexts.Length);
 
 		for (int i = 0; i < nodsButtons.Count; i++)
 		{
@@ -480,7 +480,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						for (int k = 0; k < ranomizedStations[j].randomizableObjects.Length; k++)
 						{
-							if (ranomizedStations[j].randomizableObjects[k] == currentQuests[n].npc.gameObject && ranomizedStations[j].randomizableObjects[k].activeSelf)
+							if (ranomizedStations[j].randomizableObjects[k] == currentQuests[questIndex].npc.gameObject && ranomizedStations[j].randomizableObjects[k].activeSelf)
 							{
 								nodsButtons[i].questAnswerIcon.SetActive(false);
 								nodsButtons[i].tooltipText = string.Empty;
@@ -491,8 +491,8 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 
-		// Removed only after every earlier line has finished reading currentQuests[n].
-		currentQuests.RemoveAt(n);
+		// Removed only after every earlier line has finished reading currentQuests[questIndex].
+		currentQuests.RemoveAt(questIndex);
 
         // Saved at once so a reload cannot bring back the cancelled quest.
         SaveGame();
@@ -501,54 +501,54 @@ public partial class GameManager : MonoBehaviour
 
     //============ huge numbers of varaibles - quest migth be from any point of Nod network, and we have to refresh its' correct objects
 
-    public void ReturnQuest(int n)
+    public void ReturnQuest(int questId)
     {
-        // Hands in database quest n: pays the reward, turns off the NPC's quest markers and
+        // Hands in database quest questId: pays the reward, turns off the NPC's quest markers and
         // dialogue, and moves the quest into completedQuestsSaved.
-        currentMoney += questsDatabase[n].moneyRewards;
+        currentMoney += questsDatabase[questId].moneyRewards;
         switch(Localization.language)
         {
             case "English":
-                statusMessage.Add("+ " + questsDatabase[n].moneyRewards + " credits.", Color.green, 1);
+                statusMessage.Add("+ " + questsDatabase[questId].moneyRewards + " credits.", Color.green, 1);
                 statusMessage.transform.parent.GetComponent<AudioSource>().Play();
                 break;
             case "Russian":
-                statusMessage.Add("+ " + questsDatabase[n].moneyRewards + " кредитов.", Color.green, 1);
+                statusMessage.Add("+ " + questsDatabase[questId].moneyRewards + " кредитов.", Color.green, 1);
                 statusMessage.transform.parent.GetComponent<AudioSource>().Play();
                 break;
             case "Chinese":
-                statusMessage.Add("+ " + questsDatabase[n].moneyRewards + " 个金币.", Color.green, 1);
+                statusMessage.Add("+ " + questsDatabase[questId].moneyRewards + " 个金币.", Color.green, 1);
                 statusMessage.transform.parent.GetComponent<AudioSource>().Play();
                 break;
 			case "French":
-				statusMessage.Add("+ " + questsDatabase[n].moneyRewards + " credits.", Color.green, 1);
+				statusMessage.Add("+ " + questsDatabase[questId].moneyRewards + " credits.", Color.green, 1);
 				statusMessage.transform.parent.GetComponent<AudioSource>().Play();
 				break;
 			case "German":
-				statusMessage.Add("+ " + questsDatabase[n].moneyRewards + " credits.", Color.green, 1);
+				statusMessage.Add("+ " + questsDatabase[questId].moneyRewards + " credits.", Color.green, 1);
 				statusMessage.transform.parent.GetComponent<AudioSource>().Play();
 				break;
 			case "Spanish":
-				statusMessage.Add("+ " + questsDatabase[n].moneyRewards + " créditos.", Color.green, 1);
+				statusMessage.Add("+ " + questsDatabase[questId].moneyRewards + " créditos.", Color.green, 1);
 				statusMessage.transform.parent.GetComponent<AudioSource>().Play();
 				break;
         }
         creditsLabel.text = currentMoney.ToString();
-        questsDatabase[n].npc.allDialogue[questsDatabase[n].unlockedDialogue].availableYet = false;
-        questsDatabase[n].npc.questEffect.SetActive(false);
-        questsDatabase[n].npc.questEffectDone.SetActive(false);
+        questsDatabase[questId].npc.allDialogue[questsDatabase[questId].unlockedDialogue].availableYet = false;
+        questsDatabase[questId].npc.questEffect.SetActive(false);
+        questsDatabase[questId].npc.questEffectDone.SetActive(false);
 
         for (int i = 0; i < nodsButtons.Count; i++)
         {
             // Only stations of the quest's type, allowing for the offset of one, have their
             // hand-in icon cleared.
-            if (currentNods[i].type == NodType.TradePost && currentNods[i].stationType == questsDatabase[n].stationType - 1)
+            if (currentNods[i].type == NodType.TradePost && currentNods[i].stationType == questsDatabase[questId].stationType - 1)
             {
                 for (int j = 0; j < ranomizedStations.Count; j++)
                 {
                     for (int k = 0; k < ranomizedStations[j].randomizableObjects.Length; k++)
                     {
-                        if (ranomizedStations[j].randomizableObjects[k] == questsDatabase[n].npc.gameObject && ranomizedStations[j].randomizableObjects[k].activeSelf)
+                        if (ranomizedStations[j].randomizableObjects[k] == questsDatabase[questId].npc.gameObject && ranomizedStations[j].randomizableObjects[k].activeSelf)
                         {
                             nodsButtons[i].questAnswerIcon.SetActive(false);
                             nodsButtons[i].tooltipText = string.Empty;
@@ -560,11 +560,11 @@ public partial class GameManager : MonoBehaviour
 
         for (int i = 0; i < currentQuests.Count; i++)
         {
-            if (currentQuests[i].id == questsDatabase[n].id)
+            if (currentQuests[i].id == questsDatabase[questId].id)
             {
 				// The id is recorded only if the quest was still active, so it is never recorded
 				// twice.
-				completedQuestsSaved.Add(questsDatabase[n].id);
+				completedQuestsSaved.Add(questsDatabase[questId].id);
                 currentQuests.RemoveAt(i);
                 break;
             }
@@ -577,7 +577,7 @@ public partial class GameManager : MonoBehaviour
         {
             // Conquest makes the quest available again after a short delay. Other modes finish it
             // for good.
-            StartCoroutine(DelayBeforeCRest(n));
+            StartCoroutine(DelayBeforeCRest(questId));
         }
     }
 
@@ -585,14 +585,14 @@ public partial class GameManager : MonoBehaviour
     /// Re-arms the quest offer in Conquest, counts the mission, and restocks the weapon merchant if
     /// the player is docked.
     /// </summary>
-    IEnumerator DelayBeforeCRest(int n)
+    IEnumerator DelayBeforeCRest(int questId)
     {
         // Runs 0.2 seconds after hand-in so that turning the markers off in ReturnQuest takes
         // effect before they are turned back on.
         yield return new WaitForSeconds(0.2f);
 
-        questsDatabase[n].npc.allDialogue[questsDatabase[n].lockedDialogue].availableYet = true;
-        questsDatabase[n].npc.questEffect.SetActive(true);
+        questsDatabase[questId].npc.allDialogue[questsDatabase[questId].lockedDialogue].availableYet = true;
+        questsDatabase[questId].npc.questEffect.SetActive(true);
 
         ConquestManager.instance.missionsCompleted++;
 
@@ -779,7 +779,7 @@ public partial class GameManager : MonoBehaviour
 
         // Base range is 25, or 35 when a Radar has addon1. Research 4 adds 10 more, so the maximum
         // is 45.
-        float quRange = 25;
+        float questRange = 25;
 
         for (int i = 0; i < systems.Count; i++)
         {
@@ -787,14 +787,14 @@ public partial class GameManager : MonoBehaviour
             {
                 if (systems[i].addon1)
                 {
-                    quRange = 35;
+                    questRange = 35;
                 }
             }
         }
 
         if (ResearchManager.instance.researched[4])
         {
-            quRange += 10;
+            questRange += 10;
         }
 
         List<int> ids = new List<int>();
@@ -802,21 +802,21 @@ public partial class GameManager : MonoBehaviour
 
         for (int i = 0; i < currentNods.Count; i++)
         {
-            if (currentNods[i].type == NodType.TradePost && Vector3.Distance(currentNods[currentPosition].coords, currentNods[i].coords) < quRange)
+            if (currentNods[i].type == NodType.TradePost && Vector3.Distance(currentNods[currentPosition].coords, currentNods[i].coords) < questRange)
             {
-                StationContentRandomization my = nodsButtons[i].GetComponentInChildren<StationContentRandomization>();
-                for (int j = 0; j < my.randomizableObjects.Length; j++)
+                StationContentRandomization stationContent = nodsButtons[i].GetComponentInChildren<StationContentRandomization>();
+                for (int j = 0; j < stationContent.randomizableObjects.Length; j++)
                 {
-                    if (my.randomizableObjects[j].name.Contains("Quest") && my.isObjectActive(my.seed, j))
+                    if (stationContent.randomizableObjects[j].name.Contains("Quest") && stationContent.isObjectActive(stationContent.seed, j))
                     {
-                        NPC npcc = my.randomizableObjects[j].GetComponent<NPC>();
+                        NPC npc = stationContent.randomizableObjects[j].GetComponent<NPC>();
                         // An NPC counts if dialogue 0 or dialogue 4 is available. The row mark
                         // shows which: "!" for dialogue 0, otherwise "?".
-                        if (npcc.allDialogue[0].availableYet || npcc.allDialogue[4].availableYet)
+                        if (npc.allDialogue[0].availableYet || npc.allDialogue[4].availableYet)
 
-                            if (!ids.Contains(npcc.allDialogue[0].quest))
+                            if (!ids.Contains(npc.allDialogue[0].quest))
                             {
-                                ids.Add(npcc.allDialogue[0].quest);
+                                ids.Add(npc.allDialogue[0].quest);
                                 nods.Add(i);
                             }
                     }
@@ -826,49 +826,49 @@ public partial class GameManager : MonoBehaviour
 
         for (int i = 0; i < ids.Count; i++)
         {
-            GameObject copy = NGUITools.AddChild(radarQuestsParent, radarQuestsPrefab);
+            GameObject row = NGUITools.AddChild(radarQuestsParent, radarQuestsPrefab);
             // Rows are spaced 130 units apart, starting at 133 and going down: 133, 3, -127 and so
             // on.
-            copy.transform.localPosition = new Vector3(0, 133 - i * 130, 0);
-            copy.SetActive(true);
-            UILabel nam = copy.transform.Find("name").GetComponent<UILabel>();
-            UILabel des = copy.transform.Find("description").GetComponent<UILabel>();
-            UILabel rew = copy.transform.Find("reward").GetComponent<UILabel>();
-            rew.text = questsDatabase[ids[i]].moneyRewards.ToString();
+            row.transform.localPosition = new Vector3(0, 133 - i * 130, 0);
+            row.SetActive(true);
+            UILabel questNameLabel = row.transform.Find("name").GetComponent<UILabel>();
+            UILabel questDescriptionLabel = row.transform.Find("description").GetComponent<UILabel>();
+            UILabel rewardLabel = row.transform.Find("reward").GetComponent<UILabel>();
+            rewardLabel.text = questsDatabase[ids[i]].moneyRewards.ToString();
             switch (Localization.language)
             {
                 case "English":
-                    nam.text = questsDatabase[ids[i]].name;
-                    des.text = questsDatabase[ids[i]].description;
+                    questNameLabel.text = questsDatabase[ids[i]].name;
+                    questDescriptionLabel.text = questsDatabase[ids[i]].description;
                     break;
                 case "Russian":
-                    nam.text = questsDatabase[ids[i]].nameRus;
-                    des.text = questsDatabase[ids[i]].descriptionRus;
+                    questNameLabel.text = questsDatabase[ids[i]].nameRus;
+                    questDescriptionLabel.text = questsDatabase[ids[i]].descriptionRus;
                     break;
                 case "Chinese":
-                    nam.text = questsDatabase[ids[i]].nameChinese;
-                    des.text = questsDatabase[ids[i]].description;
+                    questNameLabel.text = questsDatabase[ids[i]].nameChinese;
+                    questDescriptionLabel.text = questsDatabase[ids[i]].description;
                     break;
 				case "French":
-					nam.text = questsDatabase[ids[i]].nameFr;
-					des.text = questsDatabase[ids[i]].description;
+					questNameLabel.text = questsDatabase[ids[i]].nameFr;
+					questDescriptionLabel.text = questsDatabase[ids[i]].description;
 					break;
 				case "German":
-					nam.text = questsDatabase[ids[i]].nameGer;
-					des.text = questsDatabase[ids[i]].description;
+					questNameLabel.text = questsDatabase[ids[i]].nameGer;
+					questDescriptionLabel.text = questsDatabase[ids[i]].description;
 					break;
 				case "Spanish":
-					nam.text = questsDatabase[ids[i]].nameSp;
-					des.text = questsDatabase[ids[i]].description;
+					questNameLabel.text = questsDatabase[ids[i]].nameSp;
+					questDescriptionLabel.text = questsDatabase[ids[i]].description;
 					break;
             }
             // The row is named after the quest id so that its quest can be found from the object's
             // name.
-            copy.name = ids[i].ToString();
-            createdRadarQuests.Add(copy);
+            row.name = ids[i].ToString();
+            createdRadarQuests.Add(row);
 
-            UILabel type = copy.transform.Find("type").GetComponent<UILabel>();
-            type.text = questsDatabase[ids[i]].npc.allDialogue[0].availableYet ? "!" : "?";
+            UILabel typeLabel = row.transform.Find("type").GetComponent<UILabel>();
+            typeLabel.text = questsDatabase[ids[i]].npc.allDialogue[0].availableYet ? "!" : "?";
         }
     }
 }

@@ -159,46 +159,46 @@ public class NeutralAI : NeutralTarget {
 		// Looks for a free walkable cell among the 8 neighbours of the target, since the target's
 		// own cell is occupied.
 		if (stopBefore) {
-			Vector2[] tmpCells = new Vector2[8];
-			tmpCells[0] = new Vector2(-1, 1);
-			tmpCells[1] = new Vector2(0, 1);
-			tmpCells[2] = new Vector2(1, 1);
-			tmpCells[3] = new Vector2(-1, 0);
-			tmpCells[4] = new Vector2(1, 0);
-			tmpCells[5] = new Vector2(-1, -1);
-			tmpCells[6] = new Vector2(0, -1);
-			tmpCells[7] = new Vector2(1, -1);
-			List<Cell> tmpCell = new List<Cell>();
+			Vector2[] neighbourOffsets = new Vector2[8];
+			neighbourOffsets[0] = new Vector2(-1, 1);
+			neighbourOffsets[1] = new Vector2(0, 1);
+			neighbourOffsets[2] = new Vector2(1, 1);
+			neighbourOffsets[3] = new Vector2(-1, 0);
+			neighbourOffsets[4] = new Vector2(1, 0);
+			neighbourOffsets[5] = new Vector2(-1, -1);
+			neighbourOffsets[6] = new Vector2(0, -1);
+			neighbourOffsets[7] = new Vector2(1, -1);
+			List<Cell> freeNeighbours = new List<Cell>();
 			for (int i = 0; i < 8; i++) {
-				int x = target.x + (int)tmpCells[i].x;
-				int y = target.y + (int)tmpCells[i].y;
+				int x = target.x + (int)neighbourOffsets[i].x;
+				int y = target.y + (int)neighbourOffsets[i].y;
 				// Bounds start at 1, so row and column 0 are never chosen as a place to stand.
 				if (x > 0 && y > 0 && x < BattleManager.instance.cells.GetLength(0) && y < BattleManager.instance.cells.GetLength(1) && BattleManager.instance.cells[x,y].content == CellContent.Walkable) {
-					tmpCell.Add(BattleManager.instance.cells[x,y]);
+					freeNeighbours.Add(BattleManager.instance.cells[x,y]);
 				}
 			}
 			// Bubble sort, nearest first, so the first reachable neighbour is also the closest.
 			// With two or fewer cells the list is left in its original order.
-			if (tmpCell.Count > 2) {
-				for (int i = 0; i < tmpCell.Count-1; i++) {
-					for (int j = tmpCell.Count-2; j >= 0; j--) {
-						if (BattleManager.instance.GetDistance(currentCell, tmpCell[j]) > BattleManager.instance.GetDistance(currentCell, tmpCell[j+1])) {
-							Cell t = tmpCell[j];
-							tmpCell[j] = tmpCell[j+1];
-							tmpCell[j+1] = t;
+			if (freeNeighbours.Count > 2) {
+				for (int i = 0; i < freeNeighbours.Count-1; i++) {
+					for (int j = freeNeighbours.Count-2; j >= 0; j--) {
+						if (BattleManager.instance.GetDistance(currentCell, freeNeighbours[j]) > BattleManager.instance.GetDistance(currentCell, freeNeighbours[j+1])) {
+							Cell swap = freeNeighbours[j];
+							freeNeighbours[j] = freeNeighbours[j+1];
+							freeNeighbours[j+1] = swap;
 						}
 					}
 				}
 			}
 			bool found = false;
-			for (int i = 0; i < tmpCell.Count; i++) {
+			for (int i = 0; i < freeNeighbours.Count; i++) {
 				// The search is limited to cells within movementSpeed*6 of the unit.
-				Cell[] tmpPath = Pathfinding.instance.PathFinding(currentCell.x, currentCell.y, tmpCell[i].x, tmpCell[i].y, BattleManager.instance.GetLimitedCells (currentCell.x, currentCell.y, movementSpeed*6));
+				Cell[] neighbourPath = Pathfinding.instance.PathFinding(currentCell.x, currentCell.y, freeNeighbours[i].x, freeNeighbours[i].y, BattleManager.instance.GetLimitedCells (currentCell.x, currentCell.y, movementSpeed*6));
 				// A path must hold at least two cells, the start and one step, to count as
 				// reachable.
-				if (tmpPath != null && tmpPath.Length > 1) {
+				if (neighbourPath != null && neighbourPath.Length > 1) {
 					found = true;
-					target = tmpCell[i];
+					target = freeNeighbours[i];
 					break;
 				}
 			}
@@ -269,8 +269,8 @@ public class NeutralAI : NeutralTarget {
 						BattleManager.instance.CheckPlayerOverwatch (this);
 						BattleManager.instance.CheckEnemiesOverwatch (this);
 						// Entering an area effect stops the walk at this cell.
-						bool t = BattleManager.instance.CheckAreaEffectEntering(currentCell, this);
-						if (currentPathPoint < path.Length-1 && !t) {
+						bool enteredAreaEffect = BattleManager.instance.CheckAreaEffectEntering(currentCell, this);
+						if (currentPathPoint < path.Length-1 && !enteredAreaEffect) {
 							currentPathPoint++;
 							// The jump trigger fires for a climb of exactly one level or for any
 							// drop.
@@ -427,17 +427,17 @@ public class NeutralAI : NeutralTarget {
 	/// Accuracy and damage are changed here and undone in RemoveEffect, so the two must use the
 	/// same Effect values.
 	/// </summary>
-	public override void AddEffect (Effect add) {
-		base.AddEffect (add);
-		accuracyBasic += add.accuracyAdd;
-		basicWeaponDamage += add.damageAdd;
-		InterfaceManager.instance.effectAppliedPopup.Add (objectName + " is affected by " + add.name, Color.white, 1);
+	public override void AddEffect (Effect effect) {
+		base.AddEffect (effect);
+		accuracyBasic += effect.accuracyAdd;
+		basicWeaponDamage += effect.damageAdd;
+		InterfaceManager.instance.effectAppliedPopup.Add (objectName + " is affected by " + effect.name, Color.white, 1);
 	}
 
-	public override void RemoveEffect (Effect rem) {
-		base.RemoveEffect (rem);
-		accuracyBasic -= rem.accuracyAdd;
-		basicWeaponDamage -= rem.damageAdd;
-		InterfaceManager.instance.effectAppliedPopup.Add (nameRus + " is no longer affected by " + rem.name, Color.white, 1);
+	public override void RemoveEffect (Effect effect) {
+		base.RemoveEffect (effect);
+		accuracyBasic -= effect.accuracyAdd;
+		basicWeaponDamage -= effect.damageAdd;
+		InterfaceManager.instance.effectAppliedPopup.Add (nameRus + " is no longer affected by " + effect.name, Color.white, 1);
 	}
 }

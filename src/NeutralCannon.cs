@@ -33,10 +33,10 @@ public class NeutralCannon : TimedDungeonObject {
 		{
 			if (!BattleManager.instance.stageEnemies[i].isDead && BattleManager.instance.GetDistance(currentCell, BattleManager.instance.stageEnemies[i].currentCell) < 16)
 			{
-				Cell vis = BattleManager.instance.GetRayCast(currentCell, BattleManager.instance.stageEnemies[i].currentCell);
+				Cell rayEnd = BattleManager.instance.GetRayCast(currentCell, BattleManager.instance.stageEnemies[i].currentCell);
 				// The ray must reach the enemy's own cell; any other cell means the line of sight
 				// is blocked.
-				if (vis == BattleManager.instance.stageEnemies[i].currentCell)
+				if (rayEnd == BattleManager.instance.stageEnemies[i].currentCell)
 				{
 					StartCoroutine(AttackTarget(BattleManager.instance.stageEnemies[i]));
 					return;
@@ -73,22 +73,22 @@ public class NeutralCannon : TimedDungeonObject {
 			accuracy -= 80;
 			break;
 		}
-		int distanceA = BattleManager.instance.GetDistance(currentCell, target.currentCell);
+		int distance = BattleManager.instance.GetDistance(currentCell, target.currentCell);
 		// The distance is clamped to the last index, so far targets use the last multiplier and
 		// never go out of bounds.
-		float koef = Character.EnemyAccuracy[Mathf.Min(distanceA, Character.EnemyAccuracy.Length-1)];
+		float distanceMultiplier = Character.EnemyAccuracy[Mathf.Min(distance, Character.EnemyAccuracy.Length-1)];
 		
-		accuracy *= koef;
+		accuracy *= distanceMultiplier;
 		// A hit needs two separate rolls, one against accuracy and one against the target's dodge
 		// chance.
 		if (Random.Range(0f, 100f) < accuracy && Random.Range(0f, 100f) >= target.dodgeChance)
 		{
-			GameObject bull = Instantiate(projectile, spawn.position, spawn.rotation) as GameObject;
-			Projectile pj = bull.GetComponent<Projectile>();
-			pj.parent = null;
-			bull.transform.LookAt(target.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f));
-			pj.isHit = true;
-			pj.targetHit = target;
+			GameObject bullet = Instantiate(projectile, spawn.position, spawn.rotation) as GameObject;
+			Projectile proj = bullet.GetComponent<Projectile>();
+			proj.parent = null;
+			bullet.transform.LookAt(target.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f));
+			proj.isHit = true;
+			proj.targetHit = target;
 			yield return new WaitForSeconds(0.2f);
 			// The damage waits 0.2 s so it lands after the projectile is in flight.
 			target.Damage((int)(damageKoef*GameManager.instance.currentDifficulty*1.25f), null);

@@ -137,8 +137,8 @@ public class ResearchManager : MonoBehaviour {
 	{
 		// The button's GameObject name must be an integer research index. Any other name makes
 		// Convert.ToInt32 throw.
-		int num = System.Convert.ToInt32 (go.name);
-		currentPicked = num;
+		int researchIndex = System.Convert.ToInt32 (go.name);
+		currentPicked = researchIndex;
 		RefreshResearches ();
 	}
 	public void StartResearch()
@@ -158,11 +158,11 @@ public class ResearchManager : MonoBehaviour {
 	public void UpdateResearches()
 	{
 		if (currentReseacrhed >= 0) {
-			int restime = GetResTime (researches [currentReseacrhed].timeToResearch);
+			int researchTime = GetResTime (researches [currentReseacrhed].timeToResearch);
 			currentResProgress++;
 			// The >= comparison also finishes a research whose time dropped below the current
 			// progress when a station was completed.
-			if (currentResProgress >= restime) {
+			if (currentResProgress >= researchTime) {
 				researched [currentReseacrhed] = true;
 				switch (Localization.language) {
 				case "English":

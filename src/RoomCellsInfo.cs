@@ -24,17 +24,17 @@ public class RoomCellsInfo : MonoBehaviour {
             }
         }
         
-        Cell[,] cs = new Cell[width, height];
-        int gx = Mathf.RoundToInt(transform.position.x);
-        int gy = Mathf.RoundToInt(transform.position.z);
+        Cell[,] cells = new Cell[width, height];
+        int originX = Mathf.RoundToInt(transform.position.x);
+        int originZ = Mathf.RoundToInt(transform.position.z);
         
         for (int x = 0; x < width; x++) {
             for (int y = 0; y < height; y++) {
-                cs[x, y] = new Cell();
+                cells[x, y] = new Cell();
                 // Centres the grid on the room origin with cells two units apart. For width 10 and
-                // gx 0, x=0 lands at -9 and x=9 at 9.
-                cs[x, y].worldPosition = new Vector3(gx + x * 2 - width + 1, 0, gy + y * 2 - height + 1);
-                cs[x, y].content = CellContent.Walkable;
+                // originX 0, x=0 lands at -9 and x=9 at 9.
+                cells[x, y].worldPosition = new Vector3(originX + x * 2 - width + 1, 0, originZ + y * 2 - height + 1);
+                cells[x, y].content = CellContent.Walkable;
             }
         }
         
@@ -42,19 +42,19 @@ public class RoomCellsInfo : MonoBehaviour {
         // used doorway is reopened so neighbouring rooms stay connected.
         if (haveWalls) {
             for (int x = 0; x < width; x++) {
-                cs[x, 0].content = CellContent.Unwalkable;
-                cs[x, height - 1].content = CellContent.Unwalkable;
-                cs[x, 0].cover = Cover.Big;
-                cs[x, height - 1].cover = Cover.Big;
+                cells[x, 0].content = CellContent.Unwalkable;
+                cells[x, height - 1].content = CellContent.Unwalkable;
+                cells[x, 0].cover = Cover.Big;
+                cells[x, height - 1].cover = Cover.Big;
             
                 for (int i = 0; i < curTile.Placement.UsedDoorways.Count; i++) {
-                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cs[x, 0].worldPosition) <= 1.5f) {
-                        cs[x, 0].content = CellContent.Walkable;
-                        cs[x, 0].cover = Cover.None;
+                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cells[x, 0].worldPosition) <= 1.5f) {
+                        cells[x, 0].content = CellContent.Walkable;
+                        cells[x, 0].cover = Cover.None;
                     }
-                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cs[x, height - 1].worldPosition) <= 1.5f) {
-                        cs[x, height - 1].content = CellContent.Walkable;
-                        cs[x, height - 1].cover = Cover.None;
+                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cells[x, height - 1].worldPosition) <= 1.5f) {
+                        cells[x, height - 1].content = CellContent.Walkable;
+                        cells[x, height - 1].cover = Cover.None;
                     }
                 }
             }
@@ -62,19 +62,19 @@ public class RoomCellsInfo : MonoBehaviour {
             // Corner cells are written by both passes, and this second pass has the final say on
             // them.
             for (int y = 0; y < height; y++) {
-                cs[0, y].content = CellContent.Unwalkable;
-                cs[width - 1, y].content = CellContent.Unwalkable;
-                cs[0, y].cover = Cover.Big;
-                cs[width - 1, y].cover = Cover.Big;
+                cells[0, y].content = CellContent.Unwalkable;
+                cells[width - 1, y].content = CellContent.Unwalkable;
+                cells[0, y].cover = Cover.Big;
+                cells[width - 1, y].cover = Cover.Big;
             
                 for (int i = 0; i < curTile.Placement.UsedDoorways.Count; i++) {
-                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cs[0, y].worldPosition) <= 1.5f) {
-                        cs[0, y].content = CellContent.Walkable;
-                        cs[0, y].cover = Cover.None;
+                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cells[0, y].worldPosition) <= 1.5f) {
+                        cells[0, y].content = CellContent.Walkable;
+                        cells[0, y].cover = Cover.None;
                     }
-                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cs[width - 1, y].worldPosition) <= 1.5f) {
-                        cs[width - 1, y].content = CellContent.Walkable;
-                        cs[width - 1, y].cover = Cover.None;
+                    if (Vector3.Distance(curTile.Placement.UsedDoorways[i].transform.position, cells[width - 1, y].worldPosition) <= 1.5f) {
+                        cells[width - 1, y].content = CellContent.Walkable;
+                        cells[width - 1, y].cover = Cover.None;
                     }
                 }
             }
@@ -86,9 +86,9 @@ public class RoomCellsInfo : MonoBehaviour {
             if (transform.GetChild(i).CompareTag("Obstacle")) {
                 for (int x = 0; x < width; x++) {
                     for (int y = 0; y < height; y++) {
-                        if (Vector3.Distance(cs[x, y].worldPosition, transform.GetChild(i).position) < 1.2f) {
-                            cs[x, y].content = CellContent.Unwalkable;
-                            cs[x, y].cover = Cover.Small;
+                        if (Vector3.Distance(cells[x, y].worldPosition, transform.GetChild(i).position) < 1.2f) {
+                            cells[x, y].content = CellContent.Unwalkable;
+                            cells[x, y].cover = Cover.Small;
                             // The break only leaves the y loop, so one obstacle can still mark one
                             // cell in each column it is close to.
                             break;
@@ -103,9 +103,9 @@ public class RoomCellsInfo : MonoBehaviour {
                         if (curChildren.GetChild(k).CompareTag("Obstacle")) {
                             for (int x = 0; x < width; x++) {
                                 for (int y = 0; y < height; y++) {
-                                    if (Vector3.Distance(cs[x, y].worldPosition, curChildren.GetChild(k).position) < 0.5f) {
-                                        cs[x, y].content = CellContent.Unwalkable;
-                                        cs[x, y].cover = Cover.Small;
+                                    if (Vector3.Distance(cells[x, y].worldPosition, curChildren.GetChild(k).position) < 0.5f) {
+                                        cells[x, y].content = CellContent.Unwalkable;
+                                        cells[x, y].cover = Cover.Small;
                                         break;
                                     }
                                 }
@@ -115,9 +115,9 @@ public class RoomCellsInfo : MonoBehaviour {
                         if (curChildren.GetChild(k).CompareTag("ObstacleBig")) {
                             for (int x = 0; x < width; x++) {
                                 for (int y = 0; y < height; y++) {
-                                    if (Vector3.Distance(cs[x, y].worldPosition, curChildren.GetChild(k).position) < 0.5f) {
-                                        cs[x, y].content = CellContent.Unwalkable;
-                                        cs[x, y].cover = Cover.Big;
+                                    if (Vector3.Distance(cells[x, y].worldPosition, curChildren.GetChild(k).position) < 0.5f) {
+                                        cells[x, y].content = CellContent.Unwalkable;
+                                        cells[x, y].cover = Cover.Big;
                                         break;
                                     }
                                 }
@@ -127,9 +127,9 @@ public class RoomCellsInfo : MonoBehaviour {
                         if (curChildren.GetChild(k).CompareTag("UnwalkableNoCover")) {
                             for (int x = 0; x < width; x++) {
                                 for (int y = 0; y < height; y++) {
-                                    if (Vector3.Distance(cs[x, y].worldPosition, curChildren.GetChild(k).position) < 0.5f) {
-                                        cs[x, y].content = CellContent.Unwalkable;
-                                        cs[x, y].cover = Cover.None;
+                                    if (Vector3.Distance(cells[x, y].worldPosition, curChildren.GetChild(k).position) < 0.5f) {
+                                        cells[x, y].content = CellContent.Unwalkable;
+                                        cells[x, y].cover = Cover.None;
                                         break;
                                     }
                                 }
@@ -145,9 +145,9 @@ public class RoomCellsInfo : MonoBehaviour {
             if (transform.GetChild(i).CompareTag("ObstacleBig")) {
                 for (int x = 0; x < width; x++) {
                     for (int y = 0; y < height; y++) {
-                        if (Vector3.Distance(cs[x, y].worldPosition, transform.GetChild(i).position) < 0.5f) {
-                            cs[x, y].content = CellContent.Unwalkable;
-                            cs[x, y].cover = Cover.Big;
+                        if (Vector3.Distance(cells[x, y].worldPosition, transform.GetChild(i).position) < 0.5f) {
+                            cells[x, y].content = CellContent.Unwalkable;
+                            cells[x, y].cover = Cover.Big;
                             break;
                         }
                     }
@@ -165,9 +165,9 @@ public class RoomCellsInfo : MonoBehaviour {
                 for (int k = 0; k < levelControl.childCount; k++) {
                     for (int x = 0; x < width; x++) {
                         for (int y = 0; y < height; y++) {
-                            if (Vector3.Distance(cs[x, y].worldPosition, new Vector3(levelControl.GetChild(k).position.x, 0, levelControl.GetChild(k).position.z)) < 0.5f) {
-                                cs[x, y].level = (int)levelControl.GetChild(k).position.y;
-                                cs[x, y].worldPosition = new Vector3(cs[x, y].worldPosition.x, levelControl.GetChild(k).position.y, cs[x, y].worldPosition.z);
+                            if (Vector3.Distance(cells[x, y].worldPosition, new Vector3(levelControl.GetChild(k).position.x, 0, levelControl.GetChild(k).position.z)) < 0.5f) {
+                                cells[x, y].level = (int)levelControl.GetChild(k).position.y;
+                                cells[x, y].worldPosition = new Vector3(cells[x, y].worldPosition.x, levelControl.GetChild(k).position.y, cells[x, y].worldPosition.z);
                                 break;
                             }
                         }
@@ -176,6 +176,6 @@ public class RoomCellsInfo : MonoBehaviour {
             }
         }
 
-        return cs;
+        return cells;
     }
 }

@@ -17,8 +17,8 @@ public class StationContentRandomization : MonoBehaviour {
         for (int i = 0; i < randomizableObjects.Length; i++) {
             binary += randomizableObjects[i].activeSelf ? "1" : "0";
         }
-        int aux = System.Convert.ToInt32(binary, 2);
-        return aux;
+        int combinedSeed = System.Convert.ToInt32(binary, 2);
+        return combinedSeed;
     }
 
     public void SetObjectsFromSeed(int seedA) {

@@ -26,10 +26,10 @@ public class WeaponsModManager : MonoBehaviour
 		{
 			if (Input.GetMouseButton(0))
 			{
-				Vector3 vector = Input.mousePosition - this.lastMousePos;
+				Vector3 mouseDelta = Input.mousePosition - this.lastMousePos;
 				// Only horizontal mouse movement turns the model, and only around the Y axis. The
 				// value 30 is a sensitivity factor and is scaled by the frame time.
-				this.rotateTransform.Rotate(new Vector3(0f, vector.x * Time.deltaTime * 30f, 0f));
+				this.rotateTransform.Rotate(new Vector3(0f, mouseDelta.x * Time.deltaTime * 30f, 0f));
 			}
 			this.lastMousePos = Input.mousePosition;
 		}
@@ -428,261 +428,261 @@ public class WeaponsModManager : MonoBehaviour
 									// positive.
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " to damage";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " to damage";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " to accuracy";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " to accuracy";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " to bullets fired";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " to bullets fired";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " to ammo capacity";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " to ammo capacity";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
 										// Column 4 lowers the action-point cost, so it is shown
 										// with a minus sign. Mod 5, for example, shows "-1 to
 										// action points to fire".
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " to action points to fire";
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " to action points to fire";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " to health";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " to health";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " to speed";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " to speed";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
 								else if (language == "Russian")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " к урону";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " к урону";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " к точности";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " к точности";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " к количеству пуль";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " к количеству пуль";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " к патронам";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " к патронам";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " к очкам действия для стрельбы";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " к очкам действия для стрельбы";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " к здоровью";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " к здоровью";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " к скорости";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " к скорости";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " к уклонению";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " к уклонению";
 									}
 								}
 								else if (language == "Chinese")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " 傷害";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " 傷害";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " 到準確度";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " 到準確度";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " 發射子彈";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " 發射子彈";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " 彈藥容量";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " 彈藥容量";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " 到行動點";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " 到行動點";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " 健康";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " 健康";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " 到速度";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " 到速度";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
 								else if (language == "French")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " aux dégâts";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " aux dégâts";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " à la précision";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " à la précision";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " aux balles tirées";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " aux balles tirées";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " à la capacité en munitions";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " à la capacité en munitions";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " aux points d'action";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " aux points d'action";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " à la santé";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " à la santé";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " à la vitesse";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " à la vitesse";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
 								else if (language == "German")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " zu Schaden";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " zu Schaden";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " auf Genauigkeit";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " auf Genauigkeit";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " auf abgefeuerte Kugeln";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " auf abgefeuerte Kugeln";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " auf Munitionskapazität";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " auf Munitionskapazität";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " auf Aktionspunkte";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " auf Aktionspunkte";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " zur Gesundheit";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " zur Gesundheit";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " zu beschleunigen";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " zu beschleunigen";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
 								else if (language == "Spanish")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " al daño";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " al daño";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " a precisión";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " a precisión";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " a las balas disparadas";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " a las balas disparadas";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " a la capacidad de munición";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " a la capacidad de munición";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " a los puntos de acción para disparar";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " a los puntos de acción para disparar";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " a la salud";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " a la salud";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " a la velocidad";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " a la velocidad";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " para esquivar";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " para esquivar";
 									}
 								}
 							}
@@ -776,265 +776,265 @@ public class WeaponsModManager : MonoBehaviour
 						{
 							this.currentModsIcons[i].enabled = true;
 							this.currentModsIcons[i].spriteName = this.allModsIcons[modId];
-							string language2 = Localization.language;
-							if (language2 != null)
+							string language = Localization.language;
+							if (language != null)
 							{
-								if (language2 == "English")
+								if (language == "English")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " to damage";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " to damage";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " to accuracy";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " to accuracy";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " to bullets fired";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " to bullets fired";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " to ammo capacity";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " to ammo capacity";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " to action points to fire";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " to action points to fire";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " to health";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " to health";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " to speed";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " to speed";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
-								else if (language2 == "Russian")
+								else if (language == "Russian")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " к урону";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " к урону";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " к точности";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " к точности";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " к количеству пуль";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " к количеству пуль";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " к патронам";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " к патронам";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " к очкам действия для стрельбы";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " к очкам действия для стрельбы";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " к здоровью";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " к здоровью";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " к скорости";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " к скорости";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " к уклонению";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " к уклонению";
 									}
 								}
-								else if (language2 == "Chinese")
+								else if (language == "Chinese")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " 傷害";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " 傷害";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " 到準確度";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " 到準確度";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " 發射子彈";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " 發射子彈";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " 彈藥容量";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " 彈藥容量";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " 到行動點";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " 到行動點";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " 健康";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " 健康";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " 到速度";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " 到速度";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
-								else if (language2 == "French")
+								else if (language == "French")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " aux dégâts";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " aux dégâts";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " à la précision";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " à la précision";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " aux balles tirées";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " aux balles tirées";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " à la capacité en munitions";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " à la capacité en munitions";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " aux points d'action";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " aux points d'action";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " à la santé";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " à la santé";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " à la vitesse";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " à la vitesse";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
-								else if (language2 == "German")
+								else if (language == "German")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " zu Schaden";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " zu Schaden";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " auf Genauigkeit";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " auf Genauigkeit";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " auf abgefeuerte Kugeln";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " auf abgefeuerte Kugeln";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " auf Munitionskapazität";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " auf Munitionskapazität";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " auf Aktionspunkte";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " auf Aktionspunkte";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " zur Gesundheit";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " zur Gesundheit";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " zu beschleunigen";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " zu beschleunigen";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 									}
 								}
-								else if (language2 == "Spanish")
+								else if (language == "Spanish")
 								{
 									if (this.allModsBonuses[modId][0] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " al daño";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " al daño";
 									}
 									if (this.allModsBonuses[modId][1] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " a precisión";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " a precisión";
 									}
 									if (this.allModsBonuses[modId][2] != 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " a las balas disparadas";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " a las balas disparadas";
 									}
 									if (this.allModsBonuses[modId][3] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " a la capacidad de munición";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " a la capacidad de munición";
 									}
 									if (this.allModsBonuses[modId][4] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " a los puntos de acción para disparar";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " a los puntos de acción para disparar";
 									}
 									if (this.allModsBonuses[modId][5] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " a la salud";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " a la salud";
 									}
 									if (this.allModsBonuses[modId][6] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " a la velocidad";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " a la velocidad";
 									}
 									if (this.allModsBonuses[modId][7] > 0)
 									{
-										UILabel uilabel = this.currentModsBonusesLabels[i];
-										uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " para esquivar";
+										UILabel bonusLabel = this.currentModsBonusesLabels[i];
+										bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " para esquivar";
 									}
 								}
 							}
@@ -1074,265 +1074,265 @@ public class WeaponsModManager : MonoBehaviour
 					{
 						this.currentModsIcons[i].enabled = true;
 						this.currentModsIcons[i].spriteName = this.allModsIcons[modId];
-						string language3 = Localization.language;
-						if (language3 != null)
+						string language = Localization.language;
+						if (language != null)
 						{
-							if (language3 == "English")
+							if (language == "English")
 							{
 								if (this.allModsBonuses[modId][0] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " to damage";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " to damage";
 								}
 								if (this.allModsBonuses[modId][1] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " to accuracy";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " to accuracy";
 								}
 								if (this.allModsBonuses[modId][2] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " to bullets fired";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " to bullets fired";
 								}
 								if (this.allModsBonuses[modId][3] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " to ammo capacity";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " to ammo capacity";
 								}
 								if (this.allModsBonuses[modId][4] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " to action points to fire";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " to action points to fire";
 								}
 								if (this.allModsBonuses[modId][5] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " to health";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " to health";
 								}
 								if (this.allModsBonuses[modId][6] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " to speed";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " to speed";
 								}
 								if (this.allModsBonuses[modId][7] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 								}
 							}
-							else if (language3 == "Russian")
+							else if (language == "Russian")
 							{
 								if (this.allModsBonuses[modId][0] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " к урону";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " к урону";
 								}
 								if (this.allModsBonuses[modId][1] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " к точности";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " к точности";
 								}
 								if (this.allModsBonuses[modId][2] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " к количеству пуль";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " к количеству пуль";
 								}
 								if (this.allModsBonuses[modId][3] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " к патронам";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " к патронам";
 								}
 								if (this.allModsBonuses[modId][4] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " к очкам действия для стрельбы";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " к очкам действия для стрельбы";
 								}
 								if (this.allModsBonuses[modId][5] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " к здоровью";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " к здоровью";
 								}
 								if (this.allModsBonuses[modId][6] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " к скорости";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " к скорости";
 								}
 								if (this.allModsBonuses[modId][7] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " к уклонению";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " к уклонению";
 								}
 							}
-							else if (language3 == "Chinese")
+							else if (language == "Chinese")
 							{
 								if (this.allModsBonuses[modId][0] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " 傷害";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " 傷害";
 								}
 								if (this.allModsBonuses[modId][1] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " 到準確度";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " 到準確度";
 								}
 								if (this.allModsBonuses[modId][2] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " 發射子彈";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " 發射子彈";
 								}
 								if (this.allModsBonuses[modId][3] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " 彈藥容量";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " 彈藥容量";
 								}
 								if (this.allModsBonuses[modId][4] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " 到行動點";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " 到行動點";
 								}
 								if (this.allModsBonuses[modId][5] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " 健康";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " 健康";
 								}
 								if (this.allModsBonuses[modId][6] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " 到速度";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " 到速度";
 								}
 								if (this.allModsBonuses[modId][7] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 								}
 							}
-							else if (language3 == "French")
+							else if (language == "French")
 							{
 								if (this.allModsBonuses[modId][0] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " aux dégâts";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " aux dégâts";
 								}
 								if (this.allModsBonuses[modId][1] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " à la précision";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " à la précision";
 								}
 								if (this.allModsBonuses[modId][2] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " aux balles tirées";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " aux balles tirées";
 								}
 								if (this.allModsBonuses[modId][3] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " à la capacité en munitions";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " à la capacité en munitions";
 								}
 								if (this.allModsBonuses[modId][4] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " aux points d'action";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " aux points d'action";
 								}
 								if (this.allModsBonuses[modId][5] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " à la santé";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " à la santé";
 								}
 								if (this.allModsBonuses[modId][6] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " à la vitesse";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " à la vitesse";
 								}
 								if (this.allModsBonuses[modId][7] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 								}
 							}
-							else if (language3 == "German")
+							else if (language == "German")
 							{
 								if (this.allModsBonuses[modId][0] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " zu Schaden";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " zu Schaden";
 								}
 								if (this.allModsBonuses[modId][1] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " auf Genauigkeit";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " auf Genauigkeit";
 								}
 								if (this.allModsBonuses[modId][2] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " auf abgefeuerte Kugeln";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " auf abgefeuerte Kugeln";
 								}
 								if (this.allModsBonuses[modId][3] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " auf Munitionskapazität";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " auf Munitionskapazität";
 								}
 								if (this.allModsBonuses[modId][4] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " auf Aktionspunkte";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " auf Aktionspunkte";
 								}
 								if (this.allModsBonuses[modId][5] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " zur Gesundheit";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " zur Gesundheit";
 								}
 								if (this.allModsBonuses[modId][6] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " zu beschleunigen";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " zu beschleunigen";
 								}
 								if (this.allModsBonuses[modId][7] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " to dodge";
 								}
 							}
-							else if (language3 == "Spanish")
+							else if (language == "Spanish")
 							{
 								if (this.allModsBonuses[modId][0] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " al daño";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][0] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][0] + " al daño";
 								}
 								if (this.allModsBonuses[modId][1] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][1] + " a precisión";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][1] + " a precisión";
 								}
 								if (this.allModsBonuses[modId][2] != 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " a las balas disparadas";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n" + ((this.allModsBonuses[modId][2] > 0) ? "+" : string.Empty) + this.allModsBonuses[modId][2] + " a las balas disparadas";
 								}
 								if (this.allModsBonuses[modId][3] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][3] + " a la capacidad de munición";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][3] + " a la capacidad de munición";
 								}
 								if (this.allModsBonuses[modId][4] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n-" + this.allModsBonuses[modId][4] + " a los puntos de acción para disparar";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n-" + this.allModsBonuses[modId][4] + " a los puntos de acción para disparar";
 								}
 								if (this.allModsBonuses[modId][5] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][5] + " a la salud";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][5] + " a la salud";
 								}
 								if (this.allModsBonuses[modId][6] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][6] + " a la velocidad";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][6] + " a la velocidad";
 								}
 								if (this.allModsBonuses[modId][7] > 0)
 								{
-									UILabel uilabel = this.currentModsBonusesLabels[i];
-									uilabel.text = uilabel.text + "\n+" + this.allModsBonuses[modId][7] + " para esquivar";
+									UILabel bonusLabel = this.currentModsBonusesLabels[i];
+									bonusLabel.text = bonusLabel.text + "\n+" + this.allModsBonuses[modId][7] + " para esquivar";
 								}
 							}
 						}
@@ -1425,22 +1425,22 @@ public class WeaponsModManager : MonoBehaviour
 			else if (this.weapons[this.chosen].isMain)
 			{
 				this.weaponName.text = GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.name + " (" + GameManager.instance.squad[this.weapons[this.chosen].id].name + ")";
-				int[] modsBonuses2 = this.GetModsBonuses(GameManager.instance.ModsFromString(GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.mods));
-				this.damageLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.basicDamage + modsBonuses2[0]).ToString();
-				this.accuracyLabel.text = GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.basicAccuracyKoefficent * 100f + (float)modsBonuses2[1] + "%";
-				this.bulletsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.projectilesAmount + modsBonuses2[2]).ToString();
-				this.ammoLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.maxAmmo + modsBonuses2[3]).ToString();
-				this.turnsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.turnsNeed - modsBonuses2[4]).ToString();
+				int[] modsBonuses = this.GetModsBonuses(GameManager.instance.ModsFromString(GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.mods));
+				this.damageLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.basicDamage + modsBonuses[0]).ToString();
+				this.accuracyLabel.text = GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.basicAccuracyKoefficent * 100f + (float)modsBonuses[1] + "%";
+				this.bulletsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.projectilesAmount + modsBonuses[2]).ToString();
+				this.ammoLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.maxAmmo + modsBonuses[3]).ToString();
+				this.turnsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponMain.turnsNeed - modsBonuses[4]).ToString();
 			}
 			else
 			{
 				this.weaponName.text = GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.name + " (" + GameManager.instance.squad[this.weapons[this.chosen].id].name + ")";
-				int[] modsBonuses3 = this.GetModsBonuses(GameManager.instance.ModsFromString(GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.mods));
-				this.damageLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.basicDamage + modsBonuses3[0]).ToString();
-				this.accuracyLabel.text = GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.basicAccuracyKoefficent * 100f + (float)modsBonuses3[1] + "%";
-				this.bulletsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.projectilesAmount + modsBonuses3[2]).ToString();
-				this.ammoLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.maxAmmo + modsBonuses3[3]).ToString();
-				this.turnsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.turnsNeed - modsBonuses3[4]).ToString();
+				int[] modsBonuses = this.GetModsBonuses(GameManager.instance.ModsFromString(GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.mods));
+				this.damageLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.basicDamage + modsBonuses[0]).ToString();
+				this.accuracyLabel.text = GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.basicAccuracyKoefficent * 100f + (float)modsBonuses[1] + "%";
+				this.bulletsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.projectilesAmount + modsBonuses[2]).ToString();
+				this.ammoLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.maxAmmo + modsBonuses[3]).ToString();
+				this.turnsLabel.text = (GameManager.instance.squad[this.weapons[this.chosen].id].weaponSecondary.turnsNeed - modsBonuses[4]).ToString();
 			}
 		}
 		else if (this.weapons[this.chosen].isInv)
@@ -1673,10 +1673,10 @@ public class WeaponsModManager : MonoBehaviour
 					{
 						if (bonuses[0] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[0] > 0) ? "+" : string.Empty,
 								bonuses[0],
@@ -1685,15 +1685,15 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[1] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[1] + " to accuracy";
+							string previousText = text;
+							text = previousText + "+" + bonuses[1] + " to accuracy";
 						}
 						if (bonuses[2] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[2] > 0) ? "+" : string.Empty,
 								bonuses[2],
@@ -1702,38 +1702,38 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[3] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[3] + " to ammo capacity";
+							string previousText = text;
+							text = previousText + "+" + bonuses[3] + " to ammo capacity";
 						}
 						if (bonuses[4] > 0)
 						{
-							string str = text;
-							text = str + "-" + bonuses[4] + " to action points to fire";
+							string previousText = text;
+							text = previousText + "-" + bonuses[4] + " to action points to fire";
 						}
 						if (bonuses[5] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[5] + " to health";
+							string previousText = text;
+							text = previousText + "+" + bonuses[5] + " to health";
 						}
 						if (bonuses[6] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[6] + " to speed";
+							string previousText = text;
+							text = previousText + "+" + bonuses[6] + " to speed";
 						}
 						if (bonuses[7] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[7] + " to dodge";
+							string previousText = text;
+							text = previousText + "+" + bonuses[7] + " to dodge";
 						}
 					}
 					else if (language == "Russian")
 					{
 						if (bonuses[0] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[0] > 0) ? "+" : string.Empty,
 								bonuses[0],
@@ -1742,15 +1742,15 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[1] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[1] + " к точности";
+							string previousText = text;
+							text = previousText + "+" + bonuses[1] + " к точности";
 						}
 						if (bonuses[2] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[2] > 0) ? "+" : string.Empty,
 								bonuses[2],
@@ -1759,38 +1759,38 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[3] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[3] + " к патронам";
+							string previousText = text;
+							text = previousText + "+" + bonuses[3] + " к патронам";
 						}
 						if (bonuses[4] > 0)
 						{
-							string str = text;
-							text = str + "-" + bonuses[4] + " к очкам действия для стрельбы";
+							string previousText = text;
+							text = previousText + "-" + bonuses[4] + " к очкам действия для стрельбы";
 						}
 						if (bonuses[5] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[5] + " к здоровью";
+							string previousText = text;
+							text = previousText + "+" + bonuses[5] + " к здоровью";
 						}
 						if (bonuses[6] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[6] + " к скорости";
+							string previousText = text;
+							text = previousText + "+" + bonuses[6] + " к скорости";
 						}
 						if (bonuses[7] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[7] + " к уклонению";
+							string previousText = text;
+							text = previousText + "+" + bonuses[7] + " к уклонению";
 						}
 					}
 					else if (language == "Chinese")
 					{
 						if (bonuses[0] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[0] > 0) ? "+" : string.Empty,
 								bonuses[0],
@@ -1799,15 +1799,15 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[1] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[1] + " 到準確度";
+							string previousText = text;
+							text = previousText + "+" + bonuses[1] + " 到準確度";
 						}
 						if (bonuses[2] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[2] > 0) ? "+" : string.Empty,
 								bonuses[2],
@@ -1816,38 +1816,38 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[3] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[3] + " 彈藥容量";
+							string previousText = text;
+							text = previousText + "+" + bonuses[3] + " 彈藥容量";
 						}
 						if (bonuses[4] > 0)
 						{
-							string str = text;
-							text = str + "-" + bonuses[4] + " 到行動點";
+							string previousText = text;
+							text = previousText + "-" + bonuses[4] + " 到行動點";
 						}
 						if (bonuses[5] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[5] + " 健康";
+							string previousText = text;
+							text = previousText + "+" + bonuses[5] + " 健康";
 						}
 						if (bonuses[6] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[6] + " 到速度";
+							string previousText = text;
+							text = previousText + "+" + bonuses[6] + " 到速度";
 						}
 						if (bonuses[7] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[7] + " to dodge";
+							string previousText = text;
+							text = previousText + "+" + bonuses[7] + " to dodge";
 						}
 					}
 					else if (language == "French")
 					{
 						if (bonuses[0] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[0] > 0) ? "+" : string.Empty,
 								bonuses[0],
@@ -1856,15 +1856,15 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[1] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[1] + " à la précision";
+							string previousText = text;
+							text = previousText + "+" + bonuses[1] + " à la précision";
 						}
 						if (bonuses[2] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[2] > 0) ? "+" : string.Empty,
 								bonuses[2],
@@ -1873,38 +1873,38 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[3] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[3] + " à la capacité en munitions";
+							string previousText = text;
+							text = previousText + "+" + bonuses[3] + " à la capacité en munitions";
 						}
 						if (bonuses[4] > 0)
 						{
-							string str = text;
-							text = str + "-" + bonuses[4] + " aux points d'action";
+							string previousText = text;
+							text = previousText + "-" + bonuses[4] + " aux points d'action";
 						}
 						if (bonuses[5] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[5] + " à la santé";
+							string previousText = text;
+							text = previousText + "+" + bonuses[5] + " à la santé";
 						}
 						if (bonuses[6] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[6] + " à la vitesse";
+							string previousText = text;
+							text = previousText + "+" + bonuses[6] + " à la vitesse";
 						}
 						if (bonuses[7] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[7] + " to dodge";
+							string previousText = text;
+							text = previousText + "+" + bonuses[7] + " to dodge";
 						}
 					}
 					else if (language == "German")
 					{
 						if (bonuses[0] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[0] > 0) ? "+" : string.Empty,
 								bonuses[0],
@@ -1913,15 +1913,15 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[1] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[1] + " auf Genauigkeit";
+							string previousText = text;
+							text = previousText + "+" + bonuses[1] + " auf Genauigkeit";
 						}
 						if (bonuses[2] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[2] > 0) ? "+" : string.Empty,
 								bonuses[2],
@@ -1930,38 +1930,38 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[3] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[3] + " auf Munitionskapazität";
+							string previousText = text;
+							text = previousText + "+" + bonuses[3] + " auf Munitionskapazität";
 						}
 						if (bonuses[4] > 0)
 						{
-							string str = text;
-							text = str + "-" + bonuses[4] + " auf Aktionspunkte";
+							string previousText = text;
+							text = previousText + "-" + bonuses[4] + " auf Aktionspunkte";
 						}
 						if (bonuses[5] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[5] + " zur Gesundheit";
+							string previousText = text;
+							text = previousText + "+" + bonuses[5] + " zur Gesundheit";
 						}
 						if (bonuses[6] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[6] + " zu beschleunigen";
+							string previousText = text;
+							text = previousText + "+" + bonuses[6] + " zu beschleunigen";
 						}
 						if (bonuses[7] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[7] + " to dodge";
+							string previousText = text;
+							text = previousText + "+" + bonuses[7] + " to dodge";
 						}
 					}
 					else if (language == "Spanish")
 					{
 						if (bonuses[0] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[0] > 0) ? "+" : string.Empty,
 								bonuses[0],
@@ -1970,15 +1970,15 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[1] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[1] + " a precisión";
+							string previousText = text;
+							text = previousText + "+" + bonuses[1] + " a precisión";
 						}
 						if (bonuses[2] != 0)
 						{
-							string str = text;
+							string previousText = text;
 							text = string.Concat(new object[]
 							{
-								str,
+								previousText,
 								string.Empty,
 								(bonuses[2] > 0) ? "+" : string.Empty,
 								bonuses[2],
@@ -1987,28 +1987,28 @@ public class WeaponsModManager : MonoBehaviour
 						}
 						if (bonuses[3] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[3] + " a la capacidad de munición";
+							string previousText = text;
+							text = previousText + "+" + bonuses[3] + " a la capacidad de munición";
 						}
 						if (bonuses[4] > 0)
 						{
-							string str = text;
-							text = str + "-" + bonuses[4] + " a los puntos de acción para disparar";
+							string previousText = text;
+							text = previousText + "-" + bonuses[4] + " a los puntos de acción para disparar";
 						}
 						if (bonuses[5] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[5] + " a la salud";
+							string previousText = text;
+							text = previousText + "+" + bonuses[5] + " a la salud";
 						}
 						if (bonuses[6] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[6] + " a la velocidad";
+							string previousText = text;
+							text = previousText + "+" + bonuses[6] + " a la velocidad";
 						}
 						if (bonuses[7] > 0)
 						{
-							string str = text;
-							text = str + "+" + bonuses[7] + " para esquivar";
+							string previousText = text;
+							text = previousText + "+" + bonuses[7] + " para esquivar";
 						}
 					}
 				}
@@ -2046,23 +2046,23 @@ public class WeaponsModManager : MonoBehaviour
 				armorModButton.transform.Find("enRequire").GetComponent<UILabel>().text = this.energiesPrices[armorMods[j]].ToString();
 				armorModButton.transform.Find("crRequire").GetComponent<UILabel>().text = this.moneyPrices[armorMods[j]].ToString();
 				armorModButton.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-				string text2 = string.Empty;
+				string description = string.Empty;
 				switch (armorMods[j])
 				{
 				case 15:
-					text2 = "\n+ Health regen";
+					description = "\n+ Health regen";
 					break;
 				case 17:
-					text2 = "\n+ 3 to armor";
+					description = "\n+ 3 to armor";
 					break;
 				case 18:
-					text2 = "\n+ 30% energy regeneration";
+					description = "\n+ 30% energy regeneration";
 					break;
 				case 16:
-					text2 = "\n+ psionic immunity";
+					description = "\n+ psionic immunity";
 					break;
 				}
-				armorModButton.transform.Find("description").GetComponent<UILabel>().text = text2;
+				armorModButton.transform.Find("description").GetComponent<UILabel>().text = description;
 			}
 		}
 	}
@@ -2107,9 +2107,9 @@ public class WeaponsModManager : MonoBehaviour
 			{
 				// The inventory item is read, changed and written back as a whole. The write-back
 				// is what stores the new mods string.
-				GameManager.InventoryItem value = GameManager.instance.inventory[this.weapons[this.chosen].id];
-				value.mods = GameManager.instance.InsertMods(GameManager.instance.inventory[this.weapons[this.chosen].id].mods, modId, this.chosenSlot);
-				GameManager.instance.inventory[this.weapons[this.chosen].id] = value;
+				GameManager.InventoryItem inventoryItem = GameManager.instance.inventory[this.weapons[this.chosen].id];
+				inventoryItem.mods = GameManager.instance.InsertMods(GameManager.instance.inventory[this.weapons[this.chosen].id].mods, modId, this.chosenSlot);
+				GameManager.instance.inventory[this.weapons[this.chosen].id] = inventoryItem;
 			}
 			else if (this.weapons[this.chosen].isMain)
 			{
@@ -2122,10 +2122,10 @@ public class WeaponsModManager : MonoBehaviour
 		}
 		else if (this.weapons[this.chosen].isInv)
 		{
-			GameManager.InventoryItem value2 = GameManager.instance.inventory[this.weapons[this.chosen].id];
+			GameManager.InventoryItem inventoryItem = GameManager.instance.inventory[this.weapons[this.chosen].id];
 			// Armour keeps only one mod, so the new id replaces any mod already fitted.
-			value2.mods = modId.ToString();
-			GameManager.instance.inventory[this.weapons[this.chosen].id] = value2;
+			inventoryItem.mods = modId.ToString();
+			GameManager.instance.inventory[this.weapons[this.chosen].id] = inventoryItem;
 		}
 		else
 		{
