@@ -20,8 +20,8 @@ public partial class BattleCharacter : BattleUnit
 		currentTurns--;
 		currentResource -= 30;
 
-		Effect effectToAdd = new Effect { name = "Charge", duration = 0, damageAdd = 20 };
-		chosenToHeal.currentCell.unit.AddEffect(effectToAdd);
+		Effect charge = new Effect { name = "Charge", duration = 0, damageAdd = 20 };
+		chosenToHeal.currentCell.unit.AddEffect(charge);
 
 		BattleManager.instance.EndAction();
 	}
@@ -180,12 +180,12 @@ public partial class BattleCharacter : BattleUnit
 		{
 			for (int segmentY = -1; segmentY < 2; segmentY++)
 			{
-				int extractedX = currentCell.x + segmentX;
-				int extractedY = currentCell.y + segmentY;
-				if (extractedX >= 0 && extractedX < BattleManager.instance.cells.GetLength(0) &&
-					extractedY >= 0 && extractedY < BattleManager.instance.cells.GetLength(1) && BattleManager.instance.cells[extractedX, extractedY].content == CellContent.Walkable)
+				int cellX = currentCell.x + segmentX;
+				int cellY = currentCell.y + segmentY;
+				if (cellX >= 0 && cellX < BattleManager.instance.cells.GetLength(0) &&
+					cellY >= 0 && cellY < BattleManager.instance.cells.GetLength(1) && BattleManager.instance.cells[cellX, cellY].content == CellContent.Walkable)
 				{
-					availableCells.Add(BattleManager.instance.cells[extractedX, extractedY]);
+					availableCells.Add(BattleManager.instance.cells[cellX, cellY]);
 				}
 			}
 		}
@@ -256,12 +256,12 @@ public partial class BattleCharacter : BattleUnit
 	/// gives 80; bonusEqAcc 5 gives 85; small cover gives 45; firing from two levels higher gives
 	/// 65.
 	/// </summary>
-	public float GetAccuracy(Cell cellToAttackR)
+	public float GetAccuracy(Cell targetCell)
 	{
 		float individualAccuracy = 100;
-		if (cellToAttackR == null || currentCell == null) return 0;
+		if (targetCell == null || currentCell == null) return 0;
 		// The distance is capped at 19, so every range table must have at least 20 entries.
-		int dist = Mathf.Min(BattleManager.instance.GetDistance(currentCell, cellToAttackR), 19);
+		int dist = Mathf.Min(BattleManager.instance.GetDistance(currentCell, targetCell), 19);
 		float specifcAccuracyKoef = 1;
 		if (currentWeapon.id >= 0)
 		{
@@ -287,8 +287,8 @@ public partial class BattleCharacter : BattleUnit
 			// effect.
 			if (dist > 2)
 			{
-				Cell extractedCell = BattleManager.instance.CoverFrom(cellToAttackR, BattleManager.instance.GetCoverShootingCell(currentCell, cellToAttackR));
-				switch (extractedCell.cover)
+				Cell coverCell = BattleManager.instance.CoverFrom(targetCell, BattleManager.instance.GetCoverShootingCell(currentCell, targetCell));
+				switch (coverCell.cover)
 				{
 					case Cover.None:
 						// A target with no cover raises the chance by 25, so the result can go
@@ -306,13 +306,13 @@ public partial class BattleCharacter : BattleUnit
 				}
 			}
 
-			if (currentCell.level != cellToAttackR.level)
+			if (currentCell.level != targetCell.level)
 			{
 				// The level difference is attacker minus target. Firing from above adds 10 per
 				// level and firing from below takes 10 per level. The result is not floored, so it
 				// can drop below 0.
-				int extractedDistance = (int)(currentCell.level - cellToAttackR.level);
-				individualAccuracy += extractedDistance * 10;
+				int levelDifference = currentCell.level - targetCell.level;
+				individualAccuracy += levelDifference * 10;
 			}
 
 			return individualAccuracy;
@@ -343,10 +343,10 @@ public partial class BattleCharacter : BattleUnit
 	/// Reaction shot fired outside the shooter's own turn. It clears onOverwatch first, so it fires
 	/// only once per activation.
 	/// </summary>
-	public IEnumerator OverwatchShoot(Cell ceilToShootWithO)
+	public IEnumerator OverwatchShoot(Cell targetCell)
 	{
-		if (ceilToShootWithO == null || ceilToShootWithO.unit == null) yield break;
-		LookAt(ceilToShootWithO);
+		if (targetCell == null || targetCell.unit == null) yield break;
+		LookAt(targetCell);
 
 		onOverwatch = false;
 		anim.SetTrigger("attack");
@@ -356,9 +356,9 @@ public partial class BattleCharacter : BattleUnit
 
 		yield return new WaitForSeconds(0.1f);
 
-		int dist = BattleManager.instance.GetDistance(currentCell, ceilToShootWithO);
-		accuracy = GetAccuracy(ceilToShootWithO);
-		Animator anims = ceilToShootWithO.unit.anim;
+		int dist = BattleManager.instance.GetDistance(currentCell, targetCell);
+		accuracy = GetAccuracy(targetCell);
+		Animator targetAnimator = targetCell.unit.anim;
 
 		int anyoneHit = 0;
 		bool oneHit = false;
@@ -373,7 +373,7 @@ public partial class BattleCharacter : BattleUnit
 			// A hit counts only if it is not dodged. With 80 accuracy and 20 dodge the effective
 			// chance is 0.8 × 0.8 = 64%.
 			oneHit = Random.Range(0f, 100f) < accuracy;
-			oneDodged = Random.Range(0f, 100f) < ceilToShootWithO.unit.dodgeChance;
+			oneDodged = Random.Range(0f, 100f) < targetCell.unit.dodgeChance;
 		}
 
 		for (int i = 0; i < currentWeapon.projectilesAmount; i++)
@@ -389,7 +389,7 @@ public partial class BattleCharacter : BattleUnit
 			else
 			{
 				isHit = Random.Range(0f, 100f) < accuracy;
-				isDodged = Random.Range(0f, 100f) < ceilToShootWithO.unit.dodgeChance;
+				isDodged = Random.Range(0f, 100f) < targetCell.unit.dodgeChance;
 			}
 
 			GameObject newBullet = Instantiate(bullets[currentWeapon.bulletNumber], muzzles[currentWeapon.muzzleNumber].transform.position, muzzles[currentWeapon.muzzleNumber].transform.rotation);
@@ -401,71 +401,71 @@ public partial class BattleCharacter : BattleUnit
 
 			if (isHit == true && isDodged == false)
 			{
-				newBullet.transform.LookAt(ceilToShootWithO.worldPosition + new Vector3(0, 1.5f, 0));
-				Projectile projectileTemp = newBullet.GetComponent<Projectile>();
-				projectileTemp.isHit = true;
-				projectileTemp.parent = this;
-				projectileTemp.targetHit = ceilToShootWithO.unit;
+				newBullet.transform.LookAt(targetCell.worldPosition + new Vector3(0, 1.5f, 0));
+				Projectile projectile = newBullet.GetComponent<Projectile>();
+				projectile.isHit = true;
+				projectile.parent = this;
+				projectile.targetHit = targetCell.unit;
 				anyoneHit++;
 			}
 			else
 			{
 				// A miss still flies toward the target, offset by up to 2 units on each axis, so
 				// the miss is visible.
-				newBullet.transform.LookAt(ceilToShootWithO.worldPosition + new Vector3(0, 1.5f, 0)
+				newBullet.transform.LookAt(targetCell.worldPosition + new Vector3(0, 1.5f, 0)
 					+ new Vector3(Random.Range(-2f, 2f), Random.Range(-2f, 2f), Random.Range(-2f, 2f)));
-				Projectile projectileTemp = newBullet.GetComponent<Projectile>();
-				projectileTemp.isHit = false;
-				projectileTemp.parent = this;
-				projectileTemp.targetHit = ceilToShootWithO.unit;
+				Projectile projectile = newBullet.GetComponent<Projectile>();
+				projectile.isHit = false;
+				projectile.parent = this;
+				projectile.targetHit = targetCell.unit;
 
 				if (isDodged == true)
 				{
 					switch (Localization.language)
 					{
 						case ("English"):
-							ceilToShootWithO.unit.hudMessage.Add("Dodged!", Color.white);
+							targetCell.unit.hudMessage.Add("Dodged!", Color.white);
 							break;
 						case ("Russian"):
-							ceilToShootWithO.unit.hudMessage.Add("Уклонился!", Color.white);
+							targetCell.unit.hudMessage.Add("Уклонился!", Color.white);
 							break;
 						case ("French"):
-							ceilToShootWithO.unit.hudMessage.Add("esquivé!", Color.white);
+							targetCell.unit.hudMessage.Add("esquivé!", Color.white);
 							break;
 						case ("German"):
-							ceilToShootWithO.unit.hudMessage.Add("ausgewichen!", Color.white);
+							targetCell.unit.hudMessage.Add("ausgewichen!", Color.white);
 							break;
 						case ("Chinese"):
-							ceilToShootWithO.unit.hudMessage.Add("回避!", Color.white);
+							targetCell.unit.hudMessage.Add("回避!", Color.white);
 							break;
 						case ("Spanish"):
-							ceilToShootWithO.unit.hudMessage.Add("esquivado!", Color.white);
+							targetCell.unit.hudMessage.Add("esquivado!", Color.white);
 							break;
 					}
 
-					ceilToShootWithO.unit.anim.SetTrigger("Dodge");
+					targetCell.unit.anim.SetTrigger("Dodge");
 				}
 				else
 				{
 					switch (Localization.language)
 					{
 						case ("English"):
-							ceilToShootWithO.unit.hudMessage.Add("Missed!", Color.white);
+							targetCell.unit.hudMessage.Add("Missed!", Color.white);
 							break;
 						case ("Russian"):
-							ceilToShootWithO.unit.hudMessage.Add("Промах!", Color.white);
+							targetCell.unit.hudMessage.Add("Промах!", Color.white);
 							break;
 						case ("Chinese"):
-							ceilToShootWithO.unit.hudMessage.Add("错过!", Color.white);
+							targetCell.unit.hudMessage.Add("错过!", Color.white);
 							break;
 						case ("French"):
-							ceilToShootWithO.unit.hudMessage.Add("manqué!", Color.white);
+							targetCell.unit.hudMessage.Add("manqué!", Color.white);
 							break;
 						case ("German"):
-							ceilToShootWithO.unit.hudMessage.Add("verpasst!", Color.white);
+							targetCell.unit.hudMessage.Add("verpasst!", Color.white);
 							break;
 						case ("Spanish"):
-							ceilToShootWithO.unit.hudMessage.Add("perdido!", Color.white);
+							targetCell.unit.hudMessage.Add("perdido!", Color.white);
 							break;
 					}
 
@@ -477,18 +477,18 @@ public partial class BattleCharacter : BattleUnit
 
 		// Waits for damageCompleted for at most 100 × 0.05 s = 5 s, so the coroutine always goes
 		// on even if the flag is never set.
-		int count = 0;
-		while (!damageCompleted && count < 100)
+		int waitTicks = 0;
+		while (!damageCompleted && waitTicks < 100)
 		{
 			yield return new WaitForSeconds(0.05f);
-			count++;
+			waitTicks++;
 		}
 
 		// Resource gains here depend only on there being at least one hit. They do not depend on
 		// the target surviving.
 		if (anyoneHit > 0)
 		{
-			anims.SetTrigger("Damage");
+			targetAnimator.SetTrigger("Damage");
 
 			if (charact.playerClass == PlayerClass.Assault)
 			{
@@ -501,8 +501,8 @@ public partial class BattleCharacter : BattleUnit
 			{
 				// If no mod class matches the character's names, these stay 0 and the lookup below
 				// uses the first mod's first class.
-				int classMod = 0;
-				int classClassNum = 0;
+				int modNumber = 0;
+				int classNumber = 0;
 				if (charact.playerClass == PlayerClass.Custom)
 				{
 					for (int m = 0; m < ModImplementationManager.instance.mods.Count; m++)
@@ -513,16 +513,16 @@ public partial class BattleCharacter : BattleUnit
 							{
 								if (ModImplementationManager.instance.mods[m].playerClasses[c].name == charact.classNameForClass)
 								{
-									classMod = m;
-									classClassNum = c;
+									modNumber = m;
+									classNumber = c;
 								}
 							}
 						}
 					}
 				}
 
-				ModData.PlayerClassData extractedClass = ModImplementationManager.instance.mods[classMod].playerClasses[classClassNum];
-				switch (extractedClass.resourceType)
+				ModData.PlayerClassData playerClassData = ModImplementationManager.instance.mods[modNumber].playerClasses[classNumber];
+				switch (playerClassData.resourceType)
 				{
 					case 2: //assault
 						currentResource = Mathf.Min(maxResource, (int)(currentResource + 20 * resourceRestoreKoef));
@@ -550,22 +550,22 @@ public partial class BattleCharacter : BattleUnit
 			switch (Localization.language)
 			{
 				case ("English"):
-					ceilToShootWithO.unit.hudMessage.Add("CRITICAL!", Color.yellow);
+					targetCell.unit.hudMessage.Add("CRITICAL!", Color.yellow);
 					break;
 				case ("Russian"):
-					ceilToShootWithO.unit.hudMessage.Add("КРИТ!", Color.yellow);
+					targetCell.unit.hudMessage.Add("КРИТ!", Color.yellow);
 					break;
 				case ("Chinese"):
-					ceilToShootWithO.unit.hudMessage.Add("危急!", Color.yellow);
+					targetCell.unit.hudMessage.Add("危急!", Color.yellow);
 					break;
 				case ("French"):
-					ceilToShootWithO.unit.hudMessage.Add("critique!", Color.yellow);
+					targetCell.unit.hudMessage.Add("critique!", Color.yellow);
 					break;
 				case ("German"):
-					ceilToShootWithO.unit.hudMessage.Add("kritisch!", Color.yellow);
+					targetCell.unit.hudMessage.Add("kritisch!", Color.yellow);
 					break;
 				case ("Spanish"):
-					ceilToShootWithO.unit.hudMessage.Add("crítico!", Color.yellow);
+					targetCell.unit.hudMessage.Add("crítico!", Color.yellow);
 					break;
 			}
 		}
@@ -605,73 +605,73 @@ public partial class BattleCharacter : BattleUnit
 		// pass because Damage may leave the cell without a unit.
 		for (int i = 0; i < anyoneHit; i++)
 		{
-			if (ceilToShootWithO.unit)
+			if (targetCell.unit)
 			{
-				ceilToShootWithO.unit.Damage(damageAdd, this);
+				targetCell.unit.Damage(damageAdd, this);
 
-				if (isPsiTranslating == true && ceilToShootWithO.unit != null)
+				if (isPsiTranslating == true && targetCell.unit != null)
 				{
 					// Psi pressure is half of each hit's damage, truncated.
-					ceilToShootWithO.unit.PsiPressure((int)(damageAdd * 0.5f));
+					targetCell.unit.PsiPressure((int)(damageAdd * 0.5f));
 				}
 			}
 		}
 
-		if (currentWeapon.id == 12 && anyoneHit > 0 && ceilToShootWithO.unit != null)
+		if (currentWeapon.id == 12 && anyoneHit > 0 && targetCell.unit != null)
 		{
-			GameObject newGlow = Instantiate(effectsGos[32], ceilToShootWithO.worldPosition + new Vector3(0, 1, 0), Quaternion.identity);
-			newGlow.transform.parent = ceilToShootWithO.unit.transform;
+			GameObject freezeGlow = Instantiate(effectsGos[32], targetCell.worldPosition + new Vector3(0, 1, 0), Quaternion.identity);
+			freezeGlow.transform.parent = targetCell.unit.transform;
 			// The slow equals the number of hits, capped at movementSpeed − 1. Example: 3 hits
 			// against speed 3 gives 2.
-			Effect effectToAdd = new Effect { name = "Freeze", duration = 1, speedAdd = -Mathf.Min(anyoneHit, ceilToShootWithO.unit.movementSpeed - 1), associatedSpecEffect = newGlow };
-			ceilToShootWithO.unit.AddEffect(effectToAdd);
+			Effect freeze = new Effect { name = "Freeze", duration = 1, speedAdd = -Mathf.Min(anyoneHit, targetCell.unit.movementSpeed - 1), associatedSpecEffect = freezeGlow };
+			targetCell.unit.AddEffect(freeze);
 		}
 
 		if (currentWeapon.id == 6 && anyoneHit > 0)
 		{
 			// The splash deals half the damage in a radius of 3.5. It runs even when the direct
 			// target has died.
-			AddExplosionDamage(ceilToShootWithO, (int)(damageAdd * 0.5f), 3.5f);
+			AddExplosionDamage(targetCell, (int)(damageAdd * 0.5f), 3.5f);
 		}
 
 		if (currentWeapon.id == 19 && anyoneHit > 0)
 		{
-			int random = Random.Range(0, 100);
+			int roll = Random.Range(0, 100);
 			// Only a 50% chance to leave a burning area. The area lasts 3, and it applies a
 			// 10-turn effect dealing 10 per turn.
-			if (random < 50)
+			if (roll < 50)
 			{
-				GameObject impactPart = Instantiate(effectsGos[21], ceilToShootWithO.worldPosition + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
-				BattleManager.AreaEffect affect = new BattleManager.AreaEffect { associatedSpecEffect = impactPart, duration = 3, forceStop = true, effect = new Effect { duration = 10, damageOnTurn = 10, name = "Burning" } };
-				BattleManager.instance.AddAreaEffect(affect, ceilToShootWithO, 0);
+				GameObject burningFire = Instantiate(effectsGos[21], targetCell.worldPosition + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
+				BattleManager.AreaEffect burningArea = new BattleManager.AreaEffect { associatedSpecEffect = burningFire, duration = 3, forceStop = true, effect = new Effect { duration = 10, damageOnTurn = 10, name = "Burning" } };
+				BattleManager.instance.AddAreaEffect(burningArea, targetCell, 0);
 			}
 		}
 
 		if (currentWeapon.id == 20 && anyoneHit > 0)
-			yield return StartCoroutine(BouncingShot(ceilToShootWithO));
+			yield return StartCoroutine(BouncingShot(targetCell));
 
 		// Modded weapon ids start at weaponsData.Length. A mod's weapon index is id minus that
 		// length, and the weapon must match both by name and by this index.
 		if (currentWeapon.id >= Character.weaponsData.Length)
 		{
-			int wi = 0;
+			int modIndex = 0;
 			for (int i = 0; i < ModImplementationManager.instance.mods.Count; i++)
 			{
 				for (int j = 0; j < ModImplementationManager.instance.mods[i].customWeapons.Count; j++)
 				{
 					if (ModImplementationManager.instance.mods[i].customWeapons[j].name == currentWeapon.name && (j + Character.weaponsData.Length) == currentWeapon.id)
 					{
-						wi = i;
+						modIndex = i;
 					}
 				}
 			}
-			if (ModImplementationManager.instance.mods[wi].weapsIsExp[currentWeapon.id - Character.weaponsData.Length] == true && anyoneHit > 0)
+			if (ModImplementationManager.instance.mods[modIndex].weapsIsExp[currentWeapon.id - Character.weaponsData.Length] == true && anyoneHit > 0)
 			{
-				AddExplosionDamage(ceilToShootWithO, (int)(damageAdd * 0.5f), ModImplementationManager.instance.mods[wi].weapExpRadiuses[currentWeapon.id - Character.weaponsData.Length]);
+				AddExplosionDamage(targetCell, (int)(damageAdd * 0.5f), ModImplementationManager.instance.mods[modIndex].weapExpRadiuses[currentWeapon.id - Character.weaponsData.Length]);
 			}
-			if (ModImplementationManager.instance.mods[wi].weapIsAddEff[currentWeapon.id - Character.weaponsData.Length] == true && anyoneHit > 0 && ceilToShootWithO.unit != null && !ceilToShootWithO.unit.isDead)
+			if (ModImplementationManager.instance.mods[modIndex].weapIsAddEff[currentWeapon.id - Character.weaponsData.Length] == true && anyoneHit > 0 && targetCell.unit != null && !targetCell.unit.isDead)
 			{
-				ceilToShootWithO.unit.AddEffect(ModImplementationManager.instance.mods[wi].weapEffects[currentWeapon.id - Character.weaponsData.Length]);
+				targetCell.unit.AddEffect(ModImplementationManager.instance.mods[modIndex].weapEffects[currentWeapon.id - Character.weaponsData.Length]);
 			}
 		}
 

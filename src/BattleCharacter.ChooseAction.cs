@@ -139,23 +139,23 @@ public partial class BattleCharacter : BattleUnit {
 						// of 0 or more wins and ties keep the earliest enemy.
 						if(cellToAttack == null || targets.Count == 1){
 							float maxChance = -1;
-							int ind = 0;
+							int bestIndex = 0;
 							for(int i = 0; i < targets.Count; i++){
 								if(GetAccuracy(targets[i].currentCell) > maxChance){
 									maxChance = GetAccuracy(targets[i].currentCell);
-									ind = i;
+									bestIndex = i;
 								}
 							}
 							if(targets.Count > 0){
-								target = targets[ind].currentCell;
+								target = targets[bestIndex].currentCell;
 							}
 						}else{
 							if(targets.Count > 0){
 								// If the previous target is no longer in the list, IndexOf gives
 								// -1 and Repeat(0, n) selects the first target. Otherwise the
 								// index wraps; with 3 targets, index 2 moves to 0.
-								int index = targets.IndexOf(cellToAttack.unit);
-								target = targets[(int)Mathf.Repeat(index + 1, targets.Count)].currentCell;
+								int previousIndex = targets.IndexOf(cellToAttack.unit);
+								target = targets[(int)Mathf.Repeat(previousIndex + 1, targets.Count)].currentCell;
 							}
 						}
 					}
@@ -282,20 +282,20 @@ public partial class BattleCharacter : BattleUnit {
 						}
 						if(cellToAttack == null || targets.Count == 1){
 							float maxChance = -1;
-							int ind = 0;
+							int bestIndex = 0;
 							for(int i = 0; i < targets.Count; i++){
 								if(GetAccuracy(targets[i].currentCell) > maxChance){
 									maxChance = GetAccuracy(targets[i].currentCell);
-									ind = i;
+									bestIndex = i;
 								}
 							}
 							if(targets.Count > 0){
-								target = targets[ind].currentCell;
+								target = targets[bestIndex].currentCell;
 							}
 						}else{
 							if(targets.Count > 0){
-								int index = targets.IndexOf(cellToAttack.unit);
-								target = targets[(int)Mathf.Repeat(index + 1, targets.Count)].currentCell;
+								int previousIndex = targets.IndexOf(cellToAttack.unit);
+								target = targets[(int)Mathf.Repeat(previousIndex + 1, targets.Count)].currentCell;
 							}
 						}
 					}
@@ -341,20 +341,20 @@ public partial class BattleCharacter : BattleUnit {
 						}
 						if(cellToAttack == null || targets.Count == 1){
 							float maxChance = -1;
-							int ind = 0;
+							int bestIndex = 0;
 							for(int i = 0; i < targets.Count; i++){
 								if(GetAccuracy(targets[i].currentCell) > maxChance){
 									maxChance = GetAccuracy(targets[i].currentCell);
-									ind = i;
+									bestIndex = i;
 								}
 							}
 							if(targets.Count > 0){
-								target = targets[ind].currentCell;
+								target = targets[bestIndex].currentCell;
 							}
 						}else{
 							if(targets.Count > 0){
-								int index = targets.IndexOf(cellToAttack.unit);
-								target = targets[(int)Mathf.Repeat(index + 1, targets.Count)].currentCell;
+								int previousIndex = targets.IndexOf(cellToAttack.unit);
+								target = targets[(int)Mathf.Repeat(previousIndex + 1, targets.Count)].currentCell;
 							}
 						}
 					}
@@ -556,20 +556,20 @@ public partial class BattleCharacter : BattleUnit {
 						}
 						if(cellToAttack == null || targets.Count == 1){
 							float maxChance = -1;
-							int ind = 0;
+							int bestIndex = 0;
 							for(int i = 0; i < targets.Count; i++){
 								if(GetAccuracy(targets[i].currentCell) > maxChance){
 									maxChance = GetAccuracy(targets[i].currentCell);
-									ind = i;
+									bestIndex = i;
 								}
 							}
 							if(targets.Count > 0){
-								target = targets[ind].currentCell;
+								target = targets[bestIndex].currentCell;
 							}
 						}else{
 							if(targets.Count > 0){
-								int index = targets.IndexOf(cellToAttack.unit);
-								target = targets[(int)Mathf.Repeat(index + 1, targets.Count)].currentCell;
+								int previousIndex = targets.IndexOf(cellToAttack.unit);
+								target = targets[(int)Mathf.Repeat(previousIndex + 1, targets.Count)].currentCell;
 							}
 						}
 					}
@@ -670,8 +670,8 @@ public partial class BattleCharacter : BattleUnit {
 								// in list order, not the most accurate one.
 								target = targets[0].currentCell;
 							}else{
-								int index = targets.IndexOf(cellToAttack.unit);
-								target = targets[(int)Mathf.Repeat(index + 1, targets.Count)].currentCell;
+								int previousIndex = targets.IndexOf(cellToAttack.unit);
+								target = targets[(int)Mathf.Repeat(previousIndex + 1, targets.Count)].currentCell;
 							}
 						}
 					}

@@ -256,15 +256,15 @@ public partial class BattleCharacter: BattleUnit
 						
 						damaged[i].SendMessage("ChangeState", EnemyAi.EnemyState.Aggressive, SendMessageOptions.DontRequireReceiver);
 					}
-					Cell cover = BattleManager.instance.CoverFrom(damaged[i].currentCell, currentCell);
+					Cell coverCell = BattleManager.instance.CoverFrom(damaged[i].currentCell, currentCell);
 					// A missed shot has a 50% chance to hand destructible cover between target and
 					// shooter to the projectile.
-					if (cover.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
+					if (coverCell.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
 					{
-						CellGo cellgo = BattleManager.instance.cellsGos[cover.x, cover.y];
-						if (cellgo.coverToDestroy != null)
+						CellGo coverCellGo = BattleManager.instance.cellsGos[coverCell.x, coverCell.y];
+						if (coverCellGo.coverToDestroy != null)
 						{
-							proj.coverToDestroy = cellgo;
+							proj.coverToDestroy = coverCellGo;
 						}
 					}
 				}
@@ -357,23 +357,23 @@ public partial class BattleCharacter: BattleUnit
 		float heightMinus = 3.0F;
 		// Arc height starts at half the throw distance and falls 3 units per second. The Abs makes
 		// it bounce back up instead of going negative.
-		float startheight = dist*0.5f;
+		float startHeight = dist*0.5f;
 		// The loop ends within 0.3 units of the target. The move is 14 units per second on the
 		// grid plane.
 		while (Vector3.Distance(grenade.transform.position, throwTarget.worldPosition) > 0.3f)
 		{
 			Vector3 horizontalPos = Vector3.MoveTowards(grenade.transform.position, throwTarget.worldPosition, 14 * Time.deltaTime);
-			startheight = Mathf.Abs(startheight-heightMinus*Time.deltaTime);
-			grenade.transform.position = horizontalPos + new Vector3(0, startheight, 0)*Time.deltaTime;
+			startHeight = Mathf.Abs(startHeight-heightMinus*Time.deltaTime);
+			grenade.transform.position = horizontalPos + new Vector3(0, startHeight, 0)*Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForSeconds(0.2f);
 		Destroy(grenade);
-		GameObject setEffect = Instantiate(effectsGos[46], throwTarget.worldPosition, Quaternion.Euler(-90f, 0f, 0f));
-		setEffect.transform.parent = BattleManager.instance.cellsGos[throwTarget.x, throwTarget.y].transform;
+		GameObject trapEffect = Instantiate(effectsGos[46], throwTarget.worldPosition, Quaternion.Euler(-90f, 0f, 0f));
+		trapEffect.transform.parent = BattleManager.instance.cellsGos[throwTarget.x, throwTarget.y].transform;
 		currentResource -= (int)(50*focusRequirementsKoef);
 		BattleManager.AreaEffect newAreaEffect = new BattleManager.AreaEffect();
-		newAreaEffect.associatedSpecEffect = setEffect;
+		newAreaEffect.associatedSpecEffect = trapEffect;
 		newAreaEffect.effect = new Effect();
 		newAreaEffect.effect.name = "TrapZone";
 		newAreaEffect.effect.duration = 999;
@@ -663,86 +663,86 @@ public partial class BattleCharacter: BattleUnit
 		}
 	}
 	
-	public override void AddEffect(Effect add)
+	public override void AddEffect(Effect effect)
 	{
 		// The Steady trait gives a 25% chance to ignore a stun completely, with no popup about the
 		// effect.
-		if (add.stun && charact.traits.Contains(Trait.Steady) && UnityEngine.Random.Range(0f, 100f) < 25f)
+		if (effect.stun && charact.traits.Contains(Trait.Steady) && UnityEngine.Random.Range(0f, 100f) < 25f)
 		{
 			hudMessage.Add("Resisted stun!", Color.white, 1.0f);
 			return;
 		}
-		base.AddEffect(add);
+		base.AddEffect(effect);
 		// Accuracy and damage bonuses are added here and subtracted in RemoveEffect; both must use
 		// the same effect values to stay balanced.
-		accuracyKoefficent = accuracyKoefficent + add.accuracyAdd / 100f;
-		damageBonus = damageBonus + add.damageAdd;
+		accuracyKoefficent = accuracyKoefficent + effect.accuracyAdd / 100f;
+		damageBonus = damageBonus + effect.damageAdd;
 		#region switch
 		switch (Localization.language)
 		{
 			case "English":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" is affected by "+add.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" is affected by "+effect.name, Color.white, 2.0f);
 				break;
 			case "Russian":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" под эффектом "+add.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" под эффектом "+effect.name, Color.white, 2.0f);
 				break;
 			case "French":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" est affecté par "+add.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" est affecté par "+effect.name, Color.white, 2.0f);
 				break;
 			case "German":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" wird beeinflusst von "+add.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" wird beeinflusst von "+effect.name, Color.white, 2.0f);
 				break;
 			case "Chinese":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" 士兵已受到影响 "+add.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" 士兵已受到影响 "+effect.name, Color.white, 2.0f);
 				break;
 			case "Spanish":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" es afectado por "+add.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" es afectado por "+effect.name, Color.white, 2.0f);
 				break;
 		}
 		#endregion
 		
 	}
 	
-	public override void RemoveEffect(Effect rem)
+	public override void RemoveEffect(Effect effect)
 	{
-		base.RemoveEffect(rem);
-		accuracyKoefficent = accuracyKoefficent - rem.accuracyAdd / 100f;
-		damageBonus = damageBonus - rem.damageAdd;
+		base.RemoveEffect(effect);
+		accuracyKoefficent = accuracyKoefficent - effect.accuracyAdd / 100f;
+		damageBonus = damageBonus - effect.damageAdd;
 		#region switch
 		switch (Localization.language)
 		{
 			case "English":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" is no longer affected by "+rem.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" is no longer affected by "+effect.name, Color.white, 2.0f);
 				break;
 			case "Russian":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" больше не под эффектом "+rem.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" больше не под эффектом "+effect.name, Color.white, 2.0f);
 				break;
 			case "French":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" n'est plus affecté par "+rem.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" n'est plus affecté par "+effect.name, Color.white, 2.0f);
 				break;
 			case "German":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" ist nicht mehr betroffen von "+rem.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" ist nicht mehr betroffen von "+effect.name, Color.white, 2.0f);
 				break;
 			case "Chinese":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" 士兵不再受影响 "+rem.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" 士兵不再受影响 "+effect.name, Color.white, 2.0f);
 				break;
 			case "Spanish":
-				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" ya no se ve afectado por "+rem.name, Color.white, 2.0f);
+				InterfaceManager.instance.effectAppliedPopup.Add(charact.name+" ya no se ve afectado por "+effect.name, Color.white, 2.0f);
 				break;
 		}
 		#endregion
 		
 		// These flags are set elsewhere by the named effects and reset only here when those
 		// effects end.
-		if (rem.name == "TakingFire")
+		if (effect.name == "TakingFire")
 		{
 			priorityTarget = false;
 		}
-		if (rem.name == "MeleeMaster")
+		if (effect.name == "MeleeMaster")
 		{
 			meleeDefending = false;
 		}
-		if (rem.name == "ChargedBullets")
+		if (effect.name == "ChargedBullets")
 		{
 			focusRequirementsKoef = 1.0f;
 		}

@@ -20,19 +20,19 @@ public partial class BattleCharacter : BattleUnit
 		LookAt(chosenToHeal.currentCell);
 		ClearChosenAction();
 		yield return new WaitForSeconds(1f);
-		GameObject NewDroneDef = UnityEngine.Object.Instantiate<GameObject>(effectsGos[45], tr.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
+		GameObject newDrone = UnityEngine.Object.Instantiate<GameObject>(effectsGos[45], tr.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
 		// The destination is recomputed every step, so the drone chases the target's cell at 20
 		// units per second until it is within 0.1.
-		while (Vector3.Distance(NewDroneDef.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f)) > 0.1f)
+		while (Vector3.Distance(newDrone.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f)) > 0.1f)
 		{
 			yield return new WaitForFixedUpdate();
-			NewDroneDef.transform.position = Vector3.MoveTowards(NewDroneDef.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), 20f * Time.deltaTime);
+			newDrone.transform.position = Vector3.MoveTowards(newDrone.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), 20f * Time.deltaTime);
 		}
 		// Parenting makes the drone follow the ally. The random local offset keeps two drones on
 		// one unit from sitting in the same spot.
-		NewDroneDef.transform.parent = chosenToHeal.tr;
-		NewDroneDef.transform.localPosition = new Vector3(UnityEngine.Random.Range(0.7f, 1.1f), UnityEngine.Random.Range(1.1f, 1.6f), 0f);
-		DroneShooter drone = NewDroneDef.GetComponent<DroneShooter>();
+		newDrone.transform.parent = chosenToHeal.tr;
+		newDrone.transform.localPosition = new Vector3(UnityEngine.Random.Range(0.7f, 1.1f), UnityEngine.Random.Range(1.1f, 1.6f), 0f);
+		DroneShooter drone = newDrone.GetComponent<DroneShooter>();
 		chosenToHeal.assignedShooters.Add(drone);
 		drone.owner = chosenToHeal;
 		drone.enabled = true;
@@ -65,16 +65,16 @@ public partial class BattleCharacter : BattleUnit
 		anim.SetTrigger("Use");
 		LookAt(cell);
 		yield return new WaitForSeconds(1f);
-		GameObject NewDroneDef = UnityEngine.Object.Instantiate<GameObject>(effectsGos[43], tr.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
-		while (Vector3.Distance(NewDroneDef.transform.position, cell.worldPosition + new Vector3(0f, 1.5f, 0f)) > 0.1f)
+		GameObject newDrone = UnityEngine.Object.Instantiate<GameObject>(effectsGos[43], tr.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
+		while (Vector3.Distance(newDrone.transform.position, cell.worldPosition + new Vector3(0f, 1.5f, 0f)) > 0.1f)
 		{
 			yield return new WaitForFixedUpdate();
-			NewDroneDef.transform.position = Vector3.MoveTowards(NewDroneDef.transform.position, cell.worldPosition + new Vector3(0f, 1.5f, 0f), 25f * Time.deltaTime);
+			newDrone.transform.position = Vector3.MoveTowards(newDrone.transform.position, cell.worldPosition + new Vector3(0f, 1.5f, 0f), 25f * Time.deltaTime);
 		}
 		BattleManager.instance.haveControl = true;
-		NewDroneDef.transform.parent = cell.unit.transform;
-		NewDroneDef.transform.localPosition = new Vector3(UnityEngine.Random.Range(0.7f, 1.1f), UnityEngine.Random.Range(1.1f, 1.6f), 0f);
-		DroneShocker drone = NewDroneDef.GetComponent<DroneShocker>();
+		newDrone.transform.parent = cell.unit.transform;
+		newDrone.transform.localPosition = new Vector3(UnityEngine.Random.Range(0.7f, 1.1f), UnityEngine.Random.Range(1.1f, 1.6f), 0f);
+		DroneShocker drone = newDrone.GetComponent<DroneShocker>();
 		// The cell must hold an EnemyAi. The cast throws on any other unit type, and a null unit
 		// fails at the parent line above.
 		EnemyAi enemyAi = (EnemyAi)cell.unit;
@@ -106,15 +106,15 @@ public partial class BattleCharacter : BattleUnit
 		LookAt(chosenToHeal.currentCell);
 		ClearChosenAction();
 		yield return new WaitForSeconds(1f);
-		GameObject NewDroneDef = UnityEngine.Object.Instantiate<GameObject>(effectsGos[44], tr.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
-		while (Vector3.Distance(NewDroneDef.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f)) > 0.1f)
+		GameObject newDrone = UnityEngine.Object.Instantiate<GameObject>(effectsGos[44], tr.position + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
+		while (Vector3.Distance(newDrone.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f)) > 0.1f)
 		{
 			yield return new WaitForFixedUpdate();
-			NewDroneDef.transform.position = Vector3.MoveTowards(NewDroneDef.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), 20f * Time.deltaTime);
+			newDrone.transform.position = Vector3.MoveTowards(newDrone.transform.position, chosenToHeal.currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), 20f * Time.deltaTime);
 		}
-		NewDroneDef.transform.parent = chosenToHeal.tr;
-		NewDroneDef.transform.localPosition = new Vector3(UnityEngine.Random.Range(0.7f, 1.1f), UnityEngine.Random.Range(1.1f, 1.6f), 0f);
-		DroneCharger drone = NewDroneDef.GetComponent<DroneCharger>();
+		newDrone.transform.parent = chosenToHeal.tr;
+		newDrone.transform.localPosition = new Vector3(UnityEngine.Random.Range(0.7f, 1.1f), UnityEngine.Random.Range(1.1f, 1.6f), 0f);
+		DroneCharger drone = newDrone.GetComponent<DroneCharger>();
 		chosenToHeal.assignedChargers.Add(drone);
 		drone.owner = chosenToHeal;
 		drone.enabled = true;
@@ -258,16 +258,16 @@ public partial class BattleCharacter : BattleUnit
 			}
 		}
 		yield return new WaitForSeconds(0.5f);
-		GameObject grenade = UnityEngine.Object.Instantiate<GameObject>(effectsGos[11], currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
-		grenade.transform.LookAt(throwTarget.worldPosition);
-		while (Vector3.Distance(grenade.transform.position, throwTarget.worldPosition) > 0.3f)
+		GameObject rocket = UnityEngine.Object.Instantiate<GameObject>(effectsGos[11], currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
+		rocket.transform.LookAt(throwTarget.worldPosition);
+		while (Vector3.Distance(rocket.transform.position, throwTarget.worldPosition) > 0.3f)
 		{
-			Vector3 horizontalPos = Vector3.MoveTowards(grenade.transform.position, throwTarget.worldPosition, 14f * Time.deltaTime);
-			grenade.transform.position = horizontalPos;
+			Vector3 horizontalPos = Vector3.MoveTowards(rocket.transform.position, throwTarget.worldPosition, 14f * Time.deltaTime);
+			rocket.transform.position = horizontalPos;
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForSeconds(0.2f);
-		UnityEngine.Object.Destroy(grenade);
+		UnityEngine.Object.Destroy(rocket);
 		UnityEngine.Object.Instantiate<GameObject>(effectsGos[1], throwTarget.worldPosition + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
 		// The one-time rocket always deals 40 with a 7.5 blast radius, regardless of rocket level.
 		AddExplosionDamage(throwTarget, 40, 7.5f);
@@ -298,16 +298,16 @@ public partial class BattleCharacter : BattleUnit
 			}
 		}
 		yield return new WaitForSeconds(0.5f);
-		GameObject grenade = UnityEngine.Object.Instantiate<GameObject>(effectsGos[11], currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
-		grenade.transform.LookAt(throwTarget.worldPosition);
-		while (Vector3.Distance(grenade.transform.position, throwTarget.worldPosition) > 0.3f)
+		GameObject rocket = UnityEngine.Object.Instantiate<GameObject>(effectsGos[11], currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
+		rocket.transform.LookAt(throwTarget.worldPosition);
+		while (Vector3.Distance(rocket.transform.position, throwTarget.worldPosition) > 0.3f)
 		{
-			Vector3 horizontalPos = Vector3.MoveTowards(grenade.transform.position, throwTarget.worldPosition, 14f * Time.deltaTime);
-			grenade.transform.position = horizontalPos;
+			Vector3 horizontalPos = Vector3.MoveTowards(rocket.transform.position, throwTarget.worldPosition, 14f * Time.deltaTime);
+			rocket.transform.position = horizontalPos;
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForSeconds(0.2f);
-		UnityEngine.Object.Destroy(grenade);
+		UnityEngine.Object.Destroy(rocket);
 		UnityEngine.Object.Instantiate<GameObject>(effectsGos[1], throwTarget.worldPosition + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
 		// These defaults cover any rocket level outside 1 to 3. The radius is scaled by 2.2, so
 		// level 3 deals 40 within 6.6 and level 1 deals 20 within 2.2.
@@ -525,7 +525,7 @@ public partial class BattleCharacter : BattleUnit
 		GameObject grenade = UnityEngine.Object.Instantiate<GameObject>(effectsGos[0], currentCell.worldPosition + new Vector3(0f, 1.5f, 0f), Quaternion.identity);
 		float dist = Vector3.Distance(grenade.transform.position, throwTarget.worldPosition);
 		float heightMinus = 3f;
-		float startheight = dist * 0.5f;
+		float startHeight = dist * 0.5f;
 		while (Vector3.Distance(grenade.transform.position, throwTarget.worldPosition) > 0.3f)
 		{
 			Vector3 horizontalPos = Vector3.MoveTowards(grenade.transform.position, throwTarget.worldPosition, 14f * Time.deltaTime);
@@ -533,8 +533,8 @@ public partial class BattleCharacter : BattleUnit
 			// distance, then climbs again once it passes zero. The lift is scaled by deltaTime and
 			// fed into the next MoveTowards step, so height builds up across frames. The loop
 			// still ends within 0.3 of the target.
-			startheight = Mathf.Abs(startheight - heightMinus * Time.deltaTime);
-			grenade.transform.position = horizontalPos + new Vector3(0f, startheight, 0f) * Time.deltaTime;
+			startHeight = Mathf.Abs(startHeight - heightMinus * Time.deltaTime);
+			grenade.transform.position = horizontalPos + new Vector3(0f, startHeight, 0f) * Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForSeconds(0.2f);

@@ -85,13 +85,13 @@ public partial class BattleCharacter : BattleUnit
 		for (int m = 0; m < damaged.Count; m++)
 		{
 			damaged[m].Damage(5, this);
-			Effect effect = new Effect();
-			effect.name = "Cripple";
-			effect.duration = 3;
-			effect.accuracyAdd = -50;
-			effect.speedAdd = -2;
-			effect.damageOnTurn = 3;
-			damaged[m].AddEffect(effect);
+			Effect cripple = new Effect();
+			cripple.name = "Cripple";
+			cripple.duration = 3;
+			cripple.accuracyAdd = -50;
+			cripple.speedAdd = -2;
+			cripple.damageOnTurn = 3;
+			damaged[m].AddEffect(cripple);
 		}
 		// Costs 90 resource, with no clamp at zero.
 		currentResource -= 90;
@@ -115,7 +115,7 @@ public partial class BattleCharacter : BattleUnit
 		anim.SetBool("AttackPrepare", value: false);
 		LookAt(cellToAttack);
 		damageCompleted = false;
-		Animator anims = cellToAttack.unit.anim;
+		Animator targetAnimator = cellToAttack.unit.anim;
 		BattleManager.instance.haveControl = false;
 		if (InterfaceManager.instance.charVoices)
 		{
@@ -233,7 +233,7 @@ public partial class BattleCharacter : BattleUnit
 		}
 		if (anyoneHit > 0)
 		{
-			anims.SetTrigger("Damage");
+			targetAnimator.SetTrigger("Damage");
 		}
 		// Every hit deals the same damage, and the crit is rolled once for the whole burst. A crit
 		// needs at least one hit. It deals 2.5x when the tripleDamageChance roll also passes, else
@@ -361,7 +361,7 @@ public partial class BattleCharacter : BattleUnit
 		anim.SetTrigger("melee");
 		anim.SetBool("AttackPrepare", value: false);
 		LookAt(cellToAttack);
-		Animator anims = cellToAttack.unit.anim;
+		Animator targetAnimator = cellToAttack.unit.anim;
 		source.PlayOneShot(whoosh);
 		BattleManager.instance.haveControl = false;
 		if (InterfaceManager.instance.charVoices)
@@ -418,7 +418,7 @@ public partial class BattleCharacter : BattleUnit
 			}
 			else
 			{
-				anims.SetTrigger("Damage");
+				targetAnimator.SetTrigger("Damage");
 				cellToAttack.unit.Damage(Random.Range(10, 20), this);
 				Object.Instantiate(hitEffect, cellToAttack.worldPosition + new Vector3(Random.Range(-0.3f, 0.3f), 1f, Random.Range(-0.3f, 0.3f)), Quaternion.identity);
 			}
@@ -471,7 +471,7 @@ public partial class BattleCharacter : BattleUnit
 		anim.SetTrigger("attack");
 		anim.SetBool("AttackPrepare", value: false);
 		LookAt(cellToAttack);
-		Animator anims = cellToAttack.unit.anim;
+		Animator targetAnimator = cellToAttack.unit.anim;
 		source.PlayOneShot(whoosh);
 		BattleManager.instance.haveControl = false;
 		if (InterfaceManager.instance.charVoices)
@@ -526,7 +526,7 @@ public partial class BattleCharacter : BattleUnit
 			}
 			else
 			{
-				anims.SetTrigger("Damage");
+				targetAnimator.SetTrigger("Damage");
 				int damage = (int)((float)currentWeapon.basicDamage * Random.Range(0.8f, 1.2f) + (float)damageBonus);
 				if (Random.Range(0f, 100f) < (float)critChance)
 				{
@@ -672,13 +672,13 @@ public partial class BattleCharacter : BattleUnit
 		List<BattleUnit> damaged = new List<BattleUnit>();
 		// The radius is checked on the ground plane only, with y zeroed, so height does not change
 		// reach.
-		Vector3 pos = throwTarget.worldPosition;
-		pos.y = 0f;
+		Vector3 blastCenter = throwTarget.worldPosition;
+		blastCenter.y = 0f;
 		for (int k = 0; k < BattleManager.instance.stageEnemies.Count; k++)
 		{
 			Vector3 enemyPos = BattleManager.instance.stageEnemies[k].currentCell.worldPosition;
 			enemyPos.y = 0f;
-			if (!(Vector3.Distance(enemyPos, pos) > 5.7f))
+			if (!(Vector3.Distance(enemyPos, blastCenter) > 5.7f))
 			{
 				damaged.Add(BattleManager.instance.stageEnemies[k]);
 			}
@@ -687,7 +687,7 @@ public partial class BattleCharacter : BattleUnit
 		{
 			Vector3 neutralPos = BattleManager.instance.neutralTargets[l].currentCell.worldPosition;
 			neutralPos.y = 0f;
-			if (!(Vector3.Distance(neutralPos, pos) > 5.7f))
+			if (!(Vector3.Distance(neutralPos, blastCenter) > 5.7f))
 			{
 				damaged.Add(BattleManager.instance.neutralTargets[l]);
 			}

@@ -138,9 +138,9 @@ public partial class BattleCharacter : BattleUnit
 
         anim.SetTrigger("SwitchWeapon");
 
-        Weapon temp = currentWeapon;
+        Weapon previousWeapon = currentWeapon;
         currentWeapon = secondaryWeapon;
-        secondaryWeapon = temp;
+        secondaryWeapon = previousWeapon;
 
 
         // Weapon 24 replaces Attack with FlamethrowerAttack at the front of the list.

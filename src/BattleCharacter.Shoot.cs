@@ -23,7 +23,7 @@ public partial class BattleCharacter : BattleUnit {
 
 		// The target's animator is cached here because cellToAttack is set to null near the end,
 		// and the unit itself may be gone by then.
-		Animator anims = cellToAttack.unit.anim;
+		Animator targetAnimator = cellToAttack.unit.anim;
 		BattleManager.instance.haveControl = false;
 
 		if (InterfaceManager.instance.charVoices) {
@@ -75,7 +75,7 @@ public partial class BattleCharacter : BattleUnit {
 				isHit = UnityEngine.Random.Range (0, 100f) < accuracy;
 				isDodged = UnityEngine.Random.Range (0, 100f) < cellToAttack.unit.dodgeChance && !cellToAttack.unit.isStunned;
 			}
-			GameObject newBullet = (GameObject)Instantiate (bullets [currentWeapon.bulletNumber], muzzles [currentWeapon.muzzleNumber].transform.position, muzzles [currentWeapon.muzzleNumber].transform.rotation);
+			GameObject newBullet = Instantiate (bullets [currentWeapon.bulletNumber], muzzles [currentWeapon.muzzleNumber].transform.position, muzzles [currentWeapon.muzzleNumber].transform.rotation);
 			if (!currentWeapon.oneSound && currentWeapon.id < Character.weaponsData.Length) {
 				source.PlayOneShot (weaponSounds [currentWeapon.id]);
 			}
@@ -84,19 +84,19 @@ public partial class BattleCharacter : BattleUnit {
 			// projectile.
 			if (isHit && !isDodged) {
 				newBullet.transform.LookAt (cellToAttack.worldPosition + new Vector3 (0f, 1.5f, 0f));
-				Projectile b = newBullet.GetComponent<Projectile> ();
-				b.isHit = true;
-				b.parent = this;
-				b.targetHit = cellToAttack.unit;
+				Projectile projectile = newBullet.GetComponent<Projectile> ();
+				projectile.isHit = true;
+				projectile.parent = this;
+				projectile.targetHit = cellToAttack.unit;
 				anyoneHit++;
 			} else {
 				// A missed projectile aims at a point scattered up to 2 units on each axis around
 				// the target's chest height.
 				newBullet.transform.LookAt (cellToAttack.worldPosition + new Vector3 (0f, 1.5f, 0f) + new Vector3 (Random.Range (-2f, 2f), Random.Range (-2f, 2f), Random.Range (-2f, 2f)));
-				Projectile c = newBullet.GetComponent<Projectile> ();
-				c.isHit = false;
-				c.parent = this;
-				c.targetHit = cellToAttack.unit;
+				Projectile projectile = newBullet.GetComponent<Projectile> ();
+				projectile.isHit = false;
+				projectile.parent = this;
+				projectile.targetHit = cellToAttack.unit;
 
 				// With oneSound, the Dodged or Missed message is shown only for the first
 				// projectile, so a shared result is not announced again for every projectile.
@@ -150,13 +150,13 @@ public partial class BattleCharacter : BattleUnit {
 					}
 				}
 
-				Cell cellCover = BattleManager.instance.CoverFrom (cellToAttack, currentCell);
+				Cell coverCell = BattleManager.instance.CoverFrom (cellToAttack, currentCell);
 				// Only missed projectiles can break cover, with a 50% chance each. The cover cell
 				// chosen is the one between the target and the shooter.
-				if (cellCover.cover != Cover.None && Random.Range (0f, 100f) < 50f) {
-					CellGo objCell = BattleManager.instance.cellsGos [cellCover.x, cellCover.y];
-					if (objCell.coverToDestroy != null) {
-						c.coverToDestroy = objCell;
+				if (coverCell.cover != Cover.None && Random.Range (0f, 100f) < 50f) {
+					CellGo coverCellGo = BattleManager.instance.cellsGos [coverCell.x, coverCell.y];
+					if (coverCellGo.coverToDestroy != null) {
+						projectile.coverToDestroy = coverCellGo;
 					}
 				}
 			}
@@ -165,9 +165,9 @@ public partial class BattleCharacter : BattleUnit {
 			// effects below see no hits for this weapon.
 			if (currentWeapon.id == 16) {
 				newBullet.transform.LookAt (cellToAttack.worldPosition + new Vector3 (0f, 1.5f, 0f));
-				Projectile a = newBullet.GetComponent<Projectile> ();
-				a.isHit = false;
-				a.parent = this;
+				Projectile projectile = newBullet.GetComponent<Projectile> ();
+				projectile.isHit = false;
+				projectile.parent = this;
 
 
 				anyoneHit = 0;
@@ -176,14 +176,14 @@ public partial class BattleCharacter : BattleUnit {
 				// Samples 99 points spaced 1 unit apart along the firing line. Any enemy or
 				// neutral target within 1.5 units of a sample is hit. The list makes each unit
 				// take damage at most once per projectile.
-				for (int j2 = 1; j2 < 100; j2++) {
+				for (int step = 1; step < 100; step++) {
 					for (int l = 0; l < BattleManager.instance.stageEnemies.Count; l++) {
-						if (Vector3.Distance (tr.position + dir * j2, BattleManager.instance.stageEnemies [l].tr.position) < 1.5f && !piercedEnemies.Contains (BattleManager.instance.stageEnemies [l])) {
+						if (Vector3.Distance (tr.position + dir * step, BattleManager.instance.stageEnemies [l].tr.position) < 1.5f && !piercedEnemies.Contains (BattleManager.instance.stageEnemies [l])) {
 							piercedEnemies.Add (BattleManager.instance.stageEnemies [l]);
 						}
 					}
 					for (int l = 0; l < BattleManager.instance.neutralTargets.Count; l++) {
-						if (Vector3.Distance (tr.position + dir * j2, BattleManager.instance.neutralTargets [l].transform.position) < 1.5f && !piercedEnemies.Contains (BattleManager.instance.neutralTargets [l])) {
+						if (Vector3.Distance (tr.position + dir * step, BattleManager.instance.neutralTargets [l].transform.position) < 1.5f && !piercedEnemies.Contains (BattleManager.instance.neutralTargets [l])) {
 							piercedEnemies.Add (BattleManager.instance.neutralTargets [l]);
 						}
 					}
@@ -202,36 +202,36 @@ public partial class BattleCharacter : BattleUnit {
 			yield return new WaitForSeconds (0.05f);
 		}
 		if (anyoneHit > 0) {
-			anims.SetTrigger ("Damage");
+			targetAnimator.SetTrigger ("Damage");
 			if (charact.playerClass == PlayerClass.Assault) {
 				// Assaults regain 25 rage × resourceRestoreKoef, truncated and capped at
 				// maxResource. With a factor of 1.2 that is +30.
 				currentResource = Mathf.Min (maxResource, (int)(currentResource + (25) * resourceRestoreKoef));
 			}
 			if (charact.playerClass == PlayerClass.Custom) {
-				int classID = 0;
-				int classID2 = 0;
+				int modNumber = 0;
+				int classNumber = 0;
 
 				if (charact.playerClass == PlayerClass.Custom) {
 					// Looks up the custom class by its mod name and class name. If nothing
 					// matches, the indices stay 0, 0 and the first class of the first mod is used.
 					for (int j = 0; j < ModImplementationManager.instance.mods.Count; j++) {
 						if (ModImplementationManager.instance.mods [j].name == charact.modNameForClass) {
-							for (int j2 = 0; j2 < ModImplementationManager.instance.mods [j].playerClasses.Count; j2++) {
-								if (ModImplementationManager.instance.mods [j].playerClasses [j2].name == charact.classNameForClass) {
-									classID = j;
-									classID2 = j2;
+							for (int k = 0; k < ModImplementationManager.instance.mods [j].playerClasses.Count; k++) {
+								if (ModImplementationManager.instance.mods [j].playerClasses [k].name == charact.classNameForClass) {
+									modNumber = j;
+									classNumber = k;
 								}
 							}
 						}
 					}
 				}
 
-				ModData.PlayerClassData pd = ModImplementationManager.instance.mods [classID].playerClasses [classID2];
+				ModData.PlayerClassData playerClassData = ModImplementationManager.instance.mods [modNumber].playerClasses [classNumber];
 
 				// Of the resource types, only type 2 (rage) restores the resource on a hit, by the
 				// same amount as Assaults.
-				switch (pd.resourceType) {
+				switch (playerClassData.resourceType) {
 				case 0:
 					break;
 				case 1:
@@ -256,17 +256,17 @@ public partial class BattleCharacter : BattleUnit {
 				Instantiate (effectsGos [33], tr.position, Quaternion.Euler (-90f, 0f, 0f));
 			}
 			if (Random.Range (0f, 100f) < fireExplosionChance) {
-				for (int i1 = 0; i1 < BattleManager.instance.stageEnemies.Count; i1++) {
+				for (int i = 0; i < BattleManager.instance.stageEnemies.Count; i++) {
 					// The burning proc reaches every stage enemy within 3.5 units of the target
 					// cell, not only the target itself.
-					if (Vector3.Distance (BattleManager.instance.stageEnemies [i1].tr.position, cellToAttack.worldPosition) <= 3.5f) {
-						GameObject go1 = (GameObject)Instantiate (effectsGos [21], BattleManager.instance.stageEnemies [i1].tr.position + new Vector3 (0f, 1.2f, 0f), Quaternion.Euler (-90f, 0f, 0f));
-						go1.transform.parent = BattleManager.instance.stageEnemies [i1].tr;
-						Effect effect = new Effect ();
-						effect.duration = 5;
-						effect.damageOnTurn = 3;
-						effect.name = "Burning";
-						BattleManager.instance.stageEnemies [i1].AddEffect (effect);
+					if (Vector3.Distance (BattleManager.instance.stageEnemies [i].tr.position, cellToAttack.worldPosition) <= 3.5f) {
+						GameObject fireGlow = Instantiate (effectsGos [21], BattleManager.instance.stageEnemies [i].tr.position + new Vector3 (0f, 1.2f, 0f), Quaternion.Euler (-90f, 0f, 0f));
+						fireGlow.transform.parent = BattleManager.instance.stageEnemies [i].tr;
+						Effect burning = new Effect ();
+						burning.duration = 5;
+						burning.damageOnTurn = 3;
+						burning.name = "Burning";
+						BattleManager.instance.stageEnemies [i].AddEffect (burning);
 					}
 				}
 			}
@@ -385,30 +385,30 @@ public partial class BattleCharacter : BattleUnit {
 			AddExplosionDamage (cellToAttack, (int)(damageAdd * 0.5f), 7f);
 		}
 		if (currentWeapon.id == 12 && anyoneHit > 0 && cellToAttack.unit != null) {
-			GameObject go1 = (GameObject)Instantiate (effectsGos [32], cellToAttack.worldPosition + new Vector3 (0f, 1f, 0f), Quaternion.identity);
-			go1.transform.parent = cellToAttack.unit.transform;
-			Effect effect = new Effect ();
-			effect.name = "Freeze";
-			effect.duration = 1;
+			GameObject freezeGlow = Instantiate (effectsGos [32], cellToAttack.worldPosition + new Vector3 (0f, 1f, 0f), Quaternion.identity);
+			freezeGlow.transform.parent = cellToAttack.unit.transform;
+			Effect freeze = new Effect ();
+			freeze.name = "Freeze";
+			freeze.duration = 1;
 			// The freeze slows the target by the number of landed projectiles, capped at
 			// movementSpeed − 1. For example, 3 hits on speed 3 give −2.
-			effect.speedAdd = -Mathf.Min(anyoneHit, cellToAttack.unit.movementSpeed - 1);
-			effect.associatedSpecEffect = go1;
-			cellToAttack.unit.AddEffect (effect);
+			freeze.speedAdd = -Mathf.Min(anyoneHit, cellToAttack.unit.movementSpeed - 1);
+			freeze.associatedSpecEffect = freezeGlow;
+			cellToAttack.unit.AddEffect (freeze);
 		}
 		// Weapon 19 has a 50% chance to leave a burning area effect on the target cell.
 		if (currentWeapon.id == 19 && anyoneHit > 0 && Random.Range (0f, 100f) < 50f) {
-			GameObject go1 = (GameObject)Instantiate (effectsGos [21], cellToAttack.worldPosition + new Vector3 (0f, 0.2f, 0f), Quaternion.Euler (-90f, 0f, 0f));
+			GameObject burningFire = Instantiate (effectsGos [21], cellToAttack.worldPosition + new Vector3 (0f, 0.2f, 0f), Quaternion.Euler (-90f, 0f, 0f));
 
-			BattleManager.AreaEffect ae = new BattleManager.AreaEffect ();
-			ae.associatedSpecEffect = go1;
-			ae.duration = 3;
-			ae.forceStop = true;
-			ae.effect = new Effect ();
-			ae.effect.duration = 10;
-			ae.effect.damageOnTurn = 10;
-			ae.effect.name = "Burning";
-			BattleManager.instance.AddAreaEffect (ae, cellToAttack);
+			BattleManager.AreaEffect burningArea = new BattleManager.AreaEffect ();
+			burningArea.associatedSpecEffect = burningFire;
+			burningArea.duration = 3;
+			burningArea.forceStop = true;
+			burningArea.effect = new Effect ();
+			burningArea.effect.duration = 10;
+			burningArea.effect.damageOnTurn = 10;
+			burningArea.effect.name = "Burning";
+			BattleManager.instance.AddAreaEffect (burningArea, cellToAttack);
 		}
 		if (currentWeapon.id == 20 && anyoneHit > 0) {
 			Cell targetCell = cellToAttack;
@@ -428,11 +428,11 @@ public partial class BattleCharacter : BattleUnit {
 		if (currentWeapon.id >= Character.weaponsData.Length) {
 			int modID = 0;
 			for (int j = 0; j < ModImplementationManager.instance.mods.Count; j++) {
-				for (int j2 = 0; j2 < ModImplementationManager.instance.mods [j].customWeapons.Count; j2++) {
+				for (int k = 0; k < ModImplementationManager.instance.mods [j].customWeapons.Count; k++) {
 					// Mod weapon ids follow the built-in ones: id = weaponsData.Length + the
 					// weapon's index in its mod's list. The same offset indexes the mod's weapon
 					// arrays. If no mod matches, mod 0 is used.
-					if (ModImplementationManager.instance.mods [j].customWeapons [j2].name == currentWeapon.name && j2 + Character.weaponsData.Length == currentWeapon.id) {
+					if (ModImplementationManager.instance.mods [j].customWeapons [k].name == currentWeapon.name && k + Character.weaponsData.Length == currentWeapon.id) {
 						modID = j;
 					}
 				}

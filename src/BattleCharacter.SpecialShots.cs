@@ -9,16 +9,16 @@ public partial class BattleCharacter : BattleUnit
 	private IEnumerator AimedShoot()
 	{
 		// Aimed shots get a flat +30 on top of the normal accuracy. Every roll below is
-		// Range(0,100) < num, so a total of 100 or more always hits.
-		float num = this.GetAccuracy(this.cellToAttack);
+		// Range(0,100) < hitChance, so a total of 100 or more always hits.
+		float hitChance = this.GetAccuracy(this.cellToAttack);
 		// For example, a base accuracy of 65 becomes 95, which misses 5% of the time before dodge
 		// is rolled.
-		num += 30f;
+		hitChance += 30f;
 		this.anim.SetTrigger("attack");
 		this.anim.SetBool("AttackPrepare", false);
 		this.LookAt(this.cellToAttack);
 		this.damageCompleted = false;
-		Animator animator = this.cellToAttack.unit.anim;
+		Animator targetAnimator = this.cellToAttack.unit.anim;
 		BattleManager.instance.haveControl = false;
 		// VOICE
 			if (InterfaceManager.instance.charVoices)
@@ -54,27 +54,27 @@ public partial class BattleCharacter : BattleUnit
 			}
 			// With oneSound the whole volley shares one hit roll and one dodge roll, so every
 			// projectile hits together or misses together.
-			oneHit = (UnityEngine.Random.Range(0f, 100f) < num);
+			oneHit = (UnityEngine.Random.Range(0f, 100f) < hitChance);
 			// A stunned target can never dodge, whatever its dodgeChance is.
 			oneDodged = (UnityEngine.Random.Range(0f, 100f) < this.cellToAttack.unit.dodgeChance && !this.cellToAttack.unit.isStunned);
 		}
 		for (int i = 0; i < this.currentWeapon.projectilesAmount; i++)
 		{
-			bool flag;
-			bool flag2;
+			bool isHit;
+			bool isDodged;
 			if (this.currentWeapon.oneSound)
 			{
-				flag = oneHit;
-				flag2 = oneDodged;
+				isHit = oneHit;
+				isDodged = oneDodged;
 			}
 			else
 			{
 				// Without oneSound each projectile rolls hit and dodge on its own, so a burst can
 				// partly connect.
-				flag = (UnityEngine.Random.Range(0f, 100f) < num);
-				flag2 = (UnityEngine.Random.Range(0f, 100f) < this.cellToAttack.unit.dodgeChance && !this.cellToAttack.unit.isStunned);
+				isHit = (UnityEngine.Random.Range(0f, 100f) < hitChance);
+				isDodged = (UnityEngine.Random.Range(0f, 100f) < this.cellToAttack.unit.dodgeChance && !this.cellToAttack.unit.isStunned);
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.bullets[this.currentWeapon.bulletNumber], this.muzzles[this.currentWeapon.muzzleNumber].transform.position, this.muzzles[this.currentWeapon.muzzleNumber].transform.rotation);
+			GameObject newBullet = UnityEngine.Object.Instantiate<GameObject>(this.bullets[this.currentWeapon.bulletNumber], this.muzzles[this.currentWeapon.muzzleNumber].transform.position, this.muzzles[this.currentWeapon.muzzleNumber].transform.rotation);
 			if (!this.currentWeapon.oneSound && this.currentWeapon.id < Character.weaponsData.Length)
 			{
 				// SOUND
@@ -82,29 +82,29 @@ public partial class BattleCharacter : BattleUnit
 			}
 			// A projectile counts toward anyoneHit only when it hits and the target does not
 			// dodge. Every later damage and on-hit effect scales with or depends on this count.
-			if (flag && !flag2)
+			if (isHit && !isDodged)
 			{
-				gameObject.transform.LookAt(this.cellToAttack.worldPosition + new Vector3(0f, 1.5f, 0f));
-				Projectile component = gameObject.GetComponent<Projectile>();
-				component.isHit = true;
-				component.parent = this;
-				component.targetHit = this.cellToAttack.unit;
+				newBullet.transform.LookAt(this.cellToAttack.worldPosition + new Vector3(0f, 1.5f, 0f));
+				Projectile projectile = newBullet.GetComponent<Projectile>();
+				projectile.isHit = true;
+				projectile.parent = this;
+				projectile.targetHit = this.cellToAttack.unit;
 				anyoneHit++;
 			}
 			else
 			{
 				// Missed or dodged projectiles aim at a random point up to 2 units off the
 				// target's chest on each axis, so they visibly fly wide.
-				gameObject.transform.LookAt(this.cellToAttack.worldPosition + new Vector3(0f, 1.5f, 0f) + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-2f, 2f)));
-				Projectile component2 = gameObject.GetComponent<Projectile>();
-				component2.isHit = false;
-				component2.parent = this;
-				component2.targetHit = this.cellToAttack.unit;
+				newBullet.transform.LookAt(this.cellToAttack.worldPosition + new Vector3(0f, 1.5f, 0f) + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-2f, 2f)));
+				Projectile projectile = newBullet.GetComponent<Projectile>();
+				projectile.isHit = false;
+				projectile.parent = this;
+				projectile.targetHit = this.cellToAttack.unit;
 				// For a shared-roll volley the Dodged/Missed message is shown once, on the first
 				// projectile, not once per projectile.
 				if (!this.currentWeapon.oneSound || i == 0)
 				{
-					if (flag2)
+					if (isDodged)
 					{
 						switch (Localization.language)
 						{
@@ -159,13 +159,13 @@ public partial class BattleCharacter : BattleUnit
 				// On a miss there is a 50% chance, when cover stands between the two cells, to
 				// give the projectile the cover object to destroy. Cover without a destroyable
 				// object is left alone.
-				Cell cell = BattleManager.instance.CoverFrom(this.cellToAttack, this.currentCell);
-				if (cell.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
+				Cell coverCell = BattleManager.instance.CoverFrom(this.cellToAttack, this.currentCell);
+				if (coverCell.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
 				{
-					CellGo cellGo = BattleManager.instance.cellsGos[cell.x, cell.y];
+					CellGo cellGo = BattleManager.instance.cellsGos[coverCell.x, coverCell.y];
 					if (cellGo.coverToDestroy != null)
 					{
-						component2.coverToDestroy = cellGo;
+						projectile.coverToDestroy = cellGo;
 					}
 				}
 			}
@@ -173,15 +173,15 @@ public partial class BattleCharacter : BattleUnit
 			// unit along the line directly, without crit, trait or armor handling.
 			if (this.currentWeapon.id == 16)
 			{
-				gameObject.transform.LookAt(this.cellToAttack.worldPosition + new Vector3(0f, 1.5f, 0f));
-				Projectile component3 = gameObject.GetComponent<Projectile>();
-				component3.isHit = false;
-				component3.parent = this;
+				newBullet.transform.LookAt(this.cellToAttack.worldPosition + new Vector3(0f, 1.5f, 0f));
+				Projectile projectile = newBullet.GetComponent<Projectile>();
+				projectile.isHit = false;
+				projectile.parent = this;
 				// Zeroing anyoneHit keeps the piercing weapon out of the per-hit damage loop and
 				// every anyoneHit > 0 branch below. It is zeroed again on each projectile.
 				anyoneHit = 0;
-				Vector3 normalized = (this.cellToAttack.worldPosition - this.tr.position).normalized;
-				List<BattleUnit> list = new List<BattleUnit>();
+				Vector3 fireDirection = (this.cellToAttack.worldPosition - this.tr.position).normalized;
+				List<BattleUnit> piercedUnits = new List<BattleUnit>();
 				// Samples points 1 to 99 units along the firing direction. A unit within 1.5 of
 				// any point is added once, so each unit takes this projectile's damage a single
 				// time.
@@ -189,22 +189,22 @@ public partial class BattleCharacter : BattleUnit
 				{
 					for (int k = 0; k < BattleManager.instance.stageEnemies.Count; k++)
 					{
-						if (Vector3.Distance(this.tr.position + normalized * j, BattleManager.instance.stageEnemies[k].tr.position) < 1.5f && !list.Contains(BattleManager.instance.stageEnemies[k]))
+						if (Vector3.Distance(this.tr.position + fireDirection * j, BattleManager.instance.stageEnemies[k].tr.position) < 1.5f && !piercedUnits.Contains(BattleManager.instance.stageEnemies[k]))
 						{
-							list.Add(BattleManager.instance.stageEnemies[k]);
+							piercedUnits.Add(BattleManager.instance.stageEnemies[k]);
 						}
 					}
 					for (int l = 0; l < BattleManager.instance.neutralTargets.Count; l++)
 					{
-						if (Vector3.Distance(this.tr.position + normalized * j, BattleManager.instance.neutralTargets[l].transform.position) < 1.5f && !list.Contains(BattleManager.instance.neutralTargets[l]))
+						if (Vector3.Distance(this.tr.position + fireDirection * j, BattleManager.instance.neutralTargets[l].transform.position) < 1.5f && !piercedUnits.Contains(BattleManager.instance.neutralTargets[l]))
 						{
-							list.Add(BattleManager.instance.neutralTargets[l]);
+							piercedUnits.Add(BattleManager.instance.neutralTargets[l]);
 						}
 					}
 				}
-				for (int m = 0; m < list.Count; m++)
+				for (int m = 0; m < piercedUnits.Count; m++)
 				{
-					list[m].Damage(this.currentWeapon.basicDamage + this.damageBonus, this);
+					piercedUnits[m].Damage(this.currentWeapon.basicDamage + this.damageBonus, this);
 				}
 			}
 			yield return new WaitForSeconds(this.currentWeapon.projectilesCooldown);
@@ -217,7 +217,7 @@ public partial class BattleCharacter : BattleUnit
 		}
 		if (anyoneHit > 0)
 		{
-			animator.SetTrigger("Damage");
+			targetAnimator.SetTrigger("Damage");
 			if (this.charact.playerClass == PlayerClass.Assault)
 			{
 				// Assaults regain 25 resource scaled by resourceRestoreKoef, truncated and capped
@@ -226,8 +226,8 @@ public partial class BattleCharacter : BattleUnit
 			}
 			if (this.charact.playerClass == PlayerClass.Custom)
 			{
-				int num2 = 0;
-				int num3 = 0;
+				int modNumber = 0;
+				int classNumber = 0;
 				// If no mod or class matches the names, indices 0,0 are used. When there are
 				// several matches the last one wins.
 				if (this.charact.playerClass == PlayerClass.Custom)
@@ -236,18 +236,18 @@ public partial class BattleCharacter : BattleUnit
 					{
 						if (ModImplementationManager.instance.mods[n].name == this.charact.modNameForClass)
 						{
-							for (int num4 = 0; num4 < ModImplementationManager.instance.mods[n].playerClasses.Count; num4++)
+							for (int c = 0; c < ModImplementationManager.instance.mods[n].playerClasses.Count; c++)
 							{
-								if (ModImplementationManager.instance.mods[n].playerClasses[num4].name == this.charact.classNameForClass)
+								if (ModImplementationManager.instance.mods[n].playerClasses[c].name == this.charact.classNameForClass)
 								{
-									num2 = n;
-									num3 = num4;
+									modNumber = n;
+									classNumber = c;
 								}
 							}
 						}
 					}
 				}
-				ModData.PlayerClassData playerClassData = ModImplementationManager.instance.mods[num2].playerClasses[num3];
+				ModData.PlayerClassData playerClassData = ModImplementationManager.instance.mods[modNumber].playerClasses[classNumber];
 				int resourceType = playerClassData.resourceType;
 				// Only custom classes with resourceType 2 get the Assault-style refill on hit.
 				if (resourceType == 2)
@@ -274,38 +274,38 @@ public partial class BattleCharacter : BattleUnit
 			}
 			if (UnityEngine.Random.Range(0f, 100f) < this.fireExplosionChance)
 			{
-				for (int num5 = 0; num5 < BattleManager.instance.stageEnemies.Count; num5++)
+				for (int i = 0; i < BattleManager.instance.stageEnemies.Count; i++)
 				{
 					// The fire explosion burns every stage enemy within 3.5 of the target cell,
 					// not just the target. Neutral targets are not included.
-					if (Vector3.Distance(BattleManager.instance.stageEnemies[num5].tr.position, this.cellToAttack.worldPosition) <= 3.5f)
+					if (Vector3.Distance(BattleManager.instance.stageEnemies[i].tr.position, this.cellToAttack.worldPosition) <= 3.5f)
 					{
-						GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.effectsGos[21], BattleManager.instance.stageEnemies[num5].tr.position + new Vector3(0f, 1.2f, 0f), Quaternion.Euler(-90f, 0f, 0f));
-						gameObject2.transform.parent = BattleManager.instance.stageEnemies[num5].tr;
-						Effect effect2 = new Effect
+						GameObject fireGlow = UnityEngine.Object.Instantiate<GameObject>(this.effectsGos[21], BattleManager.instance.stageEnemies[i].tr.position + new Vector3(0f, 1.2f, 0f), Quaternion.Euler(-90f, 0f, 0f));
+						fireGlow.transform.parent = BattleManager.instance.stageEnemies[i].tr;
+						Effect burning = new Effect
 						{
 							duration = 5,
 							damageOnTurn = 3,
 							name = "Burning"
 						};
-						BattleManager.instance.stageEnemies[num5].AddEffect(effect2);
+						BattleManager.instance.stageEnemies[i].AddEffect(burning);
 					}
 				}
 			}
 		}
 		// Damage is computed once per shot, and each hitting projectile below deals this full
 		// amount.
-		int num6 = this.currentWeapon.basicDamage + this.damageBonus;
+		int damage = this.currentWeapon.basicDamage + this.damageBonus;
 		// Crit
 		if (UnityEngine.Random.Range(0f, 100f) < this.critChance + 25f && anyoneHit > 0)
 		{
 			if (UnityEngine.Random.Range(0f, 100f) < this.tripleDamageChance)
 			{
-				num6 = (int)((float)num6 * 2.5f);
+				damage = (int)((float)damage * 2.5f);
 			}
 			else
 			{
-				num6 = (int)((float)num6 * 1.5f);
+				damage = (int)((float)damage * 1.5f);
 			}
 			switch (Localization.language)
 			{
@@ -334,19 +334,19 @@ public partial class BattleCharacter : BattleUnit
 		{
 			// Each multiplier truncates to int before the next. For example, 10 * 1.15 = 11, and a
 			// second trait then gives 11 * 1.15 = 12.
-			num6 = (int)((float)num6 * 1.15f);
+			damage = (int)((float)damage * 1.15f);
 		}
 		if (this.charact.traits.Contains(Trait.RifleMaster) && (this.currentWeapon.id == 3 || this.currentWeapon.id == 4 || this.currentWeapon.id == 5 || this.currentWeapon.id == 23))
 		{
-			num6 = (int)((float)num6 * 1.15f);
+			damage = (int)((float)damage * 1.15f);
 		}
 		if (this.charact.traits.Contains(Trait.PistolMaster) && (this.currentWeapon.id == 0 || this.currentWeapon.id == 1 || this.currentWeapon.id == 2 || this.currentWeapon.id == 14))
 		{
-			num6 = (int)((float)num6 * 1.15f);
+			damage = (int)((float)damage * 1.15f);
 		}
 		if (this.charact.traits.Contains(Trait.HeavyMaster) && (this.currentWeapon.id == 18 || this.currentWeapon.id == 20 || this.currentWeapon.id == 21 || this.currentWeapon.id == 22))
 		{
-			num6 = (int)((float)num6 * 1.15f);
+			damage = (int)((float)damage * 1.15f);
 		}
 		// ADD DMG EVERYTHING ELSE
 		// Robot Killer
@@ -357,20 +357,20 @@ public partial class BattleCharacter : BattleUnit
 			EnemyAi enemyAi = (EnemyAi)this.cellToAttack.unit;
 			if (enemyAi != null && enemyAi.enemyMindType == EnemyAi.EnemyMindType.Robot)
 			{
-				num6 = (int)((float)num6 * 1.15f);
+				damage = (int)((float)damage * 1.15f);
 			}
 		}
 		// Swarm Killer
 		if (this.charact.traits.Contains(Trait.SwarmKiller) && !this.cellToAttack.unit.isNeutral)
 		{
-			EnemyAi enemyAi2 = (EnemyAi)this.cellToAttack.unit;
-			if (enemyAi2 != null && enemyAi2.enemyMindType == EnemyAi.EnemyMindType.Swarm)
+			EnemyAi enemyAi = (EnemyAi)this.cellToAttack.unit;
+			if (enemyAi != null && enemyAi.enemyMindType == EnemyAi.EnemyMindType.Swarm)
 			{
-				num6 = (int)((float)num6 * 1.15f);
+				damage = (int)((float)damage * 1.15f);
 			}
 		}
 		// FINISH DAMAGE
-		for (int num7 = 0; num7 < anyoneHit; num7++)
+		for (int i = 0; i < anyoneHit; i++)
 		{
 			// Rechecked on every iteration because an earlier hit in this loop may have destroyed
 			// the target.
@@ -404,12 +404,12 @@ public partial class BattleCharacter : BattleUnit
 					}
 				}
 				// DAMAGING
-				cellToAttack.unit.Damage(num6, this);
+				cellToAttack.unit.Damage(damage, this);
 				if (this.isPsiTranslating && this.cellToAttack.unit != null)
 				{
 					// Psi pressure is half the per-hit damage, truncated. For example, 15 damage
 					// gives 7.
-					this.cellToAttack.unit.PsiPressure((int)((float)num6 * 0.5f));
+					this.cellToAttack.unit.PsiPressure((int)((float)damage * 0.5f));
 				}
 			}
 		}
@@ -417,31 +417,31 @@ public partial class BattleCharacter : BattleUnit
 		{
 			// Weapons 6 and 21 add one splash of half damage, with radius 3.5 and 7. The splash
 			// happens once per shot, not once per hit.
-			AddExplosionDamage(this.cellToAttack, (int)((float)num6 * 0.5f), 3.5f);
+			AddExplosionDamage(this.cellToAttack, (int)((float)damage * 0.5f), 3.5f);
 		}
 		if (this.currentWeapon.id == 21 && anyoneHit > 0)
 		{
-		    AddExplosionDamage(this.cellToAttack, (int)((float)num6 * 0.5f), 7f);
+		    AddExplosionDamage(this.cellToAttack, (int)((float)damage * 0.5f), 7f);
 		}
 		if (this.currentWeapon.id == 12 && anyoneHit > 0 && this.cellToAttack.unit != null)
 		{
-		    GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.effectsGos[32], this.cellToAttack.worldPosition + new Vector3(0f, 1f, 0f), Quaternion.identity);
-			gameObject3.transform.parent = this.cellToAttack.unit.transform;
-		    Effect effect3 = new Effect
+		    GameObject freezeGlow = UnityEngine.Object.Instantiate<GameObject>(this.effectsGos[32], this.cellToAttack.worldPosition + new Vector3(0f, 1f, 0f), Quaternion.identity);
+			freezeGlow.transform.parent = this.cellToAttack.unit.transform;
+		    Effect freeze = new Effect
 		    {
 		        name = "Freeze",
 		        duration = 1,
 		        speedAdd = -Mathf.Min(anyoneHit, this.cellToAttack.unit.movementSpeed - 1),
-		        associatedSpecEffect = gameObject3
+		        associatedSpecEffect = freezeGlow
 		    };
-		    this.cellToAttack.unit.AddEffect(effect3);
+		    this.cellToAttack.unit.AddEffect(freeze);
 		}
 		if (this.currentWeapon.id == 19 && anyoneHit > 0 && UnityEngine.Random.Range(0f, 100f) < 50f)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(effectsGos[21], this.cellToAttack.worldPosition + new UnityEngine.Vector3(0f, 0.2f, 0f), Quaternion.Euler(-90f, 0f, 0f));
-		    BattleManager.AreaEffect item = new BattleManager.AreaEffect
+			GameObject burningFire = UnityEngine.Object.Instantiate<GameObject>(effectsGos[21], this.cellToAttack.worldPosition + new UnityEngine.Vector3(0f, 0.2f, 0f), Quaternion.Euler(-90f, 0f, 0f));
+		    BattleManager.AreaEffect burningArea = new BattleManager.AreaEffect
 		    {
-			    associatedSpecEffect = gameObject,
+			    associatedSpecEffect = burningFire,
 			    duration = 3,
 			    forceStop = true,
 			    effect = new Effect
@@ -451,7 +451,7 @@ public partial class BattleCharacter : BattleUnit
 			    	name = "Burning"
 		    	}
 		    };
-		    BattleManager.instance.AddAreaEffect(item, this.cellToAttack);
+		    BattleManager.instance.AddAreaEffect(burningArea, this.cellToAttack);
 		}
 		// Bouncing Shot
 		if (currentWeapon.id == 20 && anyoneHit > 0)
@@ -462,26 +462,26 @@ public partial class BattleCharacter : BattleUnit
 		// Mods
 		if (this.currentWeapon.id >= Character.weaponsData.Length)
 		{
-			int num12 = 0;
-			for (int num13 = 0; num13 < ModImplementationManager.instance.mods.Count; num13++)
+			int modIndex = 0;
+			for (int i = 0; i < ModImplementationManager.instance.mods.Count; i++)
 			{
-				for (int num14 = 0; num14 < ModImplementationManager.instance.mods[num13].customWeapons.Count; num14++)
+				for (int j = 0; j < ModImplementationManager.instance.mods[i].customWeapons.Count; j++)
 				{
-					if (ModImplementationManager.instance.mods[num13].customWeapons[num14].name == this.currentWeapon.name && num14 + Character.weaponsData.Length == this.currentWeapon.id)
+					if (ModImplementationManager.instance.mods[i].customWeapons[j].name == this.currentWeapon.name && j + Character.weaponsData.Length == this.currentWeapon.id)
 					{
 						// Both the name and the computed slot must match. If none match, mod 0 is
 						// used.
-						num12 = num13;
+						modIndex = i;
 					}
 				}
 			}
-			if (ModImplementationManager.instance.mods[num12].weapsIsExp[this.currentWeapon.id - Character.weaponsData.Length] && anyoneHit > 0)
+			if (ModImplementationManager.instance.mods[modIndex].weapsIsExp[this.currentWeapon.id - Character.weaponsData.Length] && anyoneHit > 0)
 			{
-				AddExplosionDamage(this.cellToAttack, (int)((float)num6 * 0.5f), ModImplementationManager.instance.mods[num12].weapExpRadiuses[this.currentWeapon.id - Character.weaponsData.Length]);
+				AddExplosionDamage(this.cellToAttack, (int)((float)damage * 0.5f), ModImplementationManager.instance.mods[modIndex].weapExpRadiuses[this.currentWeapon.id - Character.weaponsData.Length]);
 			}
-			if (ModImplementationManager.instance.mods[num12].weapIsAddEff[this.currentWeapon.id - Character.weaponsData.Length] && anyoneHit > 0 && this.cellToAttack.unit != null && !this.cellToAttack.unit.isDead)
+			if (ModImplementationManager.instance.mods[modIndex].weapIsAddEff[this.currentWeapon.id - Character.weaponsData.Length] && anyoneHit > 0 && this.cellToAttack.unit != null && !this.cellToAttack.unit.isDead)
 			{
-				this.cellToAttack.unit.AddEffect(ModImplementationManager.instance.mods[num12].weapEffects[this.currentWeapon.id - Character.weaponsData.Length]);
+				this.cellToAttack.unit.AddEffect(ModImplementationManager.instance.mods[modIndex].weapEffects[this.currentWeapon.id - Character.weaponsData.Length]);
 			}
 		}
 		// Maniac
@@ -608,25 +608,25 @@ public partial class BattleCharacter : BattleUnit
 			}
 			if (enemiesInRange.Count > 0)
 			{
-				float num = 999f;
-				int index = -1;
+				float minDistance = 999f;
+				int nearestIndex = -1;
 				for (int k = 0; k < enemiesInRange.Count; k++)
 				{
 					// Picks the nearest candidate. With <=, a tie goes to the later one in the
 					// list.
-					if (Vector3.Distance(bounced[bounced.Count - 1].worldPosition, enemiesInRange[k].transform.position) <= num)
+					if (Vector3.Distance(bounced[bounced.Count - 1].worldPosition, enemiesInRange[k].transform.position) <= minDistance)
 					{
-						num = Vector3.Distance(bounced[bounced.Count - 1].worldPosition, enemiesInRange[k].transform.position);
-						index = k;
+						minDistance = Vector3.Distance(bounced[bounced.Count - 1].worldPosition, enemiesInRange[k].transform.position);
+						nearestIndex = k;
 					}
 				}
-				bounced.Add(enemiesInRange[index].currentCell);
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.bullets[this.currentWeapon.bulletNumber], bounced[bounced.Count - 1].worldPosition + new Vector3(0f, 1.2f, 0f), this.muzzles[this.currentWeapon.muzzleNumber].transform.rotation);
-				gameObject.transform.LookAt(enemiesInRange[index].transform.position + new Vector3(0f, 1.5f, 0f));
-				Projectile component = gameObject.GetComponent<Projectile>();
-				component.isHit = true;
-				component.parent = this;
-				component.targetHit = enemiesInRange[index];
+				bounced.Add(enemiesInRange[nearestIndex].currentCell);
+				GameObject newBullet = UnityEngine.Object.Instantiate<GameObject>(this.bullets[this.currentWeapon.bulletNumber], bounced[bounced.Count - 1].worldPosition + new Vector3(0f, 1.2f, 0f), this.muzzles[this.currentWeapon.muzzleNumber].transform.rotation);
+				newBullet.transform.LookAt(enemiesInRange[nearestIndex].transform.position + new Vector3(0f, 1.5f, 0f));
+				Projectile projectile = newBullet.GetComponent<Projectile>();
+				projectile.isHit = true;
+				projectile.parent = this;
+				projectile.targetHit = enemiesInRange[nearestIndex];
 				// The flag is reset before each bounce so the wait below tracks this bounce's
 				// projectile, not the earlier one.
 				this.damageCompleted = false;
@@ -636,7 +636,7 @@ public partial class BattleCharacter : BattleUnit
 				}
 				// Bounce damage is plain base damage plus bonus, with no crit, trait or armor
 				// handling.
-				enemiesInRange[index].Damage(damage, this);
+				enemiesInRange[nearestIndex].Damage(damage, this);
 			}
 			else
 			{
@@ -650,16 +650,16 @@ public partial class BattleCharacter : BattleUnit
 		{
 			if (bounced[l].unit)
 			{
-				bool flag = false;
+				bool isRobot = false;
 				if (!bounced[l].unit.isNeutral)
 				{
 					// As above, non-neutral units are assumed to be EnemyAi.
 					EnemyAi enemyAi = (EnemyAi)bounced[l].unit;
-					flag = (enemyAi.enemyMindType == EnemyAi.EnemyMindType.Robot);
+					isRobot = (enemyAi.enemyMindType == EnemyAi.EnemyMindType.Robot);
 				}
-				if (UnityEngine.Random.Range(0f, 100f) < 15f || (flag && UnityEngine.Random.Range(0f, 100f) < 50f))
+				if (UnityEngine.Random.Range(0f, 100f) < 15f || (isRobot && UnityEngine.Random.Range(0f, 100f) < 50f))
 				{
-					Effect effect = new Effect
+					Effect stun = new Effect
 					{
 						name = "Stun",
 						duration = 1,
@@ -667,7 +667,7 @@ public partial class BattleCharacter : BattleUnit
 					};
 					if (bounced[l].unit)
 					{
-						bounced[l].unit.AddEffect(effect);
+						bounced[l].unit.AddEffect(stun);
 					}
 				}
 			}
@@ -682,25 +682,25 @@ public partial class BattleCharacter : BattleUnit
 	/// </summary>
 	public void AddExplosionDamage(Cell center, int damage, float radius)
 	{
-		List<BattleUnit> battleUnits = new List<BattleUnit>();
+		List<BattleUnit> unitsInRadius = new List<BattleUnit>();
 		for (int i = 0; i < BattleManager.instance.stageEnemies.Count; i++)
 		{
 			if (Vector3.Distance(BattleManager.instance.stageEnemies[i].currentCell.worldPosition, center.worldPosition) <= radius)
 			{
-				battleUnits.Add(BattleManager.instance.stageEnemies[i]);
+				unitsInRadius.Add(BattleManager.instance.stageEnemies[i]);
 			}
 		}
 		for (int j = 0; j < BattleManager.instance.neutralTargets.Count; j++)
 		{
 			if (Vector3.Distance(BattleManager.instance.neutralTargets[j].currentCell.worldPosition, center.worldPosition) <= radius)
 			{
-				battleUnits.Add(BattleManager.instance.neutralTargets[j]);
+				unitsInRadius.Add(BattleManager.instance.neutralTargets[j]);
 			}
 		}
 		// Units are collected first, since Damage may remove them from the lists above.
-		for (int k = 0; k < battleUnits.Count; k++)
+		for (int k = 0; k < unitsInRadius.Count; k++)
 		{
-			battleUnits[k].Damage(damage, this);
+			unitsInRadius[k].Damage(damage, this);
 		}
 		for (int x = 0; x < BattleManager.instance.cellsGos.GetLength(0); x++)
 		{

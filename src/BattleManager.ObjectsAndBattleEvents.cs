@@ -36,13 +36,13 @@ public partial class BattleManager : MonoBehaviour
         victoryLootLabel.text = string.Empty;
         // Captured before ClearBattle runs, because the kill ratio and the third star read this
         // count later. Any enemy still alive at this point counts as unkilled.
-        int enCount = stageEnemies.Count;
+        int enemiesLeft = stageEnemies.Count;
         // Loot crates, capsules, weapons and the other pickups found here were never collected
         // during the battle. Each one is rewarded at the end instead, and each one adds to
-        // bonusesOr.
-        LootCrate[] lcrated = FindObjectsOfType<LootCrate>();
-        int bonusesOr = lcrated.Length;
-        for (int i = 0; i < lcrated.Length; i++)
+        // uncollectedBonuses.
+        LootCrate[] lootCrates = FindObjectsOfType<LootCrate>();
+        int uncollectedBonuses = lootCrates.Length;
+        for (int i = 0; i < lootCrates.Length; i++)
         {
             // GetRandomItem is called with -1. The item's name is read back through the last entry
             // of loot, so each append must be immediately followed by its label switch.
@@ -163,13 +163,13 @@ public partial class BattleManager : MonoBehaviour
                 }
             }
         }
-        HealingCapsule[] lhcaps = FindObjectsOfType<HealingCapsule>();
-        bonusesOr += lhcaps.Length;
-        OneTimeWeapon[] weaps = FindObjectsOfType<OneTimeWeapon>();
-        bonusesOr += weaps.Length;
-        MoneyCrate[] mcrated = FindObjectsOfType<MoneyCrate>();
-        bonusesOr += mcrated.Length;
-        for (int i = 0; i < mcrated.Length; i++)
+        HealingCapsule[] healingCapsules = FindObjectsOfType<HealingCapsule>();
+        uncollectedBonuses += healingCapsules.Length;
+        OneTimeWeapon[] oneTimeWeapons = FindObjectsOfType<OneTimeWeapon>();
+        uncollectedBonuses += oneTimeWeapons.Length;
+        MoneyCrate[] moneyCrates = FindObjectsOfType<MoneyCrate>();
+        uncollectedBonuses += moneyCrates.Length;
+        for (int i = 0; i < moneyCrates.Length; i++)
         {
             // Random.Range with ints excludes the upper bound, so each money crate gives 20 to 39
             // credits.
@@ -200,65 +200,65 @@ public partial class BattleManager : MonoBehaviour
             }
             
         }
-        DataTerminal[] dcrated = FindObjectsOfType<DataTerminal>();
-        bonusesOr += dcrated.Length;
-        for(int i = 0; i < dcrated.Length; i++)
+        DataTerminal[] dataTerminals = FindObjectsOfType<DataTerminal>();
+        uncollectedBonuses += dataTerminals.Length;
+        for(int i = 0; i < dataTerminals.Length; i++)
         {
             // Each data terminal gives 25 to 59 experience, with the upper bound excluded. The
             // amount is added to addedExp, not to any character here.
-            int add = Random.Range(25, 60);
-            addedExp += add;
+            int exp = Random.Range(25, 60);
+            addedExp += exp;
             switch (Localization.language)
             {
                 case "English":
-                    victoryLootLabel.text += "\n+" + add + " experience";
+                    victoryLootLabel.text += "\n+" + exp + " experience";
                     break;
                 case "Russian":
-                    victoryLootLabel.text += "\n+" + add + " опыта";
+                    victoryLootLabel.text += "\n+" + exp + " опыта";
                     break;
                 case "French":
-                    victoryLootLabel.text += "\n+" + add + " expérience";
+                    victoryLootLabel.text += "\n+" + exp + " expérience";
                     break;
                 case "German":
-                    victoryLootLabel.text += "\n+" + add + " erfahrung";
+                    victoryLootLabel.text += "\n+" + exp + " erfahrung";
                     break;
                 case "Chinese":
-                    victoryLootLabel.text += "\n+" + add + " 经验";
+                    victoryLootLabel.text += "\n+" + exp + " 经验";
                     break;
                 case "Spanish":
-                    victoryLootLabel.text += "\n+" + add + " experiencia";
+                    victoryLootLabel.text += "\n+" + exp + " experiencia";
                     break;
             }
         }
-        BonusBattery[] bcrated = FindObjectsOfType<BonusBattery>();
-        bonusesOr += bcrated.Length;
-        for (int i = 0; i < bcrated.Length; i++)
+        BonusBattery[] bonusBatteries = FindObjectsOfType<BonusBattery>();
+        uncollectedBonuses += bonusBatteries.Length;
+        for (int i = 0; i < bonusBatteries.Length; i++)
         {
             // Each battery gives 6 to 11 energy, but the total is capped at GetMaxEnergy(). The
             // label can therefore list more than was actually gained. For example, at 95/100 a
             // roll of 10 raises energy by only 5.
-            int add = Random.Range(6, 12);
-            GameManager.instance.currentEnergy = Mathf.Min(GameManager.instance.currentEnergy + add, GameManager.instance.GetMaxEnergy());
+            int energy = Random.Range(6, 12);
+            GameManager.instance.currentEnergy = Mathf.Min(GameManager.instance.currentEnergy + energy, GameManager.instance.GetMaxEnergy());
             GameManager.instance.energyLabel.text = GameManager.instance.currentEnergy + "/" + GameManager.instance.GetMaxEnergy();
             switch (Localization.language)
             {
                 case "English":
-                    victoryLootLabel.text += "\n+" + add  + " ship energy";
+                    victoryLootLabel.text += "\n+" + energy  + " ship energy";
                     break;
                 case "Russian":
-                    victoryLootLabel.text += "\n+" + add + " энергии корабля";
+                    victoryLootLabel.text += "\n+" + energy + " энергии корабля";
                     break;
                 case "French":
-                    victoryLootLabel.text += "\n+" + add + " énergie de vaisseau spatial";
+                    victoryLootLabel.text += "\n+" + energy + " énergie de vaisseau spatial";
                     break;
                 case "German":
-                    victoryLootLabel.text += "\n+" + add + " Raumschiffenergie";
+                    victoryLootLabel.text += "\n+" + energy + " Raumschiffenergie";
                     break;
                 case "Chinese":
-                    victoryLootLabel.text += "\n+" + add + " 船舶能源";
+                    victoryLootLabel.text += "\n+" + energy + " 船舶能源";
                     break;
                 case "Spanish":
-                    victoryLootLabel.text += "\n+" + add + " nave de energía";
+                    victoryLootLabel.text += "\n+" + energy + " nave de energía";
                     break;
             }
         }
@@ -281,29 +281,29 @@ public partial class BattleManager : MonoBehaviour
         yield return new WaitForSeconds(1f);
         // The AudioSource of the first activation object serves as the tick sound for each stats
         // row.
-        AudioSource s = victoryActivationObjects[0].GetComponent<AudioSource>();
+        AudioSource tickSound = victoryActivationObjects[0].GetComponent<AudioSource>();
         victoryActivationObjects[0].SetActive(true);
         // Shown as killed over killed plus remaining. For example, 7 killed with 2 left shows
         // "7/9".
-        victoryEnKilled.text = enKilledThisBattle + "/" + (enKilledThisBattle + enCount);
-        s.Play();
+        victoryEnKilled.text = enKilledThisBattle + "/" + (enKilledThisBattle + enemiesLeft);
+        tickSound.Play();
         yield return new WaitForSeconds(0.25f);
         victoryActivationObjects[2].SetActive(true);
         victoryDamRec.text = (damageReceivedThisBattle).ToString();
-        s.Play();
+        tickSound.Play();
         yield return new WaitForSeconds(0.25f);
         // Object index 1 is never activated in this sequence. This step only plays the tick and
         // waits.
-        s.Play();
+        tickSound.Play();
         yield return new WaitForSeconds(0.4f);
         victoryActivationObjects[3].SetActive(true);
-        s.Play();
+        tickSound.Play();
         // The rating starts at 2. It gains one point for taking under 100 damage and one for
         // leaving no enemies, so it ranges from 2 to 4.
         int rating = 2;
         if (damageReceivedThisBattle < 100)
             rating++;
-        if (enCount == 0)
+        if (enemiesLeft == 0)
             rating++;
         yield return new WaitForSeconds(0.25f);
         victoryActivationObjects[4].SetActive(true);
@@ -422,10 +422,10 @@ public partial class BattleManager : MonoBehaviour
                 {
                     // The int Random.Range excludes 5, so the enemy type is picked from values 0
                     // to 4.
-                    EnemiesType et = (EnemiesType)Random.Range(0, 5);
+                    EnemiesType enemyType = (EnemiesType)Random.Range(0, 5);
                     difficulty += 0.3f;
                     GameManager.instance.currentDifficulty += 0.3f;
-                    GeneratedBattleManager.gInstance.SpawnEnemies(et);
+                    GeneratedBattleManager.gInstance.SpawnEnemies(enemyType);
                     // Achievements are checked only inside the odd-turn branch, so these turn
                     // numbers must stay odd to be reachable.
                     switch (currentTurn)
@@ -565,13 +565,13 @@ public partial class BattleManager : MonoBehaviour
                         // 2-turn Burning effect of 3 per turn. The 25% chance is rolled for each
                         // unit.
                         currentCharacters[i].Damage(Random.Range(3, 6), null);
-                        GameObject g = Instantiate(neutralEventObjects[7], currentCharacters[i].currentCell.worldPosition + new Vector3(0, 1, 0), Quaternion.identity, currentCharacters[i].transform);
-                        Effect e = new Effect();
-                        e.duration = 2;
-                        e.damageOnTurn = 3;
-                        e.name = "Burning";
-                        e.associatedSpecEffect = g;
-                        currentCharacters[i].AddEffect(e);
+                        GameObject burnGlow = Instantiate(neutralEventObjects[7], currentCharacters[i].currentCell.worldPosition + new Vector3(0, 1, 0), Quaternion.identity, currentCharacters[i].transform);
+                        Effect burning = new Effect();
+                        burning.duration = 2;
+                        burning.damageOnTurn = 3;
+                        burning.name = "Burning";
+                        burning.associatedSpecEffect = burnGlow;
+                        currentCharacters[i].AddEffect(burning);
                     }
                 }
                 for (int i = 0; i < stageEnemies.Count; i++)
@@ -580,13 +580,13 @@ public partial class BattleManager : MonoBehaviour
                     {
                         // For enemies the effect is added before the damage, the reverse of the
                         // order used for characters.
-                        GameObject g = Instantiate(neutralEventObjects[7], stageEnemies[i].currentCell.worldPosition + new Vector3(0, 1, 0), Quaternion.identity, stageEnemies[i].tr);
-                        Effect e = new Effect();
-                        e.duration = 2;
-                        e.damageOnTurn = 3;
-                        e.name = "Burning";
-                        e.associatedSpecEffect = g;
-                        stageEnemies[i].AddEffect(e);
+                        GameObject burnGlow = Instantiate(neutralEventObjects[7], stageEnemies[i].currentCell.worldPosition + new Vector3(0, 1, 0), Quaternion.identity, stageEnemies[i].tr);
+                        Effect burning = new Effect();
+                        burning.duration = 2;
+                        burning.damageOnTurn = 3;
+                        burning.name = "Burning";
+                        burning.associatedSpecEffect = burnGlow;
+                        stageEnemies[i].AddEffect(burning);
                         stageEnemies[i].Damage(Random.Range(3, 6), null);
                     }
                 }
@@ -598,24 +598,24 @@ public partial class BattleManager : MonoBehaviour
                 {
                     if (Random.Range(0f, 100f) < 25)
                     {
-                        Effect e = new Effect();
-                        e.duration = 1;
-                        e.accuracyAdd = -30;
-                        e.name = "Dizzy";
-                        e.speedAdd = -2;
-                        currentCharacters[i].AddEffect(e);
+                        Effect dizzy = new Effect();
+                        dizzy.duration = 1;
+                        dizzy.accuracyAdd = -30;
+                        dizzy.name = "Dizzy";
+                        dizzy.speedAdd = -2;
+                        currentCharacters[i].AddEffect(dizzy);
                     }
                 }
                 for (int i = 0; i < stageEnemies.Count; i++)
                 {
                     if (Random.Range(0f, 100f) < 25)
                     {
-                        Effect e = new Effect();
-                        e.duration = 1;
-                        e.accuracyAdd = -30;
-                        e.name = "Dizzy";
-                        e.speedAdd = -2;
-                        stageEnemies[i].AddEffect(e);
+                        Effect dizzy = new Effect();
+                        dizzy.duration = 1;
+                        dizzy.accuracyAdd = -30;
+                        dizzy.name = "Dizzy";
+                        dizzy.speedAdd = -2;
+                        stageEnemies[i].AddEffect(dizzy);
                     }
                 }
                 break;
@@ -655,16 +655,16 @@ public partial class BattleManager : MonoBehaviour
                         else
                         {
                             List<Cell> possibleCells = new List<Cell>();
-                            Cell c = GetCell(spawns[i].transform.position);
+                            Cell spawnCell = GetCell(spawns[i].transform.position);
                             // The search covers a 7x7 square around the spawn cell. Index 0 is
                             // excluded by the strict greater-than checks.
                             for (int x = -3; x < 4; x++)
                                 for (int y = -3; y < 4; y++)
                                 {
-                                    if (c.x + x > 0 && c.x + x < cells.GetLength(0) && c.y + y > 0 && c.y + y < cells.GetLength(1))
-                                        if (cells[c.x + x, c.y + y].content == CellContent.Walkable)
+                                    if (spawnCell.x + x > 0 && spawnCell.x + x < cells.GetLength(0) && spawnCell.y + y > 0 && spawnCell.y + y < cells.GetLength(1))
+                                        if (cells[spawnCell.x + x, spawnCell.y + y].content == CellContent.Walkable)
                                         {
-                                            possibleCells.Add(cells[c.x + x, c.y + y]);
+                                            possibleCells.Add(cells[spawnCell.x + x, spawnCell.y + y]);
                                         }
                                 }
                             // Random.Range(2,4) is evaluated again on every loop check, so the
@@ -673,11 +673,11 @@ public partial class BattleManager : MonoBehaviour
                             {
                                 if (possibleCells.Count > 0)
                                 {
-                                    int i2 = Random.Range(0, possibleCells.Count);
-                                    GameObject o = Instantiate(neutralEventObjects[4], possibleCells[i2].worldPosition, Quaternion.identity, GeneratedBattleManager.gInstance.generator.Root.transform);
+                                    int pick = Random.Range(0, possibleCells.Count);
+                                    GameObject militia = Instantiate(neutralEventObjects[4], possibleCells[pick].worldPosition, Quaternion.identity, GeneratedBattleManager.gInstance.generator.Root.transform);
                                     // A picked cell is removed so that no two militia units land
                                     // on the same cell.
-                                    possibleCells.RemoveAt(i2);
+                                    possibleCells.RemoveAt(pick);
                                 }
                             }
                         }
@@ -688,11 +688,11 @@ public partial class BattleManager : MonoBehaviour
                 if (!eventExecuted)
                 {
                     eventExecuted = true;
-                    GameObject[] zones2 = GameObject.FindGameObjectsWithTag("EventSpawn");
-                    if (zones2.Length > 0)
+                    GameObject[] artifactZones = GameObject.FindGameObjectsWithTag("EventSpawn");
+                    if (artifactZones.Length > 0)
                     {
                         // The artifact spawns 10 units above the chosen point.
-                        Instantiate(neutralEventObjects[5], zones2[Random.Range(0, zones2.Length)].transform.position + new Vector3(0, 10, 0), Quaternion.Euler(-90,0,0));
+                        Instantiate(neutralEventObjects[5], artifactZones[Random.Range(0, artifactZones.Length)].transform.position + new Vector3(0, 10, 0), Quaternion.Euler(-90,0,0));
                     }
                 }
                 break;
@@ -700,10 +700,10 @@ public partial class BattleManager : MonoBehaviour
                 if (!eventExecuted)
                 {
                     eventExecuted = true;
-                    GameObject[] zones2 = GameObject.FindGameObjectsWithTag("EventSpawn");
-                    if (zones2.Length > 0)
+                    GameObject[] cloudZones = GameObject.FindGameObjectsWithTag("EventSpawn");
+                    if (cloudZones.Length > 0)
                     {
-                        Instantiate(neutralEventObjects[6], zones2[Random.Range(0, zones2.Length)].transform.position,Quaternion.identity);
+                        Instantiate(neutralEventObjects[6], cloudZones[Random.Range(0, cloudZones.Length)].transform.position,Quaternion.identity);
                     }
                 }
                 break;
@@ -728,19 +728,19 @@ public partial class BattleManager : MonoBehaviour
                         // when none is found.
                         if (possibleCells.Count == 0)
                             continue;
-                        Cell c = possibleCells[Random.Range(0, possibleCells.Count)];
-                        GameObject a = Instantiate(interfaceEffects[9], currentCharacters[i].currentCell.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                        a.SetActive(true);
-                        a = Instantiate(interfaceEffects[9], c.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                        a.SetActive(true);
-                        currentCharacters[i].transform.position = c.worldPosition;
+                        Cell destination = possibleCells[Random.Range(0, possibleCells.Count)];
+                        GameObject teleportFlash = Instantiate(interfaceEffects[9], currentCharacters[i].currentCell.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                        teleportFlash.SetActive(true);
+                        teleportFlash = Instantiate(interfaceEffects[9], destination.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                        teleportFlash.SetActive(true);
+                        currentCharacters[i].transform.position = destination.worldPosition;
                         // The old cell is cleared and the new one claimed before currentCell is
                         // reassigned. Reversing this order would clear the wrong cell.
                         currentCharacters[i].currentCell.unit = null;
                         currentCharacters[i].currentCell.content = CellContent.Walkable;
-                        c.content = CellContent.Character;
-                        c.unit = currentCharacters[i];
-                        currentCharacters[i].currentCell = c;
+                        destination.content = CellContent.Character;
+                        destination.unit = currentCharacters[i];
+                        currentCharacters[i].currentCell = destination;
                         // The stored path is dropped because it started from the old cell.
                         currentCharacters[i].NullifyPath();
                         GameCameraMovement.instance.gameObject.GetComponent<AudioSource>().PlayOneShot(GameManager.instance.interfaceSounds[8]);
@@ -762,17 +762,17 @@ public partial class BattleManager : MonoBehaviour
                             }
                         if (possibleCells.Count > 0)
                         {
-                            Cell c = possibleCells[Random.Range(0, possibleCells.Count)];
-                            GameObject a = Instantiate(interfaceEffects[9], stageEnemies[i].currentCell.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                            a.SetActive(true);
-                            a = Instantiate(interfaceEffects[9], c.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                            a.SetActive(true);
-                            stageEnemies[i].transform.position = c.worldPosition;
+                            Cell destination = possibleCells[Random.Range(0, possibleCells.Count)];
+                            GameObject teleportFlash = Instantiate(interfaceEffects[9], stageEnemies[i].currentCell.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                            teleportFlash.SetActive(true);
+                            teleportFlash = Instantiate(interfaceEffects[9], destination.worldPosition + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                            teleportFlash.SetActive(true);
+                            stageEnemies[i].transform.position = destination.worldPosition;
                             stageEnemies[i].currentCell.unit = null;
                             stageEnemies[i].currentCell.content = CellContent.Walkable;
-                            c.content = CellContent.Enemy;
-                            c.unit = stageEnemies[i];
-                            stageEnemies[i].currentCell = c;
+                            destination.content = CellContent.Enemy;
+                            destination.unit = stageEnemies[i];
+                            stageEnemies[i].currentCell = destination;
                             GameCameraMovement.instance.gameObject.GetComponent<AudioSource>().PlayOneShot(GameManager.instance.interfaceSounds[8]);
                         }
                     }
@@ -797,9 +797,9 @@ public partial class BattleManager : MonoBehaviour
                 // A value of -1 marks it as not computed yet. Real distances are never negative.
                 if (savedDist < 0)
                 {
-                    float i = Vector2.Distance(new Vector2(x, y), new Vector2(BattleManager.instance.chosenCharacter.currentCell.x, BattleManager.instance.chosenCharacter.currentCell.y));
-                    savedDist = i;
-                    return i;
+                    float dist = Vector2.Distance(new Vector2(x, y), new Vector2(BattleManager.instance.chosenCharacter.currentCell.x, BattleManager.instance.chosenCharacter.currentCell.y));
+                    savedDist = dist;
+                    return dist;
                 }
                 else
                 {

@@ -7,54 +7,54 @@ public partial class BattleManager : MonoBehaviour
 {
     public Cell GetCoverShootingCell(Cell character, Cell attackCell)
     {
-        int num = -1;
-        Vector3 vector = new Vector3((float)attackCell.x, 0f, (float)attackCell.y) - new Vector3((float)character.x, 0f, (float)character.y);
+        int sectorCode = -1;
+        Vector3 offset = new Vector3((float)attackCell.x, 0f, (float)attackCell.y) - new Vector3((float)character.x, 0f, (float)character.y);
         // Vector3.Angle is unsigned (0 to 180) and cannot tell above from below the +x axis, so
         // the y comparisons that follow supply the side.
-        float num2 = Vector3.Angle(vector, new Vector3(1f, 0f, 0f));
+        float angle = Vector3.Angle(offset, new Vector3(1f, 0f, 0f));
         // Attack cell has the lower y. The angle is cut into 45-degree sectors and each sector
         // boundary gets its own code, giving 16 codes that the switch below reads.
         if (attackCell.y < character.y)
         {
-            if (num2 <= 45f)
+            if (angle <= 45f)
             {
                 // Exact float equality only holds on true diagonals or axes, where the offset
                 // components are equal in size or one is zero. For example, an offset of (3,-3)
                 // gives exactly 45, while (3,-2) gives about 33.7 and maps to 15.
-                if (num2 == 45f)
+                if (angle == 45f)
                 {
-                    num = 0;
+                    sectorCode = 0;
                 }
                 else
                 {
-                    num = 15;
+                    sectorCode = 15;
                 }
             }
-            else if (num2 <= 90f)
+            else if (angle <= 90f)
             {
-                if (num2 == 90f)
+                if (angle == 90f)
                 {
-                    num = 2;
+                    sectorCode = 2;
                 }
                 else
                 {
-                    num = 1;
+                    sectorCode = 1;
                 }
             }
-            else if (num2 <= 135f)
+            else if (angle <= 135f)
             {
-                if (num2 == 135f)
+                if (angle == 135f)
                 {
-                    num = 4;
+                    sectorCode = 4;
                 }
                 else
                 {
-                    num = 3;
+                    sectorCode = 3;
                 }
             }
             else
             {
-                num = 5;
+                sectorCode = 5;
             }
         }
         else if (attackCell.y == character.y)
@@ -62,72 +62,72 @@ public partial class BattleManager : MonoBehaviour
             // With equal y the angle can only be 0 (target in +x) or 180 (target in -x). 14 and 6
             // are the two horizontal codes. When both cells are the same, the offset is zero and
             // also lands in 6.
-            if (num2 == 0f)
+            if (angle == 0f)
             {
-                num = 14;
+                sectorCode = 14;
             }
             else
             {
-                num = 6;
+                sectorCode = 6;
             }
         }
-        else if (num2 <= 45f)
+        else if (angle <= 45f)
         {
-            if (num2 == 45f)
+            if (angle == 45f)
             {
-                num = 12;
+                sectorCode = 12;
             }
             else
             {
-                num = 13;
+                sectorCode = 13;
             }
         }
-        else if (num2 <= 90f)
+        else if (angle <= 90f)
         {
-            if (num2 == 90f)
+            if (angle == 90f)
             {
-                num = 10;
+                sectorCode = 10;
             }
             else
             {
-                num = 11;
+                sectorCode = 11;
             }
         }
-        else if (num2 <= 135f)
+        else if (angle <= 135f)
         {
-            if (num2 == 135f)
+            if (angle == 135f)
             {
-                num = 8;
+                sectorCode = 8;
             }
             else
             {
-                num = 9;
+                sectorCode = 9;
             }
         }
         else
         {
-            num = 7;
+            sectorCode = 7;
         }
         // These two placeholders are replaced inside every case before use. If no case takes an
         // exit, the character's own cell is returned.
-        Cell cell = new Cell();
-        Cell cell2 = new Cell();
-        switch (num)
+        Cell coverCell = new Cell();
+        Cell otherCoverCell = new Cell();
+        switch (sectorCode)
         {
             case 0:
                 {
                     // Neighbour indices are clamped so the lookup cannot leave the grid. On an
                     // edge the clamp can land back on the character's own cell, so the returned
                     // step is separately guarded by the bounds check in the condition.
-                    cell = cells[character.x, Mathf.Max(0, character.y - 1)];
-                    cell2 = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
+                    coverCell = cells[character.x, Mathf.Max(0, character.y - 1)];
+                    otherCoverCell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
                     // If big cover blocks one side of the diagonal, the unit steps out sideways
                     // along the other axis to get a line of fire.
-                    if (cell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
+                    if (coverCell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
                     {
                         return cells[character.x + 1, character.y];
                     }
-                    if (cell2.cover == Cover.Big && character.y > 0)
+                    if (otherCoverCell.cover == Cover.Big && character.y > 0)
                     {
                         return cells[character.x, character.y - 1];
                     }
@@ -135,8 +135,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 1:
                 {
-                    cell = cells[character.x, Mathf.Max(0, character.y - 1)];
-                    if (cell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
+                    coverCell = cells[character.x, Mathf.Max(0, character.y - 1)];
+                    if (coverCell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
                     {
                         return cells[character.x + 1, character.y];
                     }
@@ -144,14 +144,14 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 2:
                 {
-                    cell = cells[character.x, Mathf.Max(0, character.y - 1)];
-                    if (cell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
+                    coverCell = cells[character.x, Mathf.Max(0, character.y - 1)];
+                    if (coverCell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
                     {
                         return cells[character.x + 1, character.y];
                     }
                     // This repeats the cover test of the branch above, so it is only reached when
                     // the character is on the last column and cannot step to +x.
-                    if (cell.cover == Cover.Big && character.x > 0)
+                    if (coverCell.cover == Cover.Big && character.x > 0)
                     {
                         return cells[character.x - 1, character.y];
                     }
@@ -159,8 +159,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 3:
                 {
-                    cell = cells[character.x, Mathf.Max(0, character.y - 1)];
-                    if (cell.cover == Cover.Big && character.x > 0)
+                    coverCell = cells[character.x, Mathf.Max(0, character.y - 1)];
+                    if (coverCell.cover == Cover.Big && character.x > 0)
                     {
                         return cells[character.x - 1, character.y];
                     }
@@ -168,13 +168,13 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 4:
                 {
-                    cell = cells[character.x, Mathf.Max(0, character.y - 1)];
-                    cell2 = cells[Mathf.Max(0, character.x - 1), character.y];
-                    if (cell.cover == Cover.Big && character.x > 0)
+                    coverCell = cells[character.x, Mathf.Max(0, character.y - 1)];
+                    otherCoverCell = cells[Mathf.Max(0, character.x - 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.x > 0)
                     {
                         return cells[character.x - 1, character.y];
                     }
-                    if (cell2.cover == Cover.Big && character.y > 0)
+                    if (otherCoverCell.cover == Cover.Big && character.y > 0)
                     {
                         return cells[character.x, Mathf.Max(0, character.y - 1)];
                     }
@@ -182,8 +182,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 5:
                 {
-                    cell = cells[Mathf.Max(0, character.x - 1), character.y];
-                    if (cell.cover == Cover.Big && character.y > 0)
+                    coverCell = cells[Mathf.Max(0, character.x - 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.y > 0)
                     {
                         return cells[character.x, character.y - 1];
                     }
@@ -191,14 +191,14 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 6:
                 {
-                    cell = cells[Mathf.Max(0, character.x - 1), character.y];
-                    if (cell.cover == Cover.Big && character.y > 0)
+                    coverCell = cells[Mathf.Max(0, character.x - 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.y > 0)
                     {
                         return cells[character.x, character.y - 1];
                     }
                     // This is only reached when stepping to lower y was impossible, which happens
                     // when y is 0.
-                    if (cell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
+                    if (coverCell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
                     {
                         return cells[character.x, character.y + 1];
                     }
@@ -206,8 +206,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 7:
                 {
-                    cell = cells[Mathf.Max(0, character.x - 1), character.y];
-                    if (cell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
+                    coverCell = cells[Mathf.Max(0, character.x - 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
                     {
                         return cells[character.x, character.y + 1];
                     }
@@ -215,15 +215,15 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 8:
                 {
-                    cell = cells[character.x, Mathf.Min(cells.GetLength(1) - 1, character.y + 1)];
-                    cell2 = cells[Mathf.Max(0, character.x - 1), character.y];
+                    coverCell = cells[character.x, Mathf.Min(cells.GetLength(1) - 1, character.y + 1)];
+                    otherCoverCell = cells[Mathf.Max(0, character.x - 1), character.y];
                     // For this diagonal the x-side cover is checked first, unlike case 0, so the
                     // order of the two exits is not symmetric across cases.
-                    if (cell2.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
+                    if (otherCoverCell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
                     {
                         return cells[character.x, character.y + 1];
                     }
-                    if (cell.cover == Cover.Big && character.x > 0)
+                    if (coverCell.cover == Cover.Big && character.x > 0)
                     {
                         return cells[character.x - 1, character.y];
                     }
@@ -231,8 +231,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 9:
                 {
-                    cell = cells[character.x, Mathf.Min(character.y + 1, cells.GetLength(1) - 1)];
-                    if (cell.cover == Cover.Big && character.x > 0)
+                    coverCell = cells[character.x, Mathf.Min(character.y + 1, cells.GetLength(1) - 1)];
+                    if (coverCell.cover == Cover.Big && character.x > 0)
                     {
                         return cells[character.x - 1, character.y];
                     }
@@ -240,12 +240,12 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 10:
                 {
-                    cell = cells[character.x, Mathf.Min(character.y + 1, cells.GetLength(1) - 1)];
-                    if (cell.cover == Cover.Big && character.x > 0)
+                    coverCell = cells[character.x, Mathf.Min(character.y + 1, cells.GetLength(1) - 1)];
+                    if (coverCell.cover == Cover.Big && character.x > 0)
                     {
                         return cells[character.x - 1, character.y];
                     }
-                    if (cell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
+                    if (coverCell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
                     {
                         return cells[character.x + 1, character.y];
                     }
@@ -253,8 +253,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 11:
                 {
-                    cell = cells[character.x, Mathf.Min(cells.GetLength(1) - 1, character.y + 1)];
-                    if (cell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
+                    coverCell = cells[character.x, Mathf.Min(cells.GetLength(1) - 1, character.y + 1)];
+                    if (coverCell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
                     {
                         return cells[character.x + 1, character.y];
                     }
@@ -262,13 +262,13 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 12:
                 {
-                    cell = cells[character.x, Mathf.Min(cells.GetLength(1) - 1, character.y + 1)];
-                    cell2 = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
-                    if (cell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
+                    coverCell = cells[character.x, Mathf.Min(cells.GetLength(1) - 1, character.y + 1)];
+                    otherCoverCell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.x < cells.GetLength(0) - 1)
                     {
                         return cells[character.x + 1, character.y];
                     }
-                    if (cell2.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
+                    if (otherCoverCell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
                     {
                         return cells[character.x, character.y + 1];
                     }
@@ -276,8 +276,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 13:
                 {
-                    cell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
-                    if (cell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
+                    coverCell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
                     {
                         return cells[character.x, character.y + 1];
                     }
@@ -285,12 +285,12 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 14:
                 {
-                    cell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
-                    if (cell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
+                    coverCell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.y < cells.GetLength(1) - 1)
                     {
                         return cells[character.x, character.y + 1];
                     }
-                    if (cell.cover == Cover.Big && character.y > 0)
+                    if (coverCell.cover == Cover.Big && character.y > 0)
                     {
                         return cells[character.x, Mathf.Max(0, character.y - 1)];
                     }
@@ -298,8 +298,8 @@ public partial class BattleManager : MonoBehaviour
                 }
             case 15:
                 {
-                    cell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
-                    if (cell.cover == Cover.Big && character.y > 0)
+                    coverCell = cells[Mathf.Min(cells.GetLength(0) - 1, character.x + 1), character.y];
+                    if (coverCell.cover == Cover.Big && character.y > 0)
                     {
                         return cells[character.x, Mathf.Max(0, character.y - 1)];
                     }
@@ -318,15 +318,15 @@ public partial class BattleManager : MonoBehaviour
     /// </summary>
     public int GetDirection(Cell fromCell, Cell cell)
     {
-        Vector3 vector = new Vector3(cell.x, 0f, cell.y) -
+        Vector3 offset = new Vector3(cell.x, 0f, cell.y) -
             new Vector3(fromCell.x, 0f, fromCell.y);
-        float num = Vector3.Angle(vector, new Vector3(1f, 0f, 0f));
+        float angle = Vector3.Angle(offset, new Vector3(1f, 0f, 0f));
         int result = -1;
-        if (num <= 45f)
+        if (angle <= 45f)
         {
             result = 2;
         }
-        else if (num <= 135f)
+        else if (angle <= 135f)
         {
             // Angle alone cannot tell up from down, so y decides. Equal y cannot reach this branch
             // unless the cells coincide (angle 90 for a zero vector in Unity), and that case
@@ -359,16 +359,16 @@ public partial class BattleManager : MonoBehaviour
         {
             return fromCell;
         }
-        Vector2 normalized = (new Vector2((float)fromCell.x, (float)fromCell.y) -
+        Vector2 direction = (new Vector2((float)fromCell.x, (float)fromCell.y) -
             new Vector2((float)cell.x, (float)cell.y)).normalized;
-        float num = Vector2.Angle(normalized, new Vector2(1f, 0f));
-        if (num <= 45f)
+        float angle = Vector2.Angle(direction, new Vector2(1f, 0f));
+        if (angle <= 45f)
         {
             // There is no bounds clamp here. A cell on the grid edge facing outward would index
             // past the array, so callers must pass cells with a neighbour on that side.
             return cells[cell.x + 1, cell.y];
         }
-        if (num <= 135f)
+        if (angle <= 135f)
         {
             if (fromCell.y >= cell.y)
             {
@@ -388,26 +388,26 @@ public partial class BattleManager : MonoBehaviour
     /// </summary>
     public int GetDistance(Cell origin, Cell end)
     {
-        Vector2 vector = new Vector2((float)origin.x, (float)origin.y);
-        return (int)(new Vector2((float)end.x, (float)end.y) - vector).magnitude;
+        Vector2 originPos = new Vector2((float)origin.x, (float)origin.y);
+        return (int)(new Vector2((float)end.x, (float)end.y) - originPos).magnitude;
     }
 
     public void CheckPlayerOverwatch(BattleUnit unitToCheck)
     {
-        List<BattleCharacter> list = new List<BattleCharacter>();
+        List<BattleCharacter> watchers = new List<BattleCharacter>();
         for (int i = 0; i < this.currentCharacters.Count; i++)
         {
             // CanAttack runs before the invisibility test, so it is evaluated even for invisible
             // targets.
             if (this.currentCharacters[i].onOverwatch && this.currentCharacters[i].CanAttack(unitToCheck.currentCell, false) && !unitToCheck.invisible)
             {
-                list.Add(this.currentCharacters[i]);
+                watchers.Add(this.currentCharacters[i]);
             }
         }
-        if (list.Count > 0)
+        if (watchers.Count > 0)
         {
             // Shots run in a coroutine so each one finishes before the next starts.
-            base.StartCoroutine(this.OverwatchAttackQueue(list, unitToCheck));
+            base.StartCoroutine(this.OverwatchAttackQueue(watchers, unitToCheck));
         }
     }
 
@@ -438,26 +438,26 @@ public partial class BattleManager : MonoBehaviour
 
     public void CheckEnemiesOverwatch(BattleUnit unitToCheck)
     {
-        List<EnemyAi> list = new List<EnemyAi>();
+        List<EnemyAi> watchers = new List<EnemyAi>();
         for (int i = 0; i < this.stageEnemies.Count; i++)
         {
             if (this.stageEnemies[i].onOverwatch)
             {
                 // Enemy line of sight is traced from the cell it would step out to from cover. The
                 // overwatch only counts if the ray first reaches the target's own cell.
-                Cell cell = this.GetRayCast(this.GetCoverShootingCell(this.stageEnemies[i].currentCell, unitToCheck.currentCell), unitToCheck.currentCell);
-                if (cell == unitToCheck.currentCell)
+                Cell rayHitCell = this.GetRayCast(this.GetCoverShootingCell(this.stageEnemies[i].currentCell, unitToCheck.currentCell), unitToCheck.currentCell);
+                if (rayHitCell == unitToCheck.currentCell)
                 {
                     if (!this.stageEnemies[i].isStunned)
                     {
-                        list.Add(this.stageEnemies[i]);
+                        watchers.Add(this.stageEnemies[i]);
                     }
                 }
             }
         }
-        if (list.Count > 0)
+        if (watchers.Count > 0)
         {
-            this.EnemiesOWAttackQueue(list, unitToCheck);
+            this.EnemiesOWAttackQueue(watchers, unitToCheck);
         }
     }
 
@@ -490,7 +490,7 @@ public partial class BattleManager : MonoBehaviour
             target.onOWBreak = false;
             this.ClearPickedCharacter();
             this.haveControl = true;
-            bool flag = false;
+            bool picked = false;
             this.cameraScript.locked = false;
             for (int i = 0; i < this.currentCharacters.Count; i++)
             {
@@ -499,11 +499,11 @@ public partial class BattleManager : MonoBehaviour
                 if (this.currentCharacters[i].currentTurns > 0 && !this.currentCharacters[i].isDead)
                 {
                     this.PickCharacter(this.currentCharacters[i], true);
-                    flag = true;
+                    picked = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!picked)
             {
                 this.EndTurn();
             }
@@ -564,16 +564,16 @@ public partial class BattleManager : MonoBehaviour
             {
                 for (int j = -radius; j < radius + 1; j++)
                 {
-                    int num = centerCell.x + i;
-                    int num2 = centerCell.y + j;
+                    int cellX = centerCell.x + i;
+                    int cellY = centerCell.y + j;
                     // Only cells inside the grid are included, row 0 and column 0 among them.
-                    if (num >= 0 && num2 >= 0 && num < this.cells.GetLength(0) && num2 < this.cells.GetLength(1))
+                    if (cellX >= 0 && cellY >= 0 && cellX < this.cells.GetLength(0) && cellY < this.cells.GetLength(1))
                     {
-                        effect.area.Add(this.cells[num, num2]);
-                        if (this.cells[num, num2].content == CellContent.Character || this.cells[num, num2].content == CellContent.Enemy)
+                        effect.area.Add(this.cells[cellX, cellY]);
+                        if (this.cells[cellX, cellY].content == CellContent.Character || this.cells[cellX, cellY].content == CellContent.Enemy)
                         {
-                            effect.unitsHere.Add(this.cells[num, num2].unit);
-                            this.cells[num, num2].unit.AddEffect(effect.effect);
+                            effect.unitsHere.Add(this.cells[cellX, cellY].unit);
+                            this.cells[cellX, cellY].unit.AddEffect(effect.effect);
                         }
                     }
                 }
@@ -617,7 +617,7 @@ public partial class BattleManager : MonoBehaviour
 
     public void CheckForEnemies()
     {
-        bool flag = false;
+        bool anyEnemyAlive = false;
         // Once the battle has ended, victory cannot fire a second time.
         if (this.ended)
         {
@@ -660,12 +660,12 @@ public partial class BattleManager : MonoBehaviour
         {
             if (!this.stageEnemies[i].isDead)
             {
-                flag = true;
+                anyEnemyAlive = true;
                 break;
             }
         }
         // The battle is won when no living enemy is left, which includes an empty enemy list.
-        if (!flag)
+        if (!anyEnemyAlive)
         {
             this.Victory();
         }
@@ -819,13 +819,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 16:
                 this.deadIds = new List<int>();
-                for (int num = 0; num < this.currentCharacters.Count; num++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -835,13 +835,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 17:
                 this.deadIds = new List<int>();
-                for (int num2 = 0; num2 < this.currentCharacters.Count; num2++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num2].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num2].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num2].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -851,13 +851,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 18:
                 this.deadIds = new List<int>();
-                for (int num3 = 0; num3 < this.currentCharacters.Count; num3++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num3].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num3].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num3].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -867,13 +867,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 19:
                 this.deadIds = new List<int>();
-                for (int num4 = 0; num4 < this.currentCharacters.Count; num4++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num4].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num4].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num4].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -883,13 +883,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 20:
                 this.deadIds = new List<int>();
-                for (int num5 = 0; num5 < this.currentCharacters.Count; num5++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num5].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num5].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num5].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -899,13 +899,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 21:
                 this.deadIds = new List<int>();
-                for (int num6 = 0; num6 < this.currentCharacters.Count; num6++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num6].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num6].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num6].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -915,13 +915,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 22:
                 this.deadIds = new List<int>();
-                for (int num7 = 0; num7 < this.currentCharacters.Count; num7++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num7].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num7].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num7].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -931,13 +931,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 23:
                 this.deadIds = new List<int>();
-                for (int num8 = 0; num8 < this.currentCharacters.Count; num8++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num8].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num8].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num8].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }
@@ -947,13 +947,13 @@ public partial class BattleManager : MonoBehaviour
                 return;
             case 24:
                 this.deadIds = new List<int>();
-                for (int num9 = 0; num9 < this.currentCharacters.Count; num9++)
+                for (int i = 0; i < this.currentCharacters.Count; i++)
                 {
-                    if (this.currentCharacters[num9].isDead)
+                    if (this.currentCharacters[i].isDead)
                     {
-                        if (this.currentCharacters[num9].bleedAmount <= 0 || GameManager.instance.permadeath)
+                        if (this.currentCharacters[i].bleedAmount <= 0 || GameManager.instance.permadeath)
                         {
-                            this.deadIds.Add(this.currentCharacters[num9].charact.id);
+                            this.deadIds.Add(this.currentCharacters[i].charact.id);
                         }
                     }
                 }

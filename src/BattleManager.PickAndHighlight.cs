@@ -169,8 +169,8 @@ public partial class BattleManager : MonoBehaviour
                 }
                 // For three turns this gives +5 armour and healing. The unit is also flagged as a
                 // priority target.
-                Effect TakingFire = new Effect() { name = "TakingFire", duration = 3, armorAdd = 5, healOnTurn = (int)(chosenCharacter.maxHealth * takingFireModifier)};
-                chosenCharacter.AddEffect(TakingFire);
+                Effect takingFireEffect = new Effect() { name = "TakingFire", duration = 3, armorAdd = 5, healOnTurn = (int)(chosenCharacter.maxHealth * takingFireModifier)};
+                chosenCharacter.AddEffect(takingFireEffect);
                 // Costs one turn, not the whole turn.
                 chosenCharacter.currentTurns--;
                 chosenCharacter.source.PlayOneShot(chosenCharacter.abilitiesSounds[0]);
@@ -193,11 +193,11 @@ public partial class BattleManager : MonoBehaviour
                         break;
 
                 }
-                Effect MobileRepair = new Effect() { name = "Repair", duration = 2, healOnTurn = (int)(chosenCharacter.maxHealth * repairPower) };
+                Effect repairEffect = new Effect() { name = "Repair", duration = 2, healOnTurn = (int)(chosenCharacter.maxHealth * repairPower) };
                 // Resource is subtracted without a check here, so affordability must be enforced
                 // before this action can be chosen.
                 chosenCharacter.currentResource -= 50;
-                chosenCharacter.AddEffect(MobileRepair);
+                chosenCharacter.AddEffect(repairEffect);
                 // Half of the heal lands now through OnHeal and the rest comes from the effect.
                 // For example, 150 max health at level 2 heals 30 now, then 30 per effect turn.
                 chosenCharacter.OnHeal((int)(chosenCharacter.maxHealth * repairPower));
@@ -255,14 +255,14 @@ public partial class BattleManager : MonoBehaviour
                 chosenCharacter.StartCoroutine(chosenCharacter.UseDefibrilator());
                 break;
             case ChosenAction.SurvivalReflexes:
-                float healpersentage = 0.8f;
+                float healPercentage = 0.8f;
                 if (chosenCharacter.charact.traits.Contains(Trait.Tenacious))
                 {
-                    healpersentage = 1.2f;
+                    healPercentage = 1.2f;
                 }
                 // Converts all current resource into healing. 50 resource heals 40, or 60 when
                 // Tenacious, and the resource then drops to zero.
-                chosenCharacter.OnHeal((int)(chosenCharacter.currentResource * healpersentage));
+                chosenCharacter.OnHeal((int)(chosenCharacter.currentResource * healPercentage));
                 chosenCharacter.currentResource = 0;
                 chosenCharacter.anim.SetTrigger("roar");
                 Instantiate(chosenCharacter.effectsGos[8], chosenCharacter.transform.position + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
@@ -307,9 +307,9 @@ public partial class BattleManager : MonoBehaviour
                 break;
             case ChosenAction.ChargedBullets:
                 chosenCharacter.availableActions.Remove(ChosenAction.ChargedBullets);
-                GameObject charBull = Instantiate(chosenCharacter.effectsGos[9], chosenCharacter.transform.position + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
-                charBull.transform.parent = (chosenCharacter.transform);
-                Effect chargedBulletsEffect = new Effect() { name = "ChargedBullets", associatedSpecEffect = charBull, duration = 3, damageAdd = 30 };
+                GameObject chargedBulletsGlow = Instantiate(chosenCharacter.effectsGos[9], chosenCharacter.transform.position + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
+                chargedBulletsGlow.transform.parent = (chosenCharacter.transform);
+                Effect chargedBulletsEffect = new Effect() { name = "ChargedBullets", associatedSpecEffect = chargedBulletsGlow, duration = 3, damageAdd = 30 };
                 chosenCharacter.AddEffect(chargedBulletsEffect);
                 chosenCharacter.source.PlayOneShot(chosenCharacter.abilitiesSounds[0]);
                 // Charged bullets also halve the focus requirement of the unit's abilities.
@@ -456,17 +456,17 @@ public partial class BattleManager : MonoBehaviour
                     for (int y = -chosenCharacter.movementSpeed; y < chosenCharacter.movementSpeed; y++)
                     {
 
-                        int xx = x + chosenCharacter.currentCell.x;
-                        int yy = y + chosenCharacter.currentCell.y;
-                        if (xx >= 0 && yy >= 0 && xx < cells.GetLength(0) && yy < cells.GetLength(1))
+                        int cellX = x + chosenCharacter.currentCell.x;
+                        int cellY = y + chosenCharacter.currentCell.y;
+                        if (cellX >= 0 && cellY >= 0 && cellX < cells.GetLength(0) && cellY < cells.GetLength(1))
                         {
-                            cellLimiter[m,n] = cells[xx, yy];
+                            cellLimiter[m,n] = cells[cellX, cellY];
                         }
                         else
                         {
                             // Cells off the map are filled with unwalkable placeholders so
                             // highDist always gets a full grid.
-                            cellLimiter[m, n] = new Cell() { x = xx, y = yy, content = CellContent.Unwalkable };
+                            cellLimiter[m, n] = new Cell() { x = cellX, y = cellY, content = CellContent.Unwalkable };
                         }
                         n++;
                     }
@@ -476,40 +476,40 @@ public partial class BattleManager : MonoBehaviour
                 {
                     for (int y = -chosenCharacter.movementSpeed; y < chosenCharacter.movementSpeed; y++)
                     {
-                        int xx = x + chosenCharacter.currentCell.x;
-                        int yy = y + chosenCharacter.currentCell.y;
-                        if (xx >= 0 && yy >= 0 && xx < distanceCells.GetLength(0) && yy < distanceCells.GetLength(1) && distanceCells[xx, yy] != null && cells[xx,yy].content != CellContent.Unwalkable)
+                        int cellX = x + chosenCharacter.currentCell.x;
+                        int cellY = y + chosenCharacter.currentCell.y;
+                        if (cellX >= 0 && cellY >= 0 && cellX < distanceCells.GetLength(0) && cellY < distanceCells.GetLength(1) && distanceCells[cellX, cellY] != null && cells[cellX,cellY].content != CellContent.Unwalkable)
                         {
-                            float dist = distanceCells[xx, yy].highDist(cellLimiter);
+                            float dist = distanceCells[cellX, cellY].highDist(cellLimiter);
                             if (dist <= chosenCharacter.movementSpeed)
                             {
-                                highLighterCells2.Add(cellsGos[xx, yy]);
+                                highLighterCells2.Add(cellsGos[cellX, cellY]);
                                 // A cell at exactly full movement cost is always on the edge.
-                                if (distanceCells[xx, yy].pathfDist == chosenCharacter.movementSpeed )
+                                if (distanceCells[cellX, cellY].pathfDist == chosenCharacter.movementSpeed )
                                 {
                                     side2.Add(highLighterCells2.Count - 1);
                                 }
                                 else
                                 {
-                                    bool breakk = true;
+                                    bool allNeighboursIn = true;
                                     // Otherwise a cell is on the edge when any of its 8 neighbours
                                     // is off the map, missing, not walkable or not yet in the set.
                                     // Because the set grows while it is scanned, cells scanned
                                     // later do not count here.
-                                    Vector2[] neighboors = new Vector2[] {new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1), new Vector2(-1, 0),
+                                    Vector2[] neighbourOffsets = new Vector2[] {new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1), new Vector2(-1, 0),
                                     new Vector2(1, 0), new Vector2(-1, -1), new Vector2(0, -1), new Vector2(1, -1) };
-                                    for (int n = 0; n < neighboors.Length; n++)
+                                    for (int n = 0; n < neighbourOffsets.Length; n++)
                                     {
-                                        int xxx = xx + (int)neighboors[n].x;
-                                        int yyy = yy + (int)neighboors[n].y;
-                                        if (xxx >= 0 && yyy >= 0 && xxx < distanceCells.GetLength(0) && yyy < distanceCells.GetLength(1) && distanceCells[xxx, yyy] != null && cells[xxx, yyy].content == CellContent.Walkable && highLighterCells2.Contains(cellsGos[xxx, yyy]))
+                                        int neighbourX = cellX + (int)neighbourOffsets[n].x;
+                                        int neighbourY = cellY + (int)neighbourOffsets[n].y;
+                                        if (neighbourX >= 0 && neighbourY >= 0 && neighbourX < distanceCells.GetLength(0) && neighbourY < distanceCells.GetLength(1) && distanceCells[neighbourX, neighbourY] != null && cells[neighbourX, neighbourY].content == CellContent.Walkable && highLighterCells2.Contains(cellsGos[neighbourX, neighbourY]))
                                         {
                                             continue;
                                         }
-                                        breakk = false;
+                                        allNeighboursIn = false;
                                         break;
                                     }
-                                    if (!breakk)
+                                    if (!allNeighboursIn)
                                     {
                                         side2.Add(highLighterCells2.Count - 1);
                                     }
@@ -531,15 +531,15 @@ public partial class BattleManager : MonoBehaviour
                     for (int y = -chosenCharacter.movementSpeed*2; y < chosenCharacter.movementSpeed*2; y++)
                     {
 
-                        int xx = x + chosenCharacter.currentCell.x;
-                        int yy = y + chosenCharacter.currentCell.y;
-                        if (xx >= 0 && yy >= 0 && xx < cells.GetLength(0) && yy < cells.GetLength(1))
+                        int cellX = x + chosenCharacter.currentCell.x;
+                        int cellY = y + chosenCharacter.currentCell.y;
+                        if (cellX >= 0 && cellY >= 0 && cellX < cells.GetLength(0) && cellY < cells.GetLength(1))
                         {
-                            cellLimiter2[mm, n] = cells[xx, yy];
+                            cellLimiter2[mm, n] = cells[cellX, cellY];
                         }
                         else
                         {
-                            cellLimiter2[mm, n] = new Cell() { x = xx, y = yy, content = CellContent.Unwalkable };
+                            cellLimiter2[mm, n] = new Cell() { x = cellX, y = cellY, content = CellContent.Unwalkable };
                         }
                         n++;
                     }
@@ -550,35 +550,35 @@ public partial class BattleManager : MonoBehaviour
                 {
                     for (int y = -chosenCharacter.movementSpeed * 2; y < chosenCharacter.movementSpeed * 2; y++)
                     {
-                        int xx = x + chosenCharacter.currentCell.x;
-                        int yy = y + chosenCharacter.currentCell.y;
-                        if (xx >= 0 && yy >= 0 && xx < distanceCells.GetLength(0) && yy < distanceCells.GetLength(1) && distanceCells[xx, yy] != null && cells[xx, yy].content == CellContent.Walkable)
+                        int cellX = x + chosenCharacter.currentCell.x;
+                        int cellY = y + chosenCharacter.currentCell.y;
+                        if (cellX >= 0 && cellY >= 0 && cellX < distanceCells.GetLength(0) && cellY < distanceCells.GetLength(1) && distanceCells[cellX, cellY] != null && cells[cellX, cellY].content == CellContent.Walkable)
                         {
-                            float dist2 = distanceCells[xx, yy].highDist(cellLimiter2);
-                            if (dist2 <= chosenCharacter.movementSpeed)
+                            float dist = distanceCells[cellX, cellY].highDist(cellLimiter2);
+                            if (dist <= chosenCharacter.movementSpeed)
                             {
-                                highLighterCells.Add(cellsGos[xx, yy]);                             
-                                if (dist2 == chosenCharacter.movementSpeed)
+                                highLighterCells.Add(cellsGos[cellX, cellY]);                             
+                                if (dist == chosenCharacter.movementSpeed)
                                 {
                                     side1.Add(highLighterCells.Count - 1);
                                 }
                                 else
                                 {
-                                    bool breakk = true;
-                                    Vector2[] neighboors = new Vector2[] {new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1), new Vector2(-1, 0),
+                                    bool allNeighboursIn = true;
+                                    Vector2[] neighbourOffsets = new Vector2[] {new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1), new Vector2(-1, 0),
                                     new Vector2(1, 0), new Vector2(-1, -1), new Vector2(0, -1), new Vector2(1, -1) };
-                                    for (int n = 0; n < neighboors.Length; n++)
+                                    for (int n = 0; n < neighbourOffsets.Length; n++)
                                     {
-                                        int xxx = xx + (int)neighboors[n].x;
-                                        int yyy = yy + (int)neighboors[n].y;
-                                        if (xxx >= 0 && yyy >= 0 && xxx < distanceCells.GetLength(0) && yyy < distanceCells.GetLength(1) && distanceCells[xxx, yyy] != null && cells[xxx, yyy].content == CellContent.Walkable && highLighterCells.Contains(cellsGos[xxx, yyy]))
+                                        int neighbourX = cellX + (int)neighbourOffsets[n].x;
+                                        int neighbourY = cellY + (int)neighbourOffsets[n].y;
+                                        if (neighbourX >= 0 && neighbourY >= 0 && neighbourX < distanceCells.GetLength(0) && neighbourY < distanceCells.GetLength(1) && distanceCells[neighbourX, neighbourY] != null && cells[neighbourX, neighbourY].content == CellContent.Walkable && highLighterCells.Contains(cellsGos[neighbourX, neighbourY]))
                                         {
                                             continue;
                                         }
-                                        breakk = false;
+                                        allNeighboursIn = false;
                                         break;
                                     }
-                                    if (!breakk)
+                                    if (!allNeighboursIn)
                                     {
                                         side1.Add(highLighterCells.Count - 1);
                                     }
@@ -593,42 +593,42 @@ public partial class BattleManager : MonoBehaviour
                 {
                     for (int y = -chosenCharacter.movementSpeed * 2; y < chosenCharacter.movementSpeed * 2; y++)
                     {
-                        int xx = x + chosenCharacter.currentCell.x;
-                        int yy = y + chosenCharacter.currentCell.y;
-                        if (xx >= 0 && yy >= 0 && xx < distanceCells.GetLength(0) && yy < distanceCells.GetLength(1) && distanceCells[xx, yy] != null && cells[xx, yy].content == CellContent.Walkable)
+                        int cellX = x + chosenCharacter.currentCell.x;
+                        int cellY = y + chosenCharacter.currentCell.y;
+                        if (cellX >= 0 && cellY >= 0 && cellX < distanceCells.GetLength(0) && cellY < distanceCells.GetLength(1) && distanceCells[cellX, cellY] != null && cells[cellX, cellY].content == CellContent.Walkable)
                         {
-                            float dist2 = distanceCells[xx, yy].highDist(cellLimiter2);
-                            if (dist2 <= chosenCharacter.movementSpeed)
+                            float dist = distanceCells[cellX, cellY].highDist(cellLimiter2);
+                            if (dist <= chosenCharacter.movementSpeed)
                             {
                                 continue;
                             }
-                            if (dist2 <= chosenCharacter.movementSpeed*2)
+                            if (dist <= chosenCharacter.movementSpeed*2)
                             {
-                                highLighterCells2.Add(cellsGos[xx, yy]);
-                                if (dist2 == chosenCharacter.movementSpeed*2)
+                                highLighterCells2.Add(cellsGos[cellX, cellY]);
+                                if (dist == chosenCharacter.movementSpeed*2)
                                 {
                                     side2.Add(highLighterCells2.Count - 1);
                                 }
                                 else
                                 {
-                                    bool breakk = true;
-                                    Vector2[] neighboors = new Vector2[] {new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1), new Vector2(-1, 0),
+                                    bool allNeighboursIn = true;
+                                    Vector2[] neighbourOffsets = new Vector2[] {new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1), new Vector2(-1, 0),
                                     new Vector2(1, 0), new Vector2(-1, -1), new Vector2(0, -1), new Vector2(1, -1) };
-                                    for (int n = 0; n < neighboors.Length; n++)
+                                    for (int n = 0; n < neighbourOffsets.Length; n++)
                                     {
-                                        int xxx = xx + (int)neighboors[n].x;
-                                        int yyy = yy + (int)neighboors[n].y;
+                                        int neighbourX = cellX + (int)neighbourOffsets[n].x;
+                                        int neighbourY = cellY + (int)neighbourOffsets[n].y;
                                         // In the ring, a neighbour counts as inside only if it is
                                         // in the ring and not in the first set, so the inner
                                         // boundary also gets an outline.
-                                        if (xxx >= 0 && yyy >= 0 && xxx < distanceCells.GetLength(0) && yyy < distanceCells.GetLength(1) && distanceCells[xxx, yyy] != null && cells[xxx, yyy].content == CellContent.Walkable && !highLighterCells.Contains(cellsGos[xxx, yyy]) && highLighterCells2.Contains(cellsGos[xxx, yyy]))
+                                        if (neighbourX >= 0 && neighbourY >= 0 && neighbourX < distanceCells.GetLength(0) && neighbourY < distanceCells.GetLength(1) && distanceCells[neighbourX, neighbourY] != null && cells[neighbourX, neighbourY].content == CellContent.Walkable && !highLighterCells.Contains(cellsGos[neighbourX, neighbourY]) && highLighterCells2.Contains(cellsGos[neighbourX, neighbourY]))
                                         {
                                             continue;
                                         }
-                                        breakk = false;
+                                        allNeighboursIn = false;
                                         break;
                                     }
-                                    if (!breakk)
+                                    if (!allNeighboursIn)
                                     {
                                         side2.Add(highLighterCells2.Count - 1);
                                     }
@@ -641,32 +641,32 @@ public partial class BattleManager : MonoBehaviour
         }
         // Waits one frame before building outlines.
         yield return new WaitForSeconds(0);
-        List<CellGo> sided = new List<CellGo>();
-        List<CellGo> sided2 = new List<CellGo>();
+        List<CellGo> edgeCells = new List<CellGo>();
+        List<CellGo> edgeCells2 = new List<CellGo>();
         // Turns the edge indices back into cell objects. Contains makes this quadratic in the
         // number of highlighted cells.
         for (int i = 0; i < highLighterCells.Count; i++)
         {
             if(side1.Contains(i))
             {
-                sided.Add(highLighterCells[i]);
+                edgeCells.Add(highLighterCells[i]);
             }
         }
         for (int i = 0; i < highLighterCells2.Count; i++)
         {
             if (side2.Contains(i))
             {
-                sided2.Add(highLighterCells2[i]);
+                edgeCells2.Add(highLighterCells2[i]);
             }
         }
         // Empty edge lists skip drawing, for example when nothing walkable is in reach.
-        if (sided.Count > 0)
+        if (edgeCells.Count > 0)
         {
-            BuildLineWithObjectsNew(sided, false, highLighterCells);        
+            BuildLineWithObjectsNew(edgeCells, false, highLighterCells);        
         }
-        if (sided2.Count > 0)
+        if (edgeCells2.Count > 0)
         {
-            BuildLineWithObjectsNew(sided2, true, highLighterCells2);
+            BuildLineWithObjectsNew(edgeCells2, true, highLighterCells2);
         }
     }
 

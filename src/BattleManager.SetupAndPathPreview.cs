@@ -254,12 +254,12 @@ public partial class BattleManager : MonoBehaviour {
         }
         // Every camera whose name contains "Reflection" is destroyed, since these are not tracked
         // in any list here.
-        Camera[] cams = FindObjectsOfType<Camera>();
-        for (int i = 0; i < cams.Length; i++)
+        Camera[] cameras = FindObjectsOfType<Camera>();
+        for (int i = 0; i < cameras.Length; i++)
         {
-            if(cams[i].gameObject.name.Contains("Reflection"))
+            if(cameras[i].gameObject.name.Contains("Reflection"))
             {
-                Destroy(cams[i].gameObject);
+                Destroy(cameras[i].gameObject);
             }
         }
         // DontRequireReceiver lets this call go through even when no component handles
@@ -305,8 +305,8 @@ public partial class BattleManager : MonoBehaviour {
                     }
                 }
             }
-            int rand = UnityEngine.Random.Range(0, possibleCells.Count);
-            var player = Instantiate(playerPrefab, possibleCells[rand].worldPosition, Quaternion.identity);
+            int robotCellIndex = UnityEngine.Random.Range(0, possibleCells.Count);
+            var player = Instantiate(playerPrefab, possibleCells[robotCellIndex].worldPosition, Quaternion.identity);
             BattleCharacter battleCharScript = player.GetComponent<BattleCharacter>();
             battleCharScript.charact = CyborgCreatorManager.instance.robotData;
             // Carcass levels 1 to 3 set health to 180, 240 or 300. Any other value keeps the
@@ -332,9 +332,9 @@ public partial class BattleManager : MonoBehaviour {
                 battleCharScript.charact.currentSkills.Add(2);
             }
             //set current cell
-            battleCharScript.currentCell = possibleCells[rand];
-            possibleCells[rand].content = CellContent.Character;
-            possibleCells[rand].unit = battleCharScript;
+            battleCharScript.currentCell = possibleCells[robotCellIndex];
+            possibleCells[robotCellIndex].content = CellContent.Character;
+            possibleCells[robotCellIndex].unit = battleCharScript;
             currentCharacters.Add(battleCharScript);
         }
         

@@ -50,63 +50,63 @@ public partial class BattleManager : MonoBehaviour
 		// several lines.
 		while (points.Count > 0)
 		{
-			List<LinePoint> p = new List<LinePoint>();
-			p.Add(points[0]);
+			List<LinePoint> stroke = new List<LinePoint>();
+			stroke.Add(points[0]);
 			points.RemoveAt(0);
-			LinePoint current = p[0];
+			LinePoint current = stroke[0];
 
 			int counter = 0;
 			while (true)
 			{
-				bool any = false;
+				bool foundNext = false;
 				counter++;
 				tempPoints.Clear();
 				for (int i = 0; i < points.Count; i++)
 				{
 					// Heights are dropped so that points on cells of different level can still
 					// link when they are within reachDist of each other.
-					Vector3 co = points[i].point; co.y = 0;
-					Vector3 cr = current.point; cr.y = 0;
-					if (Vector3.Distance(co, cr) < reachDist)
+					Vector3 candidatePos = points[i].point; candidatePos.y = 0;
+					Vector3 currentPos = current.point; currentPos.y = 0;
+					if (Vector3.Distance(candidatePos, currentPos) < reachDist)
 					{
 						// Only points from the same cell or one of the eight cells around it may
 						// follow, which keeps a stroke from jumping across a gap onto an unrelated
 						// edge.
-						Vector2[] bla = { new Vector2(0, 0), new Vector2(1, 0), new Vector2(-1, 0), new Vector2(0, 1), new Vector2(0, -1), new Vector2(1, 1), new Vector2(-1, 1), new Vector2(1, -1), new Vector2(-1, -1) };
-						for (int k = 0; k < bla.Length; k++)
+						Vector2[] neighbourOffsets = { new Vector2(0, 0), new Vector2(1, 0), new Vector2(-1, 0), new Vector2(0, 1), new Vector2(0, -1), new Vector2(1, 1), new Vector2(-1, 1), new Vector2(1, -1), new Vector2(-1, -1) };
+						for (int k = 0; k < neighbourOffsets.Length; k++)
 						{
-							if (points[i].coord.x == current.coord.x + bla[k].x && points[i].coord.y == current.coord.y + bla[k].y)
+							if (points[i].coord.x == current.coord.x + neighbourOffsets[k].x && points[i].coord.y == current.coord.y + neighbourOffsets[k].y)
 							{
 								// Offset 0 means the same cell; a point there is accepted unless
 								// it sits at exactly the current position.
 								if (!(k == 0 && points[i].point.x == current.point.x && points[i].point.z == current.point.z))
 								{
-									any = true;
+									foundNext = true;
 									tempPoints.Add(points[i]);
 								}
 							}
 						}
 					}
 				}
-				if (any)
+				if (foundNext)
 				{
 					// A candidate must be closer than 10 units; tempPoints only holds points
-					// already within reachDist, so id is set whenever any is true, as long as
-					// reachDist is below 10.
+					// already within reachDist, so nearestIndex is set whenever foundNext is true,
+					// as long as reachDist is below 10.
 					float dist = 10;
-					int id = -1;
+					int nearestIndex = -1;
 
 					for (int i = 0; i < tempPoints.Count; i++)
 					{
 						if (Vector3.Distance(tempPoints[i].point, current.point) < dist)
 						{
 							dist = Vector3.Distance(tempPoints[i].point, current.point);
-							id = i;
+							nearestIndex = i;
 						}
 					}
-					current = tempPoints[id];
-					p.Add(tempPoints[id]);
-					points.Remove(tempPoints[id]);
+					current = tempPoints[nearestIndex];
+					stroke.Add(tempPoints[nearestIndex]);
+					points.Remove(tempPoints[nearestIndex]);
 				}
 				else
 					break;
@@ -117,22 +117,22 @@ public partial class BattleManager : MonoBehaviour
 					break;
 			}
 			// A lone point cannot form a line, so a one-point stroke is dropped.
-			if (p.Count > 1)
+			if (stroke.Count > 1)
 			{
 				GameObject line;
 				if (isYellow)
 				{
-					line = Instantiate(yellowLinePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+					line = Instantiate(yellowLinePrefab, Vector3.zero, Quaternion.identity);
 				}
 				else
 				{
-					line = Instantiate(blueLinePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+					line = Instantiate(blueLinePrefab, Vector3.zero, Quaternion.identity);
 				}
 				createdLines.Add(line);
-				Vector3[] smooth = new Vector3[p.Count];
-				for (int i = 0; i < p.Count; i++)
+				Vector3[] smooth = new Vector3[stroke.Count];
+				for (int i = 0; i < stroke.Count; i++)
 				{
-					smooth[i] = p[i].point;
+					smooth[i] = stroke[i].point;
 				}
 				// The 0.25 factor goes to LineSmoother, and the points are lifted 0.25 on y so the
 				// line draws above the cell surface.
@@ -206,18 +206,18 @@ public partial class BattleManager : MonoBehaviour
 	public void EndAction()
 	{
 		haveControl = true;
-		bool any = false;
+		bool anyCanAct = false;
 
 		for (int i = 0; i < currentCharacters.Count; i++)
 		{
 			if (currentCharacters[i].currentTurns > 0 && !currentCharacters[i].isDead)
 			{
-				any = true;
+				anyCanAct = true;
 				break;
 			}
 		}
 		CLearHighlightedCElls();
-		if (!any)
+		if (!anyCanAct)
 		{
 			EndTurn();
 			return;
@@ -273,10 +273,10 @@ public partial class BattleManager : MonoBehaviour
 		}
 	}
 
-	IEnumerator DealyBeforeNextPick(BattleCharacter ch, bool center)
+	IEnumerator DealyBeforeNextPick(BattleCharacter character, bool center)
 	{
 		yield return new WaitForEndOfFrame();
-		PickCharacter(ch, center);
+		PickCharacter(character, center);
 	}
 
 	/// <summary>
@@ -295,14 +295,14 @@ public partial class BattleManager : MonoBehaviour
 		}
 		for (int i = 0; i < stageEnemies.Count; i++)
 		{
-			EnemyAi en = stageEnemies[i];
-			if (!en.isDead)
+			EnemyAi enemy = stageEnemies[i];
+			if (!enemy.isDead)
 			{
-				en.CheckEffects();
+				enemy.CheckEffects();
 
-				if (!en.isDead && !en.isStunned)
+				if (!enemy.isDead && !enemy.isStunned)
 				{
-					en.currentTurns = 2;
+					enemy.currentTurns = 2;
 				}
 			}
 
@@ -356,14 +356,14 @@ public partial class BattleManager : MonoBehaviour
 		}
 		haveControl = true;
 		CheckAreaEffects();
-		// bad stays true only when every soldier is dead; it sets off the defeat screen.
-		int firstOption = 0;
-		bool bad = true;
+		// allDead stays true only when every soldier is dead; it sets off the defeat screen.
+		int firstReady = 0;
+		bool allDead = true;
 		for (int i = 0; i < currentCharacters.Count; i++)
 		{
 			if (!currentCharacters[i].isDead)
 			{
-				bad = false;
+				allDead = false;
 				currentCharacters[i].CheckEffects();
 
 				if (!currentCharacters[i].isDead && !currentCharacters[i].isStunned)
@@ -387,27 +387,27 @@ public partial class BattleManager : MonoBehaviour
 			}
 
 		}
-		// firstOption ends as the index of the first soldier who can act, or as Count when none
+		// firstReady ends as the index of the first soldier who can act, or as Count when none
 		// can.
 		for (int i = 0; i < currentCharacters.Count; i++)
 		{
 			if (!currentCharacters[i].isDead && !currentCharacters[i].isStunned)
 				break;
 			else
-				firstOption++;
+				firstReady++;
 		}
-		if (firstOption < currentCharacters.Count)
+		if (firstReady < currentCharacters.Count)
 		{
-			PickCharacter(currentCharacters[firstOption], true);
+			PickCharacter(currentCharacters[firstReady], true);
 		}
 		else
 		{
 			// Soldiers are alive but all stunned, so their turn is passed straight to the enemy.
-			if (!bad)
+			if (!allDead)
 				EndTurn();
 		}
 
-		if (bad && currentCharacters.Count > 0)
+		if (allDead && currentCharacters.Count > 0)
 		{
 			StartCoroutine(DefeatRoutine());
 		}
@@ -533,16 +533,16 @@ public partial class BattleManager : MonoBehaviour
 
 	public void FocusCameraBetweenTwoObjects(Cell current, Cell target)
 	{
-		Vector3 pos = (current.worldPosition + target.worldPosition) / 2;
+		Vector3 midpoint = (current.worldPosition + target.worldPosition) / 2;
 		// Uses half the distance between the two cells, at least 7.5 and never below the camera's
 		// current height.
 		float dist = Mathf.Max(Vector3.Distance(current.worldPosition, target.worldPosition) * 0.5f, 7.5f);
 		dist = Mathf.Max(cameraScript.transform.position.y, dist);
 
-		Vector3 m = Quaternion.Euler(0, GameCameraMovement.instance.currentAngle, 0) * Vector3.forward.normalized;
+		Vector3 facing = Quaternion.Euler(0, GameCameraMovement.instance.currentAngle, 0) * Vector3.forward.normalized;
 		// The fix point is raised by dist and pulled back by 0.85 * dist against the camera's
 		// facing, then aimed at the target.
-		fixGO.transform.position = pos + new Vector3(-dist * m.x * 0.85f, dist * 1f, -dist * m.z * 0.85f);
+		fixGO.transform.position = midpoint + new Vector3(-dist * facing.x * 0.85f, dist * 1f, -dist * facing.z * 0.85f);
 		fixGO.transform.LookAt(target.worldPosition);
 		FixCamera(instance.fixGO);
 	}
@@ -583,16 +583,16 @@ public partial class BattleManager : MonoBehaviour
 	{
 		for (int i = 0; i < stageEnemies.Count; i++)
 		{
-			EnemyAi opp = stageEnemies[i];
-			if (opp.state == EnemyAi.EnemyState.Idle)
-				opp.CheckSenses();
+			EnemyAi enemy = stageEnemies[i];
+			if (enemy.state == EnemyAi.EnemyState.Idle)
+				enemy.CheckSenses();
 		}
 	}
 
 	public GameObject[] GetEnemyPackToSpawn(EnemiesType type, float difficulty)
 	{
 		List<EnemyPrefabData> enemies = new List<EnemyPrefabData>();
-		List<GameObject> pathToSpawn = new List<GameObject>();
+		List<GameObject> packToSpawn = new List<GameObject>();
 
 		for (int i = 0; i < enemiesDatabase.Length; i++)
 		{
@@ -601,18 +601,18 @@ public partial class BattleManager : MonoBehaviour
 				enemies.Add(enemiesDatabase[i]);
 			}
 		}
-		// Difficulty sets the budget: counter = 1.5 * difficulty + 1.5, and random enemies are
+		// Difficulty sets the budget: budget = 1.5 * difficulty + 1.5, and random enemies are
 		// drawn until it reaches 1 or less. Difficulty 1 gives 3, so a price of 1 yields two
 		// enemies. If no entry matches, Random.Range returns 0 and indexing the empty list throws;
 		// prices of 0 or less never lower the budget, so the loop never ends.
-		float counter = difficulty * 1.5f + 1.5f;
-		while (counter > 1)
+		float budget = difficulty * 1.5f + 1.5f;
+		while (budget > 1)
 		{
-			int num = UnityEngine.Random.Range(0, enemies.Count);
-			pathToSpawn.Add(enemies[num].prefab);
-			counter -= enemies[num].price;
+			int pick = UnityEngine.Random.Range(0, enemies.Count);
+			packToSpawn.Add(enemies[pick].prefab);
+			budget -= enemies[pick].price;
 		}
-		return pathToSpawn.ToArray();
+		return packToSpawn.ToArray();
 	}
 
 	public virtual void SpawnEnemies(EnemiesType type)
@@ -640,18 +640,18 @@ public partial class BattleManager : MonoBehaviour
 		int yMin = Mathf.Min(origin.y, end.y);
 		int yMax = Mathf.Max(origin.y, end.y);
 
-		Vector2 o = new Vector2(origin.x, origin.y);
-		Vector2 dir = ((new Vector2(end.x, end.y) - o).normalized);
+		Vector2 originPos = new Vector2(origin.x, origin.y);
+		Vector2 dir = ((new Vector2(end.x, end.y) - originPos).normalized);
 
-		int blockCheck = (int)(new Vector2(end.x, end.y) - o).magnitude;
+		int distance = (int)(new Vector2(end.x, end.y) - originPos).magnitude;
 		List<Cell> allSquares = new List<Cell>();
 
 
-		for (int k = 0; k <= blockCheck + 1; k++)
+		for (int k = 0; k <= distance + 1; k++)
 		{
-			float xCounter = (dir * k + o).x;
+			float xCounter = (dir * k + originPos).x;
 			int xRounded = Mathf.Clamp(Mathf.RoundToInt(xCounter), 0, cells.GetLength(0) - 1);
-			float yCounter = (dir * k + o).y;
+			float yCounter = (dir * k + originPos).y;
 			int yRounded = Mathf.Clamp(Mathf.RoundToInt(yCounter), 0, cells.GetLength(1) - 1);
 			allSquares.Add(cells[xRounded, yRounded]);
 		}
@@ -667,19 +667,19 @@ public partial class BattleManager : MonoBehaviour
 		int yMin = Mathf.Min(origin.y, end.y);
 		int yMax = Mathf.Max(origin.y, end.y);
 
-		Vector2 o = new Vector2(origin.x, origin.y);
-		Vector2 dir = ((new Vector2(end.x, end.y) - o).normalized);
+		Vector2 originPos = new Vector2(origin.x, origin.y);
+		Vector2 dir = ((new Vector2(end.x, end.y) - originPos).normalized);
 
-		int blockCheck = (int)(new Vector2(end.x, end.y) - o).magnitude;
+		int distance = (int)(new Vector2(end.x, end.y) - originPos).magnitude;
 		List<Cell> allSquares = new List<Cell>();
 
 		for (int i = xMin; i <= xMax; i++)
 		{
 			for (int k = yMin; k <= yMax; k++)
 			{
-				for (int l = 0; l <= blockCheck + 1; l++)
+				for (int l = 0; l <= distance + 1; l++)
 				{
-					if (Vector2.Distance(dir * l + o, new Vector2(cells[i, k].x, cells[i, k].y)) < 0.66f)
+					if (Vector2.Distance(dir * l + originPos, new Vector2(cells[i, k].x, cells[i, k].y)) < 0.66f)
 					{
 						allSquares.Add(cells[i, k]);
 					}
@@ -692,7 +692,7 @@ public partial class BattleManager : MonoBehaviour
 		{
 			for (int k = 0; k < allSquares.Count - 1; k++)
 			{
-				if (Vector2.Distance(o, new Vector2(allSquares[k].x, allSquares[k].y)) > Vector2.Distance(o, new Vector2(allSquares[k + 1].x, allSquares[k + 1].y)))
+				if (Vector2.Distance(originPos, new Vector2(allSquares[k].x, allSquares[k].y)) > Vector2.Distance(originPos, new Vector2(allSquares[k + 1].x, allSquares[k + 1].y)))
 				{
 					Cell tmp = allSquares[k + 1];
 					allSquares[k + 1] = allSquares[k];
@@ -721,20 +721,20 @@ public partial class BattleManager : MonoBehaviour
 		int yMin = Mathf.Min(origin.y, end.y);
 		int yMax = Mathf.Max(origin.y, end.y);
 
-		Vector2 o = new Vector2(origin.x, origin.y);
-		Vector2 dir = ((new Vector2(end.x, end.y) - o).normalized);
+		Vector2 originPos = new Vector2(origin.x, origin.y);
+		Vector2 dir = ((new Vector2(end.x, end.y) - originPos).normalized);
 
-		int blockCheck = (int)(new Vector2(end.x, end.y) - o).magnitude;
+		int distance = (int)(new Vector2(end.x, end.y) - originPos).magnitude;
 		List<Cell> allSquares = new List<Cell>();
 
 
-		for (int k = 0; k <= blockCheck + 1; k++)
+		for (int k = 0; k <= distance + 1; k++)
 		{
-			float xCounter = (dir * k + o).x;
+			float xCounter = (dir * k + originPos).x;
 			// Clamping to the box between origin and end keeps the extra step from landing past
 			// either cell.
 			int xRounded = Mathf.Clamp(Mathf.RoundToInt(xCounter), xMin, xMax);
-			float yCounter = (dir * k + o).y;
+			float yCounter = (dir * k + originPos).y;
 			int yRounded = Mathf.Clamp(Mathf.RoundToInt(yCounter), yMin, yMax);
 			if (xRounded < cells.GetLength(0) && yRounded < cells.GetLength(1))
 				allSquares.Add(cells[xRounded, yRounded]);
@@ -750,7 +750,7 @@ public partial class BattleManager : MonoBehaviour
 		{
 			for (int k = 0; k < allSquares.Count - 1; k++)
 			{
-				if (Vector2.Distance(o, new Vector2(allSquares[k].x, allSquares[k].y)) > Vector2.Distance(o, new Vector2(allSquares[k + 1].x, allSquares[k + 1].y)))
+				if (Vector2.Distance(originPos, new Vector2(allSquares[k].x, allSquares[k].y)) > Vector2.Distance(originPos, new Vector2(allSquares[k + 1].x, allSquares[k + 1].y)))
 				{
 					Cell tmp = allSquares[k + 1];
 					allSquares[k + 1] = allSquares[k];

@@ -341,22 +341,22 @@ public partial class BattleManager : MonoBehaviour
 		if (Input.GetButtonDown ("NextSoldier") && haveControl) {
 			if (chosenCharacter != null) {
 				if (chosenCharacter.chosenAction == ChosenAction.None) {
-					List <BattleCharacter> currentCharTurn = new List <BattleCharacter> ();
+					List <BattleCharacter> readyCharacters = new List <BattleCharacter> ();
 					for (int a = 0; a < currentCharacters.Count; a++) {
 						if (currentCharacters [a].currentTurns > 0) {
-							currentCharTurn.Add (currentCharacters [a]);
+							readyCharacters.Add (currentCharacters [a]);
 						}
 					}
 					// The cycle list only holds units with currentTurns above zero, so units that
 					// have finished acting are skipped.
-					int chosenIndex = currentCharTurn.IndexOf (chosenCharacter);
+					int chosenIndex = readyCharacters.IndexOf (chosenCharacter);
 					ClearPickedCharacter ();
 					// Mathf.Repeat wraps the next index back to the start, so with 3 ready units
 					// and the current one at index 2 it picks (2+1) mod 3 = 0. When the chosen
 					// unit has no turns left, IndexOf gives -1 and Repeat(0, n) picks the first
 					// ready unit. If no unit has turns left, the list is empty and indexing it
 					// throws.
-					PickCharacter (currentCharTurn [(int)Mathf.Repeat (chosenIndex + 1, currentCharTurn.Count)], true);
+					PickCharacter (readyCharacters [(int)Mathf.Repeat (chosenIndex + 1, readyCharacters.Count)], true);
 				} else {
 					// With an action already chosen, the NextSoldier button re-applies that action
 					// with a null target instead of switching units.
@@ -416,8 +416,8 @@ public partial class BattleManager : MonoBehaviour
 		// In melee preview mode, the mouse offset from the target's screen position picks which
 		// neighbouring cell to approach from.
 		if (meleeAttackPreviewMode == true) {
-			Vector3 pos = gameCamera.WorldToScreenPoint (meleeCenterPreview.worldPosition);
-			Vector3 dir = Input.mousePosition - pos;
+			Vector3 targetScreenPos = gameCamera.WorldToScreenPoint (meleeCenterPreview.worldPosition);
+			Vector3 dir = Input.mousePosition - targetScreenPos;
 			// The helper transform is turned to the camera's yaw minus 90 degrees, so converting
 			// the mouse offset into its local space gives a direction relative to the grid as seen
 			// from the current camera angle.
@@ -447,7 +447,7 @@ public partial class BattleManager : MonoBehaviour
 					// The path is only recomputed when the hovered neighbour cell changes, not on
 					// every frame.
 					if (meleeAttackPreview == null || meleeAttackPreview.x != myTargetCell.x || meleeAttackPreview.y != myTargetCell.y) {
-						Cell[] cells = Pathfinding.instance.PathFinding (
+						Cell[] path = Pathfinding.instance.PathFinding (
 							chosenCharacter.currentCell.x, 
 							chosenCharacter.currentCell.y, 
 							myTargetCell.x, 
@@ -456,13 +456,13 @@ public partial class BattleManager : MonoBehaviour
 
 						// The preview is only applied when a path exists and fits the remaining
 						// movement budget. Otherwise the previous preview stays on screen.
-						if (cells != null && cells.Length <= chosenCharacter.movementSpeed * chosenCharacter.currentTurns) {
+						if (path != null && path.Length <= chosenCharacter.movementSpeed * chosenCharacter.currentTurns) {
 							// The highlight on the previous target cell is cleared before the new
 							// one is lit, so only one cell keeps floor effect 1.
 							if (meleeAttackPreview != null) {
 								cellsGos [meleeAttackPreview.x, meleeAttackPreview.y].ActivateFloorEffect (false, 1);
 							}
-							PathPreviewNoCalc (cells);
+							PathPreviewNoCalc (path);
 							meleeAttackPreview = myTargetCell;
 							cellsGos [myTargetCell.x, myTargetCell.y].ActivateFloorEffect (true, 1);
 							interfaceEffects [15].SetActive (true);

@@ -93,9 +93,9 @@ public class BattleUnit : MonoBehaviour {
             // Reset below zero so the next shock needs at least 100 more pressure before it can
             // roll again.
             psiSumm = -50;
-            GameObject newEff = (GameObject)Instantiate(BattleManager.instance.interfaceEffects[16], transform.position, Quaternion.identity);
-            Effect e = new Effect { name = "Stun", duration = 2, stun = true, associatedSpecEffect = newEff };
-            AddEffect(e);
+            GameObject shockGlow = Instantiate(BattleManager.instance.interfaceEffects[16], transform.position, Quaternion.identity);
+            Effect shockStun = new Effect { name = "Stun", duration = 2, stun = true, associatedSpecEffect = shockGlow };
+            AddEffect(shockStun);
             switch (Localization.language)
             {
                 case "English":
@@ -153,19 +153,19 @@ public class BattleUnit : MonoBehaviour {
             Destroy(stunEffect);
     }
 
-    public virtual void LookAt (Cell lootTarget)
+    public virtual void LookAt (Cell lookTarget)
     {
         // Direction from grid coordinates only, ignoring height; cell y maps to world z.
-        Quaternion rot = Quaternion.LookRotation(new Vector3(lootTarget.x, 0, lootTarget.y) - new Vector3(currentCell.x, 0, currentCell.y));
+        Quaternion rot = Quaternion.LookRotation(new Vector3(lookTarget.x, 0, lookTarget.y) - new Vector3(currentCell.x, 0, currentCell.y));
         transform.rotation = Quaternion.Euler(0f, rot.eulerAngles.y, 0f);
     }
 
     public virtual void CreateHudText() {
         GameObject newText = NGUITools.AddChild(InterfaceManager.instance.hudParent, InterfaceManager.instance.hudPrefab);
-        UIFollowTarget ft = newText.GetComponent<UIFollowTarget>();
-        ft.target = followPos;
-        ft.gameCamera = BattleManager.instance.gameCamera;
-        ft.uiCamera = InterfaceManager.instance.GetComponentInChildren<Camera>();
+        UIFollowTarget followTarget = newText.GetComponent<UIFollowTarget>();
+        followTarget.target = followPos;
+        followTarget.gameCamera = BattleManager.instance.gameCamera;
+        followTarget.uiCamera = InterfaceManager.instance.GetComponentInChildren<Camera>();
         hudMessage = newText.GetComponent<HUDText>();
     }
 
@@ -173,23 +173,23 @@ public class BattleUnit : MonoBehaviour {
     /// Stat bonuses are applied here and subtracted again in RemoveEffect, so every added effect
     /// must leave through RemoveEffect to keep armor, speed and dodge balanced.
     /// </summary>
-    public virtual void AddEffect(Effect add)
+    public virtual void AddEffect(Effect effect)
     {
         // A oneAtATime effect is dropped when one with the same name is already present.
-        if (add.oneAtATime)
+        if (effect.oneAtATime)
         {
             for (int i = 0; i < effects.Count; i++)
             {
-                if (effects[i].name == add.name)
+                if (effects[i].name == effect.name)
                     return;
             }
         }
-        add.addedTurn = BattleManager.instance.currentTurn;
-        effects.Add(add);
-        armor += add.armorAdd;
-        movementSpeed += add.speedAdd;
-        dodgeChance += add.dodgeAdd;
-        if (add.stun)
+        effect.addedTurn = BattleManager.instance.currentTurn;
+        effects.Add(effect);
+        armor += effect.armorAdd;
+        movementSpeed += effect.speedAdd;
+        dodgeChance += effect.dodgeAdd;
+        if (effect.stun)
         {
             // Each stun that lands raises resistance by 25%: the first always lands, the second at
             // 75%, the fifth and later never.
@@ -199,7 +199,7 @@ public class BattleUnit : MonoBehaviour {
                 anim.SetBool("stun", true);
                 if (stunEffect)
                     Destroy(stunEffect);
-                stunEffect = (GameObject)Instantiate(BattleManager.instance.interfaceEffects[23], transform.position + new Vector3(0, 2.2f, 0), Quaternion.Euler(-90, 0, 0));
+                stunEffect = Instantiate(BattleManager.instance.interfaceEffects[23], transform.position + new Vector3(0, 2.2f, 0), Quaternion.Euler(-90, 0, 0));
                 stunEffect.transform.parent = transform;
                 wasStunned++;
             }
@@ -219,7 +219,7 @@ public class BattleUnit : MonoBehaviour {
                 }
             }
         }
-        if (add.invincibility)
+        if (effect.invincibility)
             invincible = true;
     }
 
@@ -253,42 +253,42 @@ public class BattleUnit : MonoBehaviour {
         }
     }
 
-    public virtual void RemoveEffect(Effect rem)
+    public virtual void RemoveEffect(Effect effect)
     {
         // Falls back to the first effect with the same name when the exact instance is not in the
         // list.
-        if (!effects.Contains(rem))
+        if (!effects.Contains(effect))
         {
             for (int i = 0; i < effects.Count; i++)
             {
-                if (effects[i].name == rem.name)
+                if (effects[i].name == effect.name)
                 {
-                    rem = effects[i];
+                    effect = effects[i];
                     break;
                 }
             }
         }
-        effects.Remove(rem);
-        if (rem.associatedSpecEffect)
+        effects.Remove(effect);
+        if (effect.associatedSpecEffect)
         {
-            Destroy(rem.associatedSpecEffect);
+            Destroy(effect.associatedSpecEffect);
         }
-        armor -= rem.armorAdd;
-        movementSpeed -= rem.speedAdd;
-        dodgeChance -= rem.dodgeAdd;
-        if (rem.stun)
+        armor -= effect.armorAdd;
+        movementSpeed -= effect.speedAdd;
+        dodgeChance -= effect.dodgeAdd;
+        if (effect.stun)
         {
             // The stun visuals end only when no other stun effect remains.
-            bool canEnd = false;
+            bool otherStunRemains = false;
             for (int i = 0; i < effects.Count; i++)
             {
                 if (effects[i].stun)
                 {
-                    canEnd = true;
+                    otherStunRemains = true;
                     break;
                 }
             }
-            if (!canEnd)
+            if (!otherStunRemains)
             {
                 isStunned = false;
                 anim.SetBool("stun", false);
@@ -296,7 +296,7 @@ public class BattleUnit : MonoBehaviour {
                     Destroy(stunEffect);
             }
         }
-        if (rem.invincibility)
+        if (effect.invincibility)
             invincible = false;
     }
 

@@ -22,52 +22,52 @@ public class CustomModAbility : MonoBehaviour {
     /// away, so calling Add twice on the same character stacks them. Nothing here removes the
     /// bonuses again.
     /// </summary>
-    public void Add(BattleCharacter ownerS)
+    public void Add(BattleCharacter newOwner)
     {
-        owner = ownerS;
+        owner = newOwner;
         // Passive slots in order: 0 health, 1 movement, 2 armor, 3 accuracy, 4 damage, 5 dodge, 6
         // crit, 7 resource. Values of zero or below are skipped, so a passive can never lower a
-        // stat. Fractions are cut off by the int cast.
+        // stat.
         if (abilityData.type == ModData.AbilityType.Passive)
         {
             if (abilityData.abilitySpecData[0] > 0)
             {
                 // Current health goes up together with max health so the bonus counts straight
                 // away. Raising only the max would leave the character looking damaged.
-                owner.currentHealth += (int)abilityData.abilitySpecData[0];
-                owner.maxHealth += (int)abilityData.abilitySpecData[0];
+                owner.currentHealth += abilityData.abilitySpecData[0];
+                owner.maxHealth += abilityData.abilitySpecData[0];
             }
             if (abilityData.abilitySpecData[1] > 0)
             {
                 // Movement is capped at 8. With speed 6 and a bonus of 5 the result is 8, not 11.
-                owner.movementSpeed = Mathf.Min(8, owner.movementSpeed + (int)abilityData.abilitySpecData[1]);
+                owner.movementSpeed = Mathf.Min(8, owner.movementSpeed + abilityData.abilitySpecData[1]);
             }
             if (abilityData.abilitySpecData[2] > 0)
             {
                 // Armor is capped at 40. Armor 35 with a bonus of 10 ends at 40.
-                owner.armor = Mathf.Min(40, owner.armor + (int)abilityData.abilitySpecData[2]);
+                owner.armor = Mathf.Min(40, owner.armor + abilityData.abilitySpecData[2]);
             }
             if (abilityData.abilitySpecData[3] > 0)
             {
-                owner.bonusEqAcc += (int)abilityData.abilitySpecData[3];
+                owner.bonusEqAcc += abilityData.abilitySpecData[3];
             }
             if (abilityData.abilitySpecData[4] > 0)
             {
-                owner.damageBonus += (int)abilityData.abilitySpecData[4];
+                owner.damageBonus += abilityData.abilitySpecData[4];
             }
             if (abilityData.abilitySpecData[5] > 0)
             {
-                owner.dodgeChance += (int)abilityData.abilitySpecData[5];
+                owner.dodgeChance += abilityData.abilitySpecData[5];
             }
             if (abilityData.abilitySpecData[6] > 0)
             {
-                owner.critChance += (int)abilityData.abilitySpecData[6];
+                owner.critChance += abilityData.abilitySpecData[6];
             }
             if (abilityData.abilitySpecData[7] > 0)
             {
                 // Max resource and current resource rise together, same as health above.
-                owner.maxResource += (int)abilityData.abilitySpecData[7];
-                owner.currentResource += (int)abilityData.abilitySpecData[7];
+                owner.maxResource += abilityData.abilitySpecData[7];
+                owner.currentResource += abilityData.abilitySpecData[7];
             }
         }
     }
@@ -136,20 +136,20 @@ public class CustomModAbility : MonoBehaviour {
                             if (owner.cellToAttack == null || targets.Count == 1)
                             { //first time targeting - pick enemy with highest accuracy
                                 // Starts below every possible accuracy so the first target always
-                                // wins at least once. indexToAdd stays 0 if none beats it.
+                                // wins at least once. bestIndex stays 0 if none beats it.
                                 float highestAcc = -1;
-                                int indexToAdd = 0;
+                                int bestIndex = 0;
                                 for (int i = 0; i < targets.Count; i++)
                                 {
                                     if (owner.GetAccuracy(targets[i].currentCell) > highestAcc)
                                     {
                                         highestAcc = owner.GetAccuracy(targets[i].currentCell);
-                                        indexToAdd = i;
+                                        bestIndex = i;
                                     }
                                 }
                                 if (targets.Count > 0)
                                 {
-                                    target = targets[indexToAdd].currentCell;
+                                    target = targets[bestIndex].currentCell;
                                 }
                             }
                             else if (targets.Count > 0)
@@ -343,37 +343,37 @@ public class CustomModAbility : MonoBehaviour {
             // The aim point is whatever the ray from the shooter's cover position toward the cell
             // hits first, so obstacles shorten the throw. The same ray is used in ClickCell, which
             // keeps the preview and the actual throw in agreement.
-            Cell rayCastThrow = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(owner.currentCell, cell), cell);
-            int d = BattleManager.instance.GetDistance(owner.currentCell, rayCastThrow);
+            Cell landingCell = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(owner.currentCell, cell), cell);
+            int throwDistance = BattleManager.instance.GetDistance(owner.currentCell, landingCell);
             // When the hit point is beyond range, nothing is drawn, and the highlights cleared
             // above stay cleared.
-            if (d <= abilityData.abilitySpecData[2])
+            if (throwDistance <= abilityData.abilitySpecData[2])
             {
-				BattleManager.instance.interfaceEffects[6].transform.position = rayCastThrow.worldPosition;
+				BattleManager.instance.interfaceEffects[6].transform.position = landingCell.worldPosition;
                 LineRenderer lr = BattleManager.instance.interfaceEffects[5].GetComponent<LineRenderer>();
                 // The arc uses two line points per cell of distance. Throws of 2 cells or less are
                 // drawn as a straight two-point line.
-                if (d > 2)
+                if (throwDistance > 2)
                 {
-                    lr.positionCount = d * 2;
+                    lr.positionCount = throwDistance * 2;
                     lr.SetPosition(0, owner.currentCell.worldPosition + new Vector3(0, 1.3f, 0));
-                    lr.SetPosition(lr.positionCount - 1, rayCastThrow.worldPosition);
+                    lr.SetPosition(lr.positionCount - 1, landingCell.worldPosition);
                 }
                 else
                 {
                     lr.positionCount = 2;
                     lr.SetPosition(0, owner.currentCell.worldPosition + new Vector3(0, 1.3f, 0));
-                    lr.SetPosition(1, rayCastThrow.worldPosition);
+                    lr.SetPosition(1, landingCell.worldPosition);
                 }
                 for (int i = 1; i < lr.positionCount - 1; i++)
                 {
                     // Each inner point is placed i world units along the direction of the throw.
                     // This matches the cell distance only if cells are about 1 unit apart.
-                    Vector3 newPos = ((rayCastThrow.worldPosition - owner.currentCell.worldPosition).normalized * 1f) * i + owner.currentCell.worldPosition;
-                    // The height follows |sin(2i/d)| * 2 above a 1.3 base, which is the same
-                    // height as the start point. For d = 5 and i = 2, that is |sin(0.8)| * 2 + 1.3
-                    // ≈ 2.73.
-                    float parabolaMultiplier = Mathf.Abs(Mathf.Sin((float)i / (float)d * 2)) * 2 + 1.3f;
+                    Vector3 newPos = ((landingCell.worldPosition - owner.currentCell.worldPosition).normalized * 1f) * i + owner.currentCell.worldPosition;
+                    // The height follows |sin(2i/throwDistance)| * 2 above a 1.3 base, which is
+                    // the same height as the start point. For throwDistance = 5 and i = 2, that is
+                    // |sin(0.8)| * 2 + 1.3 ≈ 2.73.
+                    float parabolaMultiplier = Mathf.Abs(Mathf.Sin((float)i / (float)throwDistance * 2)) * 2 + 1.3f;
                     lr.SetPosition(i, newPos + new Vector3(0, parabolaMultiplier, 0));
                 }
                 for (int k = 0; k < BattleManager.instance.cells.GetLength(0); k++)
@@ -382,7 +382,7 @@ public class CustomModAbility : MonoBehaviour {
                     {
                         // Highlights every walkable cell within the blast radius of the landing
                         // point, measured with the same grid distance as the range check.
-                        if (BattleManager.instance.GetDistance(BattleManager.instance.cells[k, j], rayCastThrow) <= abilityData.abilitySpecData[1] && BattleManager.instance.cells[k, j].content != CellContent.Unwalkable)
+                        if (BattleManager.instance.GetDistance(BattleManager.instance.cells[k, j], landingCell) <= abilityData.abilitySpecData[1] && BattleManager.instance.cells[k, j].content != CellContent.Unwalkable)
                         {
                             BattleManager.instance.cellsGos[k, j].ActivateFloorEffect(true, 1);
                         }
@@ -402,13 +402,13 @@ public class CustomModAbility : MonoBehaviour {
 					}
 				}
 			}
-			Cell rayCastThrow = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(owner.currentCell, cell), cell);
-			BattleManager.instance.interfaceEffects[6].transform.position = rayCastThrow.worldPosition;
-            BattleManager.instance.interfaceEffects[2].transform.position = rayCastThrow.worldPosition;
+			Cell landingCell = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(owner.currentCell, cell), cell);
+			BattleManager.instance.interfaceEffects[6].transform.position = landingCell.worldPosition;
+            BattleManager.instance.interfaceEffects[2].transform.position = landingCell.worldPosition;
             // Only a walkable hit cell is highlighted. The markers are moved in either case.
-            if (rayCastThrow.content != CellContent.Unwalkable)
+            if (landingCell.content != CellContent.Unwalkable)
             {
-                BattleManager.instance.cellsGos[rayCastThrow.x, rayCastThrow.y].ActivateFloorEffect(true, 1);
+                BattleManager.instance.cellsGos[landingCell.x, landingCell.y].ActivateFloorEffect(true, 1);
             }
         }
     }
@@ -482,12 +482,12 @@ public class CustomModAbility : MonoBehaviour {
                     }
                     break;
                 case ModData.AbilityType.Grenade:
-                    Cell rayCastThrow = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(owner.currentCell, cell), cell);
-                    int d = BattleManager.instance.GetDistance(owner.currentCell, rayCastThrow);
+                    Cell landingCell = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(owner.currentCell, cell), cell);
+                    int throwDistance = BattleManager.instance.GetDistance(owner.currentCell, landingCell);
                     // Clicks out of range are ignored, so no AP is spent on them.
-                    if (d <= abilityData.abilitySpecData[2])
+                    if (throwDistance <= abilityData.abilitySpecData[2])
                     {
-                        StartCoroutine(ThrowGrenade(rayCastThrow));
+                        StartCoroutine(ThrowGrenade(landingCell));
                     }
                     break;
 				case ModData.AbilityType.DirectApply:
@@ -585,7 +585,7 @@ public class CustomModAbility : MonoBehaviour {
         owner.damageCompleted = false;
         // The target's animator is kept now because the unit may die and be cleared before the
         // damage trigger plays.
-        Animator anims = owner.cellToAttack.unit.anim;
+        Animator targetAnimator = owner.cellToAttack.unit.anim;
         // Player control is turned off here. Other code has to give it back, because this
         // coroutine never sets haveControl to true.
         BattleManager.instance.haveControl = false;
@@ -726,10 +726,10 @@ public class CustomModAbility : MonoBehaviour {
                     // between target and shooter.
                     if (coverCell.cover != Cover.None && UnityEngine.Random.Range(0f, 100f) < 50f)
                     {
-                        CellGo go = BattleManager.instance.cellsGos[coverCell.x, coverCell.y];
-                        if (go.coverToDestroy != null)
+                        CellGo coverCellGo = BattleManager.instance.cellsGos[coverCell.x, coverCell.y];
+                        if (coverCellGo.coverToDestroy != null)
                         {
-                            projectile.coverToDestroy = go;
+                            projectile.coverToDestroy = coverCellGo;
                         }
                     }
 
@@ -781,7 +781,7 @@ public class CustomModAbility : MonoBehaviour {
         }
         if (anyoneHit > 0)
         {
-            anims.SetTrigger("Damage");
+            targetAnimator.SetTrigger("Damage");
             // Custom classes are found by matching names. If nothing matches, the indices stay 0
             // and the first mod's first class is used.
             if (owner.charact.playerClass == PlayerClass.Custom)
@@ -805,8 +805,8 @@ public class CustomModAbility : MonoBehaviour {
                         }
                     }
                 }
-                ModData.PlayerClassData pc = ModImplementationManager.instance.mods[indexOfMod].playerClasses[indexOfClass];
-                if (pc.resourceType == 2)
+                ModData.PlayerClassData playerClassData = ModImplementationManager.instance.mods[indexOfMod].playerClasses[indexOfClass];
+                if (playerClassData.resourceType == 2)
                 {//for now only biotics need to restore resource - every hit that lands restores 25
                     // Resource type 2 restores 25 times resourceRestoreKoef once per attack that
                     // lands, not per hit, capped at max. With a factor of 1.5 that is 37.
@@ -821,7 +821,7 @@ public class CustomModAbility : MonoBehaviour {
         }
         // One damage value is rolled for the whole attack, and crit is rolled once. A crit
         // multiplies every hit: base 20 + bonus 5 + slot 10 = 35, which a crit turns into 52.
-        int damageAdd = owner.currentWeapon.basicDamage + owner.damageBonus + (int)abilityData.abilitySpecData[2];
+        int damageAdd = owner.currentWeapon.basicDamage + owner.damageBonus + abilityData.abilitySpecData[2];
         // The French crit message is missing, so nothing is shown in French.
         if (UnityEngine.Random.Range(0f, 100f) < owner.critChance + abilityData.abilitySpecData[3] && anyoneHit > 0)
         {
@@ -861,11 +861,11 @@ public class CustomModAbility : MonoBehaviour {
         //frost beam gives freeze
         if (owner.currentWeapon.id == 12 && anyoneHit > 0 && owner.cellToAttack.unit != null)
         {
-            GameObject effect = (GameObject)Instantiate(owner.effectsGos[32], owner.cellToAttack.worldPosition + new Vector3(0, 1, 0), Quaternion.identity);
-            effect.transform.parent = owner.cellToAttack.unit.transform;
+            GameObject freezeGlow = Instantiate(owner.effectsGos[32], owner.cellToAttack.worldPosition + new Vector3(0, 1, 0), Quaternion.identity);
+            freezeGlow.transform.parent = owner.cellToAttack.unit.transform;
             // The freeze slows by the number of hits, but always leaves at least 1 movement. Speed
             // 4 with 5 hits gives a slowdown of 3.
-            Effect freeze = new Effect { name = "Freeze", duration = 1, speedAdd = -Mathf.Min(anyoneHit, owner.cellToAttack.unit.movementSpeed - 1), associatedSpecEffect = effect };
+            Effect freeze = new Effect { name = "Freeze", duration = 1, speedAdd = -Mathf.Min(anyoneHit, owner.cellToAttack.unit.movementSpeed - 1), associatedSpecEffect = freezeGlow };
             owner.cellToAttack.unit.AddEffect(freeze);
         }
         //incendiary ammo gives burn
@@ -873,10 +873,10 @@ public class CustomModAbility : MonoBehaviour {
         {
             if (UnityEngine.Random.Range(0f, 100f) < 50f)
             {
-                GameObject effect = (GameObject)Instantiate(owner.effectsGos[21], owner.cellToAttack.worldPosition + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
-                BattleManager.AreaEffect burn = new BattleManager.AreaEffect { associatedSpecEffect = effect, duration = 3, forceStop = true};
-                burn.effect = new Effect { duration = 10, damageOnTurn = 10, name = "Burning" };
-                BattleManager.instance.AddAreaEffect(burn, owner.cellToAttack);
+                GameObject burningFire = Instantiate(owner.effectsGos[21], owner.cellToAttack.worldPosition + new Vector3(0, 0.2f, 0), Quaternion.Euler(-90, 0, 0));
+                BattleManager.AreaEffect burningArea = new BattleManager.AreaEffect { associatedSpecEffect = burningFire, duration = 3, forceStop = true};
+                burningArea.effect = new Effect { duration = 10, damageOnTurn = 10, name = "Burning" };
+                BattleManager.instance.AddAreaEffect(burningArea, owner.cellToAttack);
             }
         }
         //pulsar does bounce shot
@@ -935,7 +935,7 @@ public class CustomModAbility : MonoBehaviour {
         InterfaceManager.instance.RefreshChosenActionPanel();
         BattleManager.instance.SensesChange();
         owner.LookAt(owner.cellToAttack);
-        Animator anims = owner.cellToAttack.unit.anim;
+        Animator targetAnimator = owner.cellToAttack.unit.anim;
         BattleManager.instance.haveControl = false;
         //taunt at the start of attack
         if (InterfaceManager.instance.charVoices)
@@ -957,8 +957,8 @@ public class CustomModAbility : MonoBehaviour {
         for (int t = 0; t < Mathf.Max(1, abilityData.abilitySpecData[0]); t++)
         {
             owner.source.PlayOneShot(owner.whoosh);
-            int rand = UnityEngine.Random.Range(0, 2);
-            owner.anim.SetInteger("random", rand);
+            int randomAnimation = UnityEngine.Random.Range(0, 2);
+            owner.anim.SetInteger("random", randomAnimation);
             owner.anim.SetTrigger("attack");
             owner.anim.SetBool("AttackPrepare", false);
             // The two waits let the swing animation reach impact before the roll is made.
@@ -993,7 +993,7 @@ public class CustomModAbility : MonoBehaviour {
                 }
                 else
                 { //landing attack
-                    anims.SetTrigger("Damage");
+                    targetAnimator.SetTrigger("Damage");
                     // Weapon damage is scaled by 0.8–1.2 before the bonuses are added. For base
                     // 20, bonus 5 and slot 10, the result falls between 31 and 39.
                     int addDamage = (int)(owner.currentWeapon.basicDamage * UnityEngine.Random.Range(0.8f, 1.2f) + owner.damageBonus + abilityData.abilitySpecData[2]);
@@ -1049,19 +1049,19 @@ public class CustomModAbility : MonoBehaviour {
         BattleManager.instance.interfaceEffects[22].SetActive(false);
         owner.anim.SetTrigger("Use");
         owner.LookAt(chosenToHeal.currentCell);
-        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.BuffSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
-        GameObject eff = Instantiate(newEffect) as GameObject;
-        eff.transform.position = chosenToHeal.currentCell.worldPosition + new Vector3(0, 1.5f, 0);
+        var effectPrefab = Resources.Load("ModEffects/" + SteamWorkshopManager.BuffSpecEffectsNames[abilityData.abilitySpecData[2]]);
+        GameObject spawnedEffect = Instantiate(effectPrefab) as GameObject;
+        spawnedEffect.transform.position = chosenToHeal.currentCell.worldPosition + new Vector3(0, 1.5f, 0);
         owner.ClearChosenAction();
         //weapon hiding
         CharacterModelRandomization model = gameObject.GetComponentInChildren<CharacterModelRandomization>();
-        // If no weapon is active, saved stays 0, so weapon 0 is shown afterwards.
-        int saved = 0;
+        // If no weapon is active, activeWeapon stays 0, so weapon 0 is shown afterwards.
+        int activeWeapon = 0;
         for (int j = 0; j < model.weaponsGos.Length; j++)
         {
             if (model.weaponsGos[j].activeSelf)
             {
-                saved = j;
+                activeWeapon = j;
             }
             model.weaponsGos[j].SetActive(false);
         }
@@ -1072,7 +1072,7 @@ public class CustomModAbility : MonoBehaviour {
         }
         if (abilityData.abilitySpecData[1] > 0)
         {
-            chosenToHeal.currentResource += (int)abilityData.abilitySpecData[1];
+            chosenToHeal.currentResource += abilityData.abilitySpecData[1];
         }
         if (abilityData.addEffect)
         {
@@ -1080,7 +1080,7 @@ public class CustomModAbility : MonoBehaviour {
         }
         chosenToHeal = null;
         yield return new WaitForSeconds(0.2f);
-        model.weaponsGos[saved].SetActive(true);
+        model.weaponsGos[activeWeapon].SetActive(true);
         // Ally, Self, grenade and direct costs subtract AP without a floor of 0, unlike the attack
         // paths.
         owner.currentTurns -= abilityData.apCost;
@@ -1088,8 +1088,8 @@ public class CustomModAbility : MonoBehaviour {
         BattleManager.instance.FreeCamera();
         BattleManager.instance.EndAction();
         yield return new WaitForSeconds(2.5f);
-        Destroy(eff);
-        newEffect = null;
+        Destroy(spawnedEffect);
+        effectPrefab = null;
     }
 
     /// <summary>
@@ -1100,18 +1100,18 @@ public class CustomModAbility : MonoBehaviour {
         BattleManager.instance.interfaceEffects[21].SetActive(false);
         BattleManager.instance.interfaceEffects[22].SetActive(false);
         owner.anim.SetTrigger("Use");
-        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.BuffSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
-        GameObject eff = Instantiate(newEffect) as GameObject;
-        eff.transform.position = owner.currentCell.worldPosition + new Vector3(0, 1.5f, 0);
+        var effectPrefab = Resources.Load("ModEffects/" + SteamWorkshopManager.BuffSpecEffectsNames[abilityData.abilitySpecData[2]]);
+        GameObject spawnedEffect = Instantiate(effectPrefab) as GameObject;
+        spawnedEffect.transform.position = owner.currentCell.worldPosition + new Vector3(0, 1.5f, 0);
         owner.ClearChosenAction();
         //weapon hiding
         CharacterModelRandomization model = gameObject.GetComponentInChildren<CharacterModelRandomization>();
-        int saved = 0;
+        int activeWeapon = 0;
         for (int j = 0; j < model.weaponsGos.Length; j++)
         {
             if (model.weaponsGos[j].activeSelf)
             {
-                saved = j;
+                activeWeapon = j;
             }
             model.weaponsGos[j].SetActive(false);
         }
@@ -1122,21 +1122,21 @@ public class CustomModAbility : MonoBehaviour {
         }
         if (abilityData.abilitySpecData[1] > 0)
         {
-            owner.currentResource += (int)abilityData.abilitySpecData[1];
+            owner.currentResource += abilityData.abilitySpecData[1];
         }
         if (abilityData.addEffect)
         {
             owner.AddEffect(abilityData.addedEffect);
         }
         yield return new WaitForSeconds(0.2f);
-        model.weaponsGos[saved].SetActive(true);
+        model.weaponsGos[activeWeapon].SetActive(true);
         owner.currentTurns -= abilityData.apCost;
         owner.currentResource -= abilityData.resourceCost;
         BattleManager.instance.FreeCamera();
         BattleManager.instance.EndAction();
         yield return new WaitForSeconds(2.5f);
-        Destroy(eff);
-        newEffect = null;
+        Destroy(spawnedEffect);
+        effectPrefab = null;
     }
 
     /// <summary>
@@ -1157,26 +1157,26 @@ public class CustomModAbility : MonoBehaviour {
         float heightMinus = 3f;
         // The vertical offset is multiplied by deltaTime each frame, so the arc stays low. Its
         // height falls by 3 per second and Abs keeps it from going negative.
-        float startheight = dist * 0.5f;
+        float startHeight = dist * 0.5f;
         //throwing
         while (Vector3.Distance(grenade.transform.position, throwTarget.worldPosition) > 0.3f)
         {
             // The grenade flies at 14 units per second and lands once it is within 0.3 units.
             Vector3 horizontalPos = Vector3.MoveTowards(grenade.transform.position, throwTarget.worldPosition, 14 * Time.deltaTime);
-            startheight = Mathf.Abs(startheight - heightMinus * Time.deltaTime);
-            grenade.transform.position = horizontalPos + new Vector3(0, startheight, 0) * Time.deltaTime;
+            startHeight = Mathf.Abs(startHeight - heightMinus * Time.deltaTime);
+            grenade.transform.position = horizontalPos + new Vector3(0, startHeight, 0) * Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
         yield return new WaitForSeconds(0.2f);
         Destroy(grenade);
-        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.GrenadeEffectsResourceNames[(int)abilityData.abilitySpecData[4]]);
-        GameObject eff = Instantiate(newEffect) as GameObject;
-        eff.transform.position = throwTarget.worldPosition + new Vector3(0, 0.5f, 0);
+        var effectPrefab = Resources.Load("ModEffects/" + SteamWorkshopManager.GrenadeEffectsResourceNames[abilityData.abilitySpecData[4]]);
+        GameObject spawnedEffect = Instantiate(effectPrefab) as GameObject;
+        spawnedEffect.transform.position = throwTarget.worldPosition + new Vector3(0, 0.5f, 0);
         if (abilityData.abilitySpecData[0] > 0)
         {
             // The blast radius in world units is slot 1 × 3.1. Radius 2 covers 6.2 units, the same
             // radius used for effects.
-            owner.AddExplosionDamage(throwTarget, (int)abilityData.abilitySpecData[0], (float)abilityData.abilitySpecData[1] * 3.1f);
+            owner.AddExplosionDamage(throwTarget, abilityData.abilitySpecData[0], (float)abilityData.abilitySpecData[1] * 3.1f);
         }
         if (abilityData.addEffect)
         {
@@ -1195,8 +1195,8 @@ public class CustomModAbility : MonoBehaviour {
         BattleManager.instance.haveControl = true;
         BattleManager.instance.EndAction();
         yield return new WaitForSeconds(2.5f);
-        Destroy(eff);
-        newEffect = null;
+        Destroy(spawnedEffect);
+        effectPrefab = null;
     }
 
 	/// <summary>
@@ -1212,8 +1212,8 @@ public class CustomModAbility : MonoBehaviour {
 		BattleManager.instance.haveControl = false;
 		owner.anim.SetTrigger("Throw");
 		yield return new WaitForSeconds(0.3f);
-        var newEffect = Resources.Load("ModEffects/" + SteamWorkshopManager.DirectSpecEffectsNames[(int)abilityData.abilitySpecData[2]]);
-        GameObject eff = Instantiate(newEffect, target.worldPosition + new Vector3(0, 1.5f, 0), Quaternion.Euler(-90, 0, 0)) as GameObject;
+        var effectPrefab = Resources.Load("ModEffects/" + SteamWorkshopManager.DirectSpecEffectsNames[abilityData.abilitySpecData[2]]);
+        GameObject spawnedEffect = Instantiate(effectPrefab, target.worldPosition + new Vector3(0, 1.5f, 0), Quaternion.Euler(-90, 0, 0)) as GameObject;
         yield return new WaitForSeconds(0.2f);
         if (abilityData.abilitySpecData[0] > 0)
         {
@@ -1221,7 +1221,7 @@ public class CustomModAbility : MonoBehaviour {
         }
         if (abilityData.abilitySpecData[1] > 0 && target.unit != null)
         {
-            target.unit.PsiPressure((int)(60)); //for Singularity ability now
+            target.unit.PsiPressure(60); //for Singularity ability now
         }
         if (abilityData.addEffect && target.unit != null)
         {
@@ -1233,8 +1233,8 @@ public class CustomModAbility : MonoBehaviour {
 		// Destroys the effect after about 3.7 s in total.
 		yield return new WaitForSeconds(1.2f);
 		yield return new WaitForSeconds(2.5f);
-		Destroy(eff);
-        newEffect = null;
+		Destroy(spawnedEffect);
+        effectPrefab = null;
 	}
 
 }

@@ -196,7 +196,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
                 break;
             case EnemyMindType.Swarm:
                 // Swarm takes double pressure, so 15 becomes 30.
-                base.PsiPressure((int)(amount * 2));
+                base.PsiPressure(amount * 2);
                 break;
         }
     }
@@ -222,23 +222,23 @@ public class EnemyAi : BattleUnit, IContextProvider {
 
         if (Random.Range(0, 100F) < 0 && BattleManager.instance.savedType <= 10 && movementSpeed > 0 && maxHealth<300 && BattleManager.instance.currentMission == MissionType.KillEveryone) {
             state = EnemyState.Patrolling;
-            List<Cell> cellstList = new List<Cell>();
+            List<Cell> patrolCells = new List<Cell>();
             // Builds candidate patrol cells from the centre of each generated dungeon tile, offset
             // by (1,0,1) and flattened to ground height.
             for (int i = 0; i < GeneratedBattleManager.gInstance.dungeonCreated.AllTiles.Count; i++) {
-                Vector3 npos = GeneratedBattleManager.gInstance.dungeonCreated.AllTiles[i].Bounds.center+new Vector3(1,0,1);
-                npos.y = 0;
-                cellstList.Add(BattleManager.instance.GetCell(npos));
+                Vector3 tileCenter = GeneratedBattleManager.gInstance.dungeonCreated.AllTiles[i].Bounds.center+new Vector3(1,0,1);
+                tileCenter.y = 0;
+                patrolCells.Add(BattleManager.instance.GetCell(tileCenter));
             }
             // Shuffles in place by swapping each entry with a random index, so the patrol order
             // differs per unit.
-            for (int i = 0; i < cellstList.Count; i++) {
-                Cell temp = cellstList[i];
-                int randomIndex = Random.Range(0, cellstList.Count);
-                cellstList[i] = cellstList[randomIndex];
-                cellstList[randomIndex] = temp;
+            for (int i = 0; i < patrolCells.Count; i++) {
+                Cell temp = patrolCells[i];
+                int randomIndex = Random.Range(0, patrolCells.Count);
+                patrolCells[i] = patrolCells[randomIndex];
+                patrolCells[randomIndex] = temp;
             }
-            patrolPoints = cellstList.ToArray();
+            patrolPoints = patrolCells.ToArray();
         }
     }
     /// <summary>
@@ -376,12 +376,12 @@ public class EnemyAi : BattleUnit, IContextProvider {
                 }
                 if (around.Count > 0) {
                     // The 999 sentinel works because all candidates are within 3.5 of randomPos.
-                    float minD = 999;
-                    int minI = 0;
+                    float minDist = 999;
+                    int nearestIndex = 0;
                     for (int i = 0; i < around.Count; i++) {
-                        if (Vector3.Distance(around[i].worldPosition, randomPos) < minD) {
-                            minD = Vector3.Distance(around[i].worldPosition, randomPos);
-                            minI = i;
+                        if (Vector3.Distance(around[i].worldPosition, randomPos) < minDist) {
+                            minDist = Vector3.Distance(around[i].worldPosition, randomPos);
+                            nearestIndex = i;
                         }
                     }
                     
@@ -390,7 +390,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
                     currentTurns = 0;
                     // Pathfinding is restricted to cells within movementSpeed × 6 of the unit to
                     // keep the search small.
-                    Cell[] path = Pathfinding.instance.PathFinding(currentCell.x, currentCell.y, around[minI].x, around[minI].y, BattleManager.instance.GetLimitedCells(currentCell.x, currentCell.y, movementSpeed * 6));
+                    Cell[] path = Pathfinding.instance.PathFinding(currentCell.x, currentCell.y, around[nearestIndex].x, around[nearestIndex].y, BattleManager.instance.GetLimitedCells(currentCell.x, currentCell.y, movementSpeed * 6));
 
                     if (path != null && path.Length > 1) {
                         Move(path);
@@ -499,20 +499,20 @@ public class EnemyAi : BattleUnit, IContextProvider {
             BattleManager.instance.cameraScript.moving = false;
             BattleManager.instance.cameraScript.centerVector = tr;
         }
-        List<BattleUnit> list = new List<BattleUnit>();
+        List<BattleUnit> candidates = new List<BattleUnit>();
 
         if (!mindControlled)
         {
             for (int i = 0; i < BattleManager.instance.currentCharacters.Count; i++)
             {
-                list.Add(BattleManager.instance.currentCharacters[i]);
+                candidates.Add(BattleManager.instance.currentCharacters[i]);
             }
         }
 
         for (int i = 0; i < BattleManager.instance.neutralTargets.Count; i++) {
             if (BattleManager.instance.neutralTargets[i].isAggro)
             {
-                list.Add(BattleManager.instance.neutralTargets[i]);
+                candidates.Add(BattleManager.instance.neutralTargets[i]);
             }
         }
 
@@ -521,16 +521,16 @@ public class EnemyAi : BattleUnit, IContextProvider {
             {
                 if (BattleManager.instance.stageEnemies[i] != this)
                 {
-                    list.Add(BattleManager.instance.stageEnemies[i]);
+                    candidates.Add(BattleManager.instance.stageEnemies[i]);
                 }
             }
         }
         
         // With no candidates at all, the turn passes.
-        if (list.Count == 0) { SkipTurn(); return; }
+        if (candidates.Count == 0) { SkipTurn(); return; }
         if (isMelee)
         {
-            currentAttackTarget = GetOptimalMeleeTarget(list.ToArray());
+            currentAttackTarget = GetOptimalMeleeTarget(candidates.ToArray());
 
             if (currentAttackTarget == null) {
                 SkipTurn();
@@ -547,7 +547,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
         }
         else
         {
-            currentAttackTarget = GetOptimalTarget(list.ToArray());
+            currentAttackTarget = GetOptimalTarget(candidates.ToArray());
 
             if (currentAttackTarget == null)
             {
@@ -676,13 +676,13 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// </summary>
     BattleUnit GetOptimalMeleeTarget(BattleUnit[] targets) {
 
-        int i = 0;
-        float minDis = 999;
+        int bestIndex = 0;
+        float minDist = 999;
         for (int j = 0; j < targets.Length; j++) {
-            if (!targets[j].isDead && BattleManager.instance.GetDistance(currentCell, targets[j].currentCell) < minDis)
+            if (!targets[j].isDead && BattleManager.instance.GetDistance(currentCell, targets[j].currentCell) < minDist)
             {
-                i = j;
-                minDis = BattleManager.instance.GetDistance(currentCell, targets[j].currentCell);
+                bestIndex = j;
+                minDist = BattleManager.instance.GetDistance(currentCell, targets[j].currentCell);
             }
         }
 
@@ -690,12 +690,12 @@ public class EnemyAi : BattleUnit, IContextProvider {
         {
             if (targets[j].priorityTarget && BattleManager.instance.GetDistance(currentCell, targets[j].currentCell) < 8 && !targets[j].isDead)
             {
-                i = j;
-                minDis = BattleManager.instance.GetDistance(currentCell, targets[j].currentCell);
+                bestIndex = j;
+                minDist = BattleManager.instance.GetDistance(currentCell, targets[j].currentCell);
                 break;
             }
         }
-        return targets[i];
+        return targets[bestIndex];
     }
 
     /// <summary>
@@ -704,45 +704,45 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// targets, and targets beyond 14 cells, get -100.
     /// </summary>
     BattleUnit GetOptimalTarget(BattleUnit[] targets) {
-        List<float> p = new List<float>();
+        List<float> scores = new List<float>();
         for (int i = 0; i < targets.Length; i++) {
-            p.Add(0);
+            scores.Add(0);
             switch (BattleManager.instance.CoverFrom(targets[i].currentCell, BattleManager.instance.GetCoverShootingCell(currentCell,targets[i].currentCell)).cover) {
                 case Cover.None:
-                    p[i] += 10;
+                    scores[i] += 10;
                     break;
                 case Cover.Small:
-                    p[i] += 4;
+                    scores[i] += 4;
                     break;
                 case Cover.Big:
-                    p[i] += 1;
+                    scores[i] += 1;
                     break;
             }
             // With the +10 offset, any non-negative distance clamps to 10.
-            p[i] += Mathf.Clamp(BattleManager.instance.GetDistance(targets[i].currentCell, currentCell) / 3F+10, 1, 10);
+            scores[i] += Mathf.Clamp(BattleManager.instance.GetDistance(targets[i].currentCell, currentCell) / 3F+10, 1, 10);
             if (currentAttackTarget != null)
             {
                 if (currentAttackTarget == targets[i])
                 {
-                    p[i] += 5;
+                    scores[i] += 5;
                 }
             }
             if (targets[i].isDead) {
-                p[i] = -100;
+                scores[i] = -100;
             }
             if (BattleManager.instance.GetDistance(targets[i].currentCell, currentCell) > 14)
             {
-                p[i] = -100;
+                scores[i] = -100;
             }
         }
-        // maxI starts at -1, so when every score is -100 no index is chosen here.
-        float maxP = -1;
-        int maxI = -1;
+        // bestIndex starts at -1, so when every score is -100 no index is chosen here.
+        float maxScore = -1;
+        int bestIndex = -1;
 
         for (int i = 0; i < targets.Length; i++) {
-            if (p[i] > maxP) {
-                maxP = p[i];
-                maxI = i;
+            if (scores[i] > maxScore) {
+                maxScore = scores[i];
+                bestIndex = i;
             }
         }
 
@@ -751,13 +751,13 @@ public class EnemyAi : BattleUnit, IContextProvider {
         {
             if (targets[i].priorityTarget && !targets[i].isDead)
             {
-                maxI = i;
+                bestIndex = i;
                 break;
             }
         }
         // Max(0, …) falls back to index 0 when nothing scored above -1. The caller guarantees the
         // array is not empty.
-        return targets[Mathf.Max(0,maxI)];
+        return targets[Mathf.Max(0,bestIndex)];
     }
 
     /// <summary>
@@ -771,45 +771,45 @@ public class EnemyAi : BattleUnit, IContextProvider {
         }
 
         if (stopBefore) {
-            Vector2[] globalDir = new Vector2[8] { new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1),   new Vector2(-1, 0), new Vector2(1, 0), new Vector2(-1, -1), new Vector2(0, -1), new Vector2(1, -1) };
-            List<Cell> around = new List<Cell>();
+            Vector2[] neighbourOffsets = new Vector2[8] { new Vector2(-1, 1), new Vector2(0, 1), new Vector2(1, 1),   new Vector2(-1, 0), new Vector2(1, 0), new Vector2(-1, -1), new Vector2(0, -1), new Vector2(1, -1) };
+            List<Cell> neighbours = new List<Cell>();
             for (int i = 0; i < 8; i++)
             {
-                int nx = (target.x + (int)globalDir[i].x);
-                int ny = (target.y + (int)globalDir[i].y);
+                int nx = (target.x + (int)neighbourOffsets[i].x);
+                int ny = (target.y + (int)neighbourOffsets[i].y);
                 // The bounds test uses > 0, so row and column 0 are never chosen as a neighbour.
                 if (nx > 0 && ny > 0 && nx < BattleManager.instance.cells.GetLength(0) && ny < BattleManager.instance.cells.GetLength(1)) {
                     if (BattleManager.instance.cells[nx, ny].content == CellContent.Walkable && Mathf.Abs(BattleManager.instance.cells[nx, ny].level - target.level)<2)
                     {
-                        around.Add(BattleManager.instance.cells[nx, ny]);
+                        neighbours.Add(BattleManager.instance.cells[nx, ny]);
                     }
                 }
             }
             // Bubble sort of the neighbours, nearest first, so the first one with a path is the
             // closest reachable one.
-            if (around.Count > 2) {
-                for (int n = 0; n < around.Count - 1; n++)
+            if (neighbours.Count > 2) {
+                for (int n = 0; n < neighbours.Count - 1; n++)
                 {
-                    for (int m = around.Count - 2; m >= 0; m--)
+                    for (int m = neighbours.Count - 2; m >= 0; m--)
                     {
-                        if (BattleManager.instance.GetDistance(currentCell, around[m]) > BattleManager.instance.GetDistance(currentCell, around[m + 1]))
+                        if (BattleManager.instance.GetDistance(currentCell, neighbours[m]) > BattleManager.instance.GetDistance(currentCell, neighbours[m + 1]))
                         {
-                            Cell temp = around[m];
-                            around[m] = around[m + 1];
-                            around[m + 1] = temp;
+                            Cell temp = neighbours[m];
+                            neighbours[m] = neighbours[m + 1];
+                            neighbours[m + 1] = temp;
                         }
                     }
                 }
             }
 
             bool found = false;
-            for (int i = 0; i < around.Count; i++)
+            for (int i = 0; i < neighbours.Count; i++)
             {
-                Cell[] path0 = Pathfinding.instance.PathFinding(currentCell.x, currentCell.y, around[i].x, around[i].y, BattleManager.instance.GetLimitedCells(currentCell.x, currentCell.y, movementSpeed * 6));
-                if (path0 != null && path0.Length > 1)
+                Cell[] candidatePath = Pathfinding.instance.PathFinding(currentCell.x, currentCell.y, neighbours[i].x, neighbours[i].y, BattleManager.instance.GetLimitedCells(currentCell.x, currentCell.y, movementSpeed * 6));
+                if (candidatePath != null && candidatePath.Length > 1)
                 {
                     found = true;
-                    target = around[i];
+                    target = neighbours[i];
                     break;
                 }
             }
@@ -870,42 +870,42 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// 0.8 = 80, minus 40 for small cover gives 40, plus 10 for one level up gives 50.
     /// </summary>
     public float GetAccuracy(Cell cellToAttack) {
-        float current = accuracyBasic;
-        int dst = Mathf.Min(BattleManager.instance.GetDistance(currentCell, cellToAttack), 19);
-        float mod = 1;
-        mod = Character.EnemyAccuracy[dst];
+        float accuracy = accuracyBasic;
+        int dist = Mathf.Min(BattleManager.instance.GetDistance(currentCell, cellToAttack), 19);
+        float rangeFactor = 1;
+        rangeFactor = Character.EnemyAccuracy[dist];
 
-        current *= mod;
+        accuracy *= rangeFactor;
 
-        if (dst > 2)
+        if (dist > 2)
         {
-            Cell coverCurrent = BattleManager.instance.CoverFrom(cellToAttack, BattleManager.instance.GetCoverShootingCell(currentCell, cellToAttack));
-            switch (coverCurrent.cover)
+            Cell coverCell = BattleManager.instance.CoverFrom(cellToAttack, BattleManager.instance.GetCoverShootingCell(currentCell, cellToAttack));
+            switch (coverCell.cover)
             {
                 case Cover.None:
                     // With no cover, +25 applies only if the cover cell is level with the target.
                     // Otherwise there is -30, floored at 0.
-                    if (coverCurrent.level == cellToAttack.level)
-                        current += 25;
+                    if (coverCell.level == cellToAttack.level)
+                        accuracy += 25;
                     else
-                        current = Mathf.Max(0, current - 30);
+                        accuracy = Mathf.Max(0, accuracy - 30);
                     break;
                 case Cover.Small:
-                    current = Mathf.Max(0, current - 40);
+                    accuracy = Mathf.Max(0, accuracy - 40);
                     break;
                 case Cover.Big:
-                    current = Mathf.Max(0, current - 80);
+                    accuracy = Mathf.Max(0, accuracy - 80);
                     break;
             }
         }
 
         if (currentCell.level != cellToAttack.level)
         {
-            int levDif = (currentCell.level - cellToAttack.level);
-            current += levDif * 10;
+            int levelDifference = (currentCell.level - cellToAttack.level);
+            accuracy += levelDifference * 10;
         }
 
-        return current;
+        return accuracy;
     }
     IEnumerator RangedAttackRoutine()
     {
@@ -1032,10 +1032,10 @@ public class EnemyAi : BattleUnit, IContextProvider {
 
             // On a miss against a covered target, 75% of the time the projectile is given the
             // cover object to destroy, provided that cell has one.
-            Cell coverfrom = BattleManager.instance.CoverFrom(currentAttackTarget.currentCell, currentCell);
-            if (coverfrom.cover != Cover.None && Random.Range(0, 100F) < 75)
+            Cell coverCell = BattleManager.instance.CoverFrom(currentAttackTarget.currentCell, currentCell);
+            if (coverCell.cover != Cover.None && Random.Range(0, 100F) < 75)
             {
-                CellGo coverGo = BattleManager.instance.cellsGos[coverfrom.x, coverfrom.y];
+                CellGo coverGo = BattleManager.instance.cellsGos[coverCell.x, coverCell.y];
 
                 if (coverGo.coverToDestroy != null)
                     proj.coverToDestroy = coverGo;
@@ -1058,11 +1058,11 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// Overwatch shots are chained. Each one ends by passing the queue back to
     /// BattleManager.EndEnemyOverwatchShoot, which continues the chain.
     /// </summary>
-    public void StartOverWatchShoot(List<EnemyAi> queue, BattleUnit ovewatchTarget) {
-        StartCoroutine(OverwatchShootRoutine(queue,ovewatchTarget));
+    public void StartOverWatchShoot(List<EnemyAi> queue, BattleUnit overwatchTarget) {
+        StartCoroutine(OverwatchShootRoutine(queue,overwatchTarget));
     }
 
-    public IEnumerator OverwatchShootRoutine(List<EnemyAi> queue, BattleUnit ovewatchTarget) {
+    public IEnumerator OverwatchShootRoutine(List<EnemyAi> queue, BattleUnit overwatchTarget) {
         anim.SetTrigger("attack");
         // Overwatch is consumed by the shot whether it hits or misses.
         onOverwatch = false;
@@ -1070,13 +1070,13 @@ public class EnemyAi : BattleUnit, IContextProvider {
         {
             Destroy(overwatchEffect);
         }
-        LookAt(ovewatchTarget.currentCell);
+        LookAt(overwatchTarget.currentCell);
         source.PlayOneShot(attackSound);
-        BattleManager.instance.FocusCameraBetweenTwoObjects(currentCell, ovewatchTarget.currentCell);
+        BattleManager.instance.FocusCameraBetweenTwoObjects(currentCell, overwatchTarget.currentCell);
         yield return new WaitForSeconds(attackAnimationLength/ GameManager.instance.gameSpeed);
         
-        float accCurrent = GetAccuracy(ovewatchTarget.currentCell);
-        if (Random.Range(0, 100F) < accCurrent && Random.Range(0, 100F) >= ovewatchTarget.dodgeChance)
+        float accCurrent = GetAccuracy(overwatchTarget.currentCell);
+        if (Random.Range(0, 100F) < accCurrent && Random.Range(0, 100F) >= overwatchTarget.dodgeChance)
         {
             damageCompleted = false;
 
@@ -1086,11 +1086,11 @@ public class EnemyAi : BattleUnit, IContextProvider {
             }
 
             GameObject newBullet = Instantiate(currentBullet, spawnPoint.position, spawnPoint.rotation);
-            newBullet.transform.LookAt(ovewatchTarget.currentCell.worldPosition + new Vector3(0, 1.5F, 0));
+            newBullet.transform.LookAt(overwatchTarget.currentCell.worldPosition + new Vector3(0, 1.5F, 0));
             Projectile proj = newBullet.GetComponent<Projectile>();
             proj.isHit = true;
             proj.parent = this;
-            proj.targetHit = ovewatchTarget;
+            proj.targetHit = overwatchTarget;
 
             while (!damageCompleted)
             {
@@ -1104,19 +1104,19 @@ public class EnemyAi : BattleUnit, IContextProvider {
                 switch (Localization.language)
                 {
                     case "English":
-                        ovewatchTarget.hudMessage.Add("CRITICAL!", Color.yellow, 0);
+                        overwatchTarget.hudMessage.Add("CRITICAL!", Color.yellow, 0);
                         break;
                     case "Russian":
-                        ovewatchTarget.hudMessage.Add("КРИТ!", Color.yellow, 0);
+                        overwatchTarget.hudMessage.Add("КРИТ!", Color.yellow, 0);
                         break;
                     case "Chinese":
-                        ovewatchTarget.hudMessage.Add("危急!", Color.yellow, 0);
+                        overwatchTarget.hudMessage.Add("危急!", Color.yellow, 0);
                         break;
                     case "French":
-                        ovewatchTarget.hudMessage.Add("critique!", Color.yellow, 0);
+                        overwatchTarget.hudMessage.Add("critique!", Color.yellow, 0);
                         break;
                     case "German":
-                        ovewatchTarget.hudMessage.Add("kritisch!", Color.yellow, 0);
+                        overwatchTarget.hudMessage.Add("kritisch!", Color.yellow, 0);
                         break;
                 }
             }
@@ -1137,7 +1137,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
                     break;
             }
             damageAdd = (int)(damageAdd * diffDamKoef);
-            ovewatchTarget.Damage(damageAdd, this);
+            overwatchTarget.Damage(damageAdd, this);
             // These 0.3 s waits are not scaled by gameSpeed, unlike the others in this routine.
             yield return new WaitForSeconds(0.3F);
         }
@@ -1149,7 +1149,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
             }
 
             GameObject newBullet = Instantiate(currentBullet, spawnPoint.position, spawnPoint.rotation);
-            newBullet.transform.LookAt(ovewatchTarget.currentCell.worldPosition + new Vector3(0, 1.5F, 0) + new Vector3(Random.Range(-2F, 2F), Random.Range(-2F, 2F), Random.Range(-2F, 2F)));
+            newBullet.transform.LookAt(overwatchTarget.currentCell.worldPosition + new Vector3(0, 1.5F, 0) + new Vector3(Random.Range(-2F, 2F), Random.Range(-2F, 2F), Random.Range(-2F, 2F)));
 
             Projectile proj = newBullet.GetComponent<Projectile>();
             proj.isHit = false;
@@ -1159,29 +1159,29 @@ public class EnemyAi : BattleUnit, IContextProvider {
             switch (Localization.language)
             {
                 case "English":
-                    ovewatchTarget.hudMessage.Add("Miss!", Color.white, 0);
+                    overwatchTarget.hudMessage.Add("Miss!", Color.white, 0);
                     break;
                 case "Russian":
-                    ovewatchTarget.hudMessage.Add("Промах!", Color.white, 0);
+                    overwatchTarget.hudMessage.Add("Промах!", Color.white, 0);
                     break;
                 case "Chinese":
-                    ovewatchTarget.hudMessage.Add("错过!", Color.white, 0);
+                    overwatchTarget.hudMessage.Add("错过!", Color.white, 0);
                     break;
                 case "French":
-                    ovewatchTarget.hudMessage.Add("manqué!", Color.white, 0);
+                    overwatchTarget.hudMessage.Add("manqué!", Color.white, 0);
                     break;
                 case "German":
-                    ovewatchTarget.hudMessage.Add("verpasst!", Color.white, 0);
+                    overwatchTarget.hudMessage.Add("verpasst!", Color.white, 0);
                     break;
             }
-            ovewatchTarget.gameObject.SendMessage("PlayMissSound", SendMessageOptions.DontRequireReceiver);
+            overwatchTarget.gameObject.SendMessage("PlayMissSound", SendMessageOptions.DontRequireReceiver);
 
             yield return new WaitForSeconds(1.2F / GameManager.instance.gameSpeed);
         }
 
         BattleManager.instance.FreeCamera();
         yield return new WaitForSeconds(0.3F);
-        BattleManager.instance.EndEnemyOverwatchShoot(queue, ovewatchTarget);
+        BattleManager.instance.EndEnemyOverwatchShoot(queue, overwatchTarget);
     }
 
     /// <summary>
@@ -1300,11 +1300,11 @@ public class EnemyAi : BattleUnit, IContextProvider {
                 if (currentAttackTarget.meleeDefending) {
                     // meleeDefending is assumed to be set only on BattleCharacter. The cast throws
                     // for any other unit type.
-                    BattleCharacter bc = (BattleCharacter)currentAttackTarget;
+                    BattleCharacter defender = (BattleCharacter)currentAttackTarget;
 
                     // The attacker's turn waits for the counter routine to finish before its own
                     // Finish.
-                    yield return bc.StartCoroutine(bc.MeleeAttackDefense(currentCell));
+                    yield return defender.StartCoroutine(defender.MeleeAttackDefense(currentCell));
 
                 }
             }
@@ -1505,79 +1505,79 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// </summary>
     IEnumerator waitBeforeAddLoot() {
         yield return new WaitForSeconds(0.4F);
-        int r = Random.Range(0, 3);
-        if (r == 0) {
+        int rolls = Random.Range(0, 3);
+        if (rolls == 0) {
             yield break;
         }
 
 
-        for (int i = 0; i < r; i++) {
+        for (int i = 0; i < rolls; i++) {
             if (Random.Range(0, 100F) < 60F)
             {
-                int t = Random.Range(6, 10);
-                GameManager.instance.currentMoney += t;
+                int credits = Random.Range(6, 10);
+                GameManager.instance.currentMoney += credits;
                 GameManager.instance.creditsLabel.text = GameManager.instance.currentMoney.ToString();
                 // Credit messages are shown only for English and Russian.
                 switch (Localization.language)
                 {
                     case "English":
-                        hudMessage.Add("+" + t + " credits", Color.white, 0);
-                        InterfaceManager.instance.effectAppliedPopup.Add("+" + t + " credits", Color.white, 0);
+                        hudMessage.Add("+" + credits + " credits", Color.white, 0);
+                        InterfaceManager.instance.effectAppliedPopup.Add("+" + credits + " credits", Color.white, 0);
                         break;
                     case "Russian":
-                        hudMessage.Add("+" + t + " кредитов", Color.white, 0);
-                        InterfaceManager.instance.effectAppliedPopup.Add("+" + t + " кредитов", Color.white, 0);
+                        hudMessage.Add("+" + credits + " кредитов", Color.white, 0);
+                        InterfaceManager.instance.effectAppliedPopup.Add("+" + credits + " кредитов", Color.white, 0);
                         break;
                 }
             }
             else {
-                GameManager.InventoryItem add = GameManager.instance.GetRandomItem(-1);
-                BattleManager.instance.loot.Add(add);
-                switch (add.type)
+                GameManager.InventoryItem item = GameManager.instance.GetRandomItem(-1);
+                BattleManager.instance.loot.Add(item);
+                switch (item.type)
                 {
                     case GameManager.InvItemType.weapon:
                         switch (Localization.language)
                         {
                             case "English":
-                                hudMessage.Add(Character.weaponsData[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[add.dataId].name, Color.white, 0);
+                                hudMessage.Add(Character.weaponsData[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[item.dataId].name, Color.white, 0);
                                 break;
                             case "Russian":
-                                hudMessage.Add(Character.weaponsData[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[add.dataId].rusName, Color.white, 0);
+                                hudMessage.Add(Character.weaponsData[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[item.dataId].rusName, Color.white, 0);
                                 break;
                             case "French":
-                                hudMessage.Add(Character.weaponsData[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[add.dataId].name, Color.white, 0);
+                                hudMessage.Add(Character.weaponsData[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[item.dataId].name, Color.white, 0);
                                 break;
                             case "Chinese":
-                                hudMessage.Add(Character.weaponsData[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[add.dataId].name, Color.white, 0);
+                                hudMessage.Add(Character.weaponsData[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(Character.weaponsData[item.dataId].name, Color.white, 0);
                                 break;
                         }
                         break;
                     case GameManager.InvItemType.armor:
-                        hudMessage.Add(Character.GetArmor(add.dataId, add.isHelmet, add.armorArchetype).name, Color.white, 0);
-                        InterfaceManager.instance.effectAppliedPopup.Add(Character.GetArmor(add.dataId, add.isHelmet, add.armorArchetype).name, Color.white, 0);
+                        hudMessage.Add(Character.GetArmor(item.dataId, item.isHelmet, item.armorArchetype).name, Color.white, 0);
+                        InterfaceManager.instance.effectAppliedPopup.Add(Character.GetArmor(item.dataId, item.isHelmet, item.armorArchetype).name, Color.white, 0);
                         break;
                     case GameManager.InvItemType.secondaryEquip:
                         switch (Localization.language)
                         {
                             case "English":
-                                hudMessage.Add(GameManager.instance.equipmentNames[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNames[add.dataId], Color.white, 0);
+                                hudMessage.Add(GameManager.instance.equipmentNames[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNames[item.dataId], Color.white, 0);
                                 break;
                             case "Russian":
-                                hudMessage.Add(GameManager.instance.equipmentNamesRus[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNamesRus[add.dataId], Color.white, 0);
+                                hudMessage.Add(GameManager.instance.equipmentNamesRus[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNamesRus[item.dataId], Color.white, 0);
                                 break;
                             case "French":
-                                hudMessage.Add(GameManager.instance.equipmentNames[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNames[add.dataId], Color.white, 0);
+                                hudMessage.Add(GameManager.instance.equipmentNames[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNames[item.dataId], Color.white, 0);
                                 break;
                             case "Chinese":
-                                hudMessage.Add(GameManager.instance.equipmentNames[add.dataId], Color.white, 0);
-                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNames[add.dataId], Color.white, 0);
+                                hudMessage.Add(GameManager.instance.equipmentNames[item.dataId], Color.white, 0);
+                                InterfaceManager.instance.effectAppliedPopup.Add(GameManager.instance.equipmentNames[item.dataId], Color.white, 0);
                                 break;
                         }
                         break;
@@ -1657,8 +1657,8 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// wraps 360° (index 8) back to 0.
     /// </summary>
     public void AngleToRotation() {
-        int r = (int)Mathf.Repeat(Mathf.RoundToInt(tr.rotation.eulerAngles.y / 45F), 8);
-        enemyRotation = (EnemyRotation)r;
+        int rotationIndex = (int)Mathf.Repeat(Mathf.RoundToInt(tr.rotation.eulerAngles.y / 45F), 8);
+        enemyRotation = (EnemyRotation)rotationIndex;
     }
 
     /// <summary>
@@ -1669,16 +1669,16 @@ public class EnemyAi : BattleUnit, IContextProvider {
         List<BattleUnit> result = new List<BattleUnit>();
 
         for (int i = 0; i < BattleManager.instance.currentCharacters.Count; i++) {
-            Cell targ = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(currentCell, BattleManager.instance.currentCharacters[i].currentCell), BattleManager.instance.currentCharacters[i].currentCell);
-            if (targ == BattleManager.instance.currentCharacters[i].currentCell && Vector3.Distance(BattleManager.instance.currentCharacters[i].currentCell.worldPosition, currentCell.worldPosition) < 24) {
+            Cell rayHitCell = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(currentCell, BattleManager.instance.currentCharacters[i].currentCell), BattleManager.instance.currentCharacters[i].currentCell);
+            if (rayHitCell == BattleManager.instance.currentCharacters[i].currentCell && Vector3.Distance(BattleManager.instance.currentCharacters[i].currentCell.worldPosition, currentCell.worldPosition) < 24) {
                 result.Add(BattleManager.instance.currentCharacters[i]);
             }
         }
 
         for (int i = 0; i < BattleManager.instance.neutralTargets.Count; i++) {
             if (BattleManager.instance.neutralTargets[i].isAggro) {
-                Cell targ = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(currentCell, BattleManager.instance.neutralTargets[i].currentCell), BattleManager.instance.neutralTargets[i].currentCell);
-                if (targ == BattleManager.instance.neutralTargets[i].currentCell && Vector3.Distance(BattleManager.instance.neutralTargets[i].currentCell.worldPosition, currentCell.worldPosition) < 24) {
+                Cell rayHitCell = BattleManager.instance.GetRayCast(BattleManager.instance.GetCoverShootingCell(currentCell, BattleManager.instance.neutralTargets[i].currentCell), BattleManager.instance.neutralTargets[i].currentCell);
+                if (rayHitCell == BattleManager.instance.neutralTargets[i].currentCell && Vector3.Distance(BattleManager.instance.neutralTargets[i].currentCell.worldPosition, currentCell.worldPosition) < 24) {
                     result.Add(BattleManager.instance.neutralTargets[i]);
                 }
             }
@@ -1833,50 +1833,50 @@ public class EnemyAi : BattleUnit, IContextProvider {
     /// Effect stat changes are applied here and undone in RemoveEffect with the same fields, so the
     /// two must stay symmetrical.
     /// </summary>
-    public override void AddEffect(Effect add)
+    public override void AddEffect(Effect effect)
     {
-        base.AddEffect(add);
-        accuracyBasic += add.accuracyAdd;
-        basicWeaponDamage += add.damageAdd;
+        base.AddEffect(effect);
+        accuracyBasic += effect.accuracyAdd;
+        basicWeaponDamage += effect.damageAdd;
 
         switch (Localization.language)
         {
             case "English":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is affected by " + add.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is affected by " + effect.name, Color.white, 2);
                 break;
             case "Russian":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " под эффектом " + add.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " под эффектом " + effect.name, Color.white, 2);
                 break;
             case "French":
             case "German":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is affected by " + add.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is affected by " + effect.name, Color.white, 2);
                 break;
             case "Chinese":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " 士兵已受到影响 " + add.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " 士兵已受到影响 " + effect.name, Color.white, 2);
                 break;
         }
     }
 
-    public override void RemoveEffect(Effect rem)
+    public override void RemoveEffect(Effect effect)
     {
-        base.RemoveEffect(rem);
-        accuracyBasic -= rem.accuracyAdd;
-        basicWeaponDamage -= rem.damageAdd;
+        base.RemoveEffect(effect);
+        accuracyBasic -= effect.accuracyAdd;
+        basicWeaponDamage -= effect.damageAdd;
 
         switch (Localization.language)
         {
             case "English":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is no longer affected by " + rem.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is no longer affected by " + effect.name, Color.white, 2);
                 break;
             case "Russian":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " больше не под эффектом " + rem.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " больше не под эффектом " + effect.name, Color.white, 2);
                 break;
             case "French":
             case "German":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is no longer affected by " + rem.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " is no longer affected by " + effect.name, Color.white, 2);
                 break;
             case "Chinese":
-                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " 士兵不再受影响 " + rem.name, Color.white, 2);
+                InterfaceManager.instance.effectAppliedPopup.Add(enemyName + " 士兵不再受影响 " + effect.name, Color.white, 2);
                 break;
         }
     }

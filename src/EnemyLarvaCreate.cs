@@ -55,7 +55,7 @@ public class EnemyLarvaCreate : EnemyAbility {
             yield return new WaitForSeconds(0.2f);
             Instantiate(spawnEffect, spawnPoint.transform.position, Quaternion.Euler(new Vector3(-90, 0, 0)));
             yield return new WaitForSeconds(0.1f);
-            GameObject newL = Instantiate(larvaPrefab, new Vector3(spawnPoint.transform.position.x, owner.tr.position.y, spawnPoint.transform.position.z), owner.tr.rotation);
+            GameObject newLarva = Instantiate(larvaPrefab, new Vector3(spawnPoint.transform.position.x, owner.tr.position.y, spawnPoint.transform.position.z), owner.tr.rotation);
 
             yield return new WaitForSeconds(1.1f);
 
@@ -76,26 +76,26 @@ public class EnemyLarvaCreate : EnemyAbility {
             // Random.Range with ints excludes the upper bound, so every listed cell can be picked;
             // an empty list removes this larva and ends the spawning.
             if (availableCells.Count == 0) {
-                Destroy(newL);
+                Destroy(newLarva);
                 break;
             }
             Cell dest = availableCells[Random.Range(0, availableCells.Count)];
-            EnemyAi eai = newL.GetComponent<EnemyAi>();
-            eai.anim.SetBool("isRunning", true);
-            while (Vector3.Distance(eai.tr.position, dest.worldPosition) > 0.1f) {
-                eai.tr.position = Vector3.MoveTowards(eai.tr.position, dest.worldPosition, 6 * Time.deltaTime);
+            EnemyAi larvaAi = newLarva.GetComponent<EnemyAi>();
+            larvaAi.anim.SetBool("isRunning", true);
+            while (Vector3.Distance(larvaAi.tr.position, dest.worldPosition) > 0.1f) {
+                larvaAi.tr.position = Vector3.MoveTowards(larvaAi.tr.position, dest.worldPosition, 6 * Time.deltaTime);
                 yield return new WaitForEndOfFrame();
             }
-            eai.anim.SetBool("isRunning", false);
+            larvaAi.anim.SetBool("isRunning", false);
             // The cell is claimed only after the larva arrives, so the cell list must be rebuilt
             // after this point.
             dest.content = CellContent.Enemy;
-            dest.unit = eai;
-            eai.currentTurns = 0;
-            eai.currentCell = dest;
-            BattleManager.instance.stageEnemies.Add(eai);
-            eai.state = EnemyAi.EnemyState.Aggressive;
-            newL.transform.parent = owner.transform.parent;
+            dest.unit = larvaAi;
+            larvaAi.currentTurns = 0;
+            larvaAi.currentCell = dest;
+            BattleManager.instance.stageEnemies.Add(larvaAi);
+            larvaAi.state = EnemyAi.EnemyState.Aggressive;
+            newLarva.transform.parent = owner.transform.parent;
             yield return new WaitForSeconds(0.3f);
         }
         owner.currentTurns = 0;

@@ -14,17 +14,17 @@ public class EnemyLaserPull : EnemyAbility
         {
             return false;
         }
-        List<BattleCharacter> list = new List<BattleCharacter>();
+        List<BattleCharacter> heroesInRange = new List<BattleCharacter>();
         for (int i=0;i< BattleManager.instance.currentCharacters.Count; i++)
         {
             // Usable only when a hero is between 6 and 16 world units away, so adjacent heroes are
             // not pulled.
             if (Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) < 16 && Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) > 6)
             {
-                list.Add(BattleManager.instance.currentCharacters[i]);
+                heroesInRange.Add(BattleManager.instance.currentCharacters[i]);
             }           
         }
-        if (list.Count > 0)
+        if (heroesInRange.Count > 0)
         {
             return true;
         }
@@ -35,18 +35,18 @@ public class EnemyLaserPull : EnemyAbility
     public override void UseAbility()
     {
         lastUse = BattleManager.instance.currentTurn + cooldown;
-        List<BattleCharacter> list = new List<BattleCharacter>();
+        List<BattleCharacter> heroesInRange = new List<BattleCharacter>();
         for (int i = 0; i < BattleManager.instance.currentCharacters.Count; i++)
         {
             // Target list uses the same 6 to 16 unit band as CanBeUsed, so adjacent heroes are not
             // picked.
             if (Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) < 16 && Vector3.Distance(owner.currentCell.worldPosition, BattleManager.instance.currentCharacters[i].currentCell.worldPosition) > 6)
             {
-                list.Add(BattleManager.instance.currentCharacters[i]);
+                heroesInRange.Add(BattleManager.instance.currentCharacters[i]);
             }
         }
-        int target = Random.Range(0, list.Count);
-        StartCoroutine(Pull(list[target]));
+        int targetIndex = Random.Range(0, heroesInRange.Count);
+        StartCoroutine(Pull(heroesInRange[targetIndex]));
     }
 
      IEnumerator Pull(BattleCharacter target)

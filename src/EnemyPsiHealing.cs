@@ -25,31 +25,31 @@ public class EnemyPsiHealing : EnemyAbility {
     }
 
     public override void UseAbility() {
-        List<EnemyAi> list = new List<EnemyAi>();
-        List<float> listPercent = new List<float>();
+        List<EnemyAi> woundedAllies = new List<EnemyAi>();
+        List<float> healthFractions = new List<float>();
         for (int i = 0; i < BattleManager.instance.stageEnemies.Count; i++) {
             if (BattleManager.instance.stageEnemies[i].currentHealth < BattleManager.instance.stageEnemies[i].maxHealth && BattleManager.instance.stageEnemies[i] != owner && Vector3.Distance(transform.position, BattleManager.instance.stageEnemies[i].tr.position) < 10) {
-                list.Add(BattleManager.instance.stageEnemies[i]);
-                listPercent.Add((float)BattleManager.instance.stageEnemies[i].currentHealth / BattleManager.instance.stageEnemies[i].maxHealth);
+                woundedAllies.Add(BattleManager.instance.stageEnemies[i]);
+                healthFractions.Add((float)BattleManager.instance.stageEnemies[i].currentHealth / BattleManager.instance.stageEnemies[i].maxHealth);
             }
         }
         // Start value 2 is above any health fraction (at most 1), so the first candidate always
         // replaces it.
         float min = 2;
         int minIndex = 0;
-        for (int i = 0; i < list.Count; i++) {
-            if (listPercent[i] < min) {
-                min = listPercent[i];
+        for (int i = 0; i < woundedAllies.Count; i++) {
+            if (healthFractions[i] < min) {
+                min = healthFractions[i];
                 minIndex = i;
             }
         }
         // Empty list means nobody was in range at use time; the turn ends without a cooldown.
-        if (list.Count == 0) {
+        if (woundedAllies.Count == 0) {
             owner.currentTurns = 0;
             owner.Finish();
             return;
         }
-        StartCoroutine(Heal(list[minIndex]));
+        StartCoroutine(Heal(woundedAllies[minIndex]));
     }
 
     IEnumerator Heal(EnemyAi target) {

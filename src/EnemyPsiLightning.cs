@@ -52,12 +52,12 @@ public class EnemyPsiLightning : EnemyAbility {
 			accCurrent -= 30;
 			break;
 		}
-		int distanceA = BattleManager.instance.GetDistance (owner.currentCell, owner.currentAttackTarget.currentCell);
+		int distance = BattleManager.instance.GetDistance (owner.currentCell, owner.currentAttackTarget.currentCell);
 		// The distance is clamped to the last table entry, so any range past the table uses the
 		// farthest factor; with 60 base accuracy against small cover and a factor of 0.5, the hit
 		// chance is (60-20)*0.5 = 20.
-		float koef = Character.EnemyAccuracy [Mathf.Min (distanceA, Character.EnemyAccuracy.Length - 1)];
-		accCurrent *= koef;
+		float rangeFactor = Character.EnemyAccuracy [Mathf.Min (distance, Character.EnemyAccuracy.Length - 1)];
+		accCurrent *= rangeFactor;
 		owner.GetComponent<AudioSource> ().PlayOneShot (owner.attackSound);
 		if(Random.Range(0f, 100f) < accCurrent){
 			List<BattleUnit> targets = new List<BattleUnit> ();
@@ -75,7 +75,7 @@ public class EnemyPsiLightning : EnemyAbility {
 					}
 				}
 			}
-			GameObject proj = Instantiate (LightningBeam, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject proj = Instantiate (LightningBeam, Vector3.zero, Quaternion.identity);
 			LineRenderer lr = proj.GetComponent<LineRenderer> ();
 			LineRenderer lr2 = proj.GetComponentInChildren<LineRenderer> ();
 			// The beam has one point more than there are targets, because point 0 is the caster.
@@ -91,7 +91,7 @@ public class EnemyPsiLightning : EnemyAbility {
 				targets [i].Damage (owner.basicWeaponDamage, owner);
 			}
 		} else {
-			GameObject proj = Instantiate (LightningBeam, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject proj = Instantiate (LightningBeam, Vector3.zero, Quaternion.identity);
 			LineRenderer lr = proj.GetComponent<LineRenderer> ();
 			LineRenderer lr2 = proj.GetComponentInChildren<LineRenderer> ();
 			lr.positionCount = 2;

@@ -385,14 +385,14 @@ public class GeneratedBattleManager : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
 
         //Changes skin
-        int rand = Random.Range(0, spaceStationRandomSkins.Length);
+        int skinIndex = Random.Range(0, spaceStationRandomSkins.Length);
 
         for (int a = 0; a < randomizedMeshes.Count; a++)
         {
             // Registered renderers may already be destroyed; Unity's null test skips them.
             if(randomizedMeshes[a])
             {
-                randomizedMeshes[a].material = spaceStationRandomSkins[rand];
+                randomizedMeshes[a].material = spaceStationRandomSkins[skinIndex];
             }
         }
         // Cleared so the next map starts with no renderers from this one.
@@ -481,32 +481,32 @@ public class GeneratedBattleManager : MonoBehaviour
         float maxY = 0;
         for (int a = 0; a < dungeonCreated.AllTiles.Count; a++)
         {
-            Bounds aux = dungeonCreated.AllTiles[a].Placement.Bounds;
-            if (aux.max.x > maxX)
+            Bounds tileBounds = dungeonCreated.AllTiles[a].Placement.Bounds;
+            if (tileBounds.max.x > maxX)
             {
-                maxX = aux.max.x;
+                maxX = tileBounds.max.x;
             }
 
-            if (aux.max.z > maxY)
+            if (tileBounds.max.z > maxY)
             {
-                maxY = aux.max.z;
+                maxY = tileBounds.max.z;
             }
 
-            if (aux.min.x < minX)
+            if (tileBounds.min.x < minX)
             {
-                minX = aux.min.x;
+                minX = tileBounds.min.x;
             }
 
-            if (aux.min.z < minY)
+            if (tileBounds.min.z < minY)
             {
-                minY = aux.min.z;
+                minY = tileBounds.min.z;
             }
         }
 
         // Each cell is 2 units, plus 2 extra cells of margin. For example, minX -10 and maxX 30
         // give 40 / 2 + 2 = 22 columns.
         int width = Mathf.RoundToInt((maxX - minX) / 2f) + 2;
-        int legth = Mathf.RoundToInt((maxY - minY) / 2f) + 2;
+        int length = Mathf.RoundToInt((maxY - minY) / 2f) + 2;
 
         if(terrainActive >= 0)
         {
@@ -527,15 +527,15 @@ public class GeneratedBattleManager : MonoBehaviour
         BattleManager.instance.cameraScript.maxHeight = 20;
         BattleManager.instance.cameraScript.minHeight = 9;
 
-        BattleManager.instance.cells = new Cell[width, legth];
+        BattleManager.instance.cells = new Cell[width, length];
 
-        BattleManager.instance.distanceCells = new BattleManager.DistanceCell[width, legth];
+        BattleManager.instance.distanceCells = new BattleManager.DistanceCell[width, length];
 
-        BattleManager.instance.cellsGos = new CellGo[width, legth];
+        BattleManager.instance.cellsGos = new CellGo[width, length];
 
         for (int a = 0; a < width; a++)
         {
-            for (int b = 0; b < legth; b++)
+            for (int b = 0; b < length; b++)
             {
                 // Cell centres are minX + 1 + 2a, so column 0 sits 1 unit in from the left bound.
                 // With minX -10, column 0 is at -9 and column 21 is at 33.
@@ -552,8 +552,8 @@ public class GeneratedBattleManager : MonoBehaviour
 
         for (int a = 0; a < dungeonCreated.AllTiles.Count; a++)
         {
-            RoomCellsInfo aux = dungeonCreated.AllTiles[a].gameObject.GetComponent<RoomCellsInfo>();
-            Cell[,] roomCells = aux.GetCellInfo();
+            RoomCellsInfo roomInfo = dungeonCreated.AllTiles[a].gameObject.GetComponent<RoomCellsInfo>();
+            Cell[,] roomCells = roomInfo.GetCellInfo();
             Cell startRoomCell = null;
             // Finds the grid cell that lines up with the room's first cell. This relies on room
             // cells falling on the same 2-unit lattice, within 0.1 units.
@@ -596,9 +596,9 @@ public class GeneratedBattleManager : MonoBehaviour
             for (int i = 0; i < width; i++)
             {
                 BattleManager.instance.cells[i, 0].content = CellContent.Unwalkable;
-                BattleManager.instance.cells[i, legth - 1].content = CellContent.Unwalkable;
+                BattleManager.instance.cells[i, length - 1].content = CellContent.Unwalkable;
             }
-            for (int i = 0; i < legth; i++)
+            for (int i = 0; i < length; i++)
             {
                 BattleManager.instance.cells[0, i].content = CellContent.Unwalkable;
                 BattleManager.instance.cells[width - 1, i].content = CellContent.Unwalkable;
@@ -609,7 +609,7 @@ public class GeneratedBattleManager : MonoBehaviour
         // the cellsGos entries are never null.
         for (int a = 0; a < width; a++)
         {
-            for (int b = 0; b < legth; b++)
+            for (int b = 0; b < length; b++)
             {
                 if(BattleManager.instance.cells[a, b].content == CellContent.Walkable)
                 {
@@ -695,17 +695,17 @@ public class GeneratedBattleManager : MonoBehaviour
             case MissionType.KillEveryone:
                 {
                     // Every spawn point gets its own group of enemies.
-                    GameObject[] spawnPointsAux = GameObject.FindGameObjectsWithTag("EnemySpawn");
+                    GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("EnemySpawn");
 
-                    for (int i = 0; i < spawnPointsAux.Length; i++)
+                    for (int i = 0; i < spawnPoints.Length; i++)
                     {
-                        Cell currentCell = BattleManager.instance.GetCell(spawnPointsAux[i].transform.position);
+                        Cell spawnCell = BattleManager.instance.GetCell(spawnPoints[i].transform.position);
                         List<Cell> accesableCells = new List<Cell>();
                         // The window runs from -4 to +3 around the spawn point, which gives 8 by 8
                         // cells and is not centred. Cells outside the grid are skipped.
-                        for (int x = currentCell.x - 4; x < currentCell.x + 4; x++)
+                        for (int x = spawnCell.x - 4; x < spawnCell.x + 4; x++)
                         {
-                            for (int y = currentCell.y - 4; y < currentCell.y + 4; y++)
+                            for (int y = spawnCell.y - 4; y < spawnCell.y + 4; y++)
                             {
                                 if (x >= 0 && y >= 0 && x < BattleManager.instance.cells.GetLength(0) && y < BattleManager.instance.cells.GetLength(1))
                                 {
@@ -718,9 +718,9 @@ public class GeneratedBattleManager : MonoBehaviour
                                         // Scores are 0 for no cover, 5 for small cover and 10 for
                                         // big cover.
                                         int coverValue = 0;
-                                        Cell cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
+                                        Cell coverCell = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
 
-                                        switch (cellCover3.cover)
+                                        switch (coverCell.cover)
                                         {
                                             case Cover.None:
                                                 break;
@@ -738,14 +738,14 @@ public class GeneratedBattleManager : MonoBehaviour
                             }
                         }
 
-                        GameObject[] enemyPak2Spawn = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
+                        GameObject[] enemyPack = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
 
-                        for (int a = 0; a < enemyPak2Spawn.Length; a++)
+                        for (int a = 0; a < enemyPack.Length; a++)
                         {
                             if (accesableCells.Count > 0)
                             {
                                 int maxCoverValue = 0;
-                                int maxCoverValueRandom = 0;
+                                int chosenIndex = 0;
 
                                 for (int b = 0; b < accesableCells.Count; b++)
                                 {
@@ -754,7 +754,7 @@ public class GeneratedBattleManager : MonoBehaviour
                                     if (basedInCoverCells[b] > maxCoverValue)
                                     {
                                         maxCoverValue = basedInCoverCells[b];
-                                        maxCoverValueRandom = b;
+                                        chosenIndex = b;
                                     }
                                 }
 
@@ -762,19 +762,19 @@ public class GeneratedBattleManager : MonoBehaviour
                                 // does not pile onto the first cell.
                                 if (maxCoverValue == 0)
                                 {
-                                    maxCoverValueRandom = Random.Range(0, accesableCells.Count);
+                                    chosenIndex = Random.Range(0, accesableCells.Count);
                                 }
 
-                                GameObject enemy = Instantiate(enemyPak2Spawn[a], accesableCells[maxCoverValueRandom].worldPosition, Quaternion.identity);
-                                accesableCells[maxCoverValueRandom].content = CellContent.Enemy;
+                                GameObject enemy = Instantiate(enemyPack[a], accesableCells[chosenIndex].worldPosition, Quaternion.identity);
+                                accesableCells[chosenIndex].content = CellContent.Enemy;
                                 EnemyAi enemyAi = enemy.GetComponent<EnemyAi>();
-                                accesableCells[maxCoverValueRandom].unit = enemyAi;
-                                enemyAi.currentCell = accesableCells[maxCoverValueRandom];
+                                accesableCells[chosenIndex].unit = enemyAi;
+                                enemyAi.currentCell = accesableCells[chosenIndex];
                                 BattleManager.instance.stageEnemies.Add(enemyAi);
                                 // The chosen cell is removed from both lists at the same index so
                                 // the same cell cannot be given twice.
-                                accesableCells.RemoveAt(maxCoverValueRandom);
-                                basedInCoverCells.RemoveAt(maxCoverValueRandom);
+                                accesableCells.RemoveAt(chosenIndex);
+                                basedInCoverCells.RemoveAt(chosenIndex);
                                 enemy.transform.parent = generator.Root.transform;
                             }
                             else
@@ -795,14 +795,14 @@ public class GeneratedBattleManager : MonoBehaviour
                     {
                         return;
                     }
-                    GameObject[] spawnPointsAux = GameObject.FindGameObjectsWithTag("EnemySpawn");
-                    GameObject spawnPointsAux2 = spawnPointsAux[Random.Range(0, spawnPointsAux.Length)];
-                    Cell currentCell = BattleManager.instance.GetCell(spawnPointsAux2.transform.position);
+                    GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("EnemySpawn");
+                    GameObject spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
+                    Cell spawnCell = BattleManager.instance.GetCell(spawnPoint.transform.position);
                     List<Cell> accesableCells = new List<Cell>();
 
-                    for (int x = currentCell.x - 3; x < currentCell.x + 3; x++)
+                    for (int x = spawnCell.x - 3; x < spawnCell.x + 3; x++)
                     {
-                        for (int y = currentCell.y - 3; y < currentCell.y + 3; y++)
+                        for (int y = spawnCell.y - 3; y < spawnCell.y + 3; y++)
                         {
                             if (x >= 0 && y >= 0 && x < BattleManager.instance.cells.GetLength(0) && y < BattleManager.instance.cells.GetLength(1))
                             {
@@ -812,9 +812,9 @@ public class GeneratedBattleManager : MonoBehaviour
 
 
                                     int coverValue = 0;
-                                    Cell cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
+                                    Cell coverCell = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
 
-                                    switch (cellCover3.cover)
+                                    switch (coverCell.cover)
                                     {
                                         case Cover.None:
                                             break;
@@ -832,42 +832,42 @@ public class GeneratedBattleManager : MonoBehaviour
                         }
                     }
 
-                    GameObject[] enemyPak2Spawn = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
+                    GameObject[] enemyPack = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
 
-                    for (int a = 0; a < enemyPak2Spawn.Length; a++)
+                    for (int a = 0; a < enemyPack.Length; a++)
                     {
                         if (accesableCells.Count > 0)
                         {
                             int maxCoverValue = 0;
-                            int maxCoverValueRandom = 0;
+                            int chosenIndex = 0;
 
                             for (int b = 0; b < accesableCells.Count; b++)
                             {
                                 if (basedInCoverCells[b] > maxCoverValue)
                                 {
                                     maxCoverValue = basedInCoverCells[b];
-                                    maxCoverValueRandom = b;
+                                    chosenIndex = b;
                                 }
                             }
 
                             if (maxCoverValue == 0)
                             {
-                                maxCoverValueRandom = Random.Range(0, accesableCells.Count);
+                                chosenIndex = Random.Range(0, accesableCells.Count);
                             }
 
-                            GameObject enemy = Instantiate(enemyPak2Spawn[a], accesableCells[maxCoverValueRandom].worldPosition, Quaternion.identity);
-                            accesableCells[maxCoverValueRandom].content = CellContent.Enemy;
+                            GameObject enemy = Instantiate(enemyPack[a], accesableCells[chosenIndex].worldPosition, Quaternion.identity);
+                            accesableCells[chosenIndex].content = CellContent.Enemy;
                             EnemyAi enemyAi = enemy.GetComponent<EnemyAi>();
-                            accesableCells[maxCoverValueRandom].unit = enemyAi;
-                            enemyAi.currentCell = accesableCells[maxCoverValueRandom];
+                            accesableCells[chosenIndex].unit = enemyAi;
+                            enemyAi.currentCell = accesableCells[chosenIndex];
                             enemyAi.state = EnemyAi.EnemyState.Aggressive;
                             // The effect from interfaceEffects[10] is shown above each enemy that
                             // starts Aggressive.
-                            GameObject aggredAux = Instantiate(BattleManager.instance.interfaceEffects[10], enemy.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                            aggredAux.SetActive(true);
+                            GameObject aggroEffect = Instantiate(BattleManager.instance.interfaceEffects[10], enemy.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                            aggroEffect.SetActive(true);
                             BattleManager.instance.stageEnemies.Add(enemyAi);
-                            accesableCells.RemoveAt(maxCoverValueRandom);
-                            basedInCoverCells.RemoveAt(maxCoverValueRandom);
+                            accesableCells.RemoveAt(chosenIndex);
+                            basedInCoverCells.RemoveAt(chosenIndex);
                             enemy.transform.parent = generator.Root.transform;
                         }
                         else
@@ -882,14 +882,14 @@ public class GeneratedBattleManager : MonoBehaviour
             case MissionType.InteractWithCrates:
             case MissionType.DestroyObject:
                 {
-                    GameObject[] spawnPointsAux = GameObject.FindGameObjectsWithTag("EnemySpawn");
-                    GameObject spawnPointsAux2 = spawnPointsAux[Random.Range(0, spawnPointsAux.Length)];
-                    Cell currentCell = BattleManager.instance.GetCell(spawnPointsAux2.transform.position);
+                    GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("EnemySpawn");
+                    GameObject spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
+                    Cell spawnCell = BattleManager.instance.GetCell(spawnPoint.transform.position);
                     List<Cell> accesableCells = new List<Cell>();
 
-                    for (int x = currentCell.x - 4; x < currentCell.x + 4; x++)
+                    for (int x = spawnCell.x - 4; x < spawnCell.x + 4; x++)
                     {
-                        for (int y = currentCell.y - 4; y < currentCell.y + 4; y++)
+                        for (int y = spawnCell.y - 4; y < spawnCell.y + 4; y++)
                         {
                             if (x >= 0 && y >= 0 && x < BattleManager.instance.cells.GetLength(0) && y < BattleManager.instance.cells.GetLength(1))
                             {
@@ -897,9 +897,9 @@ public class GeneratedBattleManager : MonoBehaviour
                                 {
                                     accesableCells.Add(BattleManager.instance.cells[x, y]);
                                     int coverValue = 0;
-                                    Cell cellCover3 = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
+                                    Cell coverCell = BattleManager.instance.CoverFrom(BattleManager.instance.cells[x, y], BattleManager.instance.GetCoverShootingCell(playerRandomCell, BattleManager.instance.cells[x, y]));
 
-                                    switch (cellCover3.cover)
+                                    switch (coverCell.cover)
                                     {
                                         case Cover.None:
                                             break;
@@ -917,45 +917,45 @@ public class GeneratedBattleManager : MonoBehaviour
                         }
                     }
 
-                    GameObject[] enemyPak2Spawn = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
+                    GameObject[] enemyPack = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
 
-                    for (int a = 0; a < enemyPak2Spawn.Length; a++)
+                    for (int a = 0; a < enemyPack.Length; a++)
                     {
                         if (accesableCells.Count > 0)
                         {
                             int maxCoverValue = 0;
-                            int maxCoverValueRandom = 0;
+                            int chosenIndex = 0;
 
                             for (int b = 0; b < accesableCells.Count; b++)
                             {
                                 if (basedInCoverCells[b] > maxCoverValue)
                                 {
                                     maxCoverValue = basedInCoverCells[b];
-                                    maxCoverValueRandom = b;
+                                    chosenIndex = b;
                                 }
                             }
 
                             if (maxCoverValue == 0)
                             {
-                                maxCoverValueRandom = Random.Range(0, accesableCells.Count);
+                                chosenIndex = Random.Range(0, accesableCells.Count);
                             }
 
-                            GameObject enemy = Instantiate(enemyPak2Spawn[a], accesableCells[maxCoverValueRandom].worldPosition, Quaternion.identity);
-                            accesableCells[maxCoverValueRandom].content = CellContent.Enemy;
+                            GameObject enemy = Instantiate(enemyPack[a], accesableCells[chosenIndex].worldPosition, Quaternion.identity);
+                            accesableCells[chosenIndex].content = CellContent.Enemy;
                             EnemyAi enemyAi = enemy.GetComponent<EnemyAi>();
-                            accesableCells[maxCoverValueRandom].unit = enemyAi;
-                            enemyAi.currentCell = accesableCells[maxCoverValueRandom];
+                            accesableCells[chosenIndex].unit = enemyAi;
+                            enemyAi.currentCell = accesableCells[chosenIndex];
                             // Groups placed after turn 1 start Aggressive. Those placed at battle
                             // start keep the prefab's state.
                             if (BattleManager.instance.currentTurn > 1)
                             {
                                 enemyAi.state = EnemyAi.EnemyState.Aggressive;
-                                GameObject aggredAux = Instantiate(BattleManager.instance.interfaceEffects[10], enemy.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                                aggredAux.SetActive(true);
+                                GameObject aggroEffect = Instantiate(BattleManager.instance.interfaceEffects[10], enemy.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                                aggroEffect.SetActive(true);
                             }
                             BattleManager.instance.stageEnemies.Add(enemyAi);
-                            accesableCells.RemoveAt(maxCoverValueRandom);
-                            basedInCoverCells.RemoveAt(maxCoverValueRandom);
+                            accesableCells.RemoveAt(chosenIndex);
+                            basedInCoverCells.RemoveAt(chosenIndex);
                             enemy.transform.parent = generator.Root.transform;
                         }
                         else
@@ -969,16 +969,16 @@ public class GeneratedBattleManager : MonoBehaviour
                 {
                     // The boss always uses the first spawn point found, and the enum value of the
                     // enemy type is used as the index into bossesForRandom.
-                    GameObject[] spawnPointsAux = GameObject.FindGameObjectsWithTag("EnemySpawn");
-                    GameObject spawnPointsAux2 = spawnPointsAux[0];
+                    GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("EnemySpawn");
+                    GameObject spawnPoint = spawnPoints[0];
 
-                    Cell currentCell = BattleManager.instance.GetCell(spawnPointsAux2.transform.position);
-                    GameObject auxSpawnBoss = Instantiate(bossesForRandom[(int)type], spawnPointsAux2.transform.position, Quaternion.identity, generator.Root.transform);
+                    Cell spawnCell = BattleManager.instance.GetCell(spawnPoint.transform.position);
+                    GameObject boss = Instantiate(bossesForRandom[(int)type], spawnPoint.transform.position, Quaternion.identity, generator.Root.transform);
                     
-                    currentCell.content = CellContent.Enemy;
-                    EnemyAi enemyAi = auxSpawnBoss.GetComponent<EnemyAi>();
-                    currentCell.unit = enemyAi;
-                    enemyAi.currentCell = currentCell;
+                    spawnCell.content = CellContent.Enemy;
+                    EnemyAi enemyAi = boss.GetComponent<EnemyAi>();
+                    spawnCell.unit = enemyAi;
+                    enemyAi.currentCell = spawnCell;
                     BattleManager.instance.stageEnemies.Add(enemyAi);
                 }
                 break;
@@ -993,14 +993,14 @@ public class GeneratedBattleManager : MonoBehaviour
                     {
                         return;
                     }
-                    GameObject[] spawnPointsAux = GameObject.FindGameObjectsWithTag("EnemySpawn");
-                    GameObject spawnPointsAux2 = spawnPointsAux[Random.Range(0, spawnPointsAux.Length)];
-                    Cell currentCell = BattleManager.instance.GetCell(spawnPointsAux2.transform.position);
+                    GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("EnemySpawn");
+                    GameObject spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
+                    Cell spawnCell = BattleManager.instance.GetCell(spawnPoint.transform.position);
                     List<Cell> accesableCells = new List<Cell>();
 
-                    for (int x = currentCell.x - 3; x < currentCell.x + 3; x++)
+                    for (int x = spawnCell.x - 3; x < spawnCell.x + 3; x++)
                     {
-                        for (int y = currentCell.y - 3; y < currentCell.y + 3; y++)
+                        for (int y = spawnCell.y - 3; y < spawnCell.y + 3; y++)
                         {
                             if (x >= 0 && y >= 0 && x < BattleManager.instance.cells.GetLength(0) && y < BattleManager.instance.cells.GetLength(1))
                             {
@@ -1012,28 +1012,28 @@ public class GeneratedBattleManager : MonoBehaviour
                         }
                     }
 
-                    GameObject[] enemyPak2Spawn = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
+                    GameObject[] enemyPack = BattleManager.instance.GetEnemyPackToSpawn(type, BattleManager.instance.difficulty);
 
-                    for (int a = 0; a < enemyPak2Spawn.Length; a++)
+                    for (int a = 0; a < enemyPack.Length; a++)
                     {
                         if (accesableCells.Count > 0)
                         {
                             // Survival ignores cover and places each unit on a random free cell in
                             // the window.
-                            int maxCoverValueRandom = Random.Range(0, accesableCells.Count);
+                            int chosenIndex = Random.Range(0, accesableCells.Count);
 
-                            GameObject enemy = Instantiate(enemyPak2Spawn[a], accesableCells[maxCoverValueRandom].worldPosition, Quaternion.identity);
-                            accesableCells[maxCoverValueRandom].content = CellContent.Enemy;
+                            GameObject enemy = Instantiate(enemyPack[a], accesableCells[chosenIndex].worldPosition, Quaternion.identity);
+                            accesableCells[chosenIndex].content = CellContent.Enemy;
                             EnemyAi enemyAi = enemy.GetComponent<EnemyAi>();
-                            accesableCells[maxCoverValueRandom].unit = enemyAi;
-                            enemyAi.currentCell = accesableCells[maxCoverValueRandom];
+                            accesableCells[chosenIndex].unit = enemyAi;
+                            enemyAi.currentCell = accesableCells[chosenIndex];
 
                             enemyAi.state = EnemyAi.EnemyState.Aggressive;
-                            GameObject aggredAux = Instantiate(BattleManager.instance.interfaceEffects[10], enemy.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
-                            aggredAux.SetActive(true);
+                            GameObject aggroEffect = Instantiate(BattleManager.instance.interfaceEffects[10], enemy.transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
+                            aggroEffect.SetActive(true);
 
                             BattleManager.instance.stageEnemies.Add(enemyAi);
-                            accesableCells.RemoveAt(maxCoverValueRandom);
+                            accesableCells.RemoveAt(chosenIndex);
                             enemy.transform.parent = generator.Root.transform;
                         }
                         else
@@ -1057,35 +1057,35 @@ public class GeneratedBattleManager : MonoBehaviour
         switch (mission)
         {
             case MissionType.InteractWithCrates:
-                GameObject[] spawnPointsAux = GameObject.FindGameObjectsWithTag("ObjectiveSpawn");
-                for (int a = 0; a < spawnPointsAux.Length; a++)
+                GameObject[] crateSpawnPoints = GameObject.FindGameObjectsWithTag("ObjectiveSpawn");
+                for (int a = 0; a < crateSpawnPoints.Length; a++)
                 {
-                    GameObject spawnCrate = Instantiate(crateObjectivePrefab, spawnPointsAux[a].transform.position, Quaternion.identity, generator.Root.transform);
-                    TimedDungeonObject timedDungeonObject = spawnCrate.GetComponent<TimedDungeonObject>();
+                    GameObject objective = Instantiate(crateObjectivePrefab, crateSpawnPoints[a].transform.position, Quaternion.identity, generator.Root.transform);
+                    TimedDungeonObject timedDungeonObject = objective.GetComponent<TimedDungeonObject>();
                     BattleManager.instance.objectivesObjects.Add(timedDungeonObject);
                 }
                 break;
 
             case MissionType.SavePeople:
-                GameObject[] spawnPointsAux2 = GameObject.FindGameObjectsWithTag("ObjectiveSpawn");
-                for (int a = 0; a < spawnPointsAux2.Length; a++)
+                GameObject[] survivorSpawnPoints = GameObject.FindGameObjectsWithTag("ObjectiveSpawn");
+                for (int a = 0; a < survivorSpawnPoints.Length; a++)
                 {
-                    GameObject spawnCrate = Instantiate(survivorObjectivePrefab, spawnPointsAux2[a].transform.position, Quaternion.identity, generator.Root.transform);
-                    TimedDungeonObject timedDungeonObject = spawnCrate.GetComponent<TimedDungeonObject>();
+                    GameObject objective = Instantiate(survivorObjectivePrefab, survivorSpawnPoints[a].transform.position, Quaternion.identity, generator.Root.transform);
+                    TimedDungeonObject timedDungeonObject = objective.GetComponent<TimedDungeonObject>();
                     BattleManager.instance.objectivesObjects.Add(timedDungeonObject);
                 }
                 break;
             case MissionType.DestroyObject:
-                GameObject[] spawnPointsAux3 = GameObject.FindGameObjectsWithTag("ObjectiveSpawn");
+                GameObject[] objectSpawnPoints = GameObject.FindGameObjectsWithTag("ObjectiveSpawn");
                 // Only the first ObjectiveSpawn point is used. The placed object is not added to
                 // objectivesObjects.
                 if (BattleManager.instance.savedType == 6)//Generator
                 {
-                    GameObject spawnCrate = Instantiate(generatorObjectivePrefab, spawnPointsAux3[0].transform.position, Quaternion.identity, generator.Root.transform);
+                    GameObject objective = Instantiate(generatorObjectivePrefab, objectSpawnPoints[0].transform.position, Quaternion.identity, generator.Root.transform);
                 }
                 else//Cannon
                 {
-                    GameObject spawnCrate = Instantiate(cannonObjectivePrefab, spawnPointsAux3[0].transform.position, Quaternion.identity, generator.Root.transform);
+                    GameObject objective = Instantiate(cannonObjectivePrefab, objectSpawnPoints[0].transform.position, Quaternion.identity, generator.Root.transform);
                 }
                 break;
         }
