@@ -142,7 +142,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
                     auraAffected.Add(BattleManager.instance.stageEnemies[i]);
 
                     // Each bonus is added once on entry, and the auraAffected list stops it
-                    // stacking. The removal switch below must subtract exactly the same amounts.
+                    // stacking. RemoveAuraBonus must subtract exactly the same amounts.
                     switch (rareEffect) {
                         case RareEffect.Protection:
                             BattleManager.instance.stageEnemies[i].armor += 3;
@@ -160,20 +160,27 @@ public class EnemyAi : BattleUnit, IContextProvider {
             for (int i = 0; i < auraAffected.Count; i++) {
                 // Dead allies are also released, so their stat changes are undone.
                 if (Vector3.Distance(tr.position, auraAffected[i].tr.position) > 10.5f || auraAffected[i].isDead) {
-                    switch (rareEffect) {
-                        case RareEffect.Protection:
-                            auraAffected[i].armor -= 3;
-                            break;
-                        case RareEffect.Damage:
-                            auraAffected[i].basicWeaponDamage -= 5;
-                            break;
-                        case RareEffect.Evasion:
-                            auraAffected[i].dodgeChance -= 5;
-                            break;
-                    }
+                    RemoveAuraBonus(auraAffected[i]);
                     auraAffected.RemoveAt(i);
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// Takes back from the ally the bonus that AuraControl gave it on entry.
+    /// </summary>
+    void RemoveAuraBonus(EnemyAi ally) {
+        switch (rareEffect) {
+            case RareEffect.Protection:
+                ally.armor -= 3;
+                break;
+            case RareEffect.Damage:
+                ally.basicWeaponDamage -= 5;
+                break;
+            case RareEffect.Evasion:
+                ally.dodgeChance -= 5;
+                break;
         }
     }
     /// <summary>
@@ -1442,17 +1449,7 @@ public class EnemyAi : BattleUnit, IContextProvider {
         }
         // Aura bonuses given by this carrier are taken back from everyone still tracked.
         for (int i = 0; i < auraAffected.Count; i++) {
-            switch (rareEffect) {
-                case RareEffect.Protection:
-                    auraAffected[i].armor -= 3;
-                    break;
-                case RareEffect.Damage:
-                    auraAffected[i].basicWeaponDamage -= 5;
-                    break;
-                case RareEffect.Evasion:
-                    auraAffected[i].dodgeChance -= 5;
-                    break;
-            }
+            RemoveAuraBonus(auraAffected[i]);
         }
         auraAffected.Clear();
         if (rareEfCreated) {
