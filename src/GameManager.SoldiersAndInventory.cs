@@ -282,19 +282,7 @@ public partial class GameManager : MonoBehaviour
                         }
                         else
                         {                            
-                            // Finds which loaded mod the soldier's class comes from so the item
-                            // can later be resolved through that mod's customWeapons. If several
-                            // mods share the name, the last match wins. If none matches, mod 0 is
-                            // used.
-                            int modIndex = 0;
-                            for (int n = 0; n < ModImplementationManager.instance.mods.Count; n++)
-                            {
-                                if (ModImplementationManager.instance.mods[n].name == squadOrReserve[chosenSoldier].modNameForClass)
-                                {
-                                    modIndex = n;
-                                }
-                            }
-                            inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponMain.icon, dataId = squadOrReserve[chosenSoldier].weaponMain.id, mods = squadOrReserve[chosenSoldier].weaponMain.mods, modNumber = modIndex });
+                            inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponMain.icon, dataId = squadOrReserve[chosenSoldier].weaponMain.id, mods = squadOrReserve[chosenSoldier].weaponMain.mods, modNumber = ClassModIndex(squadOrReserve[chosenSoldier]) });
                         }
                         // An id of -1 marks an empty weapon slot. The equip and drag checks below
                         // test id >= 0.
@@ -322,17 +310,7 @@ public partial class GameManager : MonoBehaviour
                 case 2:
                     if (inventory.Count < 18)
                     {                        
-                        int modIndex = 0;
-                        if (squadOrReserve[chosenSoldier].weaponSecondary.id >= Character.weaponsData.Length)
-                        {
-                            for (int n = 0; n < ModImplementationManager.instance.mods.Count; n++)
-                            {
-                                if (ModImplementationManager.instance.mods[n].name == squadOrReserve[chosenSoldier].modNameForClass)
-                                {
-                                    modIndex = n;
-                                }
-                            }
-                        }
+                        int modIndex = squadOrReserve[chosenSoldier].weaponSecondary.id >= Character.weaponsData.Length ? ClassModIndex(squadOrReserve[chosenSoldier]) : 0;
                         inventory.Add(new InventoryItem { type = InvItemType.weapon, Icon = squadOrReserve[chosenSoldier].weaponSecondary.icon, dataId = squadOrReserve[chosenSoldier].weaponSecondary.id, mods = squadOrReserve[chosenSoldier].weaponSecondary.mods, modNumber = modIndex });
                         squadOrReserve[chosenSoldier].weaponSecondary = new Weapon { id = -1 };
                         RefreshCharacterWindow();
@@ -882,5 +860,23 @@ public partial class GameManager : MonoBehaviour
                 draggedFrom = 2;
             }
         }
+    }
+
+    /// <summary>
+    /// Finds which loaded mod the soldier's class comes from, so a mod weapon taken off can later
+    /// be resolved through that mod's customWeapons. If several mods share the name, the last
+    /// match wins. If none matches, mod 0 is used.
+    /// </summary>
+    int ClassModIndex(Character soldier)
+    {
+        int modIndex = 0;
+        for (int n = 0; n < ModImplementationManager.instance.mods.Count; n++)
+        {
+            if (ModImplementationManager.instance.mods[n].name == soldier.modNameForClass)
+            {
+                modIndex = n;
+            }
+        }
+        return modIndex;
     }
 }
