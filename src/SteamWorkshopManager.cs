@@ -1882,6 +1882,28 @@ public class SteamWorkshopManager : MonoBehaviour
 				{
 					if (!(contentType == "weapon"))
 					{
+						if (contentType == "armor")
+						{
+							// Armour fields in saved order: 0 cost, 1 ability, 2 armour, 3 crit, 4
+							// speed, 5 resource, 6 dodge, 7 accuracy, 8 helmet, 9 model, 10 icon.
+							modData.armorCredCosts.Add(Convert.ToInt32(fields[0]));
+							modData.armorAbilities.Add(Convert.ToInt32(fields[1]));
+							modData.customArmor.Add(new Character.ArmorItem
+							{
+								name = entries[i].name,
+								id = 9,
+								mods = "-1",
+								armorBase = Convert.ToInt32(fields[2]),
+								critBonus = Convert.ToInt32(fields[3]),
+								speedBonus = Convert.ToInt32(fields[4]),
+								resourceBonus = Convert.ToInt32(fields[5]),
+								dodgeBonus = Convert.ToInt32(fields[6]),
+								accuracyBonus = Convert.ToInt32(fields[7]),
+								isHelmet = (fields[8] == "1"),
+								model = Convert.ToInt32(fields[9]),
+								icon = fields[10]
+							});
+						}
 						continue;
 					}
 					// Weapon fields in saved order: 0 cost, 1 damage, 2 projectiles, 3 turns, 4
@@ -2037,7 +2059,7 @@ public class SteamWorkshopManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Writes classes, abilities and weapons as ModContentData entries to
+	/// Writes classes, abilities, weapons and armour as ModContentData entries to
 	/// "&lt;data&gt;/&lt;name&gt;.xml". Every value is joined with '/', and LoadMod reads these
 	/// fields back by position.
 	/// </summary>
@@ -2129,6 +2151,23 @@ public class SteamWorkshopManager : MonoBehaviour
 			data += mod.customWeapons[i].icon;
 			ModContentData weaponItem = new ModContentData("weapon", mod.customWeapons[i].name, data);
 			entries.Add(weaponItem);
+		}
+		for (int i = 0; i < mod.customArmor.Count; i++)
+		{
+			string data = string.Empty;
+			data = data + mod.armorCredCosts[i] + "/";
+			data = data + mod.armorAbilities[i] + "/";
+			data = data + mod.customArmor[i].armorBase + "/";
+			data = data + mod.customArmor[i].critBonus + "/";
+			data = data + mod.customArmor[i].speedBonus + "/";
+			data = data + mod.customArmor[i].resourceBonus + "/";
+			data = data + mod.customArmor[i].dodgeBonus + "/";
+			data = data + mod.customArmor[i].accuracyBonus + "/";
+			data = data + (mod.customArmor[i].isHelmet ? "1" : "0") + "/";
+			data = data + mod.customArmor[i].model + "/";
+			data += mod.customArmor[i].icon;
+			ModContentData armorItem = new ModContentData("armor", mod.customArmor[i].name, data);
+			entries.Add(armorItem);
 		}
 		// The file name comes from the mod name. Renaming a mod therefore writes a new file, and
 		// DeleteMod finds a file by this same name.
