@@ -26,7 +26,7 @@ public class EnemyTeleport : EnemyAbility {
 
     public override void UseAbility()
     {
-
+        lastUse = BattleManager.instance.currentTurn + cooldown;
         StartCoroutine(Teleport());
     }
 

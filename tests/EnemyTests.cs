@@ -584,10 +584,12 @@ public class EnemyTests : BattleTest
 		Assert.Equal(hp0, squad[0].currentHealth);
 		UseInEnemyTurn(blast, squad[0]);
 		Assert.Equal(After(squad[0], hp0, 2 * boss.basicWeaponDamage), squad[0].currentHealth);
-		// Teleport: next to a soldier it picks as its target, then it acts on.
-		UseInEnemyTurn(Ability<EnemyTeleport>(boss), squad[1]);
+		// Teleport: next to a soldier it picks as its target, then it acts on; then it cools down.
+		EnemyTeleport teleport = Ability<EnemyTeleport>(boss);
+		UseInEnemyTurn(teleport, squad[1]);
 		Assert.True(bm.GetDistance(boss.currentCell, boss.currentAttackTarget.currentCell) <= 1);
 		Assert.Same(boss, boss.currentCell.unit);
+		Assert.True(bm.currentTurn < teleport.lastUse);
 		// Psi burst, with the target next to it: 50 and psi pressure to all within 2 cells.
 		BattleUnit target = boss.currentAttackTarget;
 		int hp = target.currentHealth;
