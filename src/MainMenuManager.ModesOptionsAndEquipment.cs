@@ -181,9 +181,9 @@ public partial class MainMenuManager : MonoBehaviour
         UIToggle toggle = go.GetComponent<UIToggle>();
         Screen.fullScreen = toggle.value;
 
-        // Stores the value read back from Screen.fullScreen, which may not yet reflect the change
-        // made on the line above in the same frame.
-        PlayerPrefs.SetInt("fullScreen", (Screen.fullScreen) ? 1 : 0);
+        // Stores the chosen value: Screen.fullScreen may not yet reflect the change made on the
+        // line above in the same frame.
+        PlayerPrefs.SetInt("fullScreen", (toggle.value) ? 1 : 0);
     }
 
     public void OnResolutionPlus ()
