@@ -15,7 +15,7 @@ public class CoverReachableTarget : CustomScorer<Cell>
         if (coverCell == enemyContext.enemy.currentAttackTarget.currentCell)
         {
 
-            Cover targetCover = BattleManager.instance.CoverFrom(BattleManager.instance.GetCoverShootingCell(option, enemyContext.enemy.currentAttackTarget.currentCell), enemyContext.enemy.currentAttackTarget.currentCell).cover;
+            Cover targetCover = BattleManager.instance.CoverFrom(enemyContext.enemy.currentAttackTarget.currentCell, BattleManager.instance.GetCoverShootingCell(option, enemyContext.enemy.currentAttackTarget.currentCell)).cover;
             switch (targetCover)
             {
                 case Cover.None:

@@ -429,6 +429,11 @@ public class BattleTests : BattleTest
 		Assert.True(squad[1].anim.GetBool("CoverSmall"));
 		// Seen from the soldier, the enemy's cover is the cell between them.
 		Assert.Same(CellAt(12f, 4f), bm.CoverFrom(near.currentCell, squad[1].currentCell));
+		// For the enemy's move to cover, a spot from which the soldier hides behind that cover
+		// scores less than one from which the soldier stands in the open.
+		near.currentAttackTarget = squad[1];
+		CoverReachableTarget scorer = new CoverReachableTarget { score = 1 };
+		Assert.True(scorer.Score(near.GetContext(System.Guid.Empty), CellAt(20f, 4f)) < scorer.Score(near.GetContext(System.Guid.Empty), CellAt(4f, 4f)));
 		NoErrors();
 	}
 
