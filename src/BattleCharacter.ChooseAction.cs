@@ -1150,7 +1150,8 @@ public partial class BattleCharacter : BattleUnit {
 				InterfaceManager.instance.RefreshChosenActionPanel();
 				BattleManager.instance.interfaceEffects[4].SetActive(true);
 				// The preview size follows CyborgCreatorManager.instance.rockets for counts of 1
-				// to 3; any other count leaves the scale unchanged by the switch.
+				// to 3; any other count keeps the smallest size, as RocketShot's defaults do.
+				BattleManager.instance.interfaceEffects[6].transform.localScale = new Vector3(6, 6, 6);
 				switch(CyborgCreatorManager.instance.rockets){
 					case 1:
 						BattleManager.instance.interfaceEffects[6].transform.localScale = new Vector3(6, 6, 6);
@@ -1162,7 +1163,6 @@ public partial class BattleCharacter : BattleUnit {
 						BattleManager.instance.interfaceEffects[6].transform.localScale = new Vector3(12, 12, 12);
 						break;
 				}
-				BattleManager.instance.interfaceEffects[6].transform.localScale = new Vector3(6, 6, 6);
 				BattleManager.instance.ClearPathPreview();
 				break;
 			case ChosenAction.StunGrenade:

@@ -999,8 +999,14 @@ public class BattleTests : BattleTest
 		StartGeneratedBattle(Arm(PlayerClass.Cyborg, 0, -1, new[] { 0, 2 }), Arm(PlayerClass.Cyborg, 0, -1, new[] { 1 }));
 		List<BattleCharacter> squad = bm.currentCharacters;
 		EnemyAi a = bm.stageEnemies[0], b = bm.stageEnemies[1];
-		// Rocket shot (50 energy, the whole turn): 20 damage within 2.2 units of where it lands.
+		// Rocket shot (50 energy, the whole turn): the area shown grows with the rockets' level.
 		Pick(squad[0]);
+		CyborgCreatorManager.instance.rockets = 2;
+		Act(ChosenAction.RocketShot);
+		Assert.Equal(new Vector3(9f, 9f, 9f), bm.interfaceEffects[6].transform.localScale);
+		Do("call InterfaceManager OnCancelAction");
+		// At level 1, 20 damage within 2.2 units of where it lands.
+		CyborgCreatorManager.instance.rockets = 1;
 		int hpA = a.currentHealth, hpB = b.currentHealth;
 		Act(ChosenAction.RocketShot);
 		Click(CellAt(15f, 1f));
